@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Windows.Forms;
-using hgComm.usb;
 
 namespace alneMex
 {
@@ -77,7 +76,7 @@ namespace alneMex
         {
             if (m_LastCmdBlock != null)
             {
-                SpecifiedDevice.SendData(m_LastCmdBlock);
+                hgComm.usb.SpecifiedDevice.SendData(m_LastCmdBlock);
             }
         }
 

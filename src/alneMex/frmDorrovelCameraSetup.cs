@@ -464,6 +464,12 @@ namespace alneMex
             }
         }
 
+        private delegate void SetNumericUpDownCallback(NumericUpDown tb, decimal num, Color c);
+        private delegate void SetTextBoxCallback(TextBox tb, string str, Color c);
+        private delegate void SetLabelCallback(Label tb, string str);
+        private delegate void SetButtonCallback(Button tb, bool v);
+        private delegate void SetControlCallback(Control control, bool v);
+
         #region ####  FormCameraSetup()
 
         /// <summary>

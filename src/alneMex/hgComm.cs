@@ -8,6 +8,11 @@ using UsbLibrary;
 
 namespace alneMex
 {
+    public enum DataStatusType { NoData, RequestSent, Received, Error, ReadFromFile }
+
+    public delegate void DataReceivedEventHandler(object sender, hgData e);
+    public delegate void DataStartStopEventHandler(object sender, hgData e);
+
     //// hgComm Class Start ////
 
     public class hgComm

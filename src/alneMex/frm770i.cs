@@ -1,0 +1,20 @@
+using System.Windows.Forms;
+
+namespace alneMex
+{
+    /// <summary>
+    /// "770i" window. Its button is hidden in the installer build (outside the 520 x 545
+    /// window), so it stays in its plainest form: it opens and closes.
+    /// </summary>
+    public class frm770i : Form
+    {
+        private frmMain hgFrmMain;
+
+        public frm770i(frmMain pParent)
+        {
+            hgFrmMain = pParent;
+            Text = "770i";
+            FormClosed += delegate { hgFrmMain.hgFrm770i = null; };
+        }
+    }
+}

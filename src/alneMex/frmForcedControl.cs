@@ -1,0 +1,19 @@
+using System.Windows.Forms;
+
+namespace alneMex
+{
+    /// <summary>
+    /// "Forced Control" window. Its button is hidden in the installer build (outside the 520 x 545
+    /// window), so it stays in its plainest form: it opens and closes.
+    /// </summary>
+    public class frmForcedControl : Form
+    {
+        private frmMain hgFrmMain;
+
+        public frmForcedControl(frmMain pParent)
+        {
+            hgFrmMain = pParent;
+            Text = "Forced Control";
+        }
+    }
+}

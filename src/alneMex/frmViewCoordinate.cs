@@ -1,0 +1,19 @@
+using System.Windows.Forms;
+
+namespace alneMex
+{
+    /// <summary>
+    /// "View Coordinate" window. Its button is hidden in the installer build (outside the 520 x 545
+    /// window), so it stays in its plainest form: it opens and closes.
+    /// </summary>
+    public class frmViewCoordinate : Form
+    {
+        private frmMain hgFrmMain;
+
+        public frmViewCoordinate(frmMain pParent)
+        {
+            hgFrmMain = pParent;
+            Text = "View Coordinate";
+        }
+    }
+}
