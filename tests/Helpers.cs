@@ -70,6 +70,34 @@ namespace TouchTool.Tests
             }
         }
 
+        /// <summary>
+        /// Starts the loader as Program.Main does and returns the V3 tool that it opens once the
+        /// plugged-in stand-in has answered the board code.
+        /// </summary>
+        public alneMex.frmMain OpenMainTool()
+        {
+            alneMex.frmVersionChecker loader = Run(() => new alneMex.frmVersionChecker());
+            Post(loader.Show);
+            WaitFor(() => Find<alneMex.frmMain>() != null && Find<alneMex.frmMain>().Visible);
+            alneMex.frmMain main = Run(Find<alneMex.frmMain>);
+            WaitFor(() => main.hgUSB.FindData(0xF0, 0x42).Status == alneMex.DataStatusType.Received);
+            return main;
+        }
+
+        /// <summary>The open form of that type, if any (call on the UI thread).</summary>
+        public static T Find<T>() where T : Form
+        {
+            return Application.OpenForms.OfType<T>().FirstOrDefault();
+        }
+
+        /// <summary>Clicks a control by name, as the user would, without waiting for a modal dialog it opens.</summary>
+        public void Click(Control parent, string name)
+        {
+            Control c = Run(() => parent.Controls.Find(name, true)[0]);
+            Post(() => typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(c, new object[] { EventArgs.Empty }));
+        }
+
         public void Dispose()
         {
             Run(() => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Dispose(); return 0; });

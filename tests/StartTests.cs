@@ -9,7 +9,7 @@ namespace TouchTool.Tests
     {
         static frmMain MainWindow()
         {
-            return Application.OpenForms.OfType<frmMain>().FirstOrDefault();
+            return UiThread.Find<frmMain>();
         }
 
         static bool ButtonVisible(Form form, string name)
@@ -31,7 +31,7 @@ namespace TouchTool.Tests
                 ui.WaitFor(() => MainWindow() != null && MainWindow().Visible);
                 Assert.Equal("Touch Tool Loader_Build_0310_Installer", ui.Run(() => loader.Text));
                 frmMain main = ui.Run(MainWindow);
-                                ui.WaitFor(() => main.bIs4Cams == fourCams && main.bIsDorrovel == dorrovel
+                ui.WaitFor(() => main.bIs4Cams == fourCams && main.bIsDorrovel == dorrovel
                     && ButtonVisible(main, "btnCamFwUpgrade") == dorrovel);
                 Assert.Equal("TouchV3_Build_0310_Installer", ui.Run(() => main.Text));
                 Assert.Equal("Connected", ui.Run(() => main.Controls.Find("label1", true)[0].Text));

@@ -20,6 +20,12 @@ namespace TouchDevice
         bool Handle(Device device, Link link, byte[] report);
     }
 
+    /// <summary>A line typed on the stand-in's standard input; true when the behaviour took it.</summary>
+    public interface IConsoleCommand
+    {
+        bool Command(Device device, string[] words);
+    }
+
     /// <summary>One open connection of a host port to the device.</summary>
     public class Link
     {
@@ -69,6 +75,7 @@ namespace TouchDevice
         public readonly List<Link> Links = new List<Link>();
         public readonly List<byte[]> Received = new List<byte[]>();
         readonly List<IBehaviour> behaviours;
+        readonly List<IConsoleCommand> commands;
         TcpListener listener;
 
         public Device(ushort vendorId, ushort productId)
@@ -78,6 +85,14 @@ namespace TouchDevice
             behaviours = typeof(Device).Assembly.GetTypes()
                 .Where(t => typeof(IBehaviour).IsAssignableFrom(t) && !t.IsInterface)
                 .Select(t => (IBehaviour)Activator.CreateInstance(t)).ToList();
+            commands = behaviours.OfType<IConsoleCommand>().ToList();
+        }
+
+        /// <summary>Hands a typed line to the behaviours; false when none took it.</summary>
+        public bool Command(string line)
+        {
+            string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            return words.Length > 0 && commands.Any(c => c.Command(this, words));
         }
 
         public double this[byte module, byte mode]

@@ -1,7 +1,7 @@
 // Command line of the touch-controller stand-in (see Device.cs).
-//   mono TouchDevice.exe [--board CODE] [--cam-board CODE] [--set MODULE/MODE=VALUE ...]
-// Hex module and mode, e.g. --set F0/31=1. It plays the V3 controller (vendor 8729, product 1100)
-// on the address of the USBHID_DEVICE setting until it is killed or "quit" is typed; stopping it
+//   mono TouchDevice.exe [--v2] [--board CODE] [--cam-board CODE] [--set MODULE/MODE=VALUE ...]
+// Hex module and mode, e.g. --set F0/31=1. It plays the V3 controller (vendor 8729, product 1100),
+// or with --v2 the V2 controller (vendor 4292, product 33941), on the address of the USBHID_DEVICE setting until it is killed or "quit" is typed; stopping it
 // is unplugging the device.
 using System;
 using System.Configuration;
@@ -14,15 +14,15 @@ namespace TouchDevice
     {
         public static Device Create(string[] args)
         {
-            Device device = new Device(8729, 1100);
+            Device device = Array.IndexOf(args, "--v2") >= 0 ? new Device(4292, 33941) : new Device(8729, 1100);
             double board = 4450, camBoard = double.NaN;
-            for (int i = 0; i + 1 < args.Length; i += 2)
+            for (int i = 0; i + 1 < args.Length; i++)
             {
-                if (args[i] == "--board") board = double.Parse(args[i + 1], CultureInfo.InvariantCulture);
-                else if (args[i] == "--cam-board") camBoard = double.Parse(args[i + 1], CultureInfo.InvariantCulture);
+                if (args[i] == "--board") board = double.Parse(args[++i], CultureInfo.InvariantCulture);
+                else if (args[i] == "--cam-board") camBoard = double.Parse(args[++i], CultureInfo.InvariantCulture);
                 else if (args[i] == "--set")
                 {
-                    string[] parts = args[i + 1].Split('/', '=');
+                    string[] parts = args[++i].Split('/', '=');
                     device[byte.Parse(parts[0], NumberStyles.HexNumber), byte.Parse(parts[1], NumberStyles.HexNumber)] =
                         double.Parse(parts[2], CultureInfo.InvariantCulture);
                 }
@@ -49,7 +49,7 @@ namespace TouchDevice
                 Address(), device.VendorId, device.ProductId, device[0xF0, 0x42]);
             string line;
             while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
-                Console.WriteLine("unknown command: " + line);
+                if (!device.Command(line)) Console.WriteLine("unknown command: " + line);
             if (line == null) System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
             device.Unplug();
         }
