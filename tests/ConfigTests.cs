@@ -1,0 +1,60 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using alneMex;
+using Xunit;
+
+namespace TouchTool.Tests
+{
+    public class ConfigTests
+    {
+        static Form Open(Type type)
+        {
+            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType() == type);
+        }
+
+        [Theory]
+        [InlineData("btnKeyboardConfig", typeof(frmKeyboardConfig), 1, 0x82)]
+        [InlineData("btnEasyConfig", typeof(frmEasyConfig), 4, 0x8C)]
+        public void ChangedSettingIsWrittenAndReplyShows(string button, Type type, int row, byte mode)
+        {
+            using (PluggedDevice plugged = new PluggedDevice("--board", "4450", "--set", "F0/" + mode.ToString("X2") + "=3"))
+            using (UiThread ui = new UiThread())
+            {
+                frmMain main = ui.OpenMainTool();
+                ui.Click(main, button);
+                ui.WaitFor(() => Open(type) != null);
+                DataGridView grid = ui.Run(() => (DataGridView)Open(type).Controls.Find("dataGridView1", true)[0]);
+                ui.WaitFor(() => (string)grid[1, row].Value == "3" && grid[1, row].Style.ForeColor == Color.Green);
+
+                ui.Run(() =>
+                {
+                    grid.CurrentCell = grid[1, row];
+                    grid.BeginEdit(true);
+                    grid.EditingControl.Text = "5";
+                    return grid.EndEdit();
+                });
+                ui.WaitFor(() => plugged.Device[0xF0, mode] == 5 && (string)grid[1, row].Value == "5" && grid[1, row].Style.ForeColor == Color.Green);
+
+                ui.Run(() => { Open(type).Close(); return 0; });
+                Assert.Null(type == typeof(frmEasyConfig) ? (object)main.hgEasyConfig : main.hgKeyboardConfig);
+            }
+        }
+
+        [Fact]
+        public void SystemCheckReplyShowsInDebugWindow()
+        {
+            using (new PluggedDevice("--board", "4000"))
+            using (UiThread ui = new UiThread())
+            {
+                frmMain main = ui.OpenMainTool();
+                ui.Click(main, "button2");
+                ui.WaitFor(() => UiThread.Find<frmDebug>() != null);
+                TextBox text = ui.Run(() => (TextBox)UiThread.Find<frmDebug>().Controls.Find("txtDebug", true)[0]);
+                ui.WaitFor(() => text.Text.Contains("EF/00: System check: main board 4000, 2 cameras\r\nLT camera board 4000\r\nRT camera board 4000\r\n"));
+                Assert.Single(ui.Run(() => text.Lines.Where(l => l.StartsWith("EF/00:")).ToArray()));
+            }
+        }
+    }
+}
