@@ -1,127 +1,16 @@
-using System;
-using System.Drawing;
-using System.Globalization;
-using System.Windows.Forms;
-
 namespace alneMex
 {
     /// <summary>
-    /// "Keyboard Config" window: the key settings of the main board (F0), under the Data Bank's names.
-    /// Each is read on open and shown when the device answers (green received, blue sent, red
-    /// edited); an edited value is written through hgComm as the Data Bank does. F5 writes the flash.
+    /// "Keyboard Config" window: the key settings of the main board.
     /// </summary>
-    public class frmKeyboardConfig : Form
+    public class frmKeyboardConfig : frmMainSettings
     {
-        private frmMain hgFrmMain;
-        private hgComm hgUSB;
-        private DataGridView dataGridView1;
-        private byte[] modes = { 0x81, 0x82, 0x83, 0x84, 0x85, 0x86, 0x87 };
-        private string[] names = { "Buzzer Key", "Buzzer Key Count", "Wheel Lock Key", "Wheel Lock Key Count", "Wheel On Off(2 Touch Mode)", "Calibration Key", "Calibration Key Count" };
-
-        private delegate void SetDataGridViewCallback(DataGridView tb, string str, int column, int row, Color c);
-        private void SetDataGridViewInvoke(DataGridView tb, string str, int column, int row, Color c)
-        {
-            try
-            {
-                if (tb.InvokeRequired == false)
-                {
-                    tb[column, row].Style.ForeColor = c;
-                    tb[column, row].Value = str;
-                }
-                else
-                {
-                    BeginInvoke(new SetDataGridViewCallback(SetDataGridViewInvoke), new object[] { tb, str, column, row, c });
-                }
-            }
-            catch (Exception)
-            {
-            }
-        }
-
         public frmKeyboardConfig(frmMain pParent)
+            : base(pParent, "frmKeyboardConfig", "Keyboard Config",
+                new byte[] { 0x81, 0x82, 0x83, 0x84, 0x85, 0x86, 0x87 },
+                new string[] { "Buzzer Key", "Buzzer Key Count", "Wheel Lock Key", "Wheel Lock Key Count", "Wheel On Off(2 Touch Mode)", "Calibration Key", "Calibration Key Count" })
         {
-            hgFrmMain = pParent;
-            hgUSB = hgFrmMain.hgUSB;
-            hgUSB.OnDataReceived += new DataReceivedEventHandler(IncommingDataHandler);
-            InitializeComponent();
-        }
-
-        private void InitializeComponent()
-        {
-            this.dataGridView1 = new DataGridView();
-            this.dataGridView1.Name = "dataGridView1";
-            this.dataGridView1.Dock = DockStyle.Fill;
-            this.dataGridView1.AllowUserToAddRows = false;
-            this.dataGridView1.RowHeadersVisible = false;
-            this.dataGridView1.Columns.Add("Setting", "Setting");
-            this.dataGridView1.Columns.Add("DataValue", "Data Value");
-            this.dataGridView1.Columns[0].ReadOnly = true;
-            for (int i = 0; i < modes.Length; i++) this.dataGridView1.Rows.Add(new object[] { names[i], "" });
-            this.dataGridView1.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-            this.dataGridView1.CellBeginEdit += new DataGridViewCellCancelEventHandler(this.dataGridView1_CellBeginEdit);
-            this.dataGridView1.CellEndEdit += new DataGridViewCellEventHandler(this.dataGridView1_CellEndEdit);
-            this.ClientSize = new Size(360, 200);
-            this.Controls.Add(this.dataGridView1);
-            this.KeyPreview = true;
-            this.Name = "frmKeyboardConfig";
-            this.Text = "Keyboard Config";
-            this.Load += new EventHandler(this.frmKeyboardConfig_Load);
-            this.KeyUp += new KeyEventHandler(this.frmKeyboardConfig_KeyUp);
-            this.FormClosed += new FormClosedEventHandler(this.frmKeyboardConfig_FormClosed);
-        }
-
-        private void frmKeyboardConfig_Load(object sender, EventArgs e)
-        {
-            foreach (byte mode in modes) hgUSB.SendRequest(0xF0, mode);
-        }
-
-        private void dataGridView1_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
-        {
-            dataGridView1[e.ColumnIndex, e.RowIndex].Style.ForeColor = Color.Red;
-        }
-
-        /// <summary>
-        /// Text that does not parse is left in the cell, red, and nothing is sent.
-        /// </summary>
-        private void dataGridView1_CellEndEdit(object sender, DataGridViewCellEventArgs e)
-        {
-            double user_data;
-            if (e.ColumnIndex == 1 && Double.TryParse(Convert.ToString(dataGridView1[1, e.RowIndex].Value), NumberStyles.Number, null, out user_data))
-            {
-                hgData hgDataValue = hgUSB.FindData(0xF0, modes[e.RowIndex]);
-                hgDataValue.SetDataUser(user_data);
-            }
-        }
-
-        private void IncommingDataHandler(object sender, hgData e)
-        {
-            int i = Array.IndexOf(modes, e.Mode);
-            if (e.Module != 0xF0 || i < 0) return;
-            Color Colorvalue = Color.Red;
-            if (e.Status == DataStatusType.Received) Colorvalue = Color.Green;
-            else if (e.Status == DataStatusType.RequestSent) Colorvalue = Color.Blue;
-            SetDataGridViewInvoke(dataGridView1, e.Data.ToString(), 1, i, Colorvalue);
-        }
-
-        private void frmKeyboardConfig_KeyUp(object sender, KeyEventArgs e)
-        {
-            try
-            {
-                if (e.KeyCode == Keys.F5)
-                {
-                    hgData hgDataValue = hgUSB.FindData(0xE0, 0x12);
-                    hgDataValue.SetDataUser(0);
-                }
-            }
-            catch (Exception)
-            {
-            }
-        }
-
-        private void frmKeyboardConfig_FormClosed(object sender, FormClosedEventArgs e)
-        {
-            hgUSB.OnDataReceived -= new DataReceivedEventHandler(IncommingDataHandler);
-            hgFrmMain.hgKeyboardConfig = null;
+            FormClosed += delegate { hgFrmMain.hgKeyboardConfig = null; };
         }
     }
 }
