@@ -459,6 +459,7 @@ namespace alneMex
                 this.DialogResult = DialogResult.Abort;
                 timer1.Enabled = false;
                 this.Close();
+                return;
             }
 
             lblAuto.Enabled = true;
@@ -723,7 +724,7 @@ namespace alneMex
             {
                 case 0:
                     dir_x = Math.Tan(ToRadian(Angle_LT + MidBasisShiftAngle_LT));
-                    dir_y = Math.Tan(ToRadian(90 - Angle_RT + MidBasisShiftAngle_RT));
+                    dir_y = Math.Tan(ToRadian(90 - (Angle_RT + MidBasisShiftAngle_RT)));
                     // Intersection of the LT ray, y = x*dir_x from the top-left corner, and the RT
                     // ray, y = (1 - x)*dir_y from the top-right corner, in a space whose width is
                     // 1. Example: a 1600x900 screen touched at its centre gives both tangents
@@ -735,13 +736,13 @@ namespace alneMex
 
                 case 1:
                     dir_x = Math.Tan(ToRadian(Angle_RB + MidBasisShiftAngle_RB));
-                    dir_y = Math.Tan(ToRadian(90 - Angle_RT + MidBasisShiftAngle_RT));
+                    dir_y = Math.Tan(ToRadian(90 - (Angle_RT + MidBasisShiftAngle_RT)));
                     touch_y = v_height / (dir_x / dir_y + 1);
                     touch_x = (-1) * ((v_height - touch_y) / dir_x - v_width);
                     break;
 
                 case 2:
-                    dir_x = Math.Tan(ToRadian(90 - Angle_LB + MidBasisShiftAngle_LB));
+                    dir_x = Math.Tan(ToRadian(90 - (Angle_LB + MidBasisShiftAngle_LB)));
                     dir_y = Math.Tan(ToRadian(Angle_RB + MidBasisShiftAngle_RB));
                     touch_x = v_width / (dir_x / dir_y + 1);
                     touch_y = (-1) * (touch_x * dir_x - v_height);
@@ -749,7 +750,7 @@ namespace alneMex
 
                 case 3:
                     dir_x = Math.Tan(ToRadian(Angle_LT + MidBasisShiftAngle_LT));
-                    dir_y = Math.Tan(ToRadian(90 - Angle_LB + MidBasisShiftAngle_LB));
+                    dir_y = Math.Tan(ToRadian(90 - (Angle_LB + MidBasisShiftAngle_LB)));
                     touch_y = v_height / (dir_y / dir_x + 1);
                     touch_x = touch_y / dir_x;
                     break;
@@ -1730,6 +1731,7 @@ namespace alneMex
             ff.SetDataUser(0);
             ff = hgUSB.FindData(232, 65);
             ff.SetDataUser(0);
+            hgUSB.OnDataReceived -= new DataReceivedEventHandler(IncommingDataHandler);
         }
 
         /// <summary>
