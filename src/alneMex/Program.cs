@@ -11,8 +11,9 @@ namespace alneMex
         [STAThread]
         static void Main()
         {
+            // Compatible (GDI+) text rendering stays on: under Mono the other one leaves auto-sized
+            // bordered labels blank.
             Application.EnableVisualStyles();
-            Application.SetCompatibleTextRenderingDefault(false);
             Application.Run(new frmVersionChecker());
         }
     }
