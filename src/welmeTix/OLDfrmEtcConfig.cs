@@ -543,9 +543,6 @@ namespace welmeTix
             this.RequestData(0xaf);
         }
 
-        /// <summary>
-        /// This toggle only updates the cached flag and its text box.
-        /// </summary>
         private void btnWheel_Click(object sender, EventArgs e)
         {
             this.mWheel = !this.mWheel;
@@ -554,7 +551,7 @@ namespace welmeTix
             else
                 txtWheel.Text = "OFF";
             txtWheel.ForeColor = Color.Blue;
-            
+            this.SendDataBoolean(136, this.mWheel);
         }
 
         private void btnScreenCenterX_Click(object sender, EventArgs e)
