@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using welmeTix;
@@ -9,6 +10,113 @@ namespace TouchTool.Tests
     public class V2Tests
     {
         static string Text(Form form, string name) { return form.Controls.Find(name, true)[0].Text; }
+
+        static double Number(Form form, string name)
+        {
+            double v;
+            return double.TryParse(Text(form, name), out v) ? v : double.NaN;
+        }
+
+        /// <summary>Starts the loader as Program.Main does and returns the V2 tool it opens for the plugged-in V2 stand-in.</summary>
+        static OLDfrmMain OpenV2(UiThread ui)
+        {
+            alneMex.frmVersionChecker loader = ui.Run(() => new alneMex.frmVersionChecker());
+            ui.Post(loader.Show);
+            ui.WaitFor(() => UiThread.Find<OLDfrmMain>() != null && Text(UiThread.Find<OLDfrmMain>(), "label1") == "Connected");
+            return ui.Run(UiThread.Find<OLDfrmMain>);
+        }
+
+        static T Open<T>(UiThread ui, Form main, string button) where T : Form
+        {
+            ui.Click(main, button);
+            ui.WaitFor(() => UiThread.Find<T>() != null && UiThread.Find<T>().Visible);
+            return ui.Run(UiThread.Find<T>);
+        }
+
+        static void Set(UiThread ui, Form form, string values)
+        {
+            foreach (string pair in values.Split(' '))
+            {
+                string[] kv = pair.Split('=');
+                ui.Run(() => form.Controls.Find("txt" + kv[0], true)[0].Text = kv[1]);
+            }
+        }
+
+        [Fact]
+        public void DistortionReadsSendsAndComputesAnglesAndPosition()
+        {
+            using (PluggedDevice device = new PluggedDevice("--v2"))
+            using (UiThread ui = new UiThread())
+            {
+                device.Device.Command("touch 300 700");
+                OLDfrmMain main = OpenV2(ui);
+                OLDfrmDistortion2 distortion = Open<OLDfrmDistortion2>(ui, main, "btnDistortion");
+                ui.WaitFor(() => Text(distortion, "txtLP1") == "300" && Text(distortion, "txtRP1") == "700");
+
+                Set(ui, distortion, "LMa=0.5");
+                ui.Click(distortion, "btnLMa");
+                Set(ui, distortion, "LMa=");
+                ui.Click(distortion, "btnRead");
+                ui.WaitFor(() => Text(distortion, "txtLMa") == "0.5");
+
+                // Known pixels: left 300 and right 700 around centre 500 with linear coefficients give
+                // 22.5 and 67.5 degrees; tan 22.5 x tan 67.5 = 1, so X = 900 / 2 + 50 and Y = 450 tan 22.5.
+                foreach (string s in new[] { "L", "R" })
+                    Set(ui, distortion, string.Format("{0}CnPixel=500 {0}Mk=100 {0}Pk=900 {0}Ma=0 {0}Mb=0 {0}Mc=1 {0}Pa=0 {0}Pb=0 {0}Pc=1 {0}ShiftAngle=0", s));
+                Set(ui, distortion, "HSize=1000 LSpace=50 RSpace=50 TSpace=0 LEDFocusDistance=0 Target=1000");
+                ui.WaitFor(() => Math.Abs(Number(distortion, "txtLComputerAngle") - 22.5) < 1e-9
+                    && Math.Abs(Number(distortion, "txtRComputerAngle6") - 67.5) < 1e-9
+                    && Math.Abs(Number(distortion, "txtX_Length_Shift_Computer") - 500) < 1e-9
+                    && Math.Abs(Number(distortion, "txtY_Length_Shift_Computer") - 450 * Math.Tan(Math.PI / 8)) < 1e-9);
+
+                OLDfrmDistortionGraph graph = Open<OLDfrmDistortionGraph>(ui, distortion, "btnLGraph6");
+                Assert.NotNull(ui.Run(() => ((PictureBox)graph.Controls[0]).Image));
+            }
+        }
+
+        [Fact]
+        public void AutoDataSweepSamplesEachPositionUntilNinetyDegrees()
+        {
+            using (PluggedDevice device = new PluggedDevice("--v2"))
+            using (UiThread ui = new UiThread())
+            {
+                device.Device.Command("touch 300 700");
+                OLDfrmMain main = OpenV2(ui);
+                OLDfrmDistortion2 distortion = Open<OLDfrmDistortion2>(ui, main, "btnDistortion");
+                ui.WaitFor(() => Text(distortion, "txtLP1") == "300");
+                Set(ui, distortion, "Sampling=2 Interval=0 MMInc=60");
+                DataGridView grid = ui.Run(() => (DataGridView)distortion.Controls.Find("dataGridView1", true)[0]);
+                ui.Click(distortion, "btnLAutoData");
+                ui.WaitFor(() => Text(distortion, "txtMM") == "60" && UiThread.Find<OLDfrmCameraView>() != null);
+                Assert.Equal(2, ui.Run(() => grid.Rows.Count - (grid.AllowUserToAddRows ? 1 : 0)));
+
+                device.Device.Command("touch 320 700");
+                ui.WaitFor(() => Text(distortion, "txtMM") == "0");
+                string[][] rows = ui.Run(() => grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
+                    .Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => c.Value.ToString()).ToArray()).ToArray());
+                Assert.Equal(new[] { "Left|0|300|0", "Left|0|300|0", "Left|60|320|0", "Left|60|320|0" }, rows.Select(r => string.Join("|", r)));
+            }
+        }
+
+        [Fact]
+        public void CameraViewDrawsBothCamerasAndZooms()
+        {
+            using (PluggedDevice device = new PluggedDevice("--v2"))
+            using (UiThread ui = new UiThread())
+            {
+                OLDfrmMain main = OpenV2(ui);
+                OLDfrmCameraView view = Open<OLDfrmCameraView>(ui, main, "btnCameraView");
+                PictureBox picture = ui.Run(() => (PictureBox)view.Controls.Find("pictureBox1", true)[0]);
+                // The stand-in's touch at 400 (left) and 600 (right) darkens the raw curves to 60.
+                ui.WaitFor(() => picture.Image != null && ((Bitmap)picture.Image).GetPixel(400, 195).ToArgb() == Color.Red.ToArgb()
+                    && ((Bitmap)picture.Image).GetPixel(600, 195).ToArgb() == Color.Blue.ToArgb());
+
+                OLDfrmBigGraph big = Open<OLDfrmBigGraph>(ui, view, "btnZoom");
+                ui.WaitFor(() => view.GraphBigMap != null && view.GraphBigMap.Width == 2048);
+                ui.Run(() => { big.Close(); return 0; });
+                Assert.Null(view.pFrmBigGraph);
+            }
+        }
 
         [Fact]
         public void EtcConfigValueRoundTripsThroughV2Device()

@@ -118,15 +118,6 @@ namespace welmeTix
 
         public void DrawGraph()
         {
-            // These flags are reset on every call, so only the two raw profiles are drawn,
-            // whatever the caller set.
-            LCamera = true;
-            RCamera = true;
-            LCameraCt = false;
-            RCameraCt = false;
-            LCameraFd = false;
-            RCameraFd = false;
-
             // Drawing on a copy keeps GridMap free of curves for the next redraw.
             GraphMap = (Bitmap)GridMap.Clone();
             Graphics graph = Graphics.FromImage(GraphMap);

@@ -256,7 +256,7 @@ namespace welmeTix
                 // Same calculation as the left block, using the right camera's fields.
                 // EDFocusDistance and Target come from the same boxes as the left block.
                 double mMa = Double.Parse(txtRMa.Text, NumberStyles.Number);
-                double mMb = Double.Parse(alneMex.Text, NumberStyles.Number);
+                double mMb = Double.Parse(txtRMb.Text, NumberStyles.Number);
                 double mMc = Double.Parse(txtRMc.Text, NumberStyles.Number);
                 double mPa = Double.Parse(txtRPa.Text, NumberStyles.Number);
                 double mPb = Double.Parse(txtRPb.Text, NumberStyles.Number);
