@@ -464,6 +464,14 @@ namespace welmeTix
             graph.Show();
         }
 
+        private void OLDfrmDistortion2_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if (pFrmLeftGraph != null) pFrmLeftGraph.Close();
+            if (pFrmRightGraph != null) pFrmRightGraph.Close();
+            if (pFrmLeftGraph6 != null) pFrmLeftGraph6.Close();
+            if (pFrmRightGraph6 != null) pFrmRightGraph6.Close();
+        }
+
         private int col, row;
 
         private TextBox AddParam(string name, EventHandler click, string text)
@@ -637,6 +645,7 @@ namespace welmeTix
             this.Name = "OLDfrmDistortion2";
             this.Text = "Distortion";
             this.Load += new EventHandler(this.frmDistortion2_Load);
+            this.FormClosed += new FormClosedEventHandler(this.OLDfrmDistortion2_FormClosed);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
             this.ResumeLayout(false);
         }
