@@ -88,11 +88,14 @@ namespace TouchDevice
             commands = behaviours.OfType<IConsoleCommand>().ToList();
         }
 
-        /// <summary>Hands a typed line to the behaviours; false when none took it.</summary>
+        /// <summary>
+        /// Hands a typed line to every behaviour (a touch, say, concerns each job that is
+        /// running); false when none took it.
+        /// </summary>
         public bool Command(string line)
         {
             string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-            return words.Length > 0 && commands.Any(c => c.Command(this, words));
+            return words.Length > 0 && commands.Count(c => c.Command(this, words)) > 0;
         }
 
         public double this[byte module, byte mode]
