@@ -272,38 +272,10 @@ namespace alneMex
             this.GreenPen = new Pen(Color.Green);
 
             // Draw Grid
-            g = Graphics.FromImage(GridMap);
-            g.Clear(Color.White);
-            g.DrawRectangle(GridPen, 0, 0, 1429, 255);
-
             this.GridPen_Min = new Pen(Color.Green);
             this.GridPen_Max = new Pen(Color.Green);
-
-            Font font = new Font(FontFamily.GenericSansSerif, 9, FontStyle.Regular);
-            g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SingleBitPerPixel;
-
-            // writing numbers for x axis
-            for (int i = 100; i < 1401; i += 100)
-            {
-                float pos = i - 10;
-                g.DrawString(i.ToString(), font, Brushes.Black,  pos, 240);
-            }
-
-            // Vertical grid lines fall every 50 samples, at x = 49, 99, ..., 1429.
-            for (int i = 49; i <= 1429; i += 50)
-            {
-                g.DrawLine(GridPen, i, 0, i, 255);
-            }
-            // Horizontal lines at y 205, 155, 105, 55 and 5. Because the curves plot 255 - value,
-            // these are the values 50, 100, 150, 200 and 250.
-            for (int i = 205; i >= 0; i -= 50)
-            {
-                g.DrawLine(GridPen, 0, i, 1429, i);
-            }
-
-            // draw lines for min and max
-            g.DrawLine(GridPen_Min, 0, 225, 1429, 225);
-            g.DrawLine(GridPen_Min, 0, 40, 1429, 40);
+            g = Graphics.FromImage(GridMap);
+            DrawGrid(g, GridPen, GridPen_Min);
 
             g.Dispose();
 
@@ -331,6 +303,42 @@ namespace alneMex
                 this.Width = Screen.PrimaryScreen.Bounds.Width - this.Location.X - 50;     //50 is just in case
             }
 
+        }
+
+        /// <summary>
+        /// Draws the empty 1430 x 256 graph: frame, x-axis numbers, grid lines and the two green
+        /// level lines. frmCameraViewGraph draws saved curves on the same grid.
+        /// </summary>
+        internal static void DrawGrid(Graphics g, Pen GridPen, Pen GridPen_Min)
+        {
+            g.Clear(Color.White);
+            g.DrawRectangle(GridPen, 0, 0, 1429, 255);
+
+            Font font = new Font(FontFamily.GenericSansSerif, 9, FontStyle.Regular);
+            g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SingleBitPerPixel;
+
+            // writing numbers for x axis
+            for (int i = 100; i < 1401; i += 100)
+            {
+                float pos = i - 10;
+                g.DrawString(i.ToString(), font, Brushes.Black,  pos, 240);
+            }
+
+            // Vertical grid lines fall every 50 samples, at x = 49, 99, ..., 1429.
+            for (int i = 49; i <= 1429; i += 50)
+            {
+                g.DrawLine(GridPen, i, 0, i, 255);
+            }
+            // Horizontal lines at y 205, 155, 105, 55 and 5. Because the curves plot 255 - value,
+            // these are the values 50, 100, 150, 200 and 250.
+            for (int i = 205; i >= 0; i -= 50)
+            {
+                g.DrawLine(GridPen, 0, i, 1429, i);
+            }
+
+            // draw lines for min and max
+            g.DrawLine(GridPen_Min, 0, 225, 1429, 225);
+            g.DrawLine(GridPen_Min, 0, 40, 1429, 40);
         }
 
         /// <summary>

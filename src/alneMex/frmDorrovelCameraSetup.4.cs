@@ -489,9 +489,7 @@ namespace alneMex
 
         private void btnLBMax_Click(object sender, EventArgs e)
         {
-            // This handler alone uses 1024, so its upward scan covers 512..1022 instead of
-            // 715..1428.
-            ushort nTotalPixel = 1024;
+            ushort nTotalPixel = 1430;
             hgData tmpDF = hgUSB.FindData(232, 0x20);
             hgData tmpCT = hgUSB.FindData(232, 0x21);
             hgData tmpMax = hgUSB.FindData(0xF8, 0x51);
@@ -1129,15 +1127,15 @@ namespace alneMex
                         hgData tmpCam2_OnTime = hgUSB.FindData(247, 160);
                         hgData tmpCam3_OnTime = hgUSB.FindData(248, 160);
 
-                        hgData tmpCam0_Exposure = hgUSB.FindData(245, 0x93);
-                        hgData tmpCam1_Exposure = hgUSB.FindData(246, 0x93);
-                        hgData tmpCam2_Exposure = hgUSB.FindData(247, 0x93);
-                        hgData tmpCam3_Exposure = hgUSB.FindData(248, 0x93);
+                        hgData tmpCam0_Exposure = hgUSB.FindData(245, 0x92);
+                        hgData tmpCam1_Exposure = hgUSB.FindData(246, 0x92);
+                        hgData tmpCam2_Exposure = hgUSB.FindData(247, 0x92);
+                        hgData tmpCam3_Exposure = hgUSB.FindData(248, 0x92);
 
-                        hgData tmpCam0_Gain = hgUSB.FindData(245, 0x92);
-                        hgData tmpCam1_Gain = hgUSB.FindData(246, 0x92);
-                        hgData tmpCam2_Gain = hgUSB.FindData(247, 0x92);
-                        hgData tmpCam3_Gain = hgUSB.FindData(248, 0x92);
+                        hgData tmpCam0_Gain = hgUSB.FindData(245, 0x93);
+                        hgData tmpCam1_Gain = hgUSB.FindData(246, 0x93);
+                        hgData tmpCam2_Gain = hgUSB.FindData(247, 0x93);
+                        hgData tmpCam3_Gain = hgUSB.FindData(248, 0x93);
 
                         using (System.IO.StreamWriter outputFile = new System.IO.StreamWriter(sSaveFileName))
                         {

@@ -507,7 +507,8 @@ namespace alneMex
             	 	}
                 timer1.Enabled = false;
 
-                if (hgFrmMain.hgFrmDorrovelCameraSetup != null)
+                // frmCameraGraphMinMax is this same form, tracked by frmMain under its own field.
+                if ((this is frmCameraGraphMinMax ? hgFrmMain.hgFrmCameraGraphMinMax : hgFrmMain.hgFrmDorrovelCameraSetup) != null)
                 {
                     // Clearing all four camera flags before RequestCameraImage makes it send a
                     // stop (0) to every camera module.
@@ -523,7 +524,8 @@ namespace alneMex
                     hgUSB.OnDataReceived -= new alneMex.DataReceivedEventHandler(IncommingDataHandler);
                     hgUSB.OnDataStartStop -= new alneMex.DataStartStopEventHandler(IncommingStartStopHandler);
                     // Clearing this reference makes a second FormClosing skip the cleanup above.
-                    hgFrmMain.hgFrmDorrovelCameraSetup = null;
+                    if (this is frmCameraGraphMinMax) hgFrmMain.hgFrmCameraGraphMinMax = null;
+                    else hgFrmMain.hgFrmDorrovelCameraSetup = null;
                 }
             }
             catch (Exception) { }
@@ -678,7 +680,7 @@ namespace alneMex
         {
         	// Each selected camera flag gets its own write, in the order LT, RT, RB, LB. If more
         	// than one flag is set, the value written last stays. The values written are 1 for LT,
-        	// 1 for RT, 3 for RB and 4 for LB.
+        	// 2 for RT, 3 for RB and 4 for LB.
         	if (bLT && rbWaveModeCross.Checked == true)
             {
 				// When Cross_data is nonzero, 0 is written before the new value, so the item is
@@ -703,12 +705,12 @@ namespace alneMex
                     hgData hgD = hgUSB.FindData(240, 120);
                     hgD.SetDataUser(0);
                     hgD = hgUSB.FindData(240, 120);
-                    hgD.SetDataUser(1);
+                    hgD.SetDataUser(2);
                 }
                 else
                 {
                     hgData hgD = hgUSB.FindData(240, 120);
-                    hgD.SetDataUser(1);
+                    hgD.SetDataUser(2);
                 }
             }
 			if (bRB && rbWaveModeCross.Checked == true)
