@@ -26,13 +26,13 @@ namespace alneMex
         {
             pictureBox1 = new PictureBox();
             pictureBox1.Location = new Point(10, 10);
-            pictureBox1.Size = new Size(1295, 256);
+            pictureBox1.Size = new Size(1230, 256);
             pictureBox1.SizeMode = PictureBoxSizeMode.StretchImage;
             label1 = new Label();
             label1.Location = new Point(10, 272);
-            label1.Size = new Size(1295, 20);
+            label1.Size = new Size(1230, 20);
             AutoScroll = true;
-            ClientSize = new Size(1315, 300);
+            ClientSize = new Size(1250, 300);
             Controls.Add(pictureBox1);
             Controls.Add(label1);
             Name = "frmCameraViewGraph";

@@ -1584,6 +1584,7 @@ namespace alneMex
             this.Controls.Add(this.label12);
             this.Controls.Add(this.btnLeftBottom);
             this.Icon = ((global::System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.KeyPreview = true;
             this.Name = "frmDorrovelCameraSetup";
             this.RightToLeft = global::System.Windows.Forms.RightToLeft.No;
             this.Text = "Camera Waveform";
