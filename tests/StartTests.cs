@@ -43,6 +43,7 @@ namespace TouchTool.Tests
                 device = new PluggedDevice("--board", board);
                 ui.WaitFor(() => MainWindow() != null && MainWindow().Visible);
                 device.Dispose();
+                ui.WaitFor(() => MainWindow() == null);
             }
         }
     }
