@@ -110,8 +110,8 @@ namespace alneMex
             m_LastCmdBlock[13] = Data[6];       // Data
             m_LastCmdBlock[14] = Data[7];       // Data
 
-            // At 14 or less, only the eight fixed Data bytes are kept.
-            if (DataTotalSize > 14)             // Copy remaining Data if any
+            // At 8 or less, only the eight fixed Data bytes are kept.
+            if (DataTotalSize > 8)              // Copy remaining Data if any
             {
                 // Data from index 8 onward goes to offset 15, so DataTotalSize minus 8 bytes are
                 // copied. With DataTotalSize 20, 12 bytes are copied from Data[8..19] into blocks

@@ -1162,7 +1162,7 @@ namespace alneMex {
                             m_FwBuffer = new byte[m_FwFileLength];
                             Buffer.BlockCopy(buffer, (int) pos + 16, m_FwBuffer, 0, m_FwFileLength);
                             var FwCRC = crc.calc_crc16(m_FwBuffer, m_FwFileLength);
-                            // A CRC mismatch leaves bResult false, so both buffers are dropped
+                            // A CRC mismatch leaves bResult false, so both images are dropped
                             // below and the upgrade does not start.
                             if (m_FwCRC != FwCRC) {
                                 szErrorString = string.Format("Firmware CRC Mismatch, Content CRC=0x{0:X4}, Calculated CRC=0x{1:X4}", m_FwCRC, FwCRC);
@@ -1207,6 +1207,7 @@ namespace alneMex {
                     if (!bResult) {
                         m_BootBuffer = null;
                         m_FwBuffer = null;
+                        m_BootFileLength = m_FwFileLength = 0;
                         SetTextInvoke(txtHistory, "Invalid Firmware File, Aborted." + Environment.NewLine + txtHistory.Text, Color.Navy);
                     } else {
                         // The folder is remembered only for a usable image, so the next dialog
@@ -1232,6 +1233,7 @@ namespace alneMex {
                 }
                 m_BootBuffer = null;
                 m_FwBuffer = null;
+                m_BootFileLength = m_FwFileLength = 0;
                 SetTextInvoke(txtHistory, "Invalid Firmware File, Aborted." + Environment.NewLine + txtHistory.Text, Color.Navy);
                 MessageBox.Show("Valid example name is \"2S4RC_4410_0x01020304.MCU\" or \"2S4RC_0x01020304.MCU\" ",
                     "Invalid Firmware File", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -1540,6 +1542,9 @@ namespace alneMex {
                         }
                         break;
                 }
+            } else if (e.Status == DataStatusType.ReadFromFile) {
+                // Values read back from the backup file refill their grid rows for the restore.
+                SetDataField(e);
             }
             LastReceivedTime = DateTime.Now;
         }

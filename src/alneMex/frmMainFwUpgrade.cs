@@ -240,10 +240,10 @@ namespace alneMex
             m_LastCmdBlock[13] = Data[6];
             m_LastCmdBlock[14] = Data[7];
 
-            // Above 14, the remaining DataTotalSize - 8 bytes follow from Data[8]. A full data
+            // Above 8, the remaining DataTotalSize - 8 bytes follow from Data[8]. A full data
             // frame of 58 copies 50 bytes into [15..64], which fills the block exactly. A larger
             // size would make BlockCopy throw.
-            if (DataTotalSize > 14)
+            if (DataTotalSize > 8)
             {
                 Buffer.BlockCopy(Data, 8, m_LastCmdBlock, 15, DataTotalSize - 8);
             }
@@ -768,7 +768,7 @@ namespace alneMex
                             m_FwBuffer = new byte[m_FwFileLength];
                             System.Buffer.BlockCopy(Buffer, ((int)iOffset + 16), m_FwBuffer, 0, m_FwFileLength);
                             CRC16Value = CC.calc_crc16(m_FwBuffer, m_FwFileLength);
-                            // On a mismatch bLoadChk stays false, and both buffers are cleared
+                            // On a mismatch bLoadChk stays false, and both images are cleared
                             // below.
                             if (m_FwCRC != CRC16Value)
                             {
@@ -829,6 +829,7 @@ namespace alneMex
                     {
                         m_BootBuffer = null;
                         m_FwBuffer = null;
+                        m_BootFileLength = m_FwFileLength = 0;
                         SetTextInvoke(txtHistory, "Invalid Firmware File, Aborted." + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                     }
                     else
@@ -857,6 +858,7 @@ namespace alneMex
                 // headers, a section length outside the file, or a file that cannot be opened.
                 m_BootBuffer = null;
                 m_FwBuffer = null;
+                m_BootFileLength = m_FwFileLength = 0;
                 SetTextInvoke(txtHistory, "Invalid Firmware File, Aborted." + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                 MessageBox.Show("Valid example name is \"2S4RM_4410_0x01020304.MCM\" or \"2S4RM_0x01020304.MCM\" ", "Invalid Firmware File", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
@@ -977,6 +979,7 @@ namespace alneMex
                 {
                     m_BootBuffer = null;
                     m_FwBuffer = null;
+                    m_BootFileLength = m_FwFileLength = 0;
                     SetTextInvoke(txtHistory, "Invalid Firmware File, Aborted." + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                 }
 
@@ -996,6 +999,7 @@ namespace alneMex
             catch (Exception) { }
             m_BootBuffer = null;
             m_FwBuffer = null;
+            m_BootFileLength = m_FwFileLength = 0;
             SetTextInvoke(txtHistory, "Invalid Firmware File, Aborted." + System.Environment.NewLine + txtHistory.Text, Color.Navy);
             MessageBox.Show("Valid example name is \"2S4RC_4410_0x01020304.MCM\" or \"2S4RC_0x01020304.MCM\" ", "Invalid Firmware File", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             return false;
@@ -1236,11 +1240,14 @@ namespace alneMex
                             default:
                                 break;
                         }
-                        // Only replies from module 0xF0 reach the grid. Other modules update only
-                        // the LastReceived fields.
-                        SetDataField(e);
                         break;
                 }
+            }
+            // Every received reply, and every value read back from the backup file, reaches the
+            // grid row of its module and mode.
+            if (e.Status == DataStatusType.Received || e.Status == DataStatusType.ReadFromFile)
+            {
+                SetDataField(e);
             }
             LastReceivedTime = System.DateTime.Now;
         }
@@ -1709,7 +1716,8 @@ namespace alneMex
                         // Unlike the firmware path, the END command here does not enter the wait
                         // sub-state. m_iState goes straight to 0 and the step advances in the same
                         // tick, so no resend or timeout covers it. A later reply to 0x94 only
-                        // changes m_iState, which steps 6 to 8 do not read.
+                        // changes m_iState, which steps 6 to 8 do not read. The version flag is
+                        // cleared, so step 6 waits for a fresh version reply after the reset.
                         case 5:
                             {
                                 SetTextInvoke(txtHistory, "Controller : Download End" + System.Environment.NewLine + txtHistory.Text, Color.Navy);
@@ -1734,6 +1742,7 @@ namespace alneMex
                                 WaitCount = 0;
 
                                 ChangeState(0);
+                                MainModuleVersionReceived = false;
 
                                 ChangeMenuColor((cbCamParameterBackup.Checked == true) ? 6 : 8);
                             }

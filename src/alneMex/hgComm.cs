@@ -216,10 +216,9 @@ namespace alneMex
                 SendData[12] = Data[5];
                 SendData[13] = Data[6];
                 SendData[14] = Data[7];
-                // Bytes beyond the first 8 are copied only when the total exceeds 14, starting
-                // after the 8 already placed. Data must hold at least 8 bytes and at least
-                // DataTotalSize bytes when the total exceeds 14.
-                if (DataTotalSize > 14) Buffer.BlockCopy(Data, 8, SendData, 15, DataTotalSize - 8);
+                // Bytes beyond the first 8 are copied when the total exceeds 8, starting after the
+                // 8 already placed. Data must hold at least 8 bytes and at least DataTotalSize bytes.
+                if (DataTotalSize > 8) Buffer.BlockCopy(Data, 8, SendData, 15, DataTotalSize - 8);
 
                 if (usb != null && usb.SpecifiedDevice != null)
                 {
