@@ -1,0 +1,248 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using alneMex;
+using Xunit;
+
+namespace TouchTool.Tests
+{
+    public class FirmwareUpgradeTests
+    {
+        const uint OldVersion = 0x01000010, NewVersion = 0x01000020;
+        static readonly string ResumeFile = Application.UserAppDataPath + "\\tmpFwUpgradeMain.bak";
+
+        /// <summary>A firmware image of this length; its first four bytes carry the version.</summary>
+        static byte[] Image(int length, uint version)
+        {
+            byte[] image = new byte[length];
+            for (int i = 0; i < length; i++) image[i] = (byte)(i * 7 + 3);
+            BitConverter.GetBytes(version).CopyTo(image, 0);
+            return image;
+        }
+
+        /// <summary>A file block: "APP"+type or "BOOT", Int32 length at 6, CRC16 at 14, then the payload.</summary>
+        static byte[] Block(string tag, byte[] payload, ushort? crc = null)
+        {
+            byte[] block = new byte[16 + payload.Length];
+            for (int i = 0; i < tag.Length; i++) block[i] = (byte)tag[i];
+            BitConverter.GetBytes(payload.Length).CopyTo(block, 6);
+            BitConverter.GetBytes(crc ?? new CRC16().calc_crc16(payload, payload.Length)).CopyTo(block, 14);
+            payload.CopyTo(block, 16);
+            return block;
+        }
+
+        static string WriteFile(string name, params byte[][] blocks)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "fwtest");
+            Directory.CreateDirectory(dir);
+            string path = Path.Combine(dir, name);
+            File.WriteAllBytes(path, blocks.SelectMany(b => b).ToArray());
+            return path;
+        }
+
+        /// <summary>Picks the file in the open-file dialog as the user would.</summary>
+        static void ChooseFile(UiThread ui, string path)
+        {
+            ui.WaitFor(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "DialogForm"));
+            ui.Run(() =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().First(f => f.GetType().Name == "DialogForm");
+                dialog.Controls.OfType<ComboBox>().First(c => c.Text.StartsWith("*.")).Text = path;
+                dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                return 0;
+            });
+        }
+
+        /// <summary>Waits for a message box, closes it and returns its caption and text.</summary>
+        static string CloseMessageBox(UiThread ui)
+        {
+            ui.WaitFor(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm"));
+            return ui.Run(() =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().First(f => f.GetType().Name == "MessageBoxForm");
+                string text = box.Text + ": " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                box.Close();
+                return text;
+            });
+        }
+
+        static T OpenForm<T>(UiThread ui, frmMain main, string button) where T : Form
+        {
+            ui.WaitFor(() => main.Controls.Find(button, true)[0].Visible);
+            ui.Click(main, button);
+            ui.WaitFor(() => UiThread.Find<T>() != null && UiThread.Find<T>().Visible);
+            return ui.Run(UiThread.Find<T>);
+        }
+
+        static string Text(UiThread ui, Form form, string name) { return ui.Run(() => form.Controls.Find(name, true)[0].Text); }
+
+        /// <summary>The image the stand-in received in the DATA frames of this module and mode.</summary>
+        static byte[] Sent(TouchDevice.Device device, byte module, byte mode)
+        {
+            lock (device.Received)
+                return device.Received.Where(r => r[1] == module && r[2] == mode)
+                    .SelectMany(r => r.Skip(9).Take(BitConverter.ToUInt16(r, 4) - 2)).ToArray();
+        }
+
+        static bool Written(TouchDevice.Device device, byte module, byte mode, double value)
+        {
+            lock (device.Received)
+                return device.Received.Any(r => r[1] == module && r[2] == mode && r[3] == 1 && BitConverter.ToDouble(r, 7) == value);
+        }
+
+        static bool Got(TouchDevice.Device device, byte module, byte mode)
+        {
+            lock (device.Received) return device.Received.Any(r => r[1] == module && r[2] == mode);
+        }
+
+        [Fact]
+        public void Crc16OfKnownVector()
+        {
+            byte[] check = System.Text.Encoding.ASCII.GetBytes("123456789");
+            Assert.Equal(0x29B1, new CRC16().calc_crc16(check, check.Length));
+        }
+
+        [Fact]
+        public void CamUpgradeBacksUpFlashesEachCameraAndRestores()
+        {
+            // Firmware and bootloader whose last DATA frames carry 10 and 7 bytes.
+            byte[] firmware = Image(56 * 17 + 8, NewVersion), boot = Image(56 * 5 + 5, 0);
+            string file = WriteFile("2S4RC_4410_0x01000020.MCU", Block("APP\0", firmware), Block("BOOT", boot));
+            using (PluggedDevice plugged = new PluggedDevice("--board", "4410", "--set", "F5/40=16777232", "--set", "F6/40=16777232",
+                "--set", "F7/40=16777232", "--set", "F8/40=16777232", "--set", "F6/50=123"))
+            using (UiThread ui = new UiThread())
+            {
+                frmMain main = ui.OpenMainTool();
+                frmCamFwUpgrade form = OpenForm<frmCamFwUpgrade>(ui, main, "btnCamFwUpgrade");
+                ui.WaitFor(() => form.Controls.Find("btnUpgrade", true)[0].Enabled, 20000);
+                ui.Click(form, "btnUpgrade");
+                ChooseFile(ui, file);
+                ui.WaitFor(() => Text(ui, form, "lblInstruction") == "Upgrade All Finished", 120000);
+
+                for (byte cam = 0; cam < 4; cam++)
+                {
+                    Assert.Equal(firmware, Sent(plugged.Device, (byte)(0xE5 + cam), 0x73));
+                    Assert.Equal(boot, Sent(plugged.Device, (byte)(0xE5 + cam), 0x83));
+                    Assert.Equal(NewVersion, plugged.Device[(byte)(0xF5 + cam), 0x40]);
+                }
+                Assert.True(File.Exists(form.BackupDataFileName));
+                Assert.True(Written(plugged.Device, 0xF6, 0x50, 123));
+            }
+        }
+
+        [Fact]
+        public void MainUpgradeClosedMidwayResumesAtNextStartAndRestores()
+        {
+            byte[] firmware = Image(56 * 20 + 10, NewVersion), boot = Image(56 * 3 + 6, 0);
+            string file = WriteFile("2S4RM_4410_0x01000020.MCM", Block("APP\0", firmware), Block("BOOT", boot));
+            try
+            {
+                using (PluggedDevice plugged = new PluggedDevice("--board", "4410", "--set", "F0/40=16777232", "--set", "F0/70=2"))
+                using (UiThread ui = new UiThread())
+                {
+                    frmMain main = ui.OpenMainTool();
+                    frmMainFwUpgrade form = OpenForm<frmMainFwUpgrade>(ui, main, "btnMainFwUpgrade");
+                    ui.WaitFor(() => form.Controls.Find("btnUpgrade", true)[0].Enabled);
+                    ui.Click(form, "btnUpgrade");
+                    ChooseFile(ui, file);
+
+                    // After the bootloader END the board resets; it comes back with its defaults.
+                    Wait.For(() => Got(plugged.Device, 0xE0, 0x94), 240000);
+                    plugged.Device[0xF0, 0x70] = 0;
+                    ui.Run(() => { form.Close(); return 0; });
+                    Assert.True(File.Exists(ResumeFile));
+
+                    ui.Dispose();
+                    main = ui.OpenMainTool();
+                    ui.WaitFor(() => UiThread.Find<frmMainFwUpgrade>() != null);
+                    form = ui.Run(UiThread.Find<frmMainFwUpgrade>);
+                    ui.WaitFor(() => Text(ui, form, "lblInstruction") == "Upgrade All Finished", 60000);
+
+                    Assert.Equal(firmware, Sent(plugged.Device, 0xE0, 0x83));
+                    Assert.Equal(boot, Sent(plugged.Device, 0xE0, 0x93));
+                    Assert.Equal(NewVersion, plugged.Device[0xF0, 0x40]);
+                    Assert.Equal(2.0, plugged.Device[0xF0, 0x70]);
+                    Assert.False(File.Exists(ResumeFile));
+                }
+            }
+            finally
+            {
+                File.Delete(ResumeFile);
+            }
+        }
+
+        [Fact]
+        public void FirmwareFileBlocksAndRawImagesAreLoaded()
+        {
+            byte[] firmware = Image(300, NewVersion), boot = Image(100, 0);
+            byte[] raw = Image(500, NewVersion);
+            using (new PluggedDevice("--board", "4410"))
+            using (UiThread ui = new UiThread())
+            {
+                frmMain main = ui.OpenMainTool();
+                MethodInfo select = typeof(frmCamFwUpgrade).GetMethod("SelectFirmwareFileName", BindingFlags.NonPublic | BindingFlags.Instance);
+
+                // An APP block of another type than 1 is followed by the bootloader block.
+                frmCamFwUpgrade cam = OpenForm<frmCamFwUpgrade>(ui, main, "btnCamFwUpgrade");
+                ui.Post(() => select.Invoke(cam, null));
+                ChooseFile(ui, WriteFile("2S4RC_4410_0x01000020.MCU", Block("APP\0", firmware), Block("BOOT", boot)));
+                ui.WaitFor(() => cam.m_BootBuffer != null);
+                Assert.Equal(firmware, cam.m_FwBuffer);
+                Assert.Equal(boot, cam.m_BootBuffer);
+
+                // A CRC mismatch is refused and leaves no image, so the next Upgrade asks again.
+                select = typeof(frmMainFwUpgrade).GetMethod("SelectFirmwareFileName", BindingFlags.NonPublic | BindingFlags.Instance);
+                frmMainFwUpgrade form = OpenForm<frmMainFwUpgrade>(ui, main, "btnMainFwUpgrade");
+                ui.Post(() => select.Invoke(form, null));
+                ChooseFile(ui, WriteFile("2S4RM_4410_0x01000020.MCM", Block("APP\x01", firmware, 0x1234)));
+                Assert.StartsWith("Invalid Firmware File: Firmware CRC Mismatch, Content CRC=0x1234", CloseMessageBox(ui));
+                ui.WaitFor(() => Text(ui, form, "txtHistory").StartsWith("Invalid Firmware File, Aborted."));
+                Assert.Equal(0, form.m_FwFileLength);
+
+                // Without a block header the whole file is the firmware image.
+                ui.Post(() => select.Invoke(form, null));
+                ChooseFile(ui, WriteFile("2S4RM_4410_0x01000020.MCM", raw));
+                ui.WaitFor(() => form.m_FwBuffer != null);
+                Assert.Equal(raw, form.m_FwBuffer);
+                Assert.Equal(new CRC16().calc_crc16(raw, raw.Length), form.m_FwCRC);
+                Assert.Null(form.m_BootBuffer);
+            }
+        }
+
+        [Fact]
+        public void WrongFileNameIsRefused()
+        {
+            byte[] firmware = Image(300, NewVersion);
+            using (new PluggedDevice("--board", "4410", "--set", "F5/40=16777232", "--set", "F6/40=16777232",
+                "--set", "F7/40=16777232", "--set", "F8/40=16777232"))
+            using (UiThread ui = new UiThread())
+            {
+                frmMain main = ui.OpenMainTool();
+                frmCamFwUpgrade cam = OpenForm<frmCamFwUpgrade>(ui, main, "btnCamFwUpgrade");
+                ui.WaitFor(() => cam.Controls.Find("btnUpgrade", true)[0].Enabled, 20000);
+
+                // A version that is not hex.
+                ui.Click(cam, "btnUpgrade");
+                ChooseFile(ui, WriteFile("2S4RC_4410_0xVER.MCU", Block("APP\x01", firmware)));
+                Assert.StartsWith("Invalid Firmware File: Valid example name", CloseMessageBox(ui));
+
+                // A model other than the cameras'.
+                ui.WaitFor(() => cam.Controls.Find("btnUpgrade", true)[0].Enabled);
+                ui.Click(cam, "btnUpgrade");
+                ChooseFile(ui, WriteFile("2S4RC_4000_0x01000020.MCU", Block("APP\x01", firmware)));
+                ui.WaitFor(() => Text(ui, cam, "lblInstruction").StartsWith("ERROR - Incompatible match condition."));
+
+                // A main model name that is neither a number nor known.
+                frmMainFwUpgrade form = OpenForm<frmMainFwUpgrade>(ui, main, "btnMainFwUpgrade");
+                ui.WaitFor(() => form.Controls.Find("btnUpgrade", true)[0].Enabled);
+                ui.Click(form, "btnUpgrade");
+                ChooseFile(ui, WriteFile("2S4XX_0x01000020.MCM", Block("APP\x01", firmware)));
+                Assert.StartsWith("Invalid Firmware File: Valid example name", CloseMessageBox(ui));
+                Assert.Null(form.m_FwBuffer);
+            }
+        }
+    }
+}
