@@ -149,8 +149,9 @@ namespace TouchTool.Tests
                     ui.Click(form, "btnUpgrade");
                     ChooseFile(ui, file);
 
-                    // After the bootloader END the board resets; it comes back with its defaults.
-                    Wait.For(() => Got(plugged.Device, 0xE0, 0x94), 240000);
+                    // After the firmware END the board resets; it comes back with its defaults.
+                    Wait.For(() => Got(plugged.Device, 0xE0, 0x84), 240000);
+                    ui.WaitFor(() => Text(ui, form, "lblInstruction") == "Waiting Module Reset");
                     plugged.Device[0xF0, 0x70] = 0;
                     ui.Run(() => { form.Close(); return 0; });
                     Assert.True(File.Exists(ResumeFile));
@@ -166,6 +167,12 @@ namespace TouchTool.Tests
                     Assert.Equal(NewVersion, plugged.Device[0xF0, 0x40]);
                     Assert.Equal(2.0, plugged.Device[0xF0, 0x70]);
                     Assert.False(File.Exists(ResumeFile));
+
+                    // The restore waits for the version the board reports after the bootloader END.
+                    List<byte[]> after;
+                    lock (plugged.Device.Received)
+                        after = plugged.Device.Received.SkipWhile(r => r[1] != 0xE0 || r[2] != 0x94).ToList();
+                    Assert.Contains(after.TakeWhile(r => r[3] != 1), r => r[1] == 0xF0 && r[2] == 0x40);
                 }
             }
             finally
