@@ -110,7 +110,7 @@ namespace TouchTool.Tests
         {
             // Firmware and bootloader whose last DATA frames carry 10 and 7 bytes.
             byte[] firmware = Image(56 * 17 + 8, NewVersion), boot = Image(56 * 5 + 5, 0);
-            string file = WriteFile("2S4RC_4410_0x01000020.MCU", Block("APP\0", firmware), Block("BOOT", boot));
+            string file = WriteFile("cam_2S4RC_4410_0x01000020.MCU", Block("APP\0", firmware), Block("BOOT", boot));
             using (PluggedDevice plugged = new PluggedDevice("--board", "4410", "--set", "F5/40=16777232", "--set", "F6/40=16777232",
                 "--set", "F7/40=16777232", "--set", "F8/40=16777232", "--set", "F6/50=123"))
             using (UiThread ui = new UiThread())
@@ -137,7 +137,7 @@ namespace TouchTool.Tests
         public void MainUpgradeClosedMidwayResumesAtNextStartAndRestores()
         {
             byte[] firmware = Image(56 * 20 + 10, NewVersion), boot = Image(56 * 3 + 6, 0);
-            string file = WriteFile("2S4RM_4410_0x01000020.MCM", Block("APP\0", firmware), Block("BOOT", boot));
+            string file = WriteFile("main_2S4RM_4410_0x01000020.MCM", Block("APP\0", firmware), Block("BOOT", boot));
             try
             {
                 using (PluggedDevice plugged = new PluggedDevice("--board", "4410", "--set", "F0/40=16777232", "--set", "F0/70=2"))
@@ -195,7 +195,7 @@ namespace TouchTool.Tests
                 // An APP block of another type than 1 is followed by the bootloader block.
                 frmCamFwUpgrade cam = OpenForm<frmCamFwUpgrade>(ui, main, "btnCamFwUpgrade");
                 ui.Post(() => select.Invoke(cam, null));
-                ChooseFile(ui, WriteFile("2S4RC_4410_0x01000020.MCU", Block("APP\0", firmware), Block("BOOT", boot)));
+                ChooseFile(ui, WriteFile("blocks_2S4RC_4410_0x01000020.MCU", Block("APP\0", firmware), Block("BOOT", boot)));
                 ui.WaitFor(() => cam.m_BootBuffer != null);
                 Assert.Equal(firmware, cam.m_FwBuffer);
                 Assert.Equal(boot, cam.m_BootBuffer);
@@ -204,14 +204,14 @@ namespace TouchTool.Tests
                 select = typeof(frmMainFwUpgrade).GetMethod("SelectFirmwareFileName", BindingFlags.NonPublic | BindingFlags.Instance);
                 frmMainFwUpgrade form = OpenForm<frmMainFwUpgrade>(ui, main, "btnMainFwUpgrade");
                 ui.Post(() => select.Invoke(form, null));
-                ChooseFile(ui, WriteFile("2S4RM_4410_0x01000020.MCM", Block("APP\x01", firmware, 0x1234)));
+                ChooseFile(ui, WriteFile("crc_2S4RM_4410_0x01000020.MCM", Block("APP\x01", firmware, 0x1234)));
                 Assert.StartsWith("Invalid Firmware File: Firmware CRC Mismatch, Content CRC=0x1234", CloseMessageBox(ui));
                 ui.WaitFor(() => Text(ui, form, "txtHistory").StartsWith("Invalid Firmware File, Aborted."));
                 Assert.Equal(0, form.m_FwFileLength);
 
                 // Without a block header the whole file is the firmware image.
                 ui.Post(() => select.Invoke(form, null));
-                ChooseFile(ui, WriteFile("2S4RM_4410_0x01000020.MCM", raw));
+                ChooseFile(ui, WriteFile("raw_2S4RM_4410_0x01000020.MCM", raw));
                 ui.WaitFor(() => form.m_FwBuffer != null);
                 Assert.Equal(raw, form.m_FwBuffer);
                 Assert.Equal(new CRC16().calc_crc16(raw, raw.Length), form.m_FwCRC);
@@ -233,20 +233,20 @@ namespace TouchTool.Tests
 
                 // A version that is not hex.
                 ui.Click(cam, "btnUpgrade");
-                ChooseFile(ui, WriteFile("2S4RC_4410_0xVER.MCU", Block("APP\x01", firmware)));
+                ChooseFile(ui, WriteFile("name_2S4RC_4410_0xVER.MCU", Block("APP\x01", firmware)));
                 Assert.StartsWith("Invalid Firmware File: Valid example name", CloseMessageBox(ui));
 
                 // A model other than the cameras'.
                 ui.WaitFor(() => cam.Controls.Find("btnUpgrade", true)[0].Enabled);
                 ui.Click(cam, "btnUpgrade");
-                ChooseFile(ui, WriteFile("2S4RC_4000_0x01000020.MCU", Block("APP\x01", firmware)));
+                ChooseFile(ui, WriteFile("name_2S4RC_4000_0x01000020.MCU", Block("APP\x01", firmware)));
                 ui.WaitFor(() => Text(ui, cam, "lblInstruction").StartsWith("ERROR - Incompatible match condition."));
 
                 // A main model name that is neither a number nor known.
                 frmMainFwUpgrade form = OpenForm<frmMainFwUpgrade>(ui, main, "btnMainFwUpgrade");
                 ui.WaitFor(() => form.Controls.Find("btnUpgrade", true)[0].Enabled);
                 ui.Click(form, "btnUpgrade");
-                ChooseFile(ui, WriteFile("2S4XX_0x01000020.MCM", Block("APP\x01", firmware)));
+                ChooseFile(ui, WriteFile("name_2S4XX_0x01000020.MCM", Block("APP\x01", firmware)));
                 Assert.StartsWith("Invalid Firmware File: Valid example name", CloseMessageBox(ui));
                 Assert.Null(form.m_FwBuffer);
             }
