@@ -41,7 +41,7 @@ namespace TouchTool.Tests
                 Assert.Equal(DialogResult.Retry, main.DialogResult);
 
                 device = new PluggedDevice("--board", board);
-                ui.WaitFor(() => MainWindow() != null && MainWindow().Visible);
+                ui.WaitFor(() => MainWindow() != null && MainWindow().hgUSB.Connected);
                 device.Dispose();
                 ui.WaitFor(() => MainWindow() == null);
             }
