@@ -6,7 +6,7 @@ namespace LinearAlgebra
     /// A matrix of doubles, as DistortionCalcHelp uses it to solve its 6 x 6 systems by Cramer's
     /// rule.
     /// </summary>
-    class Matrix
+    public class Matrix
     {
         private double[,] values;
 

@@ -11,7 +11,7 @@ namespace alneMex
     /// either side of the centre angle. Call the constructor, then InitValue or initBasicTable,
     /// before any Add or Calc method.
     /// </summary>
-    class DistortionCalcHelp
+    public class DistortionCalcHelp
     {
         /// <summary>
         /// One sample for a fit. rad_y is the target angle in radians. pixel_img is the pixel

@@ -44,11 +44,13 @@ namespace alneMex
                 Controls.Add(numMargins[i]);
             }
             btnOK = new Button();
+            btnOK.Name = "btnOK";
             btnOK.Text = "OK";
             btnOK.Location = new Point(40, 135);
             btnOK.DialogResult = DialogResult.OK;
             btnOK.Click += new EventHandler(btnOK_Click);
             btnCancel = new Button();
+            btnCancel.Name = "btnCancel";
             btnCancel.Text = "Cancel";
             btnCancel.Location = new Point(130, 135);
             btnCancel.DialogResult = DialogResult.Cancel;

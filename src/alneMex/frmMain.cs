@@ -947,6 +947,8 @@ namespace alneMex
 
                     hgUSB.SendRequest(0xf0, 0x42);
                     hgUSB.SendRequest(0xf5, 0x42);
+                    // The 0x31 request in Load goes out before Connected is set, so it is sent here.
+                    hgUSB.SendRequest(0xf0, 0x31);
 
                 }
 

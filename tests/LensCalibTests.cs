@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using alneMex;
+using TouchDevice;
+using Xunit;
+
+namespace TouchTool.Tests
+{
+    public class LensCalibTests
+    {
+        /// <summary>Opens Lens Calib. from frmMain and returns the margins dialog.</summary>
+        static frmDistortionUserInputBasicInfo OpenMargins(UiThread ui, frmMain main)
+        {
+            ui.WaitFor(() => main.Controls.Find("btnLensCalib", true)[0].Visible);
+            ui.Click(main, "btnLensCalib");
+            ui.WaitFor(() => UiThread.Find<frmDistortionUserInputBasicInfo>() != null && UiThread.Find<frmDistortionUserInputBasicInfo>().Visible);
+            return ui.Run(UiThread.Find<frmDistortionUserInputBasicInfo>);
+        }
+
+        static bool Written(Device device, byte module, byte mode, double value)
+        {
+            lock (device.Received)
+                return device.Received.Any(r => r[1] == module && r[2] == mode && r[3] == 1 && BitConverter.ToDouble(r, 7) == value);
+        }
+
+        [Fact]
+        public void TouchesAtTheTargetsGiveTheCameraTables()
+        {
+            foreach (string f in new[] { "LT.csv", "RT.csv", "RB.csv", "LB.csv" }) File.Delete(f);
+            using (UiThread ui = new UiThread())
+            using (PluggedDevice plugged = new PluggedDevice("--board", "4450", "--set", "F0/31=1"))
+            {
+                Device device = plugged.Device;
+                frmMain main = ui.OpenMainTool();
+                frmDistortionUserInputBasicInfo margins = OpenMargins(ui, main);
+                ui.Run(() => { foreach (int i in new[] { 0, 1, 2, 3 }) ((NumericUpDown)margins.Controls.Find("numMargin" + i, true)[0]).Value = 20; return 0; });
+                ui.Click(margins, "btnOK");
+
+                ui.WaitFor(() => UiThread.Find<frmDistortionUserInput>() != null && UiThread.Find<frmDistortionUserInput>().Visible);
+                frmDistortionUserInput lens = ui.Run(UiThread.Find<frmDistortionUserInput>);
+                Control target = ui.Run(() => lens.Controls.Find("pictureBox1", true)[0]);
+                Assert.True(Written(device, 0xE0, 0x96, 1));
+                double ratioX = ui.Run(() => (1480 - 40) / (double)lens.Width), ratioY = ui.Run(() => (850 - 40) / (double)lens.Height);
+
+                System.Threading.Thread.Sleep(500);
+                // Four cameras: two targets; the user touches the centre of each as it is shown.
+                for (int shown = 0; shown < 2; shown++)
+                {
+                    ui.WaitFor(() => ((PictureBox)target).Image != null && !lens.IsDisposed && lens.Visible);
+                    int left = ui.Run(() => target.Left), top = ui.Run(() => target.Top), size = ui.Run(() => target.Width);
+                    LensCalibration.Touch(device, (left + size / 2) * ratioX + 20, (top + size / 2) * ratioY + 20);
+                    ui.WaitFor(() => lens.IsDisposed || !lens.Visible || target.Top != top);
+                }
+
+                ui.WaitFor(() => lens.IsDisposed || !lens.Visible);
+                Assert.Equal(DialogResult.OK, lens.DialogResult);
+                Wait.For(() => Written(device, 0xE0, 0x97, 1) && Written(device, 0xE0, 0x12, 0));
+                for (byte camera = 0xF5; camera <= 0xF8; camera++)
+                {
+                    List<double> rows = LensCalibration.Rows(device, camera);
+                    Assert.Equal(73, rows.Count);
+                    Assert.Equal(device[camera, 0xB1], rows[0], 6);
+                    Assert.Equal(device[camera, 0xB3], rows[72], 6);
+                    for (int i = 1; i < rows.Count; i++) Assert.True(rows[i] > rows[i - 1]);
+                }
+                Assert.Equal(73, File.ReadAllLines("LT.csv").Length);
+                Assert.True(File.Exists("LB.csv"));
+            }
+        }
+
+        [Theory]
+        [InlineData("cancel")]
+        [InlineData("escape")]
+        public void CancelOrEscapeWritesNoTable(string how)
+        {
+            using (UiThread ui = new UiThread())
+            using (PluggedDevice plugged = new PluggedDevice("--board", "4450", "--set", "F0/31=1"))
+            {
+                frmMain main = ui.OpenMainTool();
+                frmDistortionUserInputBasicInfo margins = OpenMargins(ui, main);
+                ui.Click(margins, how == "cancel" ? "btnCancel" : "btnOK");
+                if (how == "escape")
+                {
+                    ui.WaitFor(() => UiThread.Find<frmDistortionUserInput>() != null && UiThread.Find<frmDistortionUserInput>().Visible);
+                    frmDistortionUserInput lens = ui.Run(UiThread.Find<frmDistortionUserInput>);
+                    ui.Post(() => typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(lens, new object[] { new KeyEventArgs(Keys.Escape) }));
+                }
+                ui.WaitFor(() => UiThread.Find<frmDistortionUserInput>() == null);
+                System.Threading.Thread.Sleep(300);
+                Assert.Equal(how == "escape", Written(plugged.Device, 0xE0, 0x96, 1));
+                Assert.Empty(LensCalibration.Rows(plugged.Device, 0xF5));
+                Assert.False(Written(plugged.Device, 0xE0, 0x12, 0));
+            }
+        }
+
+        static DistortionCalcHelp Help(params double[] angles)
+        {
+            DistortionCalcHelp help = new DistortionCalcHelp();
+            help.initBasicTable();
+            foreach (double a in angles)
+            {
+                double user = 1.02 * help.BasicTableGetPixel(a) + 5;
+                help.BasicTableAddValueAngle(a, user, -1, 0, -1, 0, -1, 0);
+            }
+            help.BasicTableLtCalc();
+            return help;
+        }
+
+        [Fact]
+        public void TablePassesThroughTheUserPoints()
+        {
+            DistortionCalcHelp help = Help(90, 0, 30, 45, 60);
+            Assert.Equal(help.BasicTable.Count, help.LtTable.Count);
+            foreach (DistortionCalcHelp.BasicTableDataStruct row in help.LtTable)
+                Assert.Equal(1.02 * help.BasicTableFindAngle(row.angle).pixel + 5, row.pixel, 6);
+        }
+
+        [Theory]
+        [InlineData()]
+        [InlineData(45.0)]
+        public void FewerThanTwoPointsGiveNoTable(params double[] angles)
+        {
+            Assert.Empty(Help(angles).LtTable);
+        }
+
+        [Fact]
+        public void DeterminantsOfKnownMatrices()
+        {
+            double[,] identity = new double[6, 6];
+            for (int i = 0; i < 6; i++) identity[i, i] = 1;
+            Assert.Equal(1, new LinearAlgebra.Matrix(identity).Det(), 12);
+            Assert.Equal(-2, new LinearAlgebra.Matrix(new double[,] { { 1, 2 }, { 3, 4 } }).Det(), 12);
+            Assert.Equal(-1, new LinearAlgebra.Matrix(new double[,] { { 0, 1 }, { 1, 0 } }).Det(), 12);
+            Assert.Equal(-306, new LinearAlgebra.Matrix(new double[,] { { 6, 1, 1 }, { 4, -2, 5 }, { 2, 8, 7 } }).Det(), 9);
+            Assert.Equal(0, new LinearAlgebra.Matrix(new double[,] { { 1, 2, 3 }, { 2, 4, 6 }, { 1, 0, 1 } }).Det(), 12);
+            Assert.Throws<InvalidOperationException>(() => new LinearAlgebra.Matrix(new double[6, 1]).Det());
+        }
+    }
+}
