@@ -20,6 +20,16 @@ namespace TouchTool.Tests
             return ui.Run(UiThread.Find<frmDistortionUserInputBasicInfo>);
         }
 
+        /// <summary>
+        /// Unplugs the stand-in and waits until the loader has closed frmMain and waits again, so
+        /// that disposing the forms does not cut into the loader's modal call.
+        /// </summary>
+        static void Unplug(UiThread ui, PluggedDevice plugged)
+        {
+            plugged.Dispose();
+            ui.WaitFor(() => UiThread.Find<frmMain>() == null && UiThread.Find<frmVersionChecker>().Visible);
+        }
+
         static bool Written(Device device, byte module, byte mode, double value)
         {
             lock (device.Received)
@@ -68,6 +78,7 @@ namespace TouchTool.Tests
                 }
                 Assert.Equal(73, File.ReadAllLines("LT.csv").Length);
                 Assert.True(File.Exists("LB.csv"));
+                Unplug(ui, plugged);
             }
         }
 
@@ -94,6 +105,7 @@ namespace TouchTool.Tests
                 Assert.Equal(how == "escape", Written(plugged.Device, 0xE0, 0x96, 1));
                 Assert.Empty(LensCalibration.Rows(plugged.Device, 0xF5));
                 Assert.False(Written(plugged.Device, 0xE0, 0x12, 0));
+                Unplug(ui, plugged);
             }
         }
 
