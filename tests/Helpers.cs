@@ -43,6 +43,10 @@ namespace TouchTool.Tests
             ManualResetEvent ready = new ManualResetEvent(false);
             Thread thread = new Thread(() =>
             {
+                // An exception in a window's handler is reported, and the loop goes on for the
+                // next test.
+                Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+                Application.ThreadException += (s, e) => Console.Error.WriteLine(e.Exception);
                 marshal = new Control();
                 marshal.CreateControl();
                 IntPtr handle = marshal.Handle;
@@ -55,7 +59,12 @@ namespace TouchTool.Tests
             ready.WaitOne();
         }
 
-        public T Run<T>(Func<T> f) { return (T)marshal.Invoke(f); }
+        public T Run<T>(Func<T> f)
+        {
+            IAsyncResult call = marshal.BeginInvoke(f);
+            Assert.True(call.AsyncWaitHandle.WaitOne(300000), "the UI thread does not answer");
+            return (T)marshal.EndInvoke(call);
+        }
 
         public void Post(Action a) { marshal.BeginInvoke(a); }
 
@@ -100,7 +109,8 @@ namespace TouchTool.Tests
 
         public void Dispose()
         {
-            Run(() => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Dispose(); return 0; });
+            foreach (Form f in Run(() => Application.OpenForms.Cast<Form>().Reverse().ToArray()))
+                Run(() => { try { f.Dispose(); } catch (Exception e) { Console.Error.WriteLine(e); } return 0; });
         }
     }
 

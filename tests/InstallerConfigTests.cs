@@ -35,7 +35,8 @@ namespace TouchTool.Tests
         [Fact]
         public void FourCameraCheckWritesShiftAnglesAndCentreFromStandInAngles()
         {
-            using (PluggedDevice device = new PluggedDevice("--board", "4450", "--set", "F0/94=1600", "--set", "F0/95=1000"))
+            using (PluggedDevice device = new PluggedDevice("--board", "4450", "--set", "F0/94=1600", "--set", "F0/95=1000",
+                "--set", "F0/98=0", "--set", "F0/99=0", "--set", "F0/9A=0", "--set", "F0/9B=0"))
             using (UiThread ui = new UiThread())
             {
                 frmMain main = ui.OpenMainTool();

@@ -5,8 +5,7 @@
 // degrees. The line "touch X Y" on standard input touches the frame at (X, Y), in the units of
 // F0/94 from the frame's top-left corner: each camera reports its pixel on E5..E8/30 (one double).
 // The F5..F8/B0 table rows the tool writes are kept by packet index (Rows); "rows F5" prints them.
-// The frame geometry is F0/94 width, 95 height, 98 left, 99 right, 9A bottom and 9B top space;
-// values not set on the command line start at a 1480 x 850 frame with spaces of 10.
+// The frame geometry is F0/94 width, 95 height, 98 left, 99 right, 9A bottom and 9B top space.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -16,16 +15,8 @@ namespace TouchDevice
 {
     public class LensCalibration : IBehaviour, IConsoleCommand
     {
-        static readonly Dictionary<byte, double> Defaults = new Dictionary<byte, double>
-        {
-            { 0x94, 1480 }, { 0x95, 850 }, { 0x98, 10 }, { 0x99, 10 }, { 0x9A, 10 }, { 0x9B, 10 },
-        };
-
-        bool seeded;
-
         public bool Handle(Device device, Link link, byte[] report)
         {
-            Seed(device);
             byte module = report[1], mode = report[2], direction = report[3];
             double value = BitConverter.ToDouble(report, 7);
             if (direction != 1) return false;
@@ -57,7 +48,6 @@ namespace TouchDevice
                 return true;
             }
             if (words[0] != "touch" || words.Length != 3) return false;
-            Seed(device);
             Touch(device, double.Parse(words[1], CultureInfo.InvariantCulture), double.Parse(words[2], CultureInfo.InvariantCulture));
             return true;
         }
@@ -105,14 +95,5 @@ namespace TouchDevice
         static double AreaHeight(Device d) { return d[0xF0, 0x95] - d[0xF0, 0x9A] - d[0xF0, 0x9B]; }
 
         static double Degrees(double radian) { return radian * 180 / Math.PI; }
-
-        void Seed(Device device)
-        {
-            if (seeded) return;
-            seeded = true;
-            lock (device.Table)
-                foreach (var d in Defaults)
-                    if (!device.Table.ContainsKey(0xF0 << 8 | d.Key)) device.Table[0xF0 << 8 | d.Key] = d.Value;
-        }
     }
 }

@@ -28,6 +28,11 @@ namespace TouchDevice
                 }
             }
             device[0xF0, 0x42] = board;
+            // The installation's frame unless set: 1480 x 850 (F0/94, 95) with spaces of 10 to the
+            // left, right, bottom and top (F0/98..9B).
+            double[] frame = { 1480, 850, 0, 0, 10, 10, 10, 10 };
+            for (byte mode = 0x94; mode <= 0x9B; mode++)
+                if (frame[mode - 0x94] != 0 && !device.Table.ContainsKey(0xF0 << 8 | mode)) device[0xF0, mode] = frame[mode - 0x94];
             for (byte cam = 0xF5; cam <= 0xF8; cam++)
                 device[cam, 0x42] = double.IsNaN(camBoard) ? board : camBoard;
             return device;
