@@ -43,10 +43,6 @@ namespace TouchTool.Tests
             ManualResetEvent ready = new ManualResetEvent(false);
             Thread thread = new Thread(() =>
             {
-                // An exception in a window's handler is reported, and the loop goes on for the
-                // next test.
-                Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
-                Application.ThreadException += (s, e) => Console.Error.WriteLine(e.Exception);
                 marshal = new Control();
                 marshal.CreateControl();
                 IntPtr handle = marshal.Handle;
@@ -59,12 +55,7 @@ namespace TouchTool.Tests
             ready.WaitOne();
         }
 
-        public T Run<T>(Func<T> f)
-        {
-            IAsyncResult call = marshal.BeginInvoke(f);
-            Assert.True(call.AsyncWaitHandle.WaitOne(300000), "the UI thread does not answer");
-            return (T)marshal.EndInvoke(call);
-        }
+        public T Run<T>(Func<T> f) { return (T)marshal.Invoke(f); }
 
         public void Post(Action a) { marshal.BeginInvoke(a); }
 
@@ -109,8 +100,7 @@ namespace TouchTool.Tests
 
         public void Dispose()
         {
-            foreach (Form f in Run(() => Application.OpenForms.Cast<Form>().Reverse().ToArray()))
-                Run(() => { try { f.Dispose(); } catch (Exception e) { Console.Error.WriteLine(e); } return 0; });
+            Run(() => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Dispose(); return 0; });
         }
     }
 
