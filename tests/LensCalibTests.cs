@@ -27,7 +27,7 @@ namespace TouchTool.Tests
         static void Unplug(UiThread ui, PluggedDevice plugged)
         {
             plugged.Dispose();
-            ui.WaitFor(() => UiThread.Find<frmMain>() == null && UiThread.Find<frmVersionChecker>().Visible);
+            ui.WaitFor(() => UiThread.Find<frmMain>() == null && Application.OpenForms.OfType<frmVersionChecker>().Any(f => f.Visible));
         }
 
         static bool Written(Device device, byte module, byte mode, double value)
