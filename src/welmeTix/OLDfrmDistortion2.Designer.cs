@@ -2,7 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 namespace welmeTix
 {
-	public partial class OLDfrmDistortion2 : Form
+	public partial class OLDfrmDistortion2 : OLDfrmV2Screen
 	{
 		private void btnLSpace_Click(object sender, System.EventArgs e)
 		{

@@ -6,9 +6,8 @@ using System.Windows.Forms;
 namespace welmeTix
 {
     /// <summary>Constructor, controls, fields, send/receive helpers and the handlers only its controls name.</summary>
-    public partial class OLDfrmDistortion2 : System.Windows.Forms.Form
+    public partial class OLDfrmDistortion2 : OLDfrmV2Screen
     {
-        private OLDfrmMain pFrmMain;
         public OLDfrmDistortionGraph pFrmLeftGraph, pFrmRightGraph, pFrmLeftGraph6, pFrmRightGraph6;
         private System.ComponentModel.IContainer components = null;
         private Timer timer1;
@@ -46,24 +45,6 @@ namespace welmeTix
                 components.Dispose();
             }
             base.Dispose(disposing);
-        }
-
-        private void SendDataUInt16(byte id, byte[] value) { pFrmMain.SendData(hgV2Report.Write, id, value); }
-        private void SendDataSingle(byte id, byte[] value) { pFrmMain.SendData(hgV2Report.Write, id, value); }
-        private void SendDataBoolean(byte id, bool value) { pFrmMain.SendData(hgV2Report.Write, id, BitConverter.GetBytes(value)); }
-        private void RequestData(byte id) { pFrmMain.SendData(hgV2Report.Request, id, new byte[0]); }
-
-        delegate void SetTextCallback(TextBox tb, string str, Color c);
-
-        private void SetTextInvoke(TextBox tb, string str, Color c)
-        {
-            if (tb.InvokeRequired)
-            {
-                if (!IsDisposed) BeginInvoke(new SetTextCallback(SetTextInvoke), tb, str, c);
-                return;
-            }
-            tb.Text = str;
-            tb.ForeColor = c;
         }
 
         /// <summary>Starts or stops the device's pixel stream (LP1, LP2, RP1, RP2 under PixelStart).</summary>

@@ -7,7 +7,7 @@ using System.Text;
 
 namespace welmeTix
 {
-    public partial class OLDfrmDistortion2 : System.Windows.Forms.Form
+    public partial class OLDfrmDistortion2 : OLDfrmV2Screen
     {
         /// <summary>
         /// Handles Ctrl+V on the grid. Tab-separated clipboard text is pasted starting at the

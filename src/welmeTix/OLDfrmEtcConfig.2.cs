@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace welmeTix
 {
-    public partial class OLDfrmEtcConfig : System.Windows.Forms.Form
+    public partial class OLDfrmEtcConfig : OLDfrmV2Screen
     {
         /// <summary>
         /// Writes every field on the form to an INI file the user picks; nothing is written if the

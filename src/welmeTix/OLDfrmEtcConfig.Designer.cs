@@ -6,9 +6,8 @@ using System.Windows.Forms;
 
 namespace welmeTix
 {
-    public partial class OLDfrmEtcConfig : System.Windows.Forms.Form
+    public partial class OLDfrmEtcConfig : OLDfrmV2Screen
     {
-        private OLDfrmMain pFrmMain;
         private System.ComponentModel.IContainer components = null;
         private SaveFileDialog saveFileDialog1;
         private TextBox txt2TouchMode, txtAxis_K0, txtAxis_K1, txtAxis_K2, txtAxis_K3, txtAxis_P0, txtAxis_P1, txtAxis_P2, txtAxis_P3, txtBSpace, txtBuzzer, txtBuzzerKey, txtBuzzerKeyNum, txtCalMode, txtCalibrationKey, txtCalibrationKeyNum, txtDavg, txtDeviceMode, txtDistortionState, txtDoubleClickArea, txtDoubleClickTime, txtFilterAuto, txtFilterManualValue, txtFilterUse, txtFirmVerLeft, txtFirmVerMain, txtFirmVerRight, txtForcedDelay, txtHHHSize, txtHSize, txtLCnPixel, txtLCt, txtLED, txtLEDFocusDistance, txtLEDFocusEnable, txtLFocusRatio, txtLGn, txtLLensPixel, txtLLensPixelBasis, txtLMG1, txtLMG2, txtLMG3, txtLMG4, txtLMG5, txtLMG6, txtLMX1, txtLMX2, txtLMX3, txtLMax, txtLMin, txtLMk, txtLNs, txtLPG1, txtLPG2, txtLPG3, txtLPG4, txtLPG5, txtLPG6, txtLPX1, txtLPX2, txtLPX3, txtLPk, txtLShiftAngle, txtLShiftPixel, txtLSpace, txtLUserCorner, txtLUserMD, txtLUserMK, txtLUserPD, txtLUserPK, txtOffTime, txtOnTime, txtPixel, txtPuckSize, txtRCnPixel, txtRCt, txtRFocusRatio, txtRGn, txtRLensPixel, txtRLensPixelBasis, txtRMG1, txtRMG2, txtRMG3, txtRMG4, txtRMG5, txtRMG6, txtRMX1, txtRMX2, txtRMX3, txtRMax, txtRMin, txtRMk, txtRNs, txtRPG1, txtRPG2, txtRPG3, txtRPG4, txtRPG5, txtRPG6, txtRPX1, txtRPX2, txtRPX3, txtRPk, txtRShiftAngle, txtRShiftPixel, txtRSpace, txtRUserCorner, txtRUserMD, txtRUserMK, txtRUserPD, txtRUserPK, txtRightClickArea, txtRightClickTime, txtScreenCenterX, txtScreenCenterY, txtScreenRatioX, txtScreenRatioY, txtSerial, txtSerialNumber, txtTSpace, txtTouchSize, txtTouchSizeOK, txtUSB, txtVSize, txtWheel, txtWheelKey, txtWheelKeyNum, txtWheelSpeed;
@@ -440,25 +439,6 @@ namespace welmeTix
                 components.Dispose();
             }
             base.Dispose(disposing);
-        }
-
-        private void SendDataUInt16(byte id, byte[] value) { pFrmMain.SendData(hgV2Report.Write, id, value); }
-        private void SendDataSingle(byte id, byte[] value) { pFrmMain.SendData(hgV2Report.Write, id, value); }
-        private void SendDataUInt32(byte id, byte[] value) { pFrmMain.SendData(hgV2Report.Write, id, value); }
-        private void SendDataBoolean(byte id, bool value) { pFrmMain.SendData(hgV2Report.Write, id, BitConverter.GetBytes(value)); }
-        private void RequestData(byte id) { pFrmMain.SendData(hgV2Report.Request, id, new byte[0]); }
-
-        delegate void SetTextCallback(TextBox tb, string str, Color c);
-
-        private void SetTextInvoke(TextBox tb, string str, Color c)
-        {
-            if (tb.InvokeRequired)
-            {
-                if (!IsDisposed) BeginInvoke(new SetTextCallback(SetTextInvoke), tb, str, c);
-                return;
-            }
-            tb.Text = str;
-            tb.ForeColor = c;
         }
 
         /// <summary>Asks the device for every value on this screen; the replies fill the boxes.</summary>

@@ -8,7 +8,7 @@ using System.Globalization;
 
 namespace welmeTix
 {
-    public partial class OLDfrmEtcConfig : System.Windows.Forms.Form
+    public partial class OLDfrmEtcConfig : OLDfrmV2Screen
     {
 
 
