@@ -52,6 +52,9 @@ namespace TouchTool.Tests
                 OLDfrmMain main = OpenV2(ui);
                 OLDfrmDistortion2 distortion = Open<OLDfrmDistortion2>(ui, main, "btnDistortion");
                 ui.WaitFor(() => Text(distortion, "txtLP1") == "300" && Text(distortion, "txtRP1") == "700");
+                ui.Click(distortion, "btnPixelStart");
+                Wait.For(() => { lock (device.Device.Received) return device.Device.Received.Last(r => r[1] == hgV2Report.Write && r[2] == 0x18)[4] == 0; });
+                ui.Click(distortion, "btnPixelStart");
 
                 Set(ui, distortion, "LMa=0.5");
                 ui.Click(distortion, "btnLMa");

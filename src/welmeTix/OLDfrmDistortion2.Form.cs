@@ -313,22 +313,24 @@ namespace welmeTix
         /// Takes a reply of the V2 device into its field and text box (called on the port's thread).
         /// While the pixel stream runs, PixelStart carries the readings LP1, LP2, RP1, RP2 as four
         /// Singles; a reading that moved from the last one is a new touch, which ends a cut of the
-        /// auto data sweep.
+        /// auto data sweep once the text boxes show it. A plain PixelStart reply leaves the form's
+        /// own stream state alone.
         /// </summary>
         public void DataReceived(byte[] report)
         {
             switch (report[2])
             {
                 case (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopPixelStart:
-                    if (report[3] < 16) { mPixelStart = hgV2Report.ToBoolean(report); break; }
+                    if (report[3] < 16) break;
                     float lp1 = BitConverter.ToSingle(report, 4), rp1 = BitConverter.ToSingle(report, 12);
-                    if (lp1 != mLP1 || rp1 != mRP1) mCutEvent_flag = true;
+                    bool cut = lp1 != mLP1 || rp1 != mRP1;
                     mLP1 = lp1;
                     mRP1 = rp1;
                     SetTextInvoke(txtLP1, lp1.ToString(), Color.Black);
                     SetTextInvoke(txtLP2, BitConverter.ToSingle(report, 8).ToString(), Color.Black);
                     SetTextInvoke(txtRP1, rp1.ToString(), Color.Black);
                     SetTextInvoke(txtRP2, BitConverter.ToSingle(report, 16).ToString(), Color.Black);
+                    if (cut && !IsDisposed) BeginInvoke((MethodInvoker)delegate { mCutEvent_flag = true; });
                     break;
                 case (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopCnPixel: mLCnPixel = hgV2Report.ToSingle(report); SetTextInvoke(txtLCnPixel, mLCnPixel.ToString(), Color.Black); break;
                 case (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLMk: mLMk = hgV2Report.ToSingle(report); SetTextInvoke(txtLMk, mLMk.ToString(), Color.Black); break;
