@@ -56,5 +56,21 @@ namespace TouchTool.Tests
                 Assert.Single(ui.Run(() => text.Lines.Where(l => l.StartsWith("EF/00:")).ToArray()));
             }
         }
+
+        [Fact]
+        public void ViewSimulationNormalGivesBackTheSizeBeforeFullScreen()
+        {
+            using (new PluggedDevice("--board", "4450"))
+            using (UiThread ui = new UiThread())
+            {
+                frmMain main = ui.OpenMainTool();
+                ui.Click(main, "btnViewSimulation");
+                ui.WaitFor(() => UiThread.Find<frmViewSimulation>() != null && UiThread.Find<frmViewSimulation>().Visible);
+                frmViewSimulation view = ui.Run(UiThread.Find<frmViewSimulation>);
+                Assert.Equal(Screen.PrimaryScreen.Bounds, ui.Run(() => view.Bounds));
+                ui.Click(view, "btnNormal");
+                ui.WaitFor(() => view.ClientSize == new Size(414, 90) && view.FormBorderStyle == FormBorderStyle.Sizable);
+            }
+        }
     }
 }

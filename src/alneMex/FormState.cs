@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace alneMex
@@ -10,6 +11,7 @@ namespace alneMex
         private FormWindowState winState;
         private FormBorderStyle brdStyle;
         private bool topMost;
+        private Rectangle bounds;
         private bool IsMaximized = false;
 
         public void Maximize(Form targetForm)
@@ -20,6 +22,7 @@ namespace alneMex
                 winState = targetForm.WindowState;
                 brdStyle = targetForm.FormBorderStyle;
                 topMost = targetForm.TopMost;
+                bounds = targetForm.Bounds;
                 targetForm.WindowState = FormWindowState.Maximized;
                 targetForm.FormBorderStyle = FormBorderStyle.None;
                 targetForm.TopMost = true;
@@ -32,6 +35,7 @@ namespace alneMex
             targetForm.WindowState = winState;
             targetForm.FormBorderStyle = brdStyle;
             targetForm.TopMost = topMost;
+            targetForm.Bounds = bounds;
             IsMaximized = false;
         }
     }
