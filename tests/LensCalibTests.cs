@@ -76,6 +76,8 @@ namespace TouchTool.Tests
                     Assert.Equal(device[camera, 0xB3], rows[72], 6);
                     for (int i = 1; i < rows.Count; i++) Assert.True(rows[i] > rows[i - 1]);
                 }
+                lock (device.Received)
+                    Assert.All(device.Received.Where(r => r[1] >= 0xF5 && r[1] <= 0xF8 && r[2] == 0xB0), r => Assert.Equal(8, BitConverter.ToUInt16(r, 4)));
                 Assert.Equal(73, File.ReadAllLines("LT.csv").Length);
                 Assert.True(File.Exists("LB.csv"));
                 Unplug(ui, plugged);

@@ -1397,7 +1397,7 @@ namespace alneMex
                     foreach (DistortionCalcHelp.BasicTableDataStruct pTableData in CalcHelp.RtTable)
                     {
                         writer.WriteLine(pTableData.angle.ToString() + ',' + pTableData.pixel.ToString());
-                        item.SetDataUser2(pTableData.pixel, (ushort)(CalcHelp.RtTable.Count * 8), (byte)CalcHelp.RtTable.IndexOf(pTableData));
+                        item.SetDataUser2(pTableData.pixel, 8, (byte)CalcHelp.RtTable.IndexOf(pTableData));
                     }
 
                     writer.Close();
