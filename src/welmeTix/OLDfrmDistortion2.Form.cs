@@ -77,236 +77,92 @@ namespace welmeTix
 
         private void btnLCnPixel_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtLCnPixel.ForeColor = Color.Blue;
-                mLCnPixel = Single.Parse(txtLCnPixel.Text, NumberStyles.Number);
-                SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopCnPixel, BitConverter.GetBytes(mLCnPixel));
-            }
-            catch (System.Exception)
-            {
-            }
+            SendSingleText(txtLCnPixel, ref mLCnPixel, (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopCnPixel);
         }
 
         private void btnLMk_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtLMk.ForeColor = Color.Blue;
-                mLMk = Single.Parse(txtLMk.Text, NumberStyles.Number);
-                SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLMk, BitConverter.GetBytes(mLMk));
-            }
-            catch (System.Exception)
-            {
-            }
+            SendSingleText(txtLMk, ref mLMk, (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLMk);
         }
 
         private void btnLPk_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtLPk.ForeColor = Color.Blue;
-                mLPk = Single.Parse(txtLPk.Text, NumberStyles.Number);
-                SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLPk, BitConverter.GetBytes(mLPk));
-            }
-            catch (System.Exception)
-            {
-            }
+            SendSingleText(txtLPk, ref mLPk, (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLPk);
         }
 
         private void btnLMa_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtLMa.ForeColor = Color.Blue;
-                mLMa = Single.Parse(txtLMa.Text, NumberStyles.Number);
-                SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLma, BitConverter.GetBytes(mLMa));
-            }
-            catch (System.Exception)
-            {
-            }
+            SendSingleText(txtLMa, ref mLMa, (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLma);
         }
 
         private void btnLMb_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtLMb.ForeColor = Color.Blue;
-                mLMb = Single.Parse(txtLMb.Text, NumberStyles.Number);
-                SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLmb, BitConverter.GetBytes(mLMb));
-            }
-            catch (System.Exception)
-            {
-            }
+            SendSingleText(txtLMb, ref mLMb, (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLmb);
         }
 
         private void btnLMc_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtLMc.ForeColor = Color.Blue;
-                mLMc = Single.Parse(txtLMc.Text, NumberStyles.Number);
-                SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLmc, BitConverter.GetBytes(mLMc));
-            }
-            catch (System.Exception)
-            {
-            }
+            SendSingleText(txtLMc, ref mLMc, (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLmc);
         }
 
         private void btnLPa_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtLPa.ForeColor = Color.Blue;
-                mLPa = Single.Parse(txtLPa.Text, NumberStyles.Number);
-                SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLpa, BitConverter.GetBytes(mLPa));
-            }
-            catch (System.Exception)
-            {
-            }
+            SendSingleText(txtLPa, ref mLPa, (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLpa);
         }
 
         private void btnLPb_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtLPb.ForeColor = Color.Blue;
-                mLPb = Single.Parse(txtLPb.Text, NumberStyles.Number);
-                SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLpb, BitConverter.GetBytes(mLPb));
-            }
-            catch (System.Exception)
-            {
-            }
+            SendSingleText(txtLPb, ref mLPb, (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLpb);
         }
 
         private void btnLPc_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtLPc.ForeColor = Color.Blue;
-                mLPc = Single.Parse(txtLPc.Text, NumberStyles.Number);
-                SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLpc, BitConverter.GetBytes(mLPc));
-            }
-            catch (System.Exception)
-            {
-            }
+            SendSingleText(txtLPc, ref mLPc, (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLpc);
         }
 
         private void btnRCnPixel_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtRCnPixel.ForeColor = Color.Blue;
-                mRCnPixel = Single.Parse(txtRCnPixel.Text, NumberStyles.Number);
-                SendDataSingle(0xc2, BitConverter.GetBytes(mRCnPixel));
-            }
-            catch (System.Exception)
-            {
-            }
+            SendSingleText(txtRCnPixel, ref mRCnPixel, 0xc2);
         }
 
         private void btnRMk_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtRMk.ForeColor = Color.Blue;
-                mRMk = Single.Parse(txtRMk.Text, NumberStyles.Number);
-                SendDataSingle(0xcc, BitConverter.GetBytes(mRMk));
-            }
-            catch (System.Exception)
-            {
-            }
+            SendSingleText(txtRMk, ref mRMk, 0xcc);
         }
 
         private void btnRPk_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtRPk.ForeColor = Color.Blue;
-                mRPk = Single.Parse(txtRPk.Text, NumberStyles.Number);
-                SendDataSingle(0xcd, BitConverter.GetBytes(mRPk));
-            }
-            catch (System.Exception)
-            {
-            }
+            SendSingleText(txtRPk, ref mRPk, 0xcd);
         }
 
         private void btnRMa_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtRMa.ForeColor = Color.Blue;
-                mRMa = Single.Parse(txtRMa.Text, NumberStyles.Number);
-                SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRma, BitConverter.GetBytes(mRMa));
-            }
-            catch (System.Exception)
-            {
-            }
+            SendSingleText(txtRMa, ref mRMa, (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRma);
         }
 
         private void btnRMb_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtRMb.ForeColor = Color.Blue;
-                mRMb = Single.Parse(txtRMb.Text, NumberStyles.Number);
-                SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRmb, BitConverter.GetBytes(mRMb));
-            }
-            catch (System.Exception)
-            {
-            }
+            SendSingleText(txtRMb, ref mRMb, (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRmb);
         }
 
         private void btnRMc_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtRMc.ForeColor = Color.Blue;
-                mRMc = Single.Parse(txtRMc.Text, NumberStyles.Number);
-                SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRmc, BitConverter.GetBytes(mRMc));
-            }
-            catch (System.Exception)
-            {
-            }
+            SendSingleText(txtRMc, ref mRMc, (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRmc);
         }
 
         private void btnRPa_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtRPa.ForeColor = Color.Blue;
-                mRPa = Single.Parse(txtRPa.Text, NumberStyles.Number);
-                SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRpa, BitConverter.GetBytes(mRPa));
-            }
-            catch (System.Exception)
-            {
-            }
+            SendSingleText(txtRPa, ref mRPa, (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRpa);
         }
 
         private void btnRPb_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtRPb.ForeColor = Color.Blue;
-                mRPb = Single.Parse(txtRPb.Text, NumberStyles.Number);
-                SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRPb, BitConverter.GetBytes(mRPb));
-            }
-            catch (System.Exception)
-            {
-            }
+            SendSingleText(txtRPb, ref mRPb, (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRPb);
         }
 
         private void btnRPc_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtRPc.ForeColor = Color.Blue;
-                mRPc = Single.Parse(txtRPc.Text, NumberStyles.Number);
-                SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRPc, BitConverter.GetBytes(mRPc));
-            }
-            catch (System.Exception)
-            {
-            }
+            SendSingleText(txtRPc, ref mRPc, (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRPc);
         }
 
         /// <summary>
@@ -459,20 +315,8 @@ namespace welmeTix
 
         private TextBox AddParam(string name, EventHandler click, string text)
         {
-            Point at = new Point(col * 196 + 6, row++ * 24 + 6);
-            Control caption = click != null ? (Control)new Button() : new Label();
-            caption.Name = (click != null ? "btn" : "lbl") + name;
-            caption.Text = name;
-            caption.Location = at;
-            caption.Size = new Size(104, 22);
-            if (click != null) caption.Click += click;
-            TextBox box = new TextBox();
-            box.Name = "txt" + name;
+            TextBox box = AddParam(name, click, new Point(col * 196 + 6, row++ * 24 + 6), 104, 84);
             box.Text = text;
-            box.Location = new Point(at.X + 106, at.Y);
-            box.Size = new Size(84, 21);
-            Controls.Add(caption);
-            Controls.Add(box);
             return box;
         }
 

@@ -18,275 +18,107 @@ namespace welmeTix
 
         private void btnDavg_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtDavg.ForeColor = Color.Blue;
-                this.mDavg = Single.Parse(txtDavg.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataSingle(0x40, System.BitConverter.GetBytes(this.mDavg));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendSingleText(txtDavg, ref mDavg, 0x40);
         }
 
         private void btnAxis_K0_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtAxis_K0.ForeColor = Color.Blue;
-                this.mAxis_K0 = Single.Parse(txtAxis_K0.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataSingle(0x41, System.BitConverter.GetBytes(this.mAxis_K0));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendSingleText(txtAxis_K0, ref mAxis_K0, 0x41);
         }
 
         private void btnAxis_K1_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtAxis_K1.ForeColor = Color.Blue;
-                this.mAxis_K1 = Single.Parse(txtAxis_K1.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataSingle(0x42, System.BitConverter.GetBytes(this.mAxis_K1));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendSingleText(txtAxis_K1, ref mAxis_K1, 0x42);
         }
 
         private void btnAxis_K2_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtAxis_K2.ForeColor = Color.Blue;
-                this.mAxis_K2 = Single.Parse(txtAxis_K2.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataSingle(0x43, System.BitConverter.GetBytes(this.mAxis_K2));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendSingleText(txtAxis_K2, ref mAxis_K2, 0x43);
         }
 
         private void btnAxis_K3_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtAxis_K3.ForeColor = Color.Blue;
-                this.mAxis_K3 = Single.Parse(txtAxis_K3.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataSingle(0x44, System.BitConverter.GetBytes(this.mAxis_K3));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendSingleText(txtAxis_K3, ref mAxis_K3, 0x44);
         }
 
         private void btnAxis_P0_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtAxis_P0.ForeColor = Color.Blue;
-                this.mAxis_P0 = Single.Parse(txtAxis_P0.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataSingle(0x45, System.BitConverter.GetBytes(this.mAxis_P0));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendSingleText(txtAxis_P0, ref mAxis_P0, 0x45);
         }
 
         private void btnAxis_P1_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtAxis_P1.ForeColor = Color.Blue;
-                this.mAxis_P1 = Single.Parse(txtAxis_P1.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataSingle(0x46, System.BitConverter.GetBytes(this.mAxis_P1));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendSingleText(txtAxis_P1, ref mAxis_P1, 0x46);
         }
 
         private void btnAxis_P2_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtAxis_P2.ForeColor = Color.Blue;
-                this.mAxis_P2 = Single.Parse(txtAxis_P2.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataSingle(0x47, System.BitConverter.GetBytes(this.mAxis_P2));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendSingleText(txtAxis_P2, ref mAxis_P2, 0x47);
         }
 
         private void btnAxis_P3_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtAxis_P3.ForeColor = Color.Blue;
-                this.mAxis_P3 = Single.Parse(txtAxis_P3.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataSingle(0x48, System.BitConverter.GetBytes(this.mAxis_P3));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendSingleText(txtAxis_P3, ref mAxis_P3, 0x48);
         }
 
         private void btnCalMode_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtCalMode.ForeColor = Color.Blue;
-                this.mCalMode = UInt16.Parse(txtCalMode.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataUInt16(0x49, System.BitConverter.GetBytes(this.mCalMode));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendUInt16Text(txtCalMode, ref mCalMode, 0x49);
         }
 
         private void btnPixel_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtPixel.ForeColor = Color.Blue;
-                this.mPixel = UInt16.Parse(txtPixel.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataUInt16(0xA0, System.BitConverter.GetBytes(this.mPixel));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendUInt16Text(txtPixel, ref mPixel, 0xA0);
         }
 
         private void btnLFocusRatio_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtLFocusRatio.ForeColor = Color.Blue;
-                this.mLFocusRatio = Single.Parse(txtLFocusRatio.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataSingle(244, System.BitConverter.GetBytes(this.mLFocusRatio));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendSingleText(txtLFocusRatio, ref mLFocusRatio, 244);
         }
 
         private void btnRFocusRatio_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtRFocusRatio.ForeColor = Color.Blue;
-                this.mRFocusRatio = Single.Parse(txtRFocusRatio.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataSingle(245, System.BitConverter.GetBytes(this.mRFocusRatio));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendSingleText(txtRFocusRatio, ref mRFocusRatio, 245);
         }
 
         private void btnLEDFocusEnable_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtLEDFocusEnable.ForeColor = Color.Blue;
-                this.mFocusEnable = UInt16.Parse(txtLEDFocusEnable.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataUInt16(124, System.BitConverter.GetBytes(this.mFocusEnable));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendUInt16Text(txtLEDFocusEnable, ref mFocusEnable, 124);
         }
 
         private void btnLEDFocusDistance_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtLEDFocusDistance.ForeColor = Color.Blue;
-                this.mFocusDistance = UInt16.Parse(txtLEDFocusDistance.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataUInt16(125, System.BitConverter.GetBytes(this.mFocusDistance));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendUInt16Text(txtLEDFocusDistance, ref mFocusDistance, 125);
         }
 
         private void btn2TouchMode_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txt2TouchMode.ForeColor = Color.Blue;
-                this.m2TouchMode = UInt16.Parse(txt2TouchMode.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataUInt16(0x4A, System.BitConverter.GetBytes(this.m2TouchMode));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendUInt16Text(txt2TouchMode, ref m2TouchMode, 0x4A);
         }
 
         private void btnLLensPixel_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtLLensPixel.ForeColor = Color.Blue;
-                this.mLLensPixel = Single.Parse(txtLLensPixel.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataSingle(246, System.BitConverter.GetBytes(this.mLLensPixel));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendSingleText(txtLLensPixel, ref mLLensPixel, 246);
         }
 
         private void btnRLensPixel_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtRLensPixel.ForeColor = Color.Blue;
-                this.mRLensPixel = Single.Parse(txtRLensPixel.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataSingle(247, System.BitConverter.GetBytes(this.mRLensPixel));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendSingleText(txtRLensPixel, ref mRLensPixel, 247);
         }
 
         private void btnForcedDelay_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtForcedDelay.ForeColor = Color.Blue;
-                this.mForcedDelay = UInt16.Parse(txtForcedDelay.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataUInt16(0x4B, System.BitConverter.GetBytes(this.mForcedDelay));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendUInt16Text(txtForcedDelay, ref mForcedDelay, 0x4B);
         }
 
         private void btnLLensPixelBasis_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtLLensPixelBasis.ForeColor = Color.Blue;
-                this.mLLensPixelBasis = Single.Parse(txtLLensPixelBasis.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataSingle(250, System.BitConverter.GetBytes(this.mLLensPixelBasis));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendSingleText(txtLLensPixelBasis, ref mLLensPixelBasis, 250);
         }
 
         private void btnRLensPixelBasis_Click(object sender, EventArgs e)
         {
-            try
-            {
-                txtRLensPixelBasis.ForeColor = Color.Blue;
-                this.mRLensPixelBasis = Single.Parse(txtRLensPixelBasis.Text, System.Globalization.NumberStyles.Number);
-                this.SendDataSingle(251, System.BitConverter.GetBytes(this.mRLensPixelBasis));
-            }
-            catch (System.Exception exception1)
-            {
-            }
+            SendSingleText(txtRLensPixelBasis, ref mRLensPixelBasis, 251);
         }
 
         /// <summary>Takes a reply of the V2 device into its m* field and text box (called on the port's thread).</summary>
@@ -478,19 +310,7 @@ namespace welmeTix
         {
             int x = paramCount / 26 * 190 + 8, y = paramCount % 26 * 24 + 8;
             paramCount++;
-            Control caption = click != null ? (Control)new Button() : new Label();
-            caption.Name = (click != null ? "btn" : "lbl") + name;
-            caption.Text = name;
-            caption.Location = new Point(x, y);
-            caption.Size = new Size(112, 22);
-            if (click != null) caption.Click += click;
-            TextBox box = new TextBox();
-            box.Name = "txt" + name;
-            box.Location = new Point(x + 114, y);
-            box.Size = new Size(70, 21);
-            Controls.Add(caption);
-            Controls.Add(box);
-            return box;
+            return AddParam(name, click, new Point(x, y), 112, 70);
         }
 
         private void AddButton(string name, string text, int x, EventHandler click)
