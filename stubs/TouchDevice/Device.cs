@@ -104,6 +104,12 @@ namespace TouchDevice
             set { lock (Table) Table[module << 8 | mode] = value; }
         }
 
+        /// <summary>The frame's touch area: F0/94 width less the 98 left and 99 right space.</summary>
+        public double AreaWidth { get { return this[0xF0, 0x94] - this[0xF0, 0x98] - this[0xF0, 0x99]; } }
+
+        /// <summary>F0/95 height less the 9A bottom and 9B top space.</summary>
+        public double AreaHeight { get { return this[0xF0, 0x95] - this[0xF0, 0x9A] - this[0xF0, 0x9B]; } }
+
         public static byte[] Header(byte module, byte mode, byte direction, ushort size, byte index)
         {
             byte[] report = new byte[65];

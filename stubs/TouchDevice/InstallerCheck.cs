@@ -59,8 +59,7 @@ namespace TouchDevice
             lock (this)
             {
                 bool any = false;
-                double w = device[0xF0, 0x94] - device[0xF0, 0x98] - device[0xF0, 0x99];
-                double h = device[0xF0, 0x95] - device[0xF0, 0x9A] - device[0xF0, 0x9B];
+                double w = device.AreaWidth, h = device.AreaHeight;
                 double x = w / 2 + shiftX, y = h / 2 + shiftY, radius = Math.Min(w, h) / 50;
                 // (side across, side along) of the right triangle from each camera's edge
                 double[,] legs = { { y, x }, { w - x, y }, { h - y, w - x }, { x, h - y } };

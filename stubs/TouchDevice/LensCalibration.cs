@@ -22,7 +22,7 @@ namespace TouchDevice
             if (direction != 1) return false;
             if (module == 0xE0 && mode == 0x96 && value == 1)
             {
-                double diagonal = Degrees(Math.Atan2(AreaHeight(device), AreaWidth(device)));
+                double diagonal = Degrees(Math.Atan2(device.AreaHeight, device.AreaWidth));
                 for (int cam = 0; cam < 4; cam++)
                 {
                     byte camera = (byte)(0xF5 + cam);
@@ -56,7 +56,7 @@ namespace TouchDevice
         public static void Touch(Device device, double x, double y)
         {
             double ax = x - device[0xF0, 0x98], ay = y - device[0xF0, 0x9B];
-            double w = AreaWidth(device), h = AreaHeight(device);
+            double w = device.AreaWidth, h = device.AreaHeight;
             double[] angles =
             {
                 Degrees(Math.Atan2(ay, ax)), Degrees(Math.Atan2(w - ax, ay)),
@@ -64,8 +64,9 @@ namespace TouchDevice
             };
             for (int cam = 0; cam < 4; cam++)
             {
-                byte[] pixel = BitConverter.GetBytes(Pixel(cam, angles[cam]));
-                device.SendToAll(link => link.SendLong((byte)(0xE5 + cam), 0x30, pixel));
+                double pixel = Pixel(cam, angles[cam]);
+                byte module = (byte)(0xE5 + cam);
+                device.SendToAll(link => link.SendDouble(module, 0x30, 1, pixel));
             }
         }
 
@@ -89,10 +90,6 @@ namespace TouchDevice
         }
 
         static int RowKey(byte camera, int row) { return (row + 1) << 16 | camera << 8 | 0xB0; }
-
-        static double AreaWidth(Device d) { return d[0xF0, 0x94] - d[0xF0, 0x98] - d[0xF0, 0x99]; }
-
-        static double AreaHeight(Device d) { return d[0xF0, 0x95] - d[0xF0, 0x9A] - d[0xF0, 0x9B]; }
 
         static double Degrees(double radian) { return radian * 180 / Math.PI; }
     }

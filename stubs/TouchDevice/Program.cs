@@ -49,9 +49,10 @@ namespace TouchDevice
         public static void Main(string[] args)
         {
             Device device = Create(args);
-            device.Plug(Address());
+            IPEndPoint address = Address();
+            device.Plug(address);
             Console.WriteLine("Touch controller stand-in plugged in at {0} (vendor {1}, product {2}, board {3})",
-                Address(), device.VendorId, device.ProductId, device[0xF0, 0x42]);
+                address, device.VendorId, device.ProductId, device[0xF0, 0x42]);
             string line;
             while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
                 if (!device.Command(line)) Console.WriteLine("unknown command: " + line);

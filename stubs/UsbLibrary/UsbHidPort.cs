@@ -52,12 +52,7 @@ namespace UsbLibrary
                 while (true)
                 {
                     byte[] report = new byte[ReportLength];
-                    for (int got = 0; got < ReportLength; )
-                    {
-                        int n = stream.Read(report, got, ReportLength - got);
-                        if (n <= 0) throw new EndOfStreamException();
-                        got += n;
-                    }
+                    ReadFull(stream, report);
                     port.RaiseDataRecieved(report);
                 }
             }
@@ -68,6 +63,17 @@ namespace UsbLibrary
         internal void Close()
         {
             client.Close();
+        }
+
+        /// <summary>Reads until the buffer is full; the device gone before that ends the stream.</summary>
+        internal static void ReadFull(Stream stream, byte[] buffer)
+        {
+            for (int got = 0; got < buffer.Length; )
+            {
+                int n = stream.Read(buffer, got, buffer.Length - got);
+                if (n <= 0) throw new EndOfStreamException();
+                got += n;
+            }
         }
     }
 
@@ -132,8 +138,12 @@ namespace UsbLibrary
 
         void Watch(object state)
         {
-            if (WindowGone) UnregisterHandle();
-            if (WindowGone || SpecifiedDevice != null || !Monitor.TryEnter(sync)) return;
+            if (WindowGone)
+            {
+                UnregisterHandle();
+                return;
+            }
+            if (SpecifiedDevice != null || !Monitor.TryEnter(sync)) return;
             try
             {
                 if (SpecifiedDevice == null && TryOpen())
@@ -161,12 +171,7 @@ namespace UsbLibrary
                 byte[] ids = new byte[4];
                 NetworkStream stream = client.GetStream();
                 stream.ReadTimeout = 2000;
-                for (int got = 0; got < 4; )
-                {
-                    int n = stream.Read(ids, got, 4 - got);
-                    if (n <= 0) throw new EndOfStreamException();
-                    got += n;
-                }
+                SpecifiedDevice.ReadFull(stream, ids);
                 stream.ReadTimeout = Timeout.Infinite;
                 if (BitConverter.ToUInt16(ids, 0) != VendorId || BitConverter.ToUInt16(ids, 2) != ProductId || disposed)
                 {
