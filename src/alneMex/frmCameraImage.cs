@@ -8,23 +8,17 @@ namespace alneMex
     /// </summary>
     public class frmCameraImage : Form
     {
-        private frmMain hgFrmMain;
-
         /// <summary>
-        /// Camera module whose image is shown: 0xf5 Left Top, 0xf6 Right Top, 0xf7 Right Bottom,
-        /// 0xf8 Left Bottom.
+        /// Names the camera module whose image is shown: 0xf5 Left Top, 0xf6 Right Top, 0xf7 Right
+        /// Bottom, 0xf8 Left Bottom.
         /// </summary>
-        private byte bCamera;
-
         public void SelectCamera(byte module)
         {
-            bCamera = module;
             Text = "Camera Image 0x" + module.ToString("X2");
         }
 
         public frmCameraImage(frmMain pParent)
         {
-            hgFrmMain = pParent;
             Text = "Camera Image";
         }
     }

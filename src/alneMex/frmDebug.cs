@@ -14,25 +14,6 @@ namespace alneMex
         private hgComm hgUSB;
         private TextBox txtDebug;
 
-        private delegate void AddTextCallback(TextBox tb, string str);
-        private void AddTextInvoke(TextBox tb, string str)
-        {
-            try
-            {
-                if (tb.InvokeRequired == false)
-                {
-                    tb.AppendText(str);
-                }
-                else
-                {
-                    BeginInvoke(new AddTextCallback(AddTextInvoke), new object[] { tb, str });
-                }
-            }
-            catch (Exception)
-            {
-            }
-        }
-
         public frmDebug(frmMain pParent)
         {
             hgFrmMain = pParent;
@@ -66,8 +47,13 @@ namespace alneMex
         {
             if ((e.Module == hgComm.DEBUG_MODULE || e.Module == hgComm.ERROR_MODULE) && e.Status == DataStatusType.Received && InvokeRequired)
             {
-                string str = Encoding.ASCII.GetString(e.LongData, 0, e.LongDataLen).TrimEnd('\0');
-                AddTextInvoke(txtDebug, e.Module.ToString("X2") + "/" + e.Mode.ToString("X2") + ": " + str + "\r\n");
+                string line = e.Module.ToString("X2") + "/" + e.Mode.ToString("X2") + ": "
+                    + Encoding.ASCII.GetString(e.LongData, 0, e.LongDataLen).TrimEnd('\0') + "\r\n";
+                try
+                {
+                    BeginInvoke(new MethodInvoker(delegate { txtDebug.AppendText(line); }));
+                }
+                catch (Exception) { }
             }
         }
 

@@ -8,11 +8,8 @@ namespace alneMex
     /// </summary>
     public class frmForcedControl : Form
     {
-        private frmMain hgFrmMain;
-
         public frmForcedControl(frmMain pParent)
         {
-            hgFrmMain = pParent;
             Text = "Forced Control";
         }
     }

@@ -8,11 +8,8 @@ namespace alneMex
     /// </summary>
     public class frmInstallerHotkey : Form
     {
-        private frmMain hgFrmMain;
-
         public frmInstallerHotkey(frmMain pParent)
         {
-            hgFrmMain = pParent;
             Text = "Installer Hotkey";
         }
     }

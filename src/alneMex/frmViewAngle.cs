@@ -8,11 +8,8 @@ namespace alneMex
     /// </summary>
     public class frmViewAngle : Form
     {
-        private frmMain hgFrmMain;
-
         public frmViewAngle(frmMain pParent)
         {
-            hgFrmMain = pParent;
             Text = "View Angle";
         }
     }

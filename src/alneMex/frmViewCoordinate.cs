@@ -8,11 +8,8 @@ namespace alneMex
     /// </summary>
     public class frmViewCoordinate : Form
     {
-        private frmMain hgFrmMain;
-
         public frmViewCoordinate(frmMain pParent)
         {
-            hgFrmMain = pParent;
             Text = "View Coordinate";
         }
     }
