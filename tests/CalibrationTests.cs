@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using alneMex;
 using Xunit;
@@ -46,11 +45,7 @@ namespace TouchTool.Tests
                 ui.WaitFor(() => UiThread.Find<frmTargetBoard>() != null);
                 ui.WaitFor(() => UiThread.Find<frmTargetBoard>() == null);
                 // frmMain shows the result of the device's E0/06 in a message box.
-                ui.WaitFor(() => MessageBoxes().Any());
-                Form box = ui.Run(() => MessageBoxes().First());
-                Assert.Equal(text, typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic)
-                    .GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
-                box.Invoke((MethodInvoker)box.Close);
+                Assert.Equal(text, ui.CloseMessageBox()[1]);
                 ui.WaitFor(() => !MessageBoxes().Any());
             }
         }

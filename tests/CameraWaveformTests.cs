@@ -32,9 +32,7 @@ namespace TouchTool.Tests
         {
             frmMain main = ui.OpenMainTool();
             ui.WaitFor(() => main.bIsDorrovel);
-            ui.Click(main, "btnCameraGraphMinMax");
-            ui.WaitFor(() => UiThread.Find<frmDorrovelCameraSetup>() != null && UiThread.Find<frmDorrovelCameraSetup>().Visible);
-            return ui.Run(UiThread.Find<frmDorrovelCameraSetup>);
+            return ui.Open<frmDorrovelCameraSetup>(main, "btnCameraGraphMinMax");
         }
 
         static double LastWrite(PluggedDevice device, byte module, byte mode)
@@ -64,8 +62,7 @@ namespace TouchTool.Tests
 
                     ui.Click(setup, "btnSave");
                     AnswerFileDialog(ui, (FileDialog)Field(setup, t, "saveFileDialog1"), file);
-                    ui.WaitFor(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm"));
-                    ui.Run(() => { Application.OpenForms.Cast<Form>().First(f => f.GetType().Name == "MessageBoxForm").Close(); return 0; });
+                    ui.CloseMessageBox();
                     // The file is closed after the message box; wait until the last row is in.
                     string[] lines = null;
                     Wait.For(() => { try { lines = File.ReadAllLines(file); } catch (IOException) { } return lines != null && lines.Length == 1431 && lines[1430].Split('\t').Length == 26; });

@@ -65,8 +65,7 @@ namespace TouchTool.Tests
             {
                 frmMain main = ui.OpenMainTool();
                 ui.Click(main, "btnViewSimulation");
-                ui.WaitFor(() => UiThread.Find<frmViewSimulation>() != null && UiThread.Find<frmViewSimulation>().Visible);
-                frmViewSimulation view = ui.Run(UiThread.Find<frmViewSimulation>);
+                frmViewSimulation view = ui.WaitForForm<frmViewSimulation>();
                 Assert.Equal(Screen.PrimaryScreen.Bounds, ui.Run(() => view.Bounds));
                 ui.Click(view, "btnNormal");
                 ui.WaitFor(() => view.ClientSize == new Size(414, 90) && view.FormBorderStyle == FormBorderStyle.Sizable);

@@ -56,41 +56,12 @@ namespace TouchTool.Tests
             });
         }
 
-        /// <summary>Waits for a message box, closes it and returns its caption and text.</summary>
-        static string CloseMessageBox(UiThread ui)
-        {
-            ui.WaitFor(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm"));
-            return ui.Run(() =>
-            {
-                Form box = Application.OpenForms.Cast<Form>().First(f => f.GetType().Name == "MessageBoxForm");
-                string text = box.Text + ": " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-                box.Close();
-                return text;
-            });
-        }
-
-        static T OpenForm<T>(UiThread ui, frmMain main, string button) where T : Form
-        {
-            ui.WaitFor(() => main.Controls.Find(button, true)[0].Visible);
-            ui.Click(main, button);
-            ui.WaitFor(() => UiThread.Find<T>() != null && UiThread.Find<T>().Visible);
-            return ui.Run(UiThread.Find<T>);
-        }
-
-        static string Text(UiThread ui, Form form, string name) { return ui.Run(() => form.Controls.Find(name, true)[0].Text); }
-
         /// <summary>The image the stand-in received in the DATA frames of this module and mode.</summary>
         static byte[] Sent(TouchDevice.Device device, byte module, byte mode)
         {
             lock (device.Received)
                 return device.Received.Where(r => r[1] == module && r[2] == mode)
                     .SelectMany(r => r.Skip(9).Take(BitConverter.ToUInt16(r, 4) - 2)).ToArray();
-        }
-
-        static bool Written(TouchDevice.Device device, byte module, byte mode, double value)
-        {
-            lock (device.Received)
-                return device.Received.Any(r => r[1] == module && r[2] == mode && r[3] == 1 && BitConverter.ToDouble(r, 7) == value);
         }
 
         static bool Got(TouchDevice.Device device, byte module, byte mode)
@@ -111,16 +82,16 @@ namespace TouchTool.Tests
             // Firmware and bootloader whose last DATA frames carry 10 and 7 bytes.
             byte[] firmware = Image(56 * 17 + 8, NewVersion), boot = Image(56 * 5 + 5, 0);
             string file = WriteFile("cam_2S4RC_4410_0x01000020.MCU", Block("APP\0", firmware), Block("BOOT", boot));
-            using (PluggedDevice plugged = new PluggedDevice("--board", "4410", "--set", "F5/40=16777232", "--set", "F6/40=16777232",
-                "--set", "F7/40=16777232", "--set", "F8/40=16777232", "--set", "F6/50=123"))
+            using (PluggedDevice plugged = new PluggedDevice("--board", "4410", "--set", "F5/40=" + OldVersion, "--set", "F6/40=" + OldVersion,
+                "--set", "F7/40=" + OldVersion, "--set", "F8/40=" + OldVersion, "--set", "F6/50=123"))
             using (UiThread ui = new UiThread())
             {
                 frmMain main = ui.OpenMainTool();
-                frmCamFwUpgrade form = OpenForm<frmCamFwUpgrade>(ui, main, "btnCamFwUpgrade");
+                frmCamFwUpgrade form = ui.Open<frmCamFwUpgrade>(main, "btnCamFwUpgrade");
                 ui.WaitFor(() => form.Controls.Find("btnUpgrade", true)[0].Enabled, 20000);
                 ui.Click(form, "btnUpgrade");
                 ChooseFile(ui, file);
-                ui.WaitFor(() => Text(ui, form, "lblInstruction") == "Upgrade All Finished", 120000);
+                ui.WaitFor(() => UiThread.Text(form, "lblInstruction") == "Upgrade All Finished", 120000);
 
                 for (byte cam = 0; cam < 4; cam++)
                 {
@@ -129,7 +100,7 @@ namespace TouchTool.Tests
                     Assert.Equal(NewVersion, plugged.Device[(byte)(0xF5 + cam), 0x40]);
                 }
                 Assert.True(File.Exists(form.BackupDataFileName));
-                Assert.True(Written(plugged.Device, 0xF6, 0x50, 123));
+                Assert.True(plugged.Written(0xF6, 0x50, 123));
             }
         }
 
@@ -140,18 +111,18 @@ namespace TouchTool.Tests
             string file = WriteFile("main_2S4RM_4410_0x01000020.MCM", Block("APP\0", firmware), Block("BOOT", boot));
             try
             {
-                using (PluggedDevice plugged = new PluggedDevice("--board", "4410", "--set", "F0/40=16777232", "--set", "F0/70=2"))
+                using (PluggedDevice plugged = new PluggedDevice("--board", "4410", "--set", "F0/40=" + OldVersion, "--set", "F0/70=2"))
                 using (UiThread ui = new UiThread())
                 {
                     frmMain main = ui.OpenMainTool();
-                    frmMainFwUpgrade form = OpenForm<frmMainFwUpgrade>(ui, main, "btnMainFwUpgrade");
+                    frmMainFwUpgrade form = ui.Open<frmMainFwUpgrade>(main, "btnMainFwUpgrade");
                     ui.WaitFor(() => form.Controls.Find("btnUpgrade", true)[0].Enabled);
                     ui.Click(form, "btnUpgrade");
                     ChooseFile(ui, file);
 
                     // After the firmware END the board resets; it comes back with its defaults.
                     Wait.For(() => Got(plugged.Device, 0xE0, 0x84), 240000);
-                    ui.WaitFor(() => Text(ui, form, "lblInstruction") == "Waiting Module Reset");
+                    ui.WaitFor(() => UiThread.Text(form, "lblInstruction") == "Waiting Module Reset");
                     plugged.Device[0xF0, 0x70] = 0;
                     ui.Run(() => { form.Close(); return 0; });
                     Assert.True(File.Exists(ResumeFile));
@@ -160,7 +131,7 @@ namespace TouchTool.Tests
                     main = ui.OpenMainTool();
                     ui.WaitFor(() => UiThread.Find<frmMainFwUpgrade>() != null);
                     form = ui.Run(UiThread.Find<frmMainFwUpgrade>);
-                    ui.WaitFor(() => Text(ui, form, "lblInstruction") == "Upgrade All Finished", 60000);
+                    ui.WaitFor(() => UiThread.Text(form, "lblInstruction") == "Upgrade All Finished", 60000);
 
                     Assert.Equal(firmware, Sent(plugged.Device, 0xE0, 0x83));
                     Assert.Equal(boot, Sent(plugged.Device, 0xE0, 0x93));
@@ -193,7 +164,7 @@ namespace TouchTool.Tests
                 MethodInfo select = typeof(frmCamFwUpgrade).GetMethod("SelectFirmwareFileName", BindingFlags.NonPublic | BindingFlags.Instance);
 
                 // An APP block of another type than 1 is followed by the bootloader block.
-                frmCamFwUpgrade cam = OpenForm<frmCamFwUpgrade>(ui, main, "btnCamFwUpgrade");
+                frmCamFwUpgrade cam = ui.Open<frmCamFwUpgrade>(main, "btnCamFwUpgrade");
                 ui.Post(() => select.Invoke(cam, null));
                 ChooseFile(ui, WriteFile("blocks_2S4RC_4410_0x01000020.MCU", Block("APP\0", firmware), Block("BOOT", boot)));
                 ui.WaitFor(() => cam.m_BootBuffer != null);
@@ -202,11 +173,11 @@ namespace TouchTool.Tests
 
                 // A CRC mismatch is refused and leaves no image, so the next Upgrade asks again.
                 select = typeof(frmMainFwUpgrade).GetMethod("SelectFirmwareFileName", BindingFlags.NonPublic | BindingFlags.Instance);
-                frmMainFwUpgrade form = OpenForm<frmMainFwUpgrade>(ui, main, "btnMainFwUpgrade");
+                frmMainFwUpgrade form = ui.Open<frmMainFwUpgrade>(main, "btnMainFwUpgrade");
                 ui.Post(() => select.Invoke(form, null));
                 ChooseFile(ui, WriteFile("crc_2S4RM_4410_0x01000020.MCM", Block("APP\x01", firmware, 0x1234)));
-                Assert.StartsWith("Invalid Firmware File: Firmware CRC Mismatch, Content CRC=0x1234", CloseMessageBox(ui));
-                ui.WaitFor(() => Text(ui, form, "txtHistory").StartsWith("Invalid Firmware File, Aborted."));
+                Assert.StartsWith("Invalid Firmware File: Firmware CRC Mismatch, Content CRC=0x1234", string.Join(": ", ui.CloseMessageBox()));
+                ui.WaitFor(() => UiThread.Text(form, "txtHistory").StartsWith("Invalid Firmware File, Aborted."));
                 Assert.Equal(0, form.m_FwFileLength);
 
                 // Without a block header the whole file is the firmware image.
@@ -223,31 +194,31 @@ namespace TouchTool.Tests
         public void WrongFileNameIsRefused()
         {
             byte[] firmware = Image(300, NewVersion);
-            using (new PluggedDevice("--board", "4410", "--set", "F5/40=16777232", "--set", "F6/40=16777232",
-                "--set", "F7/40=16777232", "--set", "F8/40=16777232"))
+            using (new PluggedDevice("--board", "4410", "--set", "F5/40=" + OldVersion, "--set", "F6/40=" + OldVersion,
+                "--set", "F7/40=" + OldVersion, "--set", "F8/40=" + OldVersion))
             using (UiThread ui = new UiThread())
             {
                 frmMain main = ui.OpenMainTool();
-                frmCamFwUpgrade cam = OpenForm<frmCamFwUpgrade>(ui, main, "btnCamFwUpgrade");
+                frmCamFwUpgrade cam = ui.Open<frmCamFwUpgrade>(main, "btnCamFwUpgrade");
                 ui.WaitFor(() => cam.Controls.Find("btnUpgrade", true)[0].Enabled, 20000);
 
                 // A version that is not hex.
                 ui.Click(cam, "btnUpgrade");
                 ChooseFile(ui, WriteFile("name_2S4RC_4410_0xVER.MCU", Block("APP\x01", firmware)));
-                Assert.StartsWith("Invalid Firmware File: Valid example name", CloseMessageBox(ui));
+                Assert.StartsWith("Invalid Firmware File: Valid example name", string.Join(": ", ui.CloseMessageBox()));
 
                 // A model other than the cameras'.
                 ui.WaitFor(() => cam.Controls.Find("btnUpgrade", true)[0].Enabled);
                 ui.Click(cam, "btnUpgrade");
                 ChooseFile(ui, WriteFile("name_2S4RC_4000_0x01000020.MCU", Block("APP\x01", firmware)));
-                ui.WaitFor(() => Text(ui, cam, "lblInstruction").StartsWith("ERROR - Incompatible match condition."));
+                ui.WaitFor(() => UiThread.Text(cam, "lblInstruction").StartsWith("ERROR - Incompatible match condition."));
 
                 // A main model name that is neither a number nor known.
-                frmMainFwUpgrade form = OpenForm<frmMainFwUpgrade>(ui, main, "btnMainFwUpgrade");
+                frmMainFwUpgrade form = ui.Open<frmMainFwUpgrade>(main, "btnMainFwUpgrade");
                 ui.WaitFor(() => form.Controls.Find("btnUpgrade", true)[0].Enabled);
                 ui.Click(form, "btnUpgrade");
                 ChooseFile(ui, WriteFile("name_2S4XX_0x01000020.MCM", Block("APP\x01", firmware)));
-                Assert.StartsWith("Invalid Firmware File: Valid example name", CloseMessageBox(ui));
+                Assert.StartsWith("Invalid Firmware File: Valid example name", string.Join(": ", ui.CloseMessageBox()));
                 Assert.Null(form.m_FwBuffer);
             }
         }

@@ -27,6 +27,13 @@ namespace TouchTool.Tests
         }
 
         public void Dispose() { Device.Unplug(); }
+
+        /// <summary>Whether the tool wrote to that module and mode (that value, when given).</summary>
+        public bool Written(byte module, byte mode, double? value = null)
+        {
+            lock (Device.Received)
+                return Device.Received.Any(r => r[1] == module && r[2] == mode && r[3] == 1 && (value == null || BitConverter.ToDouble(r, 7) == value));
+        }
     }
 
     /// <summary>
@@ -76,12 +83,53 @@ namespace TouchTool.Tests
         /// </summary>
         public alneMex.frmMain OpenMainTool()
         {
-            alneMex.frmVersionChecker loader = Run(() => new alneMex.frmVersionChecker());
-            Post(loader.Show);
-            WaitFor(() => Find<alneMex.frmMain>() != null && Find<alneMex.frmMain>().Visible);
-            alneMex.frmMain main = Run(Find<alneMex.frmMain>);
+            StartLoader();
+            alneMex.frmMain main = WaitForForm<alneMex.frmMain>();
             WaitFor(() => main.hgUSB.FindData(0xF0, 0x42).Status == alneMex.DataStatusType.Received);
             return main;
+        }
+
+        /// <summary>Starts the loader as Program.Main does.</summary>
+        public alneMex.frmVersionChecker StartLoader()
+        {
+            alneMex.frmVersionChecker loader = Run(() => new alneMex.frmVersionChecker());
+            Post(loader.Show);
+            return loader;
+        }
+
+        /// <summary>Waits until a form of that type is shown and returns it.</summary>
+        public T WaitForForm<T>() where T : Form
+        {
+            WaitFor(() => Find<T>() != null && Find<T>().Visible);
+            return Run(Find<T>);
+        }
+
+        /// <summary>Clicks the button, once it is shown, and returns the form of that type that it opens.</summary>
+        public T Open<T>(Control parent, string button) where T : Form
+        {
+            WaitFor(() => parent.Controls.Find(button, true)[0].Visible);
+            Click(parent, button);
+            return WaitForForm<T>();
+        }
+
+        /// <summary>Waits for a message box, closes it and returns its caption and text.</summary>
+        public string[] CloseMessageBox()
+        {
+            Func<Form> box = () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+            WaitFor(() => box() != null);
+            return Run(() =>
+            {
+                Form form = box();
+                string[] shown = { form.Text, (string)form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form) };
+                form.Close();
+                return shown;
+            });
+        }
+
+        /// <summary>The text of a control found by name (call on the UI thread).</summary>
+        public static string Text(Control parent, string name)
+        {
+            return parent.Controls.Find(name, true)[0].Text;
         }
 
         /// <summary>The open form of that type, if any (call on the UI thread).</summary>

@@ -16,12 +16,6 @@ namespace TouchTool.Tests
             return (NumericUpDown)form.Controls.Find(name, true)[0];
         }
 
-        static bool Written(PluggedDevice device, byte module, byte mode)
-        {
-            lock (device.Device.Received)
-                return device.Device.Received.Any(r => r[1] == module && r[2] == mode && r[3] == 1);
-        }
-
         /// <summary>Installer Config from frmMain, OK in the basic dialog, up to the open check dialog.</summary>
         static frmInstallerConfig4CamCheck OpenCheck(UiThread ui, frmMain main)
         {
@@ -63,7 +57,7 @@ namespace TouchTool.Tests
                 Assert.Equal(32767 / 2.0, device.Device[0xF0, 0xA8], 6);
 
                 ui.Post(() => typeof(frmInstallerConfig4CamCheck).GetMethod("lblDone_MouseDown", Private).Invoke(check, new object[] { null, null }));
-                ui.WaitFor(() => UiThread.Find<frmInstallerConfig4CamCheck>() == null && Written(device, 0xE0, 0x12));
+                ui.WaitFor(() => UiThread.Find<frmInstallerConfig4CamCheck>() == null && device.Written(0xE0, 0x12));
                 Assert.Equal(DialogResult.OK, check.DialogResult);
                 for (byte cam = 0xE5; cam <= 0xE8; cam++) Assert.Equal(0, device.Device[cam, 0x41]);
                 Delegate handlers = (Delegate)typeof(hgComm).GetField("OnDataReceived", Private).GetValue(main.hgUSB);
@@ -78,20 +72,18 @@ namespace TouchTool.Tests
             using (UiThread ui = new UiThread())
             {
                 frmMain main = ui.OpenMainTool();
-                ui.Click(main, "btnInstallerConfig");
-                ui.WaitFor(() => UiThread.Find<frmInstallerConfigBasic>() != null && UiThread.Find<frmInstallerConfigBasic>().Visible);
-                ui.Click(ui.Run(UiThread.Find<frmInstallerConfigBasic>), "btnCancel");
+                ui.Click(ui.Open<frmInstallerConfigBasic>(main, "btnInstallerConfig"), "btnCancel");
                 ui.WaitFor(() => UiThread.Find<frmInstallerConfigBasic>() == null);
                 System.Threading.Thread.Sleep(300);
                 Assert.Null(ui.Run(UiThread.Find<frmInstallerConfig4CamCheck>));
-                Assert.False(Written(device, 0xF0, 0x94));
+                Assert.False(device.Written(0xF0, 0x94));
 
                 frmInstallerConfig4CamCheck check = OpenCheck(ui, main);
                 ui.WaitFor(() => device.Device[0xE5, 0x41] == 1);
                 ui.Post(() => typeof(frmInstallerConfig4CamCheck).GetMethod("Run_KeyDown", Private).Invoke(check, new object[] { null, new KeyEventArgs(Keys.Escape) }));
                 ui.WaitFor(() => UiThread.Find<frmInstallerConfig4CamCheck>() == null && device.Device[0xE8, 0x41] == 0);
                 Assert.Equal(DialogResult.Abort, check.DialogResult);
-                Assert.False(Written(device, 0xE0, 0x12));
+                Assert.False(device.Written(0xE0, 0x12));
             }
         }
 

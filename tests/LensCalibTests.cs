@@ -11,29 +11,14 @@ namespace TouchTool.Tests
 {
     public class LensCalibTests
     {
-        /// <summary>Opens Lens Calib. from frmMain and returns the margins dialog.</summary>
-        static frmDistortionUserInputBasicInfo OpenMargins(UiThread ui, frmMain main)
-        {
-            ui.WaitFor(() => main.Controls.Find("btnLensCalib", true)[0].Visible);
-            ui.Click(main, "btnLensCalib");
-            ui.WaitFor(() => UiThread.Find<frmDistortionUserInputBasicInfo>() != null && UiThread.Find<frmDistortionUserInputBasicInfo>().Visible);
-            return ui.Run(UiThread.Find<frmDistortionUserInputBasicInfo>);
-        }
-
         /// <summary>
-        /// Unplugs the stand-in and waits until the loader has closed frmMain and waits again, so
+        /// Unplugs the stand-in and waits until the loader has closed frmMain and shows again, so
         /// that disposing the forms does not cut into the loader's modal call.
         /// </summary>
         static void Unplug(UiThread ui, PluggedDevice plugged)
         {
             plugged.Dispose();
             ui.WaitFor(() => UiThread.Find<frmMain>() == null && Application.OpenForms.OfType<frmVersionChecker>().Any(f => f.Visible));
-        }
-
-        static bool Written(Device device, byte module, byte mode, double value)
-        {
-            lock (device.Received)
-                return device.Received.Any(r => r[1] == module && r[2] == mode && r[3] == 1 && BitConverter.ToDouble(r, 7) == value);
         }
 
         [Fact]
@@ -45,14 +30,13 @@ namespace TouchTool.Tests
             {
                 Device device = plugged.Device;
                 frmMain main = ui.OpenMainTool();
-                frmDistortionUserInputBasicInfo margins = OpenMargins(ui, main);
+                frmDistortionUserInputBasicInfo margins = ui.Open<frmDistortionUserInputBasicInfo>(main, "btnLensCalib");
                 ui.Run(() => { foreach (int i in new[] { 0, 1, 2, 3 }) ((NumericUpDown)margins.Controls.Find("numMargin" + i, true)[0]).Value = 20; return 0; });
                 ui.Click(margins, "btnOK");
 
-                ui.WaitFor(() => UiThread.Find<frmDistortionUserInput>() != null && UiThread.Find<frmDistortionUserInput>().Visible);
-                frmDistortionUserInput lens = ui.Run(UiThread.Find<frmDistortionUserInput>);
+                frmDistortionUserInput lens = ui.WaitForForm<frmDistortionUserInput>();
                 Control target = ui.Run(() => lens.Controls.Find("pictureBox1", true)[0]);
-                Assert.True(Written(device, 0xE0, 0x96, 1));
+                Assert.True(plugged.Written(0xE0, 0x96, 1));
                 double ratioX = ui.Run(() => (1480 - 40) / (double)lens.Width), ratioY = ui.Run(() => (850 - 40) / (double)lens.Height);
 
                 System.Threading.Thread.Sleep(500);
@@ -67,7 +51,7 @@ namespace TouchTool.Tests
 
                 ui.WaitFor(() => lens.IsDisposed || !lens.Visible);
                 Assert.Equal(DialogResult.OK, lens.DialogResult);
-                Wait.For(() => Written(device, 0xE0, 0x97, 1) && Written(device, 0xE0, 0x12, 0));
+                Wait.For(() => plugged.Written(0xE0, 0x97, 1) && plugged.Written(0xE0, 0x12, 0));
                 for (byte camera = 0xF5; camera <= 0xF8; camera++)
                 {
                     List<double> rows = LensCalibration.Rows(device, camera);
@@ -93,20 +77,19 @@ namespace TouchTool.Tests
             using (PluggedDevice plugged = new PluggedDevice("--board", "4450", "--set", "F0/31=1"))
             {
                 frmMain main = ui.OpenMainTool();
-                frmDistortionUserInputBasicInfo margins = OpenMargins(ui, main);
+                frmDistortionUserInputBasicInfo margins = ui.Open<frmDistortionUserInputBasicInfo>(main, "btnLensCalib");
                 ui.Click(margins, how == "cancel" ? "btnCancel" : "btnOK");
                 if (how == "escape")
                 {
-                    ui.WaitFor(() => UiThread.Find<frmDistortionUserInput>() != null && UiThread.Find<frmDistortionUserInput>().Visible);
-                    frmDistortionUserInput lens = ui.Run(UiThread.Find<frmDistortionUserInput>);
+                    frmDistortionUserInput lens = ui.WaitForForm<frmDistortionUserInput>();
                     ui.Post(() => typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                         .Invoke(lens, new object[] { new KeyEventArgs(Keys.Escape) }));
                 }
                 ui.WaitFor(() => UiThread.Find<frmDistortionUserInput>() == null);
                 System.Threading.Thread.Sleep(300);
-                Assert.Equal(how == "escape", Written(plugged.Device, 0xE0, 0x96, 1));
+                Assert.Equal(how == "escape", plugged.Written(0xE0, 0x96, 1));
                 Assert.Empty(LensCalibration.Rows(plugged.Device, 0xF5));
-                Assert.False(Written(plugged.Device, 0xE0, 0x12, 0));
+                Assert.False(plugged.Written(0xE0, 0x12, 0));
                 Unplug(ui, plugged);
             }
         }

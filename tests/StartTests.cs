@@ -25,8 +25,7 @@ namespace TouchTool.Tests
             using (UiThread ui = new UiThread())
             {
                 PluggedDevice device = new PluggedDevice("--board", board);
-                frmVersionChecker loader = ui.Run(() => new frmVersionChecker());
-                ui.Post(loader.Show);
+                frmVersionChecker loader = ui.StartLoader();
 
                 ui.WaitFor(() => MainWindow() != null && MainWindow().Visible);
                 Assert.Equal("Touch Tool Loader_Build_0310_Installer", ui.Run(() => loader.Text));

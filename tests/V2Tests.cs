@@ -9,28 +9,18 @@ namespace TouchTool.Tests
 {
     public class V2Tests
     {
-        static string Text(Form form, string name) { return form.Controls.Find(name, true)[0].Text; }
-
         static double Number(Form form, string name)
         {
             double v;
-            return double.TryParse(Text(form, name), out v) ? v : double.NaN;
+            return double.TryParse(UiThread.Text(form, name), out v) ? v : double.NaN;
         }
 
         /// <summary>Starts the loader as Program.Main does and returns the V2 tool it opens for the plugged-in V2 stand-in.</summary>
         static OLDfrmMain OpenV2(UiThread ui)
         {
-            alneMex.frmVersionChecker loader = ui.Run(() => new alneMex.frmVersionChecker());
-            ui.Post(loader.Show);
-            ui.WaitFor(() => UiThread.Find<OLDfrmMain>() != null && Text(UiThread.Find<OLDfrmMain>(), "label1") == "Connected");
+            ui.StartLoader();
+            ui.WaitFor(() => UiThread.Find<OLDfrmMain>() != null && UiThread.Text(UiThread.Find<OLDfrmMain>(), "label1") == "Connected");
             return ui.Run(UiThread.Find<OLDfrmMain>);
-        }
-
-        static T Open<T>(UiThread ui, Form main, string button) where T : Form
-        {
-            ui.Click(main, button);
-            ui.WaitFor(() => UiThread.Find<T>() != null && UiThread.Find<T>().Visible);
-            return ui.Run(UiThread.Find<T>);
         }
 
         static void Set(UiThread ui, Form form, string values)
@@ -50,8 +40,8 @@ namespace TouchTool.Tests
             {
                 device.Device.Command("touch 300 700");
                 OLDfrmMain main = OpenV2(ui);
-                OLDfrmDistortion2 distortion = Open<OLDfrmDistortion2>(ui, main, "btnDistortion");
-                ui.WaitFor(() => Text(distortion, "txtLP1") == "300" && Text(distortion, "txtRP1") == "700");
+                OLDfrmDistortion2 distortion = ui.Open<OLDfrmDistortion2>(main, "btnDistortion");
+                ui.WaitFor(() => UiThread.Text(distortion, "txtLP1") == "300" && UiThread.Text(distortion, "txtRP1") == "700");
                 ui.Click(distortion, "btnPixelStart");
                 Wait.For(() => { lock (device.Device.Received) return device.Device.Received.Last(r => r[1] == hgV2Report.Write && r[2] == 0x18)[4] == 0; });
                 ui.Click(distortion, "btnPixelStart");
@@ -60,7 +50,7 @@ namespace TouchTool.Tests
                 ui.Click(distortion, "btnLMa");
                 Set(ui, distortion, "LMa=");
                 ui.Click(distortion, "btnRead");
-                ui.WaitFor(() => Text(distortion, "txtLMa") == "0.5");
+                ui.WaitFor(() => UiThread.Text(distortion, "txtLMa") == "0.5");
 
                 // Known pixels: left 300 and right 700 around centre 500 with linear coefficients give
                 // 22.5 and 67.5 degrees; tan 22.5 x tan 67.5 = 1, so X = 900 / 2 + 50 and Y = 450 tan 22.5.
@@ -72,7 +62,7 @@ namespace TouchTool.Tests
                     && Math.Abs(Number(distortion, "txtX_Length_Shift_Computer") - 500) < 1e-9
                     && Math.Abs(Number(distortion, "txtY_Length_Shift_Computer") - 450 * Math.Tan(Math.PI / 8)) < 1e-9);
 
-                OLDfrmDistortionGraph graph = Open<OLDfrmDistortionGraph>(ui, distortion, "btnLGraph6");
+                OLDfrmDistortionGraph graph = ui.Open<OLDfrmDistortionGraph>(distortion, "btnLGraph6");
                 Assert.NotNull(ui.Run(() => ((PictureBox)graph.Controls[0]).Image));
             }
         }
@@ -85,16 +75,16 @@ namespace TouchTool.Tests
             {
                 device.Device.Command("touch 300 700");
                 OLDfrmMain main = OpenV2(ui);
-                OLDfrmDistortion2 distortion = Open<OLDfrmDistortion2>(ui, main, "btnDistortion");
-                ui.WaitFor(() => Text(distortion, "txtLP1") == "300");
+                OLDfrmDistortion2 distortion = ui.Open<OLDfrmDistortion2>(main, "btnDistortion");
+                ui.WaitFor(() => UiThread.Text(distortion, "txtLP1") == "300");
                 Set(ui, distortion, "Sampling=2 Interval=0 MMInc=60");
                 DataGridView grid = ui.Run(() => (DataGridView)distortion.Controls.Find("dataGridView1", true)[0]);
                 ui.Click(distortion, "btnLAutoData");
-                ui.WaitFor(() => Text(distortion, "txtMM") == "60" && UiThread.Find<OLDfrmCameraView>() != null);
+                ui.WaitFor(() => UiThread.Text(distortion, "txtMM") == "60" && UiThread.Find<OLDfrmCameraView>() != null);
                 Assert.Equal(2, ui.Run(() => grid.Rows.Count - (grid.AllowUserToAddRows ? 1 : 0)));
 
                 device.Device.Command("touch 320 700");
-                ui.WaitFor(() => Text(distortion, "txtMM") == "0");
+                ui.WaitFor(() => UiThread.Text(distortion, "txtMM") == "0");
                 string[][] rows = ui.Run(() => grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow)
                     .Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => c.Value.ToString()).ToArray()).ToArray());
                 Assert.Equal(new[] { "Left|0|300|0", "Left|0|300|0", "Left|60|320|0", "Left|60|320|0" }, rows.Select(r => string.Join("|", r)));
@@ -108,13 +98,13 @@ namespace TouchTool.Tests
             using (UiThread ui = new UiThread())
             {
                 OLDfrmMain main = OpenV2(ui);
-                OLDfrmCameraView view = Open<OLDfrmCameraView>(ui, main, "btnCameraView");
+                OLDfrmCameraView view = ui.Open<OLDfrmCameraView>(main, "btnCameraView");
                 PictureBox picture = ui.Run(() => (PictureBox)view.Controls.Find("pictureBox1", true)[0]);
                 // The stand-in's touch at 400 (left) and 600 (right) darkens the raw curves to 60.
                 ui.WaitFor(() => picture.Image != null && ((Bitmap)picture.Image).GetPixel(400, 195).ToArgb() == Color.Red.ToArgb()
                     && ((Bitmap)picture.Image).GetPixel(600, 195).ToArgb() == Color.Blue.ToArgb());
 
-                OLDfrmBigGraph big = Open<OLDfrmBigGraph>(ui, view, "btnZoom");
+                OLDfrmBigGraph big = ui.Open<OLDfrmBigGraph>(view, "btnZoom");
                 ui.WaitFor(() => view.GraphBigMap != null && view.GraphBigMap.Width == 2048);
                 ui.Run(() => { big.Close(); return 0; });
                 Assert.Null(view.pFrmBigGraph);
@@ -127,23 +117,18 @@ namespace TouchTool.Tests
             using (UiThread ui = new UiThread())
             {
                 PluggedDevice device = new PluggedDevice("--v2");
-                alneMex.frmVersionChecker loader = ui.Run(() => new alneMex.frmVersionChecker());
-                ui.Post(loader.Show);
-                ui.WaitFor(() => UiThread.Find<OLDfrmMain>() != null && Text(UiThread.Find<OLDfrmMain>(), "label1") == "Connected");
+                alneMex.frmVersionChecker loader = ui.StartLoader();
+                ui.WaitFor(() => UiThread.Find<OLDfrmMain>() != null && UiThread.Text(UiThread.Find<OLDfrmMain>(), "label1") == "Connected");
                 OLDfrmMain main = ui.Run(UiThread.Find<OLDfrmMain>);
-
-                ui.Click(main, "btnEtcConfig");
-                ui.WaitFor(() => UiThread.Find<OLDfrmEtcConfig>() != null && UiThread.Find<OLDfrmEtcConfig>().Visible);
-                OLDfrmEtcConfig etc = ui.Run(UiThread.Find<OLDfrmEtcConfig>);
-                ui.Run(() => etc.Controls.Find("txtHSize", true)[0].Text = "800");
-                ui.Run(() => etc.Controls.Find("txtLCnPixel", true)[0].Text = "1.5");
+                OLDfrmEtcConfig etc = ui.Open<OLDfrmEtcConfig>(main, "btnEtcConfig");
+                Set(ui, etc, "HSize=800 LCnPixel=1.5");
                 ui.Click(etc, "btnHSize");
                 ui.Click(etc, "btnLCnPixel");
                 ui.Click(etc, "btnWheel");
                 ui.Click(etc, "btnClear");
                 ui.Click(etc, "btnRead");
-                ui.WaitFor(() => Text(etc, "txtHSize") == "800" && Text(etc, "txtLCnPixel") == "1.5"
-                    && Text(etc, "txtWheel") == "ON" && Text(etc, "txtRShiftPixel") == "0");
+                ui.WaitFor(() => UiThread.Text(etc, "txtHSize") == "800" && UiThread.Text(etc, "txtLCnPixel") == "1.5"
+                    && UiThread.Text(etc, "txtWheel") == "ON" && UiThread.Text(etc, "txtRShiftPixel") == "0");
 
                 ui.Click(etc, "btnSaveNow");
                 Wait.For(() => { lock (device.Device.Received) return device.Device.Received.Any(r => r[1] == hgV2Report.Request && r[2] == 0xAF); });
