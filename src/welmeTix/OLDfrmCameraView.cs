@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace welmeTix
@@ -143,19 +144,12 @@ namespace welmeTix
         /// <summary>Marks the cut at the column of the left Ct curve's maximum (the touch seen now).</summary>
         public void btnLeftCut_Max_Click(object sender, EventArgs e)
         {
-            mLeftCut = Array.IndexOf(graph.LeftCameraCt, Max(graph.LeftCameraCt));
+            mLeftCut = Array.IndexOf(graph.LeftCameraCt, graph.LeftCameraCt.Max());
         }
 
         public void btnRightCut_Max_Click(object sender, EventArgs e)
         {
-            mRightCut = Array.IndexOf(graph.RightCameraCt, Max(graph.RightCameraCt));
-        }
-
-        private static byte Max(byte[] curve)
-        {
-            byte max = 0;
-            foreach (byte b in curve) if (b > max) max = b;
-            return max;
+            mRightCut = Array.IndexOf(graph.RightCameraCt, graph.RightCameraCt.Max());
         }
 
         private void btnZoom_Click(object sender, EventArgs e)
