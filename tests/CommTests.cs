@@ -32,14 +32,18 @@ namespace TouchTool.Tests
                 List<hgData> received = new List<hgData>();
                 hgComm comm = Connect(usb, received);
 
-                comm.SendRequest(0xF0, 0x42);
-                Wait.For(() => comm.FindData(0xF0, 0x42).Status == DataStatusType.Received);
-                Assert.Equal(4450.0, comm.FindData(0xF0, 0x42).Data);
+                // Each record is looked up before its request, as the tool does: FindData adds a
+                // missing record unlocked, so a lookup racing the reply could add a second one.
+                hgData board = comm.FindData(0xF0, 0x42);
+                board.SendRequest();
+                Wait.For(() => board.Status == DataStatusType.Received);
+                Assert.Equal(4450.0, board.Data);
 
-                comm.FindData(0xF0, 0x94).SetDataUser(1920);
-                comm.FindData(0xF0, 0x94).Data = 0;
-                comm.SendRequest(0xF0, 0x94);
-                Wait.For(() => comm.FindData(0xF0, 0x94).Status == DataStatusType.Received && comm.FindData(0xF0, 0x94).Data == 1920);
+                hgData width = comm.FindData(0xF0, 0x94);
+                width.SetDataUser(1920);
+                width.Data = 0;
+                width.SendRequest();
+                Wait.For(() => width.Status == DataStatusType.Received && width.Data == 1920);
             }
         }
 
