@@ -16,8 +16,8 @@ namespace TouchTool.Tests
         [Fact]
         public void CalibrationClosesWhenDeviceFinishesIt()
         {
-            using (UiThread ui = new UiThread())
             using (PluggedDevice plugged = new PluggedDevice("--board", "4450"))
+            using (UiThread ui = new UiThread())
             {
                 frmMain main = ui.OpenMainTool();
                 ui.Click(main, "btnCalibration");
@@ -37,8 +37,8 @@ namespace TouchTool.Tests
         [InlineData(5, "ERROR: Auto configuration task is failed.\r\n\r\n Right Top camera module failed\r\n Left Botton camera module failed")]
         public void AutoSettingShowsResultOfMask(int mask, string text)
         {
-            using (UiThread ui = new UiThread())
             using (PluggedDevice plugged = new PluggedDevice("--board", "4000", "--set", "E0/06=" + mask))
+            using (UiThread ui = new UiThread())
             {
                 frmMain main = ui.OpenMainTool();
                 ui.Click(main, "btnAuto");

@@ -50,8 +50,8 @@ namespace TouchTool.Tests
             Environment.CurrentDirectory = dir;
             try
             {
-                using (UiThread ui = new UiThread())
                 using (PluggedDevice device = new PluggedDevice("--board", "4450", "--set", "F5/92=30", "--set", "F5/93=7"))
+                using (UiThread ui = new UiThread())
                 {
                     frmDorrovelCameraSetup setup = OpenWaveform(ui);
                     Type t = typeof(frmDorrovelCameraSetup);
@@ -95,8 +95,8 @@ namespace TouchTool.Tests
         [Fact]
         public void SelectedCameraGetsItsCrossCodeAndAutoMinMaxOverAll1430Pixels()
         {
-            using (UiThread ui = new UiThread())
             using (PluggedDevice device = new PluggedDevice("--board", "4450"))
+            using (UiThread ui = new UiThread())
             {
                 frmDorrovelCameraSetup setup = OpenWaveform(ui);
                 ui.Click(setup, "btnRightTop");
@@ -118,8 +118,8 @@ namespace TouchTool.Tests
         [Fact]
         public void CameraGraphMinMaxClosingStopsStreamsAndClearsItsField()
         {
-            using (UiThread ui = new UiThread())
             using (PluggedDevice device = new PluggedDevice("--board", "3420"))
+            using (UiThread ui = new UiThread())
             {
                 frmMain main = ui.OpenMainTool();
                 ui.WaitFor(() => main.bIs4Cams && !main.bIsDorrovel);

@@ -19,8 +19,8 @@ namespace TouchTool.Tests
         [InlineData("btnEasyConfig", typeof(frmEasyConfig), 4, 0x8C)]
         public void ChangedSettingIsWrittenAndReplyShows(string button, Type type, int row, byte mode)
         {
-            using (UiThread ui = new UiThread())
             using (PluggedDevice plugged = new PluggedDevice("--board", "4450", "--set", "F0/" + mode.ToString("X2") + "=3"))
+            using (UiThread ui = new UiThread())
             {
                 frmMain main = ui.OpenMainTool();
                 ui.Click(main, button);
@@ -45,8 +45,8 @@ namespace TouchTool.Tests
         [Fact]
         public void SystemCheckReplyShowsInDebugWindow()
         {
-            using (UiThread ui = new UiThread())
             using (new PluggedDevice("--board", "4000"))
+            using (UiThread ui = new UiThread())
             {
                 frmMain main = ui.OpenMainTool();
                 ui.Click(main, "button2");
@@ -60,8 +60,8 @@ namespace TouchTool.Tests
         [Fact]
         public void ViewSimulationNormalGivesBackTheSizeBeforeFullScreen()
         {
-            using (UiThread ui = new UiThread())
             using (new PluggedDevice("--board", "4450"))
+            using (UiThread ui = new UiThread())
             {
                 frmMain main = ui.OpenMainTool();
                 ui.Click(main, "btnViewSimulation");

@@ -82,9 +82,9 @@ namespace TouchTool.Tests
             // Firmware and bootloader whose last DATA frames carry 10 and 7 bytes.
             byte[] firmware = Image(56 * 17 + 8, NewVersion), boot = Image(56 * 5 + 5, 0);
             string file = WriteFile("cam_2S4RC_4410_0x01000020.MCU", Block("APP\0", firmware), Block("BOOT", boot));
-            using (UiThread ui = new UiThread())
             using (PluggedDevice plugged = new PluggedDevice("--board", "4410", "--set", "F5/40=" + OldVersion, "--set", "F6/40=" + OldVersion,
                 "--set", "F7/40=" + OldVersion, "--set", "F8/40=" + OldVersion, "--set", "F6/50=123"))
+            using (UiThread ui = new UiThread())
             {
                 frmMain main = ui.OpenMainTool();
                 frmCamFwUpgrade form = ui.Open<frmCamFwUpgrade>(main, "btnCamFwUpgrade");
@@ -111,8 +111,8 @@ namespace TouchTool.Tests
             string file = WriteFile("main_2S4RM_4410_0x01000020.MCM", Block("APP\0", firmware), Block("BOOT", boot));
             try
             {
-                using (UiThread ui = new UiThread())
                 using (PluggedDevice plugged = new PluggedDevice("--board", "4410", "--set", "F0/40=" + OldVersion, "--set", "F0/70=2"))
+                using (UiThread ui = new UiThread())
                 {
                     frmMain main = ui.OpenMainTool();
                     frmMainFwUpgrade form = ui.Open<frmMainFwUpgrade>(main, "btnMainFwUpgrade");
@@ -127,7 +127,6 @@ namespace TouchTool.Tests
                     ui.Run(() => { form.Close(); return 0; });
                     Assert.True(File.Exists(ResumeFile));
 
-                    ui.Click(main, "btnClose");
                     ui.Dispose();
                     main = ui.OpenMainTool();
                     ui.WaitFor(() => UiThread.Find<frmMainFwUpgrade>() != null);
@@ -158,8 +157,8 @@ namespace TouchTool.Tests
         {
             byte[] firmware = Image(300, NewVersion), boot = Image(100, 0);
             byte[] raw = Image(500, NewVersion);
-            using (UiThread ui = new UiThread())
             using (new PluggedDevice("--board", "4410"))
+            using (UiThread ui = new UiThread())
             {
                 frmMain main = ui.OpenMainTool();
                 MethodInfo select = typeof(frmCamFwUpgrade).GetMethod("SelectFirmwareFileName", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -195,9 +194,9 @@ namespace TouchTool.Tests
         public void WrongFileNameIsRefused()
         {
             byte[] firmware = Image(300, NewVersion);
-            using (UiThread ui = new UiThread())
             using (new PluggedDevice("--board", "4410", "--set", "F5/40=" + OldVersion, "--set", "F6/40=" + OldVersion,
                 "--set", "F7/40=" + OldVersion, "--set", "F8/40=" + OldVersion))
+            using (UiThread ui = new UiThread())
             {
                 frmMain main = ui.OpenMainTool();
                 frmCamFwUpgrade cam = ui.Open<frmCamFwUpgrade>(main, "btnCamFwUpgrade");

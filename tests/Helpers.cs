@@ -146,17 +146,8 @@ namespace TouchTool.Tests
                 .Invoke(c, new object[] { EventArgs.Empty }));
         }
 
-        /// <summary>
-        /// Each test unplugs its device first, so the tool closes its windows itself and the
-        /// loader shows again before the rest is disposed: Mono never ends the modal loop of a
-        /// dialog that is only disposed, and the loader's code after it (CloseAllForms) would then
-        /// run in the middle of a later test. A tool still busy after 10 s is disposed as it is.
-        /// </summary>
         public void Dispose()
         {
-            DateTime end = DateTime.Now.AddSeconds(10);
-            while (DateTime.Now < end && !Run(() => Application.OpenForms.Cast<Form>().All(f => !f.Modal && (f.Visible || !(f is alneMex.frmVersionChecker)))))
-                Thread.Sleep(50);
             Run(() => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Dispose(); return 0; });
         }
     }

@@ -29,9 +29,9 @@ namespace TouchTool.Tests
         [Fact]
         public void FourCameraCheckWritesShiftAnglesAndCentreFromStandInAngles()
         {
-            using (UiThread ui = new UiThread())
             using (PluggedDevice device = new PluggedDevice("--board", "4450", "--set", "F0/94=1600", "--set", "F0/95=1000",
                 "--set", "F0/98=0", "--set", "F0/99=0", "--set", "F0/9A=0", "--set", "F0/9B=0"))
+            using (UiThread ui = new UiThread())
             {
                 frmMain main = ui.OpenMainTool();
                 device.Device.Command("board 100 -50");
@@ -68,8 +68,8 @@ namespace TouchTool.Tests
         [Fact]
         public void CancelOpensNothingAndEscapeAbortsWithoutFlashWrite()
         {
-            using (UiThread ui = new UiThread())
             using (PluggedDevice device = new PluggedDevice("--board", "4450", "--set", "F0/94=1600", "--set", "F0/95=900"))
+            using (UiThread ui = new UiThread())
             {
                 frmMain main = ui.OpenMainTool();
                 ui.Click(ui.Open<frmInstallerConfigBasic>(main, "btnInstallerConfig"), "btnCancel");
@@ -90,8 +90,8 @@ namespace TouchTool.Tests
         [Fact]
         public void AutoRunShowsCompletionOrTheFailedCamerasOfTheMask()
         {
-            using (UiThread ui = new UiThread())
             using (PluggedDevice device = new PluggedDevice("--board", "4450", "--set", "F0/94=1600", "--set", "F0/95=900"))
+            using (UiThread ui = new UiThread())
             {
                 frmMain main = ui.OpenMainTool();
                 frmInstallerConfig4CamCheck check = OpenCheck(ui, main);
@@ -146,8 +146,8 @@ namespace TouchTool.Tests
         [Fact]
         public void TwoCameraInstallerConfigReadsValuesAndFactoryInitWrites()
         {
-            using (UiThread ui = new UiThread())
             using (PluggedDevice device = new PluggedDevice("--board", "3200", "--set", "F0/94=1600", "--set", "F0/9B=12"))
+            using (UiThread ui = new UiThread())
             {
                 frmMain main = ui.OpenMainTool();
                 ui.Click(main, "btnInstallerConfig");

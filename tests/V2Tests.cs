@@ -35,8 +35,8 @@ namespace TouchTool.Tests
         [Fact]
         public void DistortionReadsSendsAndComputesAnglesAndPosition()
         {
-            using (UiThread ui = new UiThread())
             using (PluggedDevice device = new PluggedDevice("--v2"))
+            using (UiThread ui = new UiThread())
             {
                 device.Device.Command("touch 300 700");
                 OLDfrmMain main = OpenV2(ui);
@@ -70,8 +70,8 @@ namespace TouchTool.Tests
         [Fact]
         public void AutoDataSweepSamplesEachPositionUntilNinetyDegrees()
         {
-            using (UiThread ui = new UiThread())
             using (PluggedDevice device = new PluggedDevice("--v2"))
+            using (UiThread ui = new UiThread())
             {
                 device.Device.Command("touch 300 700");
                 OLDfrmMain main = OpenV2(ui);
@@ -94,8 +94,8 @@ namespace TouchTool.Tests
         [Fact]
         public void CameraViewDrawsBothCamerasAndZooms()
         {
-            using (UiThread ui = new UiThread())
             using (PluggedDevice device = new PluggedDevice("--v2"))
+            using (UiThread ui = new UiThread())
             {
                 OLDfrmMain main = OpenV2(ui);
                 OLDfrmCameraView view = ui.Open<OLDfrmCameraView>(main, "btnCameraView");
