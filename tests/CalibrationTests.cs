@@ -10,7 +10,7 @@ namespace TouchTool.Tests
     {
         static Form[] MessageBoxes()
         {
-            return Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray();
+            return UiThread.OpenForms().Where(f => f.GetType().Name == "MessageBoxForm").ToArray();
         }
 
         [Fact]
@@ -23,8 +23,8 @@ namespace TouchTool.Tests
                 ui.Click(main, "btnCalibration");
                 ui.WaitFor(() => UiThread.Find<frmTouchCalibration>() != null);
                 // The form keeps the first polled Calibration Mode as its start value.
-                ui.WaitFor(() => main.hgUSB.FindData(0xF0, 0xA2).Status == DataStatusType.Received);
-                Assert.Equal(1.0, main.hgUSB.FindData(0xF0, 0xA2).Data);
+                ui.WaitFor(() => UiThread.Record(main.hgUSB, 0xF0, 0xA2)?.Status == DataStatusType.Received);
+                Assert.Equal(1.0, UiThread.Record(main.hgUSB, 0xF0, 0xA2).Data);
                 for (int i = 0; i < 9; i++) Assert.True(plugged.Device.Command("touch"));
                 ui.WaitFor(() => UiThread.Find<frmTouchCalibration>() == null);
                 Assert.Equal(0.0, plugged.Device[0xF0, 0xA2]);

@@ -105,7 +105,7 @@ namespace TouchTool.Tests
 
                 ui.Click(setup, "btnLBMinMax");
                 hgComm usb = ui.Run(() => UiThread.Find<frmMain>().hgUSB);
-                ui.WaitFor(() => usb.FindData(0xE8, 0x20).LongDataLen == 1430 && usb.FindData(0xE8, 0x21).LongDataLen == 1430);
+                ui.WaitFor(() => UiThread.Record(usb, 0xE8, 0x20)?.LongDataLen == 1430 && UiThread.Record(usb, 0xE8, 0x21)?.LongDataLen == 1430);
                 ui.Click(setup, "btnLBMin");
                 ui.Click(setup, "btnLBMax");
                 // The stand-in lights pixels 100..1330 and falls to its floor over 40 pixels.
@@ -128,7 +128,7 @@ namespace TouchTool.Tests
                 frmCameraGraphMinMax form = main.hgFrmCameraGraphMinMax;
                 ui.Click(form, "btnLeftTop");
                 ui.Click(form, "btnDf");
-                ui.WaitFor(() => main.hgUSB.FindData(0xE5, 0x20).LongDataLen == 1430);
+                ui.WaitFor(() => UiThread.Record(main.hgUSB, 0xE5, 0x20)?.LongDataLen == 1430);
 
                 ui.Run(() => { form.Close(); return 0; });
                 Assert.Null(main.hgFrmCameraGraphMinMax);

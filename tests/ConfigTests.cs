@@ -11,7 +11,7 @@ namespace TouchTool.Tests
     {
         static Form Open(Type type)
         {
-            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType() == type);
+            return UiThread.OpenForms().FirstOrDefault(f => f.GetType() == type);
         }
 
         [Theory]

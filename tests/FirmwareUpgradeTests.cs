@@ -46,10 +46,10 @@ namespace TouchTool.Tests
         /// <summary>Picks the file in the open-file dialog as the user would.</summary>
         static void ChooseFile(UiThread ui, string path)
         {
-            ui.WaitFor(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "DialogForm"));
+            ui.WaitFor(() => UiThread.OpenForms().Any(f => f.GetType().Name == "DialogForm"));
             ui.Run(() =>
             {
-                Form dialog = Application.OpenForms.Cast<Form>().First(f => f.GetType().Name == "DialogForm");
+                Form dialog = UiThread.OpenForms().First(f => f.GetType().Name == "DialogForm");
                 dialog.Controls.OfType<ComboBox>().First(c => c.Text.StartsWith("*.")).Text = path;
                 dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
                 return 0;

@@ -72,7 +72,7 @@ namespace TouchTool.Tests
             DateTime end = DateTime.Now.AddMilliseconds(ms);
             while (!Run(condition))
             {
-                Assert.True(DateTime.Now < end, "timed out: " + string.Join(", ", Run(() => Application.OpenForms.Cast<Form>().Select(f => f.Name + "/" + f.Visible).ToArray())));
+                Assert.True(DateTime.Now < end, "timed out: " + string.Join(", ", Run(() => OpenForms().Select(f => f.Name + "/" + f.Visible).ToArray())));
                 Thread.Sleep(50);
             }
         }
@@ -85,7 +85,7 @@ namespace TouchTool.Tests
         {
             StartLoader();
             alneMex.frmMain main = WaitForForm<alneMex.frmMain>();
-            WaitFor(() => main.hgUSB.FindData(0xF0, 0x42).Status == alneMex.DataStatusType.Received);
+            WaitFor(() => Record(main.hgUSB, 0xF0, 0x42)?.Status == alneMex.DataStatusType.Received);
             return main;
         }
 
@@ -115,7 +115,7 @@ namespace TouchTool.Tests
         /// <summary>Waits for a message box, closes it and returns its caption and text.</summary>
         public string[] CloseMessageBox()
         {
-            Func<Form> box = () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+            Func<Form> box = () => OpenForms().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
             WaitFor(() => box() != null);
             return Run(() =>
             {
@@ -135,7 +135,32 @@ namespace TouchTool.Tests
         /// <summary>The open form of that type, if any (call on the UI thread).</summary>
         public static T Find<T>() where T : Form
         {
-            return Application.OpenForms.OfType<T>().FirstOrDefault();
+            return OpenForms().OfType<T>().FirstOrDefault();
+        }
+
+        /// <summary>
+        /// A copy of Application.OpenForms, taken again when the tool adds or removes a form on
+        /// another thread (a message box from a report handler) during the copy.
+        /// </summary>
+        public static Form[] OpenForms()
+        {
+            while (true)
+                try { return Application.OpenForms.OfType<Form>().ToArray(); }
+                catch (InvalidOperationException) { }
+        }
+
+        /// <summary>
+        /// The record of that module and mode, null until its first report came. Unlike
+        /// hgComm.FindData it adds no record, so it does not race the report thread's adds.
+        /// </summary>
+        public static alneMex.hgData Record(alneMex.hgComm comm, byte module, byte mode)
+        {
+            for (int i = 0; i < comm.DataList.Count; i++)
+            {
+                alneMex.hgData record = comm.DataList[i];
+                if (record != null && record.Module == module && record.Mode == mode) return record;
+            }
+            return null;
         }
 
         /// <summary>Clicks a control by name, as the user would, without waiting for a modal dialog it opens.</summary>
@@ -148,7 +173,7 @@ namespace TouchTool.Tests
 
         public void Dispose()
         {
-            Run(() => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Dispose(); return 0; });
+            Run(() => { foreach (Form f in OpenForms()) f.Dispose(); return 0; });
         }
     }
 

@@ -18,7 +18,7 @@ namespace TouchTool.Tests
         static void Unplug(UiThread ui, PluggedDevice plugged)
         {
             plugged.Dispose();
-            ui.WaitFor(() => UiThread.Find<frmMain>() == null && Application.OpenForms.OfType<frmVersionChecker>().Any(f => f.Visible));
+            ui.WaitFor(() => UiThread.Find<frmMain>() == null && UiThread.OpenForms().OfType<frmVersionChecker>().Any(f => f.Visible));
         }
 
         [Fact]
