@@ -46,6 +46,10 @@ namespace alneMex
             m_bVersionReceived = false;
         }
 
+        /// <summary>
+        /// The upgrade timer's commands enter the wait state 7 before they are sent: the reply can
+        /// move the state on from the report thread before the tick's next line runs.
+        /// </summary>
         public void ChangeState(int state)
         {
             // Only one step of history is kept; calling this twice with the same value makes both

@@ -1850,10 +1850,10 @@ namespace alneMex {
                                     SetTextInvoke(txtHistory, camInfos[i].CamIndexStr() + " : Upgrade Prepare" + Environment.NewLine + txtHistory.Text, Color.Navy);
                                     SetLabelInvoke(lblInstruction, camInfos[i].CamIndexStr() + " : Prepare Firmware Upgrading....", Color.Blue);
                                     progressStep.Value = 0;
-                                    hgUSB.SendRequest(camInfos[i].m_Module, 0x70); // START
-                                    camInfos[i].PushCommand(camInfos[i].m_Module, 0x70);
                                     WaitCount = 0;
                                     camInfos[i].ChangeState(7); // { WAIT }
+                                    hgUSB.SendRequest(camInfos[i].m_Module, 0x70); // START
+                                    camInfos[i].PushCommand(camInfos[i].m_Module, 0x70);
                                     break;
                                 case 2:
                                     SetTextInvoke(txtHistory, camInfos[i].CamIndexStr() + " : Upgrade Request" + Environment.NewLine + txtHistory.Text, Color.Navy);
@@ -1879,6 +1879,8 @@ namespace alneMex {
                                     buf[7] = vendor[0];
                                     vendor = BitConverter.GetBytes((short) m_DtuType);
                                     buf[8] = vendor[0];
+                                    WaitCount = 0;
+                                    camInfos[i].ChangeState(7); // { WAIT }
                                     hgUSB.SendData(camInfos[i].m_Module, 0x71, 0x00, 9, 0x00, buf); // UPGRADE_PREP
                                     camInfos[i].PushCommand(camInfos[i].m_Module, 0x71, 0x00, 9, 0x00, buf);
                                     // Offset and frame count restart per board here. They are
@@ -1886,17 +1888,15 @@ namespace alneMex {
                                     // mid-transfer.
                                     m_BufferOffset = 0;
                                     m_FrameCount = 0;
-                                    WaitCount = 0;
-                                    camInfos[i].ChangeState(7); // { WAIT }
                                     break;
                                 case 3:
                                     SetTextInvoke(txtHistory, camInfos[i].CamIndexStr() + " : Download Start" + Environment.NewLine + txtHistory.Text, Color.Navy);
                                     SetLabelInvoke(lblInstruction, camInfos[i].CamIndexStr() + " : Firmware Writing ....", Color.Blue);
                                     progressStep.Value = 20;
-                                    hgUSB.SendRequest(camInfos[i].m_Module, 0x72); // DOWNLOAD_START
-                                    camInfos[i].PushCommand(camInfos[i].m_Module, 0x72);
                                     WaitCount = 0;
                                     camInfos[i].ChangeState(7); // { WAIT }
+                                    hgUSB.SendRequest(camInfos[i].m_Module, 0x72); // DOWNLOAD_START
+                                    camInfos[i].PushCommand(camInfos[i].m_Module, 0x72);
                                     break;
                                 case 4:
                                     // A board normally passes through state 4 only inside the data
@@ -1921,10 +1921,10 @@ namespace alneMex {
                                     FrameCnt = BitConverter.GetBytes(m_FwCRC);
                                     buf2[2] = FrameCnt[0];
                                     buf2[3] = FrameCnt[1];
-                                    hgUSB.SendData(camInfos[i].m_Module, 0x74, 0x00, 4, 0x00, buf2); // DOWNLOAD_END
-                                    camInfos[i].PushCommand(camInfos[i].m_Module, 0x74, 0x00, 4, 0x00, buf2);
                                     WaitCount = 0;
                                     camInfos[i].ChangeState(7); // { WAIT }
+                                    hgUSB.SendData(camInfos[i].m_Module, 0x74, 0x00, 4, 0x00, buf2); // DOWNLOAD_END
+                                    camInfos[i].PushCommand(camInfos[i].m_Module, 0x74, 0x00, 4, 0x00, buf2);
                                     break;
                                 case 7:
                                     WaitCount++;
@@ -2014,10 +2014,10 @@ namespace alneMex {
                                     SetTextInvoke(txtHistory, camInfos[i].CamIndexStr() + " : Upgrade Prepare" + Environment.NewLine + txtHistory.Text, Color.Navy);
                                     SetLabelInvoke(lblInstruction, camInfos[i].CamIndexStr() + " : Prepare Bootloader Upgrading....", Color.Blue);
                                     progressStep.Value = 0;
-                                    hgUSB.SendRequest(camInfos[i].m_Module, 0x80); // BOOT_START
-                                    camInfos[i].PushCommand(camInfos[i].m_Module, 0x80);
                                     WaitCount = 0;
                                     camInfos[i].ChangeState(7); // { WAIT }
+                                    hgUSB.SendRequest(camInfos[i].m_Module, 0x80); // BOOT_START
+                                    camInfos[i].PushCommand(camInfos[i].m_Module, 0x80);
                                     break;
                                 case 2:
                                     SetTextInvoke(txtHistory, camInfos[i].CamIndexStr() + " : Upgrade Request" + Environment.NewLine + txtHistory.Text, Color.Navy);
@@ -2038,21 +2038,21 @@ namespace alneMex {
                                     buf[7] = vendor[0];
                                     vendor = BitConverter.GetBytes((short) m_DtuType);
                                     buf[8] = vendor[0];
+                                    WaitCount = 0;
+                                    camInfos[i].ChangeState(7); // { WAIT }
                                     hgUSB.SendData(camInfos[i].m_Module, 0x81, 0x00, 9, 0x00, buf); // BOOT_PREP
                                     camInfos[i].PushCommand(camInfos[i].m_Module, 0x81, 0x00, 9, 0x00, buf);
                                     m_BufferOffset = 0;
                                     m_FrameCount = 0;
-                                    WaitCount = 0;
-                                    camInfos[i].ChangeState(7); // { WAIT }
                                     break;
                                 case 3:
                                     SetTextInvoke(txtHistory, camInfos[i].CamIndexStr() + " : Download Start" + Environment.NewLine + txtHistory.Text, Color.Navy);
                                     SetLabelInvoke(lblInstruction, camInfos[i].CamIndexStr() + " : Bootloader Writing ....", Color.Blue);
                                     progressStep.Value = 20;
-                                    hgUSB.SendRequest(camInfos[i].m_Module, 0x82); // BOOT_START
-                                    camInfos[i].PushCommand(camInfos[i].m_Module, 0x82);
                                     WaitCount = 0;
                                     camInfos[i].ChangeState(7); // { WAIT }
+                                    hgUSB.SendRequest(camInfos[i].m_Module, 0x82); // BOOT_START
+                                    camInfos[i].PushCommand(camInfos[i].m_Module, 0x82);
                                     break;
                                 case 4:
                                     WaitCount++;
@@ -2072,10 +2072,10 @@ namespace alneMex {
                                     FrameCnt = BitConverter.GetBytes(m_BootCRC);
                                     buf2[2] = FrameCnt[0];
                                     buf2[3] = FrameCnt[1];
-                                    hgUSB.SendData(camInfos[i].m_Module, 0x84, 0x00, 4, 0x00, buf2); // BOOT_END
-                                    camInfos[i].PushCommand(camInfos[i].m_Module, 0x84, 0x00, 4, 0x00, buf2);
                                     WaitCount = 0;
                                     camInfos[i].ChangeState(7); // { WAIT }
+                                    hgUSB.SendData(camInfos[i].m_Module, 0x84, 0x00, 4, 0x00, buf2); // BOOT_END
+                                    camInfos[i].PushCommand(camInfos[i].m_Module, 0x84, 0x00, 4, 0x00, buf2);
                                     break;
                                 case 7:
                                     WaitCount++;

@@ -184,7 +184,9 @@ namespace alneMex
         }
 
         /// <summary>
-        /// Keeps the previous sub-state for timeout messages.
+        /// Keeps the previous sub-state for timeout messages. The timer's commands enter the wait
+        /// sub-state 7 before they are sent: the reply can move m_iState on from the report thread
+        /// before the tick's next line runs.
         /// </summary>
         private void ChangeState(int state)
         {
@@ -1509,10 +1511,10 @@ namespace alneMex
                                 SetTextInvoke(txtHistory, "Controller : Upgrade Prepare" + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                                 SetLabelInvoke(lblInstruction, "Controller : Prepare Firmware Upgrading....", Color.Blue);
                                 progressStep.Value = 0;
-                                hgUSB.SendRequest(m_Module, (byte)0x80);
-                                PushCommand(m_Module, (byte)0x80);
                                 WaitCount = 0;
                                 ChangeState(7);
+                                hgUSB.SendRequest(m_Module, (byte)0x80);
+                                PushCommand(m_Module, (byte)0x80);
                                 break;
                             case 2:
                                 SetTextInvoke(txtHistory, "Controller : Upgrade Request" + System.Environment.NewLine + txtHistory.Text, Color.Navy);
@@ -1529,6 +1531,8 @@ namespace alneMex
                                 byte[] VendorId = System.BitConverter.GetBytes((short)m_VendorId);
                                 dataValue[0] = Version[0]; dataValue[1] = Version[1]; dataValue[2] = FirmSize[0]; dataValue[3] = FirmSize[1]; dataValue[4] = FirmSize[2]; dataValue[5] = FirmSize[3]; dataValue[6] = VendorId[0]; VendorId = System.BitConverter.GetBytes((short)m_CpuType); dataValue[7] = VendorId[0]; VendorId = System.BitConverter.GetBytes((short)m_DtuType); dataValue[8] = VendorId[0];
 
+                                WaitCount = 0;
+                                ChangeState(7);
                                 hgUSB.SendData(m_Module, (byte)0x81, (byte)0x00, (ushort)9, (byte)0x00, dataValue);
                                 PushCommand(m_Module, (byte)0x81, (byte)0x00, (ushort)9, (byte)0x00, dataValue);
 
@@ -1537,19 +1541,17 @@ namespace alneMex
                                 m_BufferOffset = 0;
                                 m_FrameCount = 0;
 
-                                WaitCount = 0;
-                                ChangeState(7);
                                 break;
                             case 3:
                                 SetTextInvoke(txtHistory, "Controller : Download Start" + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                                 SetLabelInvoke(lblInstruction, "Controller : Firmware Writing ....", Color.Blue);
                                 progressStep.Value = 20;
 
+                                WaitCount = 0;
+                                ChangeState(7);
                                 hgUSB.SendRequest(m_Module, (byte)0x82);	// Download Start
                                 PushCommand(m_Module, (byte)0x82);		// Download Start
 
-                                WaitCount = 0;
-                                ChangeState(7);
                                 break;
                             case 4:		// Data In Progress, Controller Mode
                                 // Sub-state 4 lasts only until SendDataFrame switches to 7, so the
@@ -1579,11 +1581,11 @@ namespace alneMex
                                     temp0 = System.BitConverter.GetBytes((ushort)m_FwCRC);
                                     Values[2] = temp0[0];
                                     Values[3] = temp0[1];
+                                    WaitCount = 0;
+                                    ChangeState(7);
                                     hgUSB.SendData(m_Module, (byte)0x84, (byte)0x00, (ushort)4, (byte)0x00, Values);	// 04 Mode
                                     PushCommand(m_Module, (byte)0x84, (byte)0x00, (ushort)4, (byte)0x00, Values);	// 04 Mode
 
-                                    WaitCount = 0;
-                                    ChangeState(7);
                                 }
                                 break;
                             case 7:
@@ -1601,7 +1603,7 @@ namespace alneMex
                                 // not per transfer.
                                 if (WaitCount >= 200)
                                 {
-                                    // Every send path calls ChangeState(7) right after sending, so
+                                    // Every send path calls ChangeState(7) as it sends, so
                                     // m_iStatePrev is the sub-state whose command went unanswered.
                                     // A stalled data frame, for example, reports [DATA].
                                     ErrorMessage = "ERROR - Controller : Download Timeout, Aborted " + GetCamStateStr(m_iStatePrev);
@@ -1674,10 +1676,10 @@ namespace alneMex
                             SetTextInvoke(txtHistory, "Controller : Upgrade Prepare" + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                             SetLabelInvoke(lblInstruction, "Controller : Prepare Bootloader Upgrading....", Color.Blue);
                             progressStep.Value = 0;
-                            hgUSB.SendRequest(m_Module, (byte)0x90);
-                            PushCommand(m_Module, (byte)0x90);
                             WaitCount = 0;
                             ChangeState(7);
+                            hgUSB.SendRequest(m_Module, (byte)0x90);
+                            PushCommand(m_Module, (byte)0x90);
                             break;
                         case 2:
                             SetTextInvoke(txtHistory, "Controller : Upgrade Request" + System.Environment.NewLine + txtHistory.Text, Color.Navy);
@@ -1690,25 +1692,25 @@ namespace alneMex
                             byte[] VendorId = System.BitConverter.GetBytes((short)m_VendorId);
                             dataValue[0] = Version[0]; dataValue[1] = Version[1]; dataValue[2] = FirmSize[0]; dataValue[3] = FirmSize[1]; dataValue[4] = FirmSize[2]; dataValue[5] = FirmSize[3]; dataValue[6] = VendorId[0]; VendorId = System.BitConverter.GetBytes((short)m_CpuType); dataValue[7] = VendorId[0]; VendorId = System.BitConverter.GetBytes((short)m_DtuType); dataValue[8] = VendorId[0];
 
+                            WaitCount = 0;
+                            ChangeState(7);
                             hgUSB.SendData(m_Module, (byte)0x91, (byte)0x00, (ushort)9, (byte)0x00, dataValue);
                             PushCommand(m_Module, (byte)0x91, (byte)0x00, (ushort)9, (byte)0x00, dataValue);
 
                             m_BufferOffset = 0;
                             m_FrameCount = 0;
 
-                            WaitCount = 0;
-                            ChangeState(7);
                             break;
                         case 3:
                             SetTextInvoke(txtHistory, "Controller : Download Start" + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                             SetLabelInvoke(lblInstruction, "Controller : Bootloader Writing ....", Color.Blue);
                             progressStep.Value = 20;
 
+                            WaitCount = 0;
+                            ChangeState(7);
                             hgUSB.SendRequest(m_Module, (byte)0x92);	// Download Start
                             PushCommand(m_Module, (byte)0x92);		// Download Start
 
-                            WaitCount = 0;
-                            ChangeState(7);
                             break;
                         case 4:		// Data In Progress, Controller Mode
                             WaitCount++;
