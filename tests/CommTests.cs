@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using alneMex;
 using UsbLibrary;
 using Xunit;
@@ -32,8 +33,7 @@ namespace TouchTool.Tests
                 List<hgData> received = new List<hgData>();
                 hgComm comm = Connect(usb, received);
 
-                // Each record is looked up before its request, as the tool does: FindData adds a
-                // missing record unlocked, so a lookup racing the reply could add a second one.
+                // Each record is looked up before its request, as the tool does.
                 hgData board = comm.FindData(0xF0, 0x42);
                 board.SendRequest();
                 Wait.For(() => board.Status == DataStatusType.Received);
@@ -45,6 +45,20 @@ namespace TouchTool.Tests
                 width.SendRequest();
                 Wait.For(() => width.Status == DataStatusType.Received && width.Data == 1920);
             }
+        }
+
+        [Fact]
+        public void RecordsAddedFromTwoThreadsAtOnceAreAllKept()
+        {
+            // The report thread adds the records of replies while a window adds its own.
+            hgComm comm = new hgComm();
+            System.Threading.Barrier start = new System.Threading.Barrier(2);
+            Action<int> add = first => { start.SignalAndWait(); for (int i = 0; i < 4096; i++) comm.FindData((byte)(first + i / 256), (byte)i); };
+            System.Threading.Thread reports = new System.Threading.Thread(() => add(0xA0));
+            reports.Start();
+            add(0xB0);
+            reports.Join();
+            Assert.Equal(8192, comm.DataList.Count(d => d != null));
         }
 
         [Fact]

@@ -151,16 +151,11 @@ namespace TouchTool.Tests
 
         /// <summary>
         /// The record of that module and mode, null until its first report came. Unlike
-        /// hgComm.FindData it adds no record, so it does not race the report thread's adds.
+        /// hgComm.FindData it adds no record: a test leaves the records to the tool.
         /// </summary>
         public static alneMex.hgData Record(alneMex.hgComm comm, byte module, byte mode)
         {
-            for (int i = 0; i < comm.DataList.Count; i++)
-            {
-                alneMex.hgData record = comm.DataList[i];
-                if (record != null && record.Module == module && record.Mode == mode) return record;
-            }
-            return null;
+            lock (comm.DataList) return comm.DataList.FirstOrDefault(d => d.Module == module && d.Mode == mode);
         }
 
         /// <summary>Clicks a control by name, as the user would, without waiting for a modal dialog it opens.</summary>

@@ -144,32 +144,37 @@ namespace alneMex
 
         public hgData FindData(byte Module, byte Mode)
         {
-            hgData hg_data = null;
-            if (DataList.Count > 0)
+            // The report thread adds the records of replies while the windows look records up
+            // and add them on the UI thread: one lookup at a time keeps the list whole.
+            lock (DataList)
             {
-                for (int i = 0; i < DataList.Count; i++)
+                hgData hg_data = null;
+                if (DataList.Count > 0)
                 {
-                    hgData tmp_data = (hgData)DataList[i];
-                    if (tmp_data.Module == Module && tmp_data.Mode == Mode)
+                    for (int i = 0; i < DataList.Count; i++)
                     {
-                        hg_data = tmp_data;
-                        break;
-                    }
+                        hgData tmp_data = (hgData)DataList[i];
+                        if (tmp_data.Module == Module && tmp_data.Mode == Mode)
+                        {
+                            hg_data = tmp_data;
+                            break;
+                        }
 
+                    }
                 }
+                if (hg_data == null)
+                {
+                    hg_data = new hgData(this, Module, Mode);
+                    DataList.Add(hg_data);
+                }
+                return hg_data;
             }
-            if (hg_data == null)
-            {
-                hg_data = new hgData(this, Module, Mode);
-                DataList.Add(hg_data);
-            }
-            return hg_data;
         }
         /// ////////////////////////////////////////////
         /// List Action
         public void ListRemoveAll()
         {
-            while (DataList.Count > 0) DataList.RemoveAt(0);
+            lock (DataList) while (DataList.Count > 0) DataList.RemoveAt(0);
         }
         /// ////////////////////////////////////////////
         /// Send
