@@ -1540,7 +1540,6 @@ namespace alneMex
                                 // after the start command that follows is acknowledged.
                                 m_BufferOffset = 0;
                                 m_FrameCount = 0;
-
                                 break;
                             case 3:
                                 SetTextInvoke(txtHistory, "Controller : Download Start" + System.Environment.NewLine + txtHistory.Text, Color.Navy);
@@ -1551,7 +1550,6 @@ namespace alneMex
                                 ChangeState(7);
                                 hgUSB.SendRequest(m_Module, (byte)0x82);	// Download Start
                                 PushCommand(m_Module, (byte)0x82);		// Download Start
-
                                 break;
                             case 4:		// Data In Progress, Controller Mode
                                 // Sub-state 4 lasts only until SendDataFrame switches to 7, so the
@@ -1585,7 +1583,6 @@ namespace alneMex
                                     ChangeState(7);
                                     hgUSB.SendData(m_Module, (byte)0x84, (byte)0x00, (ushort)4, (byte)0x00, Values);	// 04 Mode
                                     PushCommand(m_Module, (byte)0x84, (byte)0x00, (ushort)4, (byte)0x00, Values);	// 04 Mode
-
                                 }
                                 break;
                             case 7:
@@ -1699,7 +1696,6 @@ namespace alneMex
 
                             m_BufferOffset = 0;
                             m_FrameCount = 0;
-
                             break;
                         case 3:
                             SetTextInvoke(txtHistory, "Controller : Download Start" + System.Environment.NewLine + txtHistory.Text, Color.Navy);
@@ -1710,7 +1706,6 @@ namespace alneMex
                             ChangeState(7);
                             hgUSB.SendRequest(m_Module, (byte)0x92);	// Download Start
                             PushCommand(m_Module, (byte)0x92);		// Download Start
-
                             break;
                         case 4:		// Data In Progress, Controller Mode
                             WaitCount++;
