@@ -374,8 +374,6 @@ namespace alneMex
                 if (module >= 0xE0 && module <= 0xEF)
                 {
 
-                    LongDataUsed = true;
-
                     // The buffers are reallocated only when the announced total changes, so
                     // packets of one reply keep filling the same arrays.
                     if (DataTotalSize != LongDataLen)
@@ -383,6 +381,8 @@ namespace alneMex
                         LongData = new byte[DataTotalSize];
                         Packet = new byte[7 + DataTotalSize];
                     }
+                    // Marked only once LongData exists, since windows read it as soon as this is set.
+                    LongDataUsed = true;
 
                     LongDataLen = DataTotalSize;
 
