@@ -364,14 +364,15 @@ namespace alneMex
                                 // Reads the first 8 bytes of LongData as a double in the machine's
                                 // byte order. The length check skips shorter payloads.
                                 PixelLT = System.BitConverter.ToDouble(e.LongData, 0);
-                                // Only a positive reading marks the camera as received. The field
-                                // is overwritten either way, so a later non-positive reading
-                                // replaces the value while the flag stays as it was.
+                                // The field is stored before the flag, so the timer never finds the flag
+                                // set with the previous reading. It is overwritten whatever the reading;
+                                // only a positive one marks the camera as received, so a later
+                                // non-positive reading replaces the value while the flag stays as it was.
+                                this.PixelLT = PixelLT;
                                 if (PixelLT > 0)
                                 {
                                     ReceivedLT = true;
                                 }
-                                this.PixelLT = PixelLT;
                             }
                             break;
                     }
@@ -385,11 +386,11 @@ namespace alneMex
                             if (e.Status == DataStatusType.Received && e.LongDataLen >= 8)
                             {
                                 PixelRT = System.BitConverter.ToDouble(e.LongData, 0);
+                                this.PixelRT = PixelRT;
                                 if (PixelRT > 0)
                                 {
                                     ReceivedRT = true;
                                 }
-                                this.PixelRT = PixelRT;
                             }
                             break;
                     }
@@ -403,11 +404,11 @@ namespace alneMex
                             if (e.Status == DataStatusType.Received && e.LongDataLen >= 8)
                             {
                                 PixelRB = System.BitConverter.ToDouble(e.LongData, 0);
+                                this.PixelRB = PixelRB;
                                 if (PixelRB > 0)
                                 {
                                     ReceivedRB = true;
                                 }
-                                this.PixelRB = PixelRB;
                             }
                             break;
                     }
@@ -421,11 +422,11 @@ namespace alneMex
                             if (e.Status == DataStatusType.Received && e.LongDataLen >= 8)
                             {
                                 PixelLB = System.BitConverter.ToDouble(e.LongData, 0);
+                                this.PixelLB = PixelLB;
                                 if (PixelLB > 0)
                                 {
                                     ReceivedLB = true;
                                 }
-                                this.PixelLB = PixelLB;
                             }
                             break;
                     }
