@@ -103,6 +103,10 @@ namespace TouchTool.Tests
                 // The stand-in's touch at 400 (left) and 600 (right) darkens the raw curves to 60.
                 ui.WaitFor(() => picture.Image != null && ((Bitmap)picture.Image).GetPixel(400, 195).ToArgb() == Color.Red.ToArgb()
                     && ((Bitmap)picture.Image).GetPixel(600, 195).ToArgb() == Color.Blue.ToArgb());
+                // Each redraw releases the image it replaces (a released image has no size to read).
+                Image shown = ui.Run(() => picture.Image);
+                ui.WaitFor(() => picture.Image != shown);
+                Assert.Throws<ArgumentException>(() => shown.Width);
 
                 OLDfrmBigGraph big = ui.Open<OLDfrmBigGraph>(view, "btnZoom");
                 ui.WaitFor(() => view.GraphBigMap != null && view.GraphBigMap.Width == 2048);

@@ -118,7 +118,9 @@ namespace welmeTix
 
         public void DrawGraph()
         {
-            // Drawing on a copy keeps GridMap free of curves for the next redraw.
+            // Drawing on a copy keeps GridMap free of curves for the next redraw; the copy shown
+            // before is released once the new one is in the picture.
+            Bitmap old = GraphMap;
             GraphMap = (Bitmap)GridMap.Clone();
             Graphics graph = Graphics.FromImage(GraphMap);
 
@@ -141,6 +143,7 @@ namespace welmeTix
             }
             graph.Dispose();
             pictureBox1.Image = GraphMap;
+            if (old != null) old.Dispose();
         }
 
         private void frmCameraViewGraph_Load(object sender, EventArgs e)
