@@ -8,9 +8,9 @@ namespace welmeTix
 		{
 			try
 			{
-				this.txtLSpace.ForeColor = Color.Blue;
 				this.mLSpace = ushort.Parse(this.txtLSpace.Text, System.Globalization.NumberStyles.Number);
 				this.SendDataUInt16(171, System.BitConverter.GetBytes(this.mLSpace));
+				this.txtLSpace.ForeColor = Color.Blue;
 			}
 			catch (System.Exception)
 			{
@@ -20,9 +20,9 @@ namespace welmeTix
 		{
 			try
 			{
-				this.txtRSpace.ForeColor = Color.Blue;
 				this.mRSpace = ushort.Parse(this.txtRSpace.Text, System.Globalization.NumberStyles.Number);
 				this.SendDataUInt16(172, System.BitConverter.GetBytes(this.mRSpace));
+				this.txtRSpace.ForeColor = Color.Blue;
 			}
 			catch (System.Exception)
 			{
@@ -32,9 +32,9 @@ namespace welmeTix
 		{
 			try
 			{
-				this.txtBSpace.ForeColor = Color.Blue;
 				this.mBSpace = ushort.Parse(this.txtBSpace.Text, System.Globalization.NumberStyles.Number);
 				this.SendDataUInt16(173, System.BitConverter.GetBytes(this.mBSpace));
+				this.txtBSpace.ForeColor = Color.Blue;
 			}
 			catch (System.Exception)
 			{
@@ -44,9 +44,9 @@ namespace welmeTix
 		{
 			try
 			{
-				this.txtTSpace.ForeColor = Color.Blue;
 				this.mTSpace = ushort.Parse(this.txtTSpace.Text, System.Globalization.NumberStyles.Number);
 				this.SendDataUInt16(174, System.BitConverter.GetBytes(this.mTSpace));
+				this.txtTSpace.ForeColor = Color.Blue;
 			}
 			catch (System.Exception)
 			{
@@ -56,9 +56,9 @@ namespace welmeTix
 		{
 			try
 			{
-				this.txtLEDFocusEnable.ForeColor = Color.Blue;
 				this.mFocusEnable = ushort.Parse(this.txtLEDFocusEnable.Text, System.Globalization.NumberStyles.Number);
 				this.SendDataUInt16(124, System.BitConverter.GetBytes(this.mFocusEnable));
+				this.txtLEDFocusEnable.ForeColor = Color.Blue;
 			}
 			catch (System.Exception)
 			{
@@ -68,9 +68,9 @@ namespace welmeTix
 		{
 			try
 			{
-				this.txtLEDFocusDistance.ForeColor = Color.Blue;
 				this.mFocusDistance = ushort.Parse(this.txtLEDFocusDistance.Text, System.Globalization.NumberStyles.Number);
 				this.SendDataUInt16(125, System.BitConverter.GetBytes(this.mFocusDistance));
+				this.txtLEDFocusDistance.ForeColor = Color.Blue;
 			}
 			catch (System.Exception)
 			{
@@ -80,9 +80,9 @@ namespace welmeTix
 		{
 			try
 			{
-				this.txtLFocusRatio.ForeColor = Color.Blue;
 				this.mLFocusRatio = float.Parse(this.txtLFocusRatio.Text, System.Globalization.NumberStyles.Number);
 				this.SendDataSingle(244, System.BitConverter.GetBytes(this.mLFocusRatio));
+				this.txtLFocusRatio.ForeColor = Color.Blue;
 			}
 			catch (System.Exception)
 			{
@@ -92,9 +92,9 @@ namespace welmeTix
 		{
 			try
 			{
-				this.txtRFocusRatio.ForeColor = Color.Blue;
 				this.mRFocusRatio = float.Parse(this.txtRFocusRatio.Text, System.Globalization.NumberStyles.Number);
 				this.SendDataSingle(245, System.BitConverter.GetBytes(this.mRFocusRatio));
+				this.txtRFocusRatio.ForeColor = Color.Blue;
 			}
 			catch (System.Exception)
 			{
@@ -485,9 +485,9 @@ namespace welmeTix
 		{
 			try
 			{
-				this.txtLUserCorner.ForeColor = Color.Blue;
 				this.mLeftUserCorner = float.Parse(this.txtLUserCorner.Text, System.Globalization.NumberStyles.Number);
 				this.SendDataSingle(208, System.BitConverter.GetBytes(this.mLeftUserCorner));
+				this.txtLUserCorner.ForeColor = Color.Blue;
 			}
 			catch (System.Exception)
 			{
@@ -497,9 +497,9 @@ namespace welmeTix
 		{
 			try
 			{
-				this.txtLUserMK.ForeColor = Color.Blue;
 				this.mLeftUserMK = float.Parse(this.txtLUserMK.Text, System.Globalization.NumberStyles.Number);
 				this.SendDataSingle(209, System.BitConverter.GetBytes(this.mLeftUserMK));
+				this.txtLUserMK.ForeColor = Color.Blue;
 			}
 			catch (System.Exception)
 			{
@@ -509,9 +509,9 @@ namespace welmeTix
 		{
 			try
 			{
-				this.txtLUserPK.ForeColor = Color.Blue;
 				this.mLeftUserPK = float.Parse(this.txtLUserPK.Text, System.Globalization.NumberStyles.Number);
 				this.SendDataSingle(210, System.BitConverter.GetBytes(this.mLeftUserPK));
+				this.txtLUserPK.ForeColor = Color.Blue;
 			}
 			catch (System.Exception)
 			{
@@ -521,9 +521,9 @@ namespace welmeTix
 		{
 			try
 			{
-				this.txtRUserCorner.ForeColor = Color.Blue;
 				this.mRightUserCorner = float.Parse(this.txtRUserCorner.Text, System.Globalization.NumberStyles.Number);
 				this.SendDataSingle(224, System.BitConverter.GetBytes(this.mRightUserCorner));
+				this.txtRUserCorner.ForeColor = Color.Blue;
 			}
 			catch (System.Exception)
 			{
@@ -533,9 +533,9 @@ namespace welmeTix
 		{
 			try
 			{
-				this.txtRUserMK.ForeColor = Color.Blue;
 				this.mRightUserMK = float.Parse(this.txtRUserMK.Text, System.Globalization.NumberStyles.Number);
 				this.SendDataSingle(225, System.BitConverter.GetBytes(this.mRightUserMK));
+				this.txtRUserMK.ForeColor = Color.Blue;
 			}
 			catch (System.Exception)
 			{
@@ -545,9 +545,9 @@ namespace welmeTix
 		{
 			try
 			{
-				this.txtRUserPK.ForeColor = Color.Blue;
 				this.mRightUserPK = float.Parse(this.txtRUserPK.Text, System.Globalization.NumberStyles.Number);
 				this.SendDataSingle(226, System.BitConverter.GetBytes(this.mRightUserPK));
+				this.txtRUserPK.ForeColor = Color.Blue;
 			}
 			catch (System.Exception)
 			{
@@ -557,9 +557,9 @@ namespace welmeTix
 		{
 			try
 			{
-				this.txtLLensPixel.ForeColor = Color.Blue;
 				this.mLLensPixel = float.Parse(this.txtLLensPixel.Text, System.Globalization.NumberStyles.Number);
 				this.SendDataSingle(246, System.BitConverter.GetBytes(this.mLLensPixel));
+				this.txtLLensPixel.ForeColor = Color.Blue;
 			}
 			catch (System.Exception)
 			{
@@ -569,9 +569,9 @@ namespace welmeTix
 		{
 			try
 			{
-				this.txtRLensPixel.ForeColor = Color.Blue;
 				this.mRLensPixel = float.Parse(this.txtRLensPixel.Text, System.Globalization.NumberStyles.Number);
 				this.SendDataSingle(247, System.BitConverter.GetBytes(this.mRLensPixel));
+				this.txtRLensPixel.ForeColor = Color.Blue;
 			}
 			catch (System.Exception)
 			{
@@ -581,9 +581,9 @@ namespace welmeTix
 		{
 			try
 			{
-				this.txtLLensPixelBasis.ForeColor = Color.Blue;
 				this.mLLensPixelBasis = float.Parse(this.txtLLensPixelBasis.Text, System.Globalization.NumberStyles.Number);
 				this.SendDataSingle(250, System.BitConverter.GetBytes(this.mLLensPixelBasis));
+				this.txtLLensPixelBasis.ForeColor = Color.Blue;
 			}
 			catch (System.Exception)
 			{
@@ -593,9 +593,9 @@ namespace welmeTix
 		{
 			try
 			{
-				this.txtRLensPixelBasis.ForeColor = Color.Blue;
 				this.mRLensPixelBasis = float.Parse(this.txtRLensPixelBasis.Text, System.Globalization.NumberStyles.Number);
 				this.SendDataSingle(251, System.BitConverter.GetBytes(this.mRLensPixelBasis));
+				this.txtRLensPixelBasis.ForeColor = Color.Blue;
 			}
 			catch (System.Exception)
 			{

@@ -546,11 +546,11 @@ namespace welmeTix
         {
             try
             {
-                txtDistortionState.ForeColor = Color.Blue;
                 // Parsed as UInt16, so the state must be between 0 and 65535. Bad text leaves the
                 // previous value and sends nothing.
                 mDistortionState = UInt16.Parse(txtDistortionState.Text, NumberStyles.Number);
                 SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDDistortionState, BitConverter.GetBytes(mDistortionState));
+                txtDistortionState.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -560,8 +560,8 @@ namespace welmeTix
         /// <summary>
         /// Sends every left-camera value: first the centre pixel and the two scale limits, then the
         /// cubic coefficients, the sixth-order coefficients and the lens pixels. Then it asks the
-        /// device to save. Each send parses its own field and silently skips it on failure, so the
-        /// save can store a mix of new and old values.
+        /// device to save. Each send parses its own field and skips it on failure, leaving its box
+        /// not blue, so the save can store a mix of new and old values.
         /// </summary>
         private void btnLSendABC_Click(object sender, EventArgs e)
         {
@@ -636,17 +636,17 @@ namespace welmeTix
         }
 
         /// <summary>
-        /// Each coefficient handler marks its field blue once it is clicked, parses the text as a
-        /// 4-byte float and sends those bytes under the matching parameter id. The float loses
-        /// precision compared with the double that the timer shows.
+        /// Each coefficient handler parses the text as a 4-byte float, sends those bytes under the
+        /// matching parameter id and then marks its field blue. The float loses precision compared
+        /// with the double that the timer shows.
         /// </summary>
         private void btnLMG6_Click(object sender, EventArgs e)
         {
             try
             {
-                txtLMG6.ForeColor = Color.Blue;
                 mLMG6 = Single.Parse(txtLMG6.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopMG6, BitConverter.GetBytes(mLMG6));
+                txtLMG6.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -657,9 +657,9 @@ namespace welmeTix
         {
             try
             {
-                txtLMG5.ForeColor = Color.Blue;
                 mLMG5 = Single.Parse(txtLMG5.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopMG5, BitConverter.GetBytes(mLMG5));
+                txtLMG5.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -670,9 +670,9 @@ namespace welmeTix
         {
             try
             {
-                txtLMG4.ForeColor = Color.Blue;
                 mLMG4 = Single.Parse(txtLMG4.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopMG4, BitConverter.GetBytes(mLMG4));
+                txtLMG4.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -683,9 +683,9 @@ namespace welmeTix
         {
             try
             {
-                txtLMG3.ForeColor = Color.Blue;
                 mLMG3 = Single.Parse(txtLMG3.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopMG3, BitConverter.GetBytes(mLMG3));
+                txtLMG3.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -696,9 +696,9 @@ namespace welmeTix
         {
             try
             {
-                txtLMG2.ForeColor = Color.Blue;
                 mLMG2 = Single.Parse(txtLMG2.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopMG2, BitConverter.GetBytes(mLMG2));
+                txtLMG2.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -709,9 +709,9 @@ namespace welmeTix
         {
             try
             {
-                txtLMG1.ForeColor = Color.Blue;
                 mLMG1 = Single.Parse(txtLMG1.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopMG1, BitConverter.GetBytes(mLMG1));
+                txtLMG1.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -722,9 +722,9 @@ namespace welmeTix
         {
             try
             {
-                txtLPG6.ForeColor = Color.Blue;
                 mLPG6 = Single.Parse(txtLPG6.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopPG6, BitConverter.GetBytes(mLPG6));
+                txtLPG6.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -735,9 +735,9 @@ namespace welmeTix
         {
             try
             {
-                txtLPG5.ForeColor = Color.Blue;
                 mLPG5 = Single.Parse(txtLPG5.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopPG5, BitConverter.GetBytes(mLPG5));
+                txtLPG5.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -748,9 +748,9 @@ namespace welmeTix
         {
             try
             {
-                txtLPG4.ForeColor = Color.Blue;
                 mLPG4 = Single.Parse(txtLPG4.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopPG4, BitConverter.GetBytes(mLPG4));
+                txtLPG4.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -761,9 +761,9 @@ namespace welmeTix
         {
             try
             {
-                txtLPG3.ForeColor = Color.Blue;
                 mLPG3 = Single.Parse(txtLPG3.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopPG3, BitConverter.GetBytes(mLPG3));
+                txtLPG3.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -774,9 +774,9 @@ namespace welmeTix
         {
             try
             {
-                txtLPG2.ForeColor = Color.Blue;
                 mLPG2 = Single.Parse(txtLPG2.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopPG2, BitConverter.GetBytes(mLPG2));
+                txtLPG2.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -787,9 +787,9 @@ namespace welmeTix
         {
             try
             {
-                txtLPG1.ForeColor = Color.Blue;
                 mLPG1 = Single.Parse(txtLPG1.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopPG1, BitConverter.GetBytes(mLPG1));
+                txtLPG1.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -802,9 +802,9 @@ namespace welmeTix
         {
             try
             {
-                txtRMG6.ForeColor = Color.Blue;
                 mRMG6 = Single.Parse(txtRMG6.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRMG6, BitConverter.GetBytes(mRMG6));
+                txtRMG6.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -815,9 +815,9 @@ namespace welmeTix
         {
             try
             {
-                txtRMG5.ForeColor = Color.Blue;
                 mRMG5 = Single.Parse(txtRMG5.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRMG5, BitConverter.GetBytes(mRMG5));
+                txtRMG5.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -828,9 +828,9 @@ namespace welmeTix
         {
             try
             {
-                txtRMG4.ForeColor = Color.Blue;
                 mRMG4 = Single.Parse(txtRMG4.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRMG4, BitConverter.GetBytes(mRMG4));
+                txtRMG4.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -841,9 +841,9 @@ namespace welmeTix
         {
             try
             {
-                txtRMG3.ForeColor = Color.Blue;
                 mRMG3 = Single.Parse(txtRMG3.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRMG3, BitConverter.GetBytes(mRMG3));
+                txtRMG3.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -854,9 +854,9 @@ namespace welmeTix
         {
             try
             {
-                txtRMG2.ForeColor = Color.Blue;
                 mRMG2 = Single.Parse(txtRMG2.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRMG2, BitConverter.GetBytes(mRMG2));
+                txtRMG2.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -867,9 +867,9 @@ namespace welmeTix
         {
             try
             {
-                txtRMG1.ForeColor = Color.Blue;
                 mRMG1 = Single.Parse(txtRMG1.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRMG1, BitConverter.GetBytes(mRMG1));
+                txtRMG1.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -880,9 +880,9 @@ namespace welmeTix
         {
             try
             {
-                txtRPG6.ForeColor = Color.Blue;
                 mRPG6 = Single.Parse(txtRPG6.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRPG6, BitConverter.GetBytes(mRPG6));
+                txtRPG6.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -893,9 +893,9 @@ namespace welmeTix
         {
             try
             {
-                txtRPG5.ForeColor = Color.Blue;
                 mRPG5 = Single.Parse(txtRPG5.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRPG5, BitConverter.GetBytes(mRPG5));
+                txtRPG5.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -906,9 +906,9 @@ namespace welmeTix
         {
             try
             {
-                txtRPG4.ForeColor = Color.Blue;
                 mRPG4 = Single.Parse(txtRPG4.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRPG4, BitConverter.GetBytes(mRPG4));
+                txtRPG4.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -919,9 +919,9 @@ namespace welmeTix
         {
             try
             {
-                txtRPG3.ForeColor = Color.Blue;
                 mRPG3 = Single.Parse(txtRPG3.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRPG3, BitConverter.GetBytes(mRPG3));
+                txtRPG3.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -932,9 +932,9 @@ namespace welmeTix
         {
             try
             {
-                txtRPG2.ForeColor = Color.Blue;
                 mRPG2 = Single.Parse(txtRPG2.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRPG2, BitConverter.GetBytes(mRPG2));
+                txtRPG2.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -945,9 +945,9 @@ namespace welmeTix
         {
             try
             {
-                txtRPG1.ForeColor = Color.Blue;
                 mRPG1 = Single.Parse(txtRPG1.Text, NumberStyles.Number);
                 SendDataSingle((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRPG1, BitConverter.GetBytes(mRPG1));
+                txtRPG1.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -1051,9 +1051,9 @@ namespace welmeTix
         {
             try
             {
-                txtHSize.ForeColor = Color.Blue;
                 mHSize = UInt16.Parse(txtHSize.Text, NumberStyles.Number);
                 SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopHSize, BitConverter.GetBytes(mHSize));
+                txtHSize.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -1067,9 +1067,9 @@ namespace welmeTix
         {
             try
             {
-                txtVSize.ForeColor = Color.Blue;
                 mVSize = UInt16.Parse(txtVSize.Text, NumberStyles.Number);
                 SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopVSize, BitConverter.GetBytes(mVSize));
+                txtVSize.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {

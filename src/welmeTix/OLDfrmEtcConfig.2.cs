@@ -226,8 +226,8 @@ namespace welmeTix
         /// <summary>
         /// Sends every value to the device by calling each field's own button handler in turn with
         /// null arguments. Each handler catches its own exceptions, so a field whose text does not
-        /// parse is skipped silently and the rest still go out. There is no overall success or
-        /// failure result.
+        /// parse is skipped, its box not turned blue, and the rest still go out. There is no
+        /// overall success or failure result.
         /// </summary>
         private void btnTransmit_Click(object sender, System.EventArgs e)
         {
@@ -423,16 +423,15 @@ namespace welmeTix
         }
 
         /// <summary>
-        /// Each handler below follows one pattern: colour the box blue, parse the text with the
-        /// current culture, store the value in a field, then send its bytes under a fixed ID. The
-        /// colour is set before parsing. A blue box therefore means the send was attempted, not
-        /// that it succeeded; on a parse failure the field keeps its old value and nothing is sent.
+        /// Each handler below follows one pattern: parse the text with the current culture, store
+        /// the value in a field, send its bytes under a fixed ID, then colour the box blue. A blue
+        /// box therefore means the value went out; on a parse failure the field keeps its old value,
+        /// nothing is sent and the box keeps its colour.
         /// </summary>
         private void btnLUserMD_Click(object sender, System.EventArgs e)
         {
             try
             {
-                this.txtLUserMD.ForeColor = Color.Blue;
                 // NumberStyles.Number accepts a sign, a decimal point and thousands separators of
                 // the current culture. On a system that uses a comma decimal separator, "1.5" does
                 // not parse as one and a half.
@@ -440,6 +439,7 @@ namespace welmeTix
                 // BitConverter gives the four IEEE 754 bytes in the machine's byte order, which is
                 // little-endian on the x86 and x64 Windows targets of .NET Framework.
                 SendDataSingle(211, BitConverter.GetBytes(mLeftUserMD));
+                this.txtLUserMD.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -454,9 +454,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtLUserPD.ForeColor = Color.Blue;
                 mLeftUserPD = float.Parse(this.txtLUserPD.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(212, BitConverter.GetBytes(mLeftUserPD));
+                this.txtLUserPD.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -471,9 +471,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtRUserMD.ForeColor = Color.Blue;
                 mRightUserMD = float.Parse(this.txtRUserMD.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(227, BitConverter.GetBytes(mRightUserMD));
+                this.txtRUserMD.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -485,9 +485,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtRUserPD.ForeColor = Color.Blue;
                 mRightUserPD = float.Parse(this.txtRUserPD.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(228, BitConverter.GetBytes(mRightUserPD));
+                this.txtRUserPD.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -501,9 +501,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtDoubleClickArea.ForeColor = Color.Blue;
                 mDoubleClickArea = float.Parse(this.txtDoubleClickArea.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(120, BitConverter.GetBytes(mDoubleClickArea));
+                this.txtDoubleClickArea.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -520,10 +520,10 @@ namespace welmeTix
         {
             try
             {
-                this.txtDoubleClickTime.ForeColor = Color.Blue;
                 mDoubleClickTime = ushort.Parse(this.txtDoubleClickTime.Text, System.Globalization.NumberStyles.Number);
                 // Two bytes in machine byte order are sent, unlike the four-byte floats.
                 SendDataUInt16(121, BitConverter.GetBytes(mDoubleClickTime));
+                this.txtDoubleClickTime.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -539,9 +539,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtLMG6.ForeColor = Color.Blue;
                 mLMG6 = float.Parse(this.txtLMG6.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(213, BitConverter.GetBytes(mLMG6));
+                this.txtLMG6.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -553,9 +553,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtLMG5.ForeColor = Color.Blue;
                 mLMG5 = float.Parse(this.txtLMG5.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(214, BitConverter.GetBytes(mLMG5));
+                this.txtLMG5.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -567,9 +567,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtLMG4.ForeColor = Color.Blue;
                 mLMG4 = float.Parse(this.txtLMG4.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(215, BitConverter.GetBytes(mLMG4));
+                this.txtLMG4.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -581,9 +581,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtLMG3.ForeColor = Color.Blue;
                 mLMG3 = float.Parse(this.txtLMG3.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(216, BitConverter.GetBytes(mLMG3));
+                this.txtLMG3.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -595,9 +595,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtLMG2.ForeColor = Color.Blue;
                 mLMG2 = float.Parse(this.txtLMG2.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(217, BitConverter.GetBytes(mLMG2));
+                this.txtLMG2.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -609,9 +609,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtLMG1.ForeColor = Color.Blue;
                 mLMG1 = float.Parse(this.txtLMG1.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(218, BitConverter.GetBytes(mLMG1));
+                this.txtLMG1.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -626,9 +626,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtLPG6.ForeColor = Color.Blue;
                 mLPG6 = float.Parse(this.txtLPG6.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(219, BitConverter.GetBytes(mLPG6));
+                this.txtLPG6.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -640,9 +640,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtLPG5.ForeColor = Color.Blue;
                 mLPG5 = float.Parse(this.txtLPG5.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(220, BitConverter.GetBytes(mLPG5));
+                this.txtLPG5.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -654,9 +654,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtLPG4.ForeColor = Color.Blue;
                 mLPG4 = float.Parse(this.txtLPG4.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(221, BitConverter.GetBytes(mLPG4));
+                this.txtLPG4.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -668,9 +668,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtLPG3.ForeColor = Color.Blue;
                 mLPG3 = float.Parse(this.txtLPG3.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(222,BitConverter.GetBytes(mLPG3));
+                this.txtLPG3.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -685,9 +685,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtLPG2.ForeColor = Color.Blue;
                 mLPG2 = float.Parse(this.txtLPG2.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(223, BitConverter.GetBytes(mLPG2));
+                this.txtLPG2.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -703,9 +703,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtLPG1.ForeColor = Color.Blue;
                 mLPG1 = float.Parse(this.txtLPG1.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(240, BitConverter.GetBytes(mLPG1));
+                this.txtLPG1.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -721,9 +721,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtRMG6.ForeColor = Color.Blue;
                 mRMG6 = float.Parse(this.txtRMG6.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(229, BitConverter.GetBytes(mRMG6));
+                this.txtRMG6.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -735,9 +735,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtRMG5.ForeColor = Color.Blue;
                 mRMG5 = float.Parse(this.txtRMG5.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(230, BitConverter.GetBytes(mRMG5));
+                this.txtRMG5.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -749,9 +749,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtRMG4.ForeColor = Color.Blue;
                 mRMG4 = float.Parse(this.txtRMG4.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(231, BitConverter.GetBytes(mRMG4));
+                this.txtRMG4.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -763,9 +763,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtRMG3.ForeColor = Color.Blue;
                 mRMG3 = float.Parse(this.txtRMG3.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(232, BitConverter.GetBytes(mRMG3));
+                this.txtRMG3.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -777,9 +777,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtRMG2.ForeColor = Color.Blue;
                 mRMG2 = float.Parse(this.txtRMG2.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(233, BitConverter.GetBytes(mRMG2));
+                this.txtRMG2.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -791,9 +791,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtRMG1.ForeColor = Color.Blue;
                 mRMG1 = float.Parse(this.txtRMG1.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(234, BitConverter.GetBytes(mRMG1));
+                this.txtRMG1.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -809,9 +809,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtRPG6.ForeColor = Color.Blue;
                 mRPG6 = float.Parse(this.txtRPG6.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(235, BitConverter.GetBytes(mRPG6));
+                this.txtRPG6.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -823,9 +823,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtRPG5.ForeColor = Color.Blue;
                 mRPG5 = float.Parse(this.txtRPG5.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(236, BitConverter.GetBytes(mRPG5));
+                this.txtRPG5.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -837,9 +837,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtRPG4.ForeColor = Color.Blue;
                 mRPG4 = float.Parse(this.txtRPG4.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(237, BitConverter.GetBytes(mRPG4));
+                this.txtRPG4.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -851,9 +851,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtRPG3.ForeColor = Color.Blue;
                 mRPG3 = float.Parse(this.txtRPG3.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(238, BitConverter.GetBytes(mRPG3));
+                this.txtRPG3.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -865,9 +865,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtRPG2.ForeColor = Color.Blue;
                 mRPG2 = float.Parse(this.txtRPG2.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(239, BitConverter.GetBytes(mRPG2));
+                this.txtRPG2.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -883,9 +883,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtRPG1.ForeColor = Color.Blue;
                 mRPG1 = float.Parse(this.txtRPG1.Text, System.Globalization.NumberStyles.Number);
                 SendDataSingle(241, BitConverter.GetBytes(mRPG1));
+                this.txtRPG1.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -901,9 +901,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtTouchSize.ForeColor = Color.Blue;
                 mTouchSize = System.UInt16.Parse(this.txtTouchSize.Text, System.Globalization.NumberStyles.Number);
                 SendDataUInt16(122, BitConverter.GetBytes(mTouchSize));
+                this.txtTouchSize.ForeColor = Color.Blue;
             }
             catch (Exception)
             {
@@ -919,9 +919,9 @@ namespace welmeTix
         {
             try
             {
-                this.txtTouchSizeOK.ForeColor = Color.Blue;
                 mTouchSizeCheckOK = System.UInt16.Parse(this.txtTouchSizeOK.Text, System.Globalization.NumberStyles.Number);
                 SendDataUInt16(123, BitConverter.GetBytes(mTouchSizeCheckOK));
+                this.txtTouchSizeOK.ForeColor = Color.Blue;
             }
             catch (Exception)
             {

@@ -13,16 +13,14 @@ namespace welmeTix
 
 
         /// <summary>
-        /// Each numeric handler here follows one pattern: colour the box blue, parse it into the
-        /// cached field, then send that field under a one-byte code. The text turns blue before
-        /// parsing, so an entry that fails to parse is still shown blue even though nothing was
-        /// sent.
+        /// Each numeric handler here follows one pattern: parse the box into the cached field, send
+        /// that field under a one-byte code, then colour the box blue. The text turns blue only
+        /// once sent, so an entry that fails to parse keeps its colour and nothing is sent.
         /// </summary>
         private void btnHSize_Click(object sender, EventArgs e)
         {
             try
             {
-                txtHSize.ForeColor = Color.Blue;
                 // NumberStyles.Number with the current culture allows surrounding spaces, a
                 // leading sign, group separators and a decimal point. "1,024" gives 1024. "12.0"
                 // is accepted as 12, but "12.5", "-1" or anything above 65535 throws
@@ -33,6 +31,7 @@ namespace welmeTix
                 // sending lands in the empty catch, so nothing is sent and mHSize keeps its last
                 // good value.
                 this.SendDataUInt16(0xa1, System.BitConverter.GetBytes(this.mHSize));
+                txtHSize.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -42,9 +41,9 @@ namespace welmeTix
         {
             try
             {
-                txtVSize.ForeColor = Color.Blue;
                 this.mVSize = UInt16.Parse(txtVSize.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0xa2, System.BitConverter.GetBytes(this.mVSize));
+                txtVSize.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -54,9 +53,9 @@ namespace welmeTix
         {
             try
             {
-                txtPuckSize.ForeColor = Color.Blue;
                 this.mPuckSize = UInt16.Parse(txtPuckSize.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0xa3, System.BitConverter.GetBytes(this.mPuckSize));
+                txtPuckSize.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -67,9 +66,9 @@ namespace welmeTix
         {
             try
             {
-                txtOnTime.ForeColor = Color.Blue;
                 this.mOnTime = UInt16.Parse(txtOnTime.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0xa4, System.BitConverter.GetBytes(this.mOnTime));
+                txtOnTime.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -80,9 +79,9 @@ namespace welmeTix
         {
             try
             {
-                txtOffTime.ForeColor = Color.Blue;
                 this.mOffTime = UInt16.Parse(txtOffTime.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0xa5, System.BitConverter.GetBytes(this.mOffTime));
+                txtOffTime.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -146,12 +145,12 @@ namespace welmeTix
         {
             try
             {
-                txtLMin.ForeColor = Color.Blue;
                 this.mLMin = UInt16.Parse(txtLMin.Text, System.Globalization.NumberStyles.Number);
                 // The left-side codes sit in 0xb0 to 0xbd, and the right-side counterparts mirror
                 // them in 0xc0 to 0xcd. When a field is added on one side, the matching code on
                 // the other side keeps that pairing.
                 this.SendDataUInt16(0xb0, System.BitConverter.GetBytes(this.mLMin));
+                txtLMin.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -162,9 +161,9 @@ namespace welmeTix
         {
             try
             {
-                txtLMax.ForeColor = Color.Blue;
                 this.mLMax = UInt16.Parse(txtLMax.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0xb1, System.BitConverter.GetBytes(this.mLMax));
+                txtLMax.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -175,7 +174,6 @@ namespace welmeTix
         {
             try
             {
-                txtLCnPixel.ForeColor = Color.Blue;
                 // Single.Parse with NumberStyles.Number takes a decimal point, but not an
                 // exponent, so "1e-3" throws. Whether '.' or ',' is the decimal mark depends on
                 // the current culture. On a culture that uses ',' as the decimal mark, "1.5" can
@@ -184,6 +182,7 @@ namespace welmeTix
                 // A Single is sent as its four IEEE-754 bytes in machine order. For example, 1.5f
                 // = 0x3FC00000 goes out as { 0x00, 0x00, 0xC0, 0x3F } on little-endian hardware.
                 this.SendDataSingle(0xb2, System.BitConverter.GetBytes(this.mLCnPixel));
+                txtLCnPixel.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -194,9 +193,9 @@ namespace welmeTix
         {
             try
             {
-                txtLMX3.ForeColor = Color.Blue;
                 this.mLMX3 = Single.Parse(txtLMX3.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xb3, System.BitConverter.GetBytes(this.mLMX3));
+                txtLMX3.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -207,9 +206,9 @@ namespace welmeTix
         {
             try
             {
-                txtLMX2.ForeColor = Color.Blue;
                 this.mLMX2 = Single.Parse(txtLMX2.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xb4, System.BitConverter.GetBytes(this.mLMX2));
+                txtLMX2.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -220,9 +219,9 @@ namespace welmeTix
         {
             try
             {
-                txtLMX1.ForeColor = Color.Blue;
                 this.mLMX1 = Single.Parse(txtLMX1.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xb5, System.BitConverter.GetBytes(this.mLMX1));
+                txtLMX1.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -233,9 +232,9 @@ namespace welmeTix
         {
             try
             {
-                txtLPX3.ForeColor = Color.Blue;
                 this.mLPX3 = Single.Parse(txtLPX3.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xb6, System.BitConverter.GetBytes(this.mLPX3));
+                txtLPX3.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -246,9 +245,9 @@ namespace welmeTix
         {
             try
             {
-                txtLPX2.ForeColor = Color.Blue;
                 this.mLPX2 = Single.Parse(txtLPX2.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xb7, System.BitConverter.GetBytes(this.mLPX2));
+                txtLPX2.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -259,9 +258,9 @@ namespace welmeTix
         {
             try
             {
-                txtLPX1.ForeColor = Color.Blue;
                 this.mLPX1 = Single.Parse(txtLPX1.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xb8, System.BitConverter.GetBytes(this.mLPX1));
+                txtLPX1.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -272,10 +271,10 @@ namespace welmeTix
         {
             try
             {
-                txtRMin.ForeColor = Color.Blue;
                 this.mRMin = UInt16.Parse(txtRMin.Text, System.Globalization.NumberStyles.Number);
                 // This is the right-side counterpart of btnLMin_Click. Its code 0xc0 mirrors 0xb0.
                 this.SendDataUInt16(0xc0, System.BitConverter.GetBytes(this.mRMin));
+                txtRMin.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -286,9 +285,9 @@ namespace welmeTix
         {
             try
             {
-                txtRMax.ForeColor = Color.Blue;
                 this.mRMax = UInt16.Parse(txtRMax.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0xc1, System.BitConverter.GetBytes(this.mRMax));
+                txtRMax.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -299,9 +298,9 @@ namespace welmeTix
         {
             try
             {
-                txtRCnPixel.ForeColor = Color.Blue;
                 this.mRCnPixel = Single.Parse(txtRCnPixel.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xc2, System.BitConverter.GetBytes(this.mRCnPixel));
+                txtRCnPixel.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -312,9 +311,9 @@ namespace welmeTix
         {
             try
             {
-                txtRMX3.ForeColor = Color.Blue;
                 this.mRMX3 = Single.Parse(txtRMX3.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xc3, System.BitConverter.GetBytes(this.mRMX3));
+                txtRMX3.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -325,9 +324,9 @@ namespace welmeTix
         {
             try
             {
-                txtRMX2.ForeColor = Color.Blue;
                 this.mRMX2 = Single.Parse(txtRMX2.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xc4, System.BitConverter.GetBytes(this.mRMX2));
+                txtRMX2.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -338,9 +337,9 @@ namespace welmeTix
         {
             try
             {
-                txtRMX1.ForeColor = Color.Blue;
                 this.mRMX1 = Single.Parse(txtRMX1.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xc5, System.BitConverter.GetBytes(this.mRMX1));
+                txtRMX1.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -351,9 +350,9 @@ namespace welmeTix
         {
             try
             {
-                txtRPX3.ForeColor = Color.Blue;
                 this.mRPX3 = Single.Parse(txtRPX3.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xc6, System.BitConverter.GetBytes(this.mRPX3));
+                txtRPX3.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -364,9 +363,9 @@ namespace welmeTix
         {
             try
             {
-                txtRPX2.ForeColor = Color.Blue;
                 this.mRPX2 = Single.Parse(txtRPX2.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xc7, System.BitConverter.GetBytes(this.mRPX2));
+                txtRPX2.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -377,9 +376,9 @@ namespace welmeTix
         {
             try
             {
-                txtRPX1.ForeColor = Color.Blue;
                 this.mRPX1 = Single.Parse(txtRPX1.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xc8, System.BitConverter.GetBytes(this.mRPX1));
+                txtRPX1.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -390,11 +389,11 @@ namespace welmeTix
         {
             try
             {
-                txtLSpace.ForeColor = Color.Blue;
                 this.mLSpace = UInt16.Parse(txtLSpace.Text, System.Globalization.NumberStyles.Number);
                 // The spacing codes 0xab to 0xae fill the gap between the toggle codes (0xa6 to
                 // 0xa9) and the save request (0xaf).
                 this.SendDataUInt16(0xab, System.BitConverter.GetBytes(this.mLSpace));
+                txtLSpace.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -405,9 +404,9 @@ namespace welmeTix
         {
             try
             {
-                txtRSpace.ForeColor = Color.Blue;
                 this.mRSpace = UInt16.Parse(txtRSpace.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0xac, System.BitConverter.GetBytes(this.mRSpace));
+                txtRSpace.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -418,9 +417,9 @@ namespace welmeTix
         {
             try
             {
-                txtBSpace.ForeColor = Color.Blue;
                 this.mBSpace = UInt16.Parse(txtBSpace.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0xad, System.BitConverter.GetBytes(this.mBSpace));
+                txtBSpace.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -431,9 +430,9 @@ namespace welmeTix
         {
             try
             {
-                txtTSpace.ForeColor = Color.Blue;
                 this.mTSpace = UInt16.Parse(txtTSpace.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0xae, System.BitConverter.GetBytes(this.mTSpace));
+                txtTSpace.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -444,9 +443,9 @@ namespace welmeTix
         {
             try
             {
-                txtLCt.ForeColor = Color.Blue;
                 this.mLCt = UInt16.Parse(txtLCt.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0xb9, System.BitConverter.GetBytes(this.mLCt));
+                txtLCt.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -457,9 +456,9 @@ namespace welmeTix
         {
             try
             {
-                txtLNs.ForeColor = Color.Blue;
                 this.mLNs = UInt16.Parse(txtLNs.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0xba, System.BitConverter.GetBytes(this.mLNs));
+                txtLNs.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -470,9 +469,9 @@ namespace welmeTix
         {
             try
             {
-                txtLGn.ForeColor = Color.Blue;
                 this.mLGn = UInt16.Parse(txtLGn.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0xbb, System.BitConverter.GetBytes(this.mLGn));
+                txtLGn.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -483,9 +482,9 @@ namespace welmeTix
         {
             try
             {
-                txtRCt.ForeColor = Color.Blue;
                 this.mRCt = UInt16.Parse(txtRCt.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0xc9, System.BitConverter.GetBytes(this.mRCt));
+                txtRCt.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -496,9 +495,9 @@ namespace welmeTix
         {
             try
             {
-                txtRNs.ForeColor = Color.Blue;
                 this.mRNs = UInt16.Parse(txtRNs.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0xca, System.BitConverter.GetBytes(this.mRNs));
+                txtRNs.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -509,9 +508,9 @@ namespace welmeTix
         {
             try
             {
-                txtRGn.ForeColor = Color.Blue;
                 this.mRGn = UInt16.Parse(txtRGn.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0xcb, System.BitConverter.GetBytes(this.mRGn));
+                txtRGn.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -558,11 +557,11 @@ namespace welmeTix
         {
             try
             {
-                txtScreenCenterX.ForeColor = Color.Blue;
                 this.mScreenCenterX = Single.Parse(txtScreenCenterX.Text, System.Globalization.NumberStyles.Number);
                 // The screen centre and ratio codes occupy 0x80 to 0x83. The key codes use 0x84 to
                 // 0x8b, and the firmware codes use 0x8C to 0x8E.
                 this.SendDataSingle(0x80, System.BitConverter.GetBytes(this.mScreenCenterX));
+                txtScreenCenterX.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -573,9 +572,9 @@ namespace welmeTix
         {
             try
             {
-                txtScreenCenterY.ForeColor = Color.Blue;
                 this.mScreenCenterY = Single.Parse(txtScreenCenterY.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0x81, System.BitConverter.GetBytes(this.mScreenCenterY));
+                txtScreenCenterY.ForeColor = Color.Blue;
 
             }
             catch (System.Exception exception1)
@@ -587,9 +586,9 @@ namespace welmeTix
         {
             try
             {
-                txtScreenRatioX.ForeColor = Color.Blue;
                 this.mScreenRatioX = Single.Parse(txtScreenRatioX.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0x82, System.BitConverter.GetBytes(this.mScreenRatioX));
+                txtScreenRatioX.ForeColor = Color.Blue;
 
             }
             catch (System.Exception exception1)
@@ -601,9 +600,9 @@ namespace welmeTix
         {
             try
             {
-                txtScreenRatioY.ForeColor = Color.Blue;
                 this.mScreenRatioY = Single.Parse(txtScreenRatioY.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0x83, System.BitConverter.GetBytes(this.mScreenRatioY));
+                txtScreenRatioY.ForeColor = Color.Blue;
 
             }
             catch (System.Exception exception1)
@@ -615,12 +614,12 @@ namespace welmeTix
         {
             try
             {
-                txtWheelKey.ForeColor = Color.Blue;
                 this.mWheelKey = UInt16.Parse(txtWheelKey.Text, System.Globalization.NumberStyles.Number);
                 // A key code travels as a UInt16. Its "Num" partner is sent separately under the
                 // next code, so the two values can reach the device out of step if only one button
                 // is pressed.
                 this.SendDataUInt16(0x86, System.BitConverter.GetBytes(this.mWheelKey));
+                txtWheelKey.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -631,9 +630,9 @@ namespace welmeTix
         {
             try
             {
-                txtWheelKeyNum.ForeColor = Color.Blue;
                 this.mWheelKeyNum = UInt16.Parse(txtWheelKeyNum.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0x87, System.BitConverter.GetBytes(this.mWheelKeyNum));
+                txtWheelKeyNum.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -644,9 +643,9 @@ namespace welmeTix
         {
             try
             {
-                txtCalibrationKey.ForeColor = Color.Blue;
                 this.mCalibrationKey = UInt16.Parse(txtCalibrationKey.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0x84, System.BitConverter.GetBytes(this.mCalibrationKey));
+                txtCalibrationKey.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -657,9 +656,9 @@ namespace welmeTix
         {
             try
             {
-                txtCalibrationKeyNum.ForeColor = Color.Blue;
                 this.mCalibrationKeyNum = UInt16.Parse(txtCalibrationKeyNum.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0x85, System.BitConverter.GetBytes(this.mCalibrationKeyNum));
+                txtCalibrationKeyNum.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -670,9 +669,9 @@ namespace welmeTix
         {
             try
             {
-                txtBuzzerKey.ForeColor = Color.Blue;
                 this.mBuzzerKey = UInt16.Parse(txtBuzzerKey.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0x8a, System.BitConverter.GetBytes(this.mBuzzerKey));
+                txtBuzzerKey.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -683,9 +682,9 @@ namespace welmeTix
         {
             try
             {
-                txtBuzzerKeyNum.ForeColor = Color.Blue;
                 this.mBuzzerKeyNum = UInt16.Parse(txtBuzzerKeyNum.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0x8b, System.BitConverter.GetBytes(this.mBuzzerKeyNum));
+                txtBuzzerKeyNum.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -696,13 +695,13 @@ namespace welmeTix
         {
             try
             {
-                txtSerialNumber.ForeColor = Color.Blue;                
                 // The serial number is parsed as a UInt32. Values from 0 to 4294967295 are
                 // accepted, and anything negative or fractional throws. It is sent as four bytes
                 // in machine order; for example, 305419896 = 0x12345678 goes out as { 0x78, 0x56,
                 // 0x34, 0x12 } on little-endian hardware.
                 this.mSerialNumber = UInt32.Parse(txtSerialNumber.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt32(0x89, System.BitConverter.GetBytes(this.mSerialNumber));
+                txtSerialNumber.ForeColor = Color.Blue;                
             }
             catch (System.Exception exception1)
             {
@@ -713,12 +712,12 @@ namespace welmeTix
         {
             try
             {
-                txtFirmVerMain.ForeColor = Color.Blue;
                 // The firmware values are also sent as four-byte UInt32s under the codes 0x8C to
                 // 0x8E. A dotted version string such as "1.2.3" fails to parse, and nothing is
                 // sent.
                 this.mFirmVerMain = UInt32.Parse(txtFirmVerMain.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt32(0x8C, System.BitConverter.GetBytes(this.mFirmVerMain));
+                txtFirmVerMain.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -729,9 +728,9 @@ namespace welmeTix
         {
             try
             {
-                txtFirmVerLeft.ForeColor = Color.Blue;
                 this.mFirmVerLeft = UInt32.Parse(txtFirmVerLeft.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt32(0x8D, System.BitConverter.GetBytes(this.mFirmVerLeft));
+                txtFirmVerLeft.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -742,9 +741,9 @@ namespace welmeTix
         {
             try
             {
-                txtFirmVerRight.ForeColor = Color.Blue;
                 this.mFirmVerRight = UInt32.Parse(txtFirmVerRight.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt32(0x8E, System.BitConverter.GetBytes(this.mFirmVerRight));
+                txtFirmVerRight.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -755,9 +754,9 @@ namespace welmeTix
         {
             try
             {
-                txtLMk.ForeColor = Color.Blue;
                 this.mLMk = Single.Parse(txtLMk.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xbc, System.BitConverter.GetBytes(this.mLMk));
+                txtLMk.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -768,9 +767,9 @@ namespace welmeTix
         {
             try
             {
-                txtLPk.ForeColor = Color.Blue;
                 this.mLPk = Single.Parse(txtLPk.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xbd, System.BitConverter.GetBytes(this.mLPk));
+                txtLPk.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -781,9 +780,9 @@ namespace welmeTix
         {
             try
             {
-                txtRMk.ForeColor = Color.Blue;
                 this.mRMk = Single.Parse(txtRMk.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xcc, System.BitConverter.GetBytes(this.mRMk));
+                txtRMk.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -794,9 +793,9 @@ namespace welmeTix
         {
             try
             {
-                txtRPk.ForeColor = Color.Blue;
                 this.mRPk = Single.Parse(txtRPk.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xcd, System.BitConverter.GetBytes(this.mRPk));
+                txtRPk.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -807,11 +806,11 @@ namespace welmeTix
         {
             try
             {
-                txtHHHSize.ForeColor = Color.Blue;
                 // This UInt16 uses code 0x73, which sits between the right-click and wheel codes
                 // (0x70 to 0x72) and the filter codes (0x74 to 0x76).
                 this.mHHHSize = UInt16.Parse(txtHHHSize.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0x73, System.BitConverter.GetBytes(this.mHHHSize));
+                txtHHHSize.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -822,9 +821,9 @@ namespace welmeTix
         {
             try
             {
-                txtRightClickArea.ForeColor = Color.Blue;
                 this.mRightClickArea = Single.Parse(txtRightClickArea.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0x70, System.BitConverter.GetBytes(this.mRightClickArea));
+                txtRightClickArea.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -835,9 +834,9 @@ namespace welmeTix
         {
             try
             {
-                txtRightClickTime.ForeColor = Color.Blue;
                 this.mRightClickTime = UInt16.Parse(txtRightClickTime.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0x71, System.BitConverter.GetBytes(this.mRightClickTime));
+                txtRightClickTime.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -848,9 +847,9 @@ namespace welmeTix
         {
             try
             {
-                txtWheelSpeed.ForeColor = Color.Blue;
                 this.mWheelSpeed = UInt16.Parse(txtWheelSpeed.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataUInt16(0x72, System.BitConverter.GetBytes(this.mWheelSpeed));
+                txtWheelSpeed.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -861,11 +860,11 @@ namespace welmeTix
         {
             try
             {
-                txtDistortionState.ForeColor = Color.Blue;
                 this.mDistortionState = UInt16.Parse(txtDistortionState.Text, System.Globalization.NumberStyles.Number);
                 // The distortion state is sent as a plain UInt16. No range is enforced here beyond
                 // 0 to 65535.
                 this.SendDataUInt16(0x77, System.BitConverter.GetBytes(this.mDistortionState));
+                txtDistortionState.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -876,11 +875,11 @@ namespace welmeTix
         {
             try
             {
-                txtLUserCorner.ForeColor = Color.Blue;
                 this.mLeftUserCorner = Single.Parse(txtLUserCorner.Text, System.Globalization.NumberStyles.Number);
                 // The left user-correction codes are 0xD0 to 0xD2, and the right side mirrors them
                 // at 0xE0 to 0xE2.
                 this.SendDataSingle(0xD0, System.BitConverter.GetBytes(this.mLeftUserCorner));
+                txtLUserCorner.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -892,9 +891,9 @@ namespace welmeTix
         {
             try
             {
-                txtLUserMK.ForeColor = Color.Blue;
                 this.mLeftUserMK = Single.Parse(txtLUserMK.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xD1, System.BitConverter.GetBytes(this.mLeftUserMK));
+                txtLUserMK.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -905,9 +904,9 @@ namespace welmeTix
         {
             try
             {
-                txtLUserPK.ForeColor = Color.Blue;
                 this.mLeftUserPK = Single.Parse(txtLUserPK.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xD2, System.BitConverter.GetBytes(this.mLeftUserPK));
+                txtLUserPK.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -918,11 +917,11 @@ namespace welmeTix
         {
             try
             {
-                txtRUserCorner.ForeColor = Color.Blue;
                 this.mRightUserCorner = Single.Parse(txtRUserCorner.Text, System.Globalization.NumberStyles.Number);
                 // This is the right-side counterpart of btnLUserCorner_Click. Its code 0xE0
                 // mirrors 0xD0.
                 this.SendDataSingle(0xE0, System.BitConverter.GetBytes(this.mRightUserCorner));
+                txtRUserCorner.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -934,9 +933,9 @@ namespace welmeTix
         {
             try
             {
-                txtRUserMK.ForeColor = Color.Blue;
                 this.mRightUserMK = Single.Parse(txtRUserMK.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xE1, System.BitConverter.GetBytes(this.mRightUserMK));
+                txtRUserMK.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -947,9 +946,9 @@ namespace welmeTix
         {
             try
             {
-                txtRUserPK.ForeColor = Color.Blue;
                 this.mRightUserPK = Single.Parse(txtRUserPK.Text, System.Globalization.NumberStyles.Number);
                 this.SendDataSingle(0xE2, System.BitConverter.GetBytes(this.mRightUserPK));
+                txtRUserPK.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {
@@ -986,11 +985,11 @@ namespace welmeTix
         {
             try
             {
-                txtFilterManualValue.ForeColor = Color.Blue;
                 this.mFilterManualValue = Single.Parse(txtFilterManualValue.Text, System.Globalization.NumberStyles.Number);
                 // The manual filter value is meant to go with the auto/manual toggle under 0x75.
                 // It is still sent as a Single whichever mode is cached.
                 this.SendDataSingle(0x76, System.BitConverter.GetBytes(this.mFilterManualValue));
+                txtFilterManualValue.ForeColor = Color.Blue;
             }
             catch (System.Exception exception1)
             {

@@ -20,16 +20,17 @@ namespace welmeTix
         protected void RequestData(byte id) { pFrmMain.SendData(hgV2Report.Request, id, new byte[0]); }
 
         /// <summary>
-        /// A parameter's button: marks its text box blue, takes the text into the field and sends
-        /// it under id. Text that does not parse leaves the field as it was and sends nothing.
+        /// A parameter's button: takes the text into the field, sends it under id and marks its
+        /// text box blue. Text that does not parse leaves the field and the colour as they were
+        /// and sends nothing.
         /// </summary>
         protected void SendSingleText(TextBox tb, ref float field, byte id)
         {
             try
             {
-                tb.ForeColor = Color.Blue;
                 field = Single.Parse(tb.Text, NumberStyles.Number);
                 SendDataSingle(id, BitConverter.GetBytes(field));
+                tb.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
@@ -41,9 +42,9 @@ namespace welmeTix
         {
             try
             {
-                tb.ForeColor = Color.Blue;
                 field = UInt16.Parse(tb.Text, NumberStyles.Number);
                 SendDataUInt16(id, BitConverter.GetBytes(field));
+                tb.ForeColor = Color.Blue;
             }
             catch (System.Exception)
             {
