@@ -32,6 +32,12 @@ namespace welmeTix
             {
                 components.Dispose();
             }
+            if (disposing && (GrayPen != null))
+            {
+                GrayPen.Dispose();
+                BlackPen.Dispose();
+                BluePen.Dispose();
+            }
             base.Dispose(disposing);
         }
 
