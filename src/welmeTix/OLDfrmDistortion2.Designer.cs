@@ -150,6 +150,7 @@ namespace welmeTix
 			{
 				if (En > 0)
 				{
+					this.tmpMMInc = float.Parse(this.txtMMInc.Text, System.Globalization.NumberStyles.Number);
 					if (this.mLMax > 1023)
 					{
 						this.mLMax = 1023;
@@ -169,7 +170,6 @@ namespace welmeTix
 					this.mCutEvent_flag = true;
 					this.tmpMM = 0f;
 					this.txtMM.Text = this.tmpMM.ToString();
-					this.tmpMMInc = float.Parse(this.txtMMInc.Text, System.Globalization.NumberStyles.Number);
 					this.mLMin_Save = this.mLMin;
 					this.mLMax_Save = this.mLMax;
 					if (this.mRAutoData_flag)
@@ -206,6 +206,7 @@ namespace welmeTix
 			}
 			catch (System.Exception)
 			{
+				this.txtMM.Text = "ERROR";
 			}
 		}
 		private void Check_LAutoData()
@@ -331,6 +332,7 @@ namespace welmeTix
 			{
 				if (En > 0)
 				{
+					this.tmpMMInc = float.Parse(this.txtMMInc.Text, System.Globalization.NumberStyles.Number);
 					if (this.mRMax > 1022)
 					{
 						this.mRMax = 1022;
@@ -350,7 +352,6 @@ namespace welmeTix
 					this.mCutEvent_flag = true;
 					this.tmpMM = 0f;
 					this.txtMM.Text = this.tmpMM.ToString();
-					this.tmpMMInc = float.Parse(this.txtMMInc.Text, System.Globalization.NumberStyles.Number);
 					this.mRMin_Save = this.mRMin;
 					this.mRMax_Save = this.mRMax;
 					if (this.mLAutoData_flag)
@@ -387,6 +388,7 @@ namespace welmeTix
 			}
 			catch (System.Exception)
 			{
+				this.txtMM.Text = "ERROR";
 			}
 		}
 		private void Check_RAutoData()
