@@ -30,22 +30,22 @@ namespace welmeTix
                         return;
                     }
                     // Normalises Windows line endings first, so that splitting on '\n' leaves no
-                    // stray '\r' at the end of the last cell in each row.
+                    // stray '\r' at the end of the last cell in each row, and ends the text with a
+                    // newline when it has none, so its last line is pasted too.
                     pastedText = pastedText.Replace("\r\n", "\n");
+                    if (!pastedText.EndsWith("\n")) pastedText += "\n";
                     char[] lines = "\n".ToCharArray();
                     char[] SEPERATOR = lines;
                     char[] separator = "\t".ToCharArray();
                     // The count limit is the full text length, which is never smaller than the
                     // number of pieces, so in practice every line is split out.
                     string[] lines1 = pastedText.Split(SEPERATOR, pastedText.Length);
-                    // Text with no newline gives a single piece and is not pasted. Text copied
-                    // from a spreadsheet ends with a newline, so "1\t2\n" splits into "1\t2" and
-                    // "".
+                    // The text ends with a newline, so "1\t2\n" (or "1\t2" as copied) splits into
+                    // "1\t2" and "".
                     if (lines1.Length > 1)
                     {
                         // The last piece is skipped because it is the empty text after the final
-                        // newline. Pasting "a\nb" without a trailing newline therefore writes only
-                        // "a".
+                        // newline.
                         for (int Rows = 0, RowsLength = (lines1.Length) - 1; Rows < RowsLength; Rows++)
                         {
                             // Adds a row when the target row would be the last one or beyond, so
