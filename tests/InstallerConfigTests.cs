@@ -109,6 +109,56 @@ namespace TouchTool.Tests
         }
 
         /// <summary>
+        /// Opened from the easy-mode window, the dialog takes that window's 4-camera flag: the
+        /// centre step waits for the angles of all four cameras.
+        /// </summary>
+        [Fact]
+        public void EasyModeDialogWaitsForTheFourCamerasOfTheEasyWindow()
+        {
+            using (UiThread ui = new UiThread())
+            {
+                frmMainEasy easy = ui.Run(() => new frmMainEasy { bIs4Cams = true });
+                frmInstallerConfig4CamCheck check = ui.Run(() => new frmInstallerConfig4CamCheck(easy));
+                Type t = typeof(frmInstallerConfig4CamCheck);
+                t.GetField("TargetLocation", Private).SetValue(check, 1);
+                t.GetField("b_IsRedTargetBoard", Private).SetValue(check, true);
+                Action<byte> angle = cam =>
+                {
+                    hgData d = easy.hgUSB.FindData(cam, 0x32);
+                    d.Data = 45;
+                    d.Status = DataStatusType.Received;
+                    easy.hgUSB.RaiseOnDataReceivedEvent(d);
+                };
+                angle(0xE5);
+                angle(0xE6);
+                Assert.False((bool)t.GetField("b_Center_Received", Private).GetValue(check));
+                angle(0xE7);
+                angle(0xE8);
+                Assert.True((bool)t.GetField("b_Center_Received", Private).GetValue(check));
+                ui.Run(() => { check.Dispose(); easy.Dispose(); return 0; });
+            }
+        }
+
+        /// <summary>
+        /// With no reply to the handshake (the easy window's link is not connected) the dialog
+        /// closes with Abort and Load goes no further: no Auto Run, no timer.
+        /// </summary>
+        [Fact]
+        public void UnansweredHandshakeClosesTheDialogWithoutStartingIt()
+        {
+            using (UiThread ui = new UiThread())
+            {
+                frmMainEasy easy = ui.Run(() => new frmMainEasy());
+                frmInstallerConfig4CamCheck check = ui.Run(() => new frmInstallerConfig4CamCheck(easy));
+                Assert.Equal(DialogResult.Abort, ui.Run(() => check.ShowDialog()));
+                Type t = typeof(frmInstallerConfig4CamCheck);
+                Assert.False(ui.Run(() => ((Timer)t.GetField("timer1", Private).GetValue(check)).Enabled));
+                Assert.False(ui.Run(() => check.Controls.Find("lblAuto", true)[0].Enabled));
+                ui.Run(() => { check.Dispose(); easy.Dispose(); return 0; });
+            }
+        }
+
+        /// <summary>
         /// Each camera pair finds the same point from shifted angles (angle + shift is the true
         /// angle): LT from the top edge, RT from the right edge, RB from the bottom, LB from the left.
         /// </summary>

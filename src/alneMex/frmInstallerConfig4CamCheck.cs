@@ -32,6 +32,7 @@ namespace alneMex
         private frmMain hgFrmMain;
         private frmMainEasy hgFrmMainEasy;
         private hgComm hgUSB;
+        private bool bIs4Cams;
 
         private DateTime LastDataReceivedTime;
         private DateTime ButtonDownTime;
@@ -143,12 +144,13 @@ namespace alneMex
         }
 
         /// <summary>
-        /// Uses the parent's hgComm connection and listens for its replies.
+        /// Uses the parent's hgComm connection and 4-camera flag and listens for its replies.
         /// </summary>
         public frmInstallerConfig4CamCheck(frmMain pParent)
         {
             hgFrmMain = pParent;
             hgUSB = hgFrmMain.hgUSB;
+            bIs4Cams = hgFrmMain.bIs4Cams;
             hgUSB.OnDataReceived += new DataReceivedEventHandler(IncommingDataHandler);
             InitializeComponent();
         }
@@ -156,6 +158,7 @@ namespace alneMex
         {
             hgFrmMainEasy = pParent;
             hgUSB = hgFrmMainEasy.hgUSB;
+            bIs4Cams = hgFrmMainEasy.bIs4Cams;
             hgUSB.OnDataReceived += new DataReceivedEventHandler(IncommingDataHandler);
             InitializeComponent();
         }
@@ -1130,7 +1133,7 @@ namespace alneMex
 
             // Gate for the first, marking call. Every needed camera must have reported since the
             // last reset, and the red board must be showing. Two-camera mode needs only LT and RT.
-            if (hgFrmMain.bIs4Cams)
+            if (bIs4Cams)
             {
                 if (b_LT_Shift && b_LB_Shift && b_RT_Shift && b_RB_Shift && b_IsRedTargetBoard && b_IsGreenTargetBoard == false)
                 {
@@ -1217,7 +1220,7 @@ namespace alneMex
             // timer1.Interval is never set, so the Windows Forms default of 100 ms applies and the
             // quiet gap is 200 ms.
             TimeSpan span2 = new TimeSpan(0, 0, 0, 0, (timer1.Interval * 2));
-            if (hgFrmMain.bIs4Cams)
+            if (bIs4Cams)
             {
                 if (b_LT_Shift && b_LB_Shift && b_RT_Shift && b_RB_Shift && span > span2)
                 {
@@ -1518,7 +1521,7 @@ namespace alneMex
                 g.DrawLine(pen2, (float)touch_x, (float)touch_y, (float)dir_x, (float)dir_y);
                 g.DrawLine(pen2, (float)touch_x, (float)touch_y, (float)dir2_x, (float)touch_x2);
 
-                if (hgFrmMain.bIs4Cams)
+                if (bIs4Cams)
                 {
                     ff = hgUSB.FindData(231, 50);
                     ff2 = hgUSB.FindData(231, 51);
