@@ -115,6 +115,62 @@ namespace TouchTool.Tests
             }
         }
 
+        /// <summary>
+        /// Min minus at a stored minimum that is no whole number leaves the label as it is, and at
+        /// 0 the minimum stays 0, which Transmit then stores.
+        /// </summary>
+        [Fact]
+        public void MinMinusKeepsAFractionalMinimumAndStopsAtZero()
+        {
+            using (PluggedDevice device = new PluggedDevice("--board", "4450", "--set", "F5/50=2.5"))
+            using (UiThread ui = new UiThread())
+            {
+                frmDorrovelCameraSetup setup = OpenWaveform(ui);
+                hgComm usb = ui.Run(() => UiThread.Find<frmMain>().hgUSB);
+                ui.WaitFor(() => UiThread.Record(usb, 0xF5, 0x50)?.Status == DataStatusType.Received);
+                ui.Click(setup, "btnLeftTop");
+                Label min = ui.Run(() => (Label)setup.Controls.Find("lblMin", true)[0]);
+                ui.WaitFor(() => min.Text == "2.5");
+                MethodInfo minus = typeof(frmDorrovelCameraSetup).GetMethod("btnMinMinus_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+                ui.Run(() => minus.Invoke(setup, new object[] { null, EventArgs.Empty }));
+                Assert.Equal("2.5", ui.Run(() => min.Text));
+
+                ui.Run(() => min.Text = "0");
+                ui.Run(() => minus.Invoke(setup, new object[] { null, EventArgs.Empty }));
+                Assert.Equal("0", ui.Run(() => min.Text));
+                ui.Run(() => { setup.btnSend_Click(null, EventArgs.Empty); return 0; });
+                ui.WaitFor(() => device.Written(0xF5, 0x50));
+                Assert.Equal(0, LastWrite(device, 0xF5, 0x50));
+            }
+        }
+
+        /// <summary>
+        /// The USB state that the reply to the window's request brings on the report thread
+        /// reaches its box, also where WinForms checks that controls are used on their own thread.
+        /// </summary>
+        [Fact]
+        public void UsbStateFromTheReportThreadShowsInItsBox()
+        {
+            using (PluggedDevice device = new PluggedDevice("--board", "4450", "--set", "F0/91=1"))
+            using (UiThread ui = new UiThread())
+            {
+                frmMain main = ui.OpenMainTool();
+                ui.WaitFor(() => main.bIsDorrovel);
+                try
+                {
+                    Control.CheckForIllegalCrossThreadCalls = true;
+                    frmDorrovelCameraSetup setup = ui.Open<frmDorrovelCameraSetup>(main, "btnCameraGraphMinMax");
+                    TextBox box = ui.Run(() => (TextBox)setup.Controls.Find("txtUSB", true)[0]);
+                    ui.WaitFor(() => box.Text == "ON");
+                    Assert.Equal(System.Drawing.Color.Green, ui.Run(() => box.ForeColor));
+                }
+                finally
+                {
+                    Control.CheckForIllegalCrossThreadCalls = false;
+                }
+            }
+        }
+
         [Fact]
         public void CameraGraphMinMaxClosingStopsStreamsAndClearsItsField()
         {

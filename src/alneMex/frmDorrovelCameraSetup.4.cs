@@ -691,11 +691,16 @@ namespace alneMex
 
         private void btnMinMinus_Click(object sender, EventArgs e)
         {
-            // This one has no try. At 0 the decrement wraps to 65535, and text that won't parse as
-            // a ushort throws.
-            ushort nTmp = ushort.Parse(lblMin.Text, NumberStyles.Number);
-            nTmp--;
-            SetLabelInvoke(lblMin, nTmp.ToString());
+            try
+            {
+                // At 0 the value stays 0. Parse failures are swallowed, as in the other three.
+                ushort nTmp = ushort.Parse(lblMin.Text, NumberStyles.Number);
+                if (nTmp > 0) nTmp--;
+                SetLabelInvoke(lblMin, nTmp.ToString());
+            }
+            catch (System.Exception)
+            {
+            }
         }
 
         private void btnMinPlus_Click(object sender, EventArgs e)
@@ -717,8 +722,8 @@ namespace alneMex
             try
             {
                 ushort nTmp = ushort.Parse(lblMax.Text, NumberStyles.Number);
-                // At 0 this wraps to 65535 and shows that value. Parse failures are swallowed.
-                nTmp--;
+                // At 0 the value stays 0. Parse failures are swallowed.
+                if (nTmp > 0) nTmp--;
                 SetLabelInvoke(lblMax, nTmp.ToString());
 
             }

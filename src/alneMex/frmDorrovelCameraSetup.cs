@@ -393,13 +393,13 @@ namespace alneMex
         {
             try
             {
-                // ForeColor is assigned before the thread check, so it runs on the calling thread
-                // even when the text update is then queued for the UI thread.
+                // ForeColor is assigned with the text on the UI thread; a call from another thread
+                // queues both.
                 Color BackC = tb.BackColor;
-                tb.ForeColor = c;
 
                 if (!tb.InvokeRequired)
                 {
+                    tb.ForeColor = c;
                     tb.Text = str;
                 }
                 else if (this.Controls.Contains(tb))
