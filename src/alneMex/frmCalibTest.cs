@@ -102,7 +102,8 @@ namespace alneMex
                 {
                     case Keys.Escape:
                         // Escape is the only way out once the grid is shown, because the form is
-                        // maximized and has no border.
+                        // maximized and has no border. Replies still due no longer reach it.
+                        hgUSB.OnDataReceived -= new DataReceivedEventHandler(IncommingDataHandler);
                         Close();
                         break;
                 }
@@ -123,6 +124,7 @@ namespace alneMex
             DialogResult result = f.ShowDialog();
             if (result == DialogResult.Cancel)
             {
+                hgUSB.OnDataReceived -= new DataReceivedEventHandler(IncommingDataHandler);
                 Close();
                 return;
             }
@@ -390,8 +392,15 @@ namespace alneMex
             leftBottomString = System.Environment.NewLine + " LB = ( " + GetLeftBottomAngle(x, y).ToString("F4") + " )";
             g.DrawString(topLineValueString + leftTopString + rightTopString + rightBottomString + leftBottomString, this.Font, redBrush, (float)TouchArea2ScreenX(x) - 140, (float)(TouchArea2ScreenY(y)) - 0);
 
-            // Only the Graphics is released here. The bitmap stays in use as pictureBox1's image.
+            // The Graphics, pens and brushes are released here. The bitmap stays in use as
+            // pictureBox1's image.
             g.Dispose();
+            blackPen.Dispose();
+            redPen.Dispose();
+            greenPen.Dispose();
+            blackBrush.Dispose();
+            greenBrush.Dispose();
+            redBrush.Dispose();
 
             pictureBox1.Left = 0;
             pictureBox1.Top = 0;

@@ -546,6 +546,8 @@ namespace alneMex
             graphics.DrawLine(blackPen, pictureBox1.Width / 2, pictureBox1.Height / 2 - redGrayPenWidth * 6, pictureBox1.Width / 2, pictureBox1.Height / 2 + redGrayPenWidth * 6);
 
             graphics.Dispose();
+            redBrush.Dispose();
+            redPen.Dispose();
 
             GrayTargetBoard = new Bitmap(pictureBox1.Width, pictureBox1.Height);
             graphics = Graphics.FromImage(GrayTargetBoard);
@@ -564,6 +566,9 @@ namespace alneMex
             graphics.DrawLine(blackPen, pictureBox1.Width / 2, pictureBox1.Height / 2 - redGrayPenWidth * 6, pictureBox1.Width / 2, pictureBox1.Height / 2 + redGrayPenWidth * 6);
 
             graphics.Dispose();
+            grayBrush.Dispose();
+            grayPen.Dispose();
+            blackPen.Dispose();
 
             // Modules 229 to 232, mode 48, are the four pixel readings the handler decodes. Each
             // is sent start/stop 0 before DoProcess.

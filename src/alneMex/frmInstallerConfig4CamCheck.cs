@@ -803,6 +803,9 @@ namespace alneMex
             g.DrawLine(pen_Black, pictureBox1.Width / 2, pictureBox1.Height / 2 - redGreenPenWidth * 6, pictureBox1.Width / 2, pictureBox1.Height / 2 + redGreenPenWidth * 6);
 
             g.Dispose();
+            redBrush.Dispose();
+            pen_Red.Dispose();
+            pen_Black.Dispose();
 
             pictureBox1.Image = TargetBoard;
             b_IsGreenTargetBoard = false;
@@ -834,6 +837,9 @@ namespace alneMex
             g.DrawLine(pen_Black, pictureBox1.Width / 2, pictureBox1.Height / 2 - redGreenPenWidth * 6, pictureBox1.Width / 2, pictureBox1.Height / 2 + redGreenPenWidth * 6);
 
             g.Dispose();
+            greenBrush.Dispose();
+            pen_Green.Dispose();
+            pen_Black.Dispose();
 
             pictureBox1.Image = TargetBoard;
             b_IsRedTargetBoard = false;
@@ -1601,6 +1607,8 @@ namespace alneMex
 
                 }//end if 4 cams
                 g.Dispose();
+                semiTransBrush.Dispose();
+                pen2.Dispose();
                 pictureBox1.Image = ShadowsBitmap;
             }
             catch (Exception ex)

@@ -104,6 +104,8 @@ namespace alneMex
 			gr.DrawLine(penBlack, pictureBox1.Width/2, pictureBox1.Height/2 - redGrayPenWidth*6, pictureBox1.Width/2, pictureBox1.Height/2 + redGrayPenWidth*6);
 
 			gr.Dispose();
+			brushRed.Dispose();
+			penRedThick.Dispose();
 
 			// The gray board repeats the red geometry. Keep both in step, or the target shifts
 			// when it changes colour.
@@ -121,6 +123,9 @@ namespace alneMex
 			gr.DrawLine(penBlack, pictureBox1.Width/2, pictureBox1.Height/2 - redGrayPenWidth*6, pictureBox1.Width/2, pictureBox1.Height/2 + redGrayPenWidth*6);
 
 			gr.Dispose();
+			brushGray.Dispose();
+			penGrayThick.Dispose();
+			penBlack.Dispose();
 
 			timer1.Enabled = true;
 		}
@@ -210,7 +215,7 @@ namespace alneMex
 		/// <summary>
 		/// Cursor.Show balances the Hide in Load. Stopping the timer keeps a pending bStop from
 		/// calling Close again. Removing a new delegate works because delegates with the same
-		/// target and method compare equal.
+		/// target and method compare equal. The target bitmaps made in Load are released.
 		/// </summary>
 		private void frmTargetBoard_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
@@ -219,6 +224,9 @@ namespace alneMex
 				Cursor.Show();
 				timer1.Enabled = false;
 				hgUSB.OnDataReceived -= new DataReceivedEventHandler(IncommingDataHandler); 
+				pictureBox1.Image = null;
+				RedTargetBoard.Dispose();
+				GrayTargetBoard.Dispose();
 			}
 			catch(Exception ex) 
 			{

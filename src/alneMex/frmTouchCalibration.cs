@@ -134,6 +134,8 @@ namespace alneMex
             g.DrawLine(penBlack, pictureBox1.Width / 2, pictureBox1.Height / 2 - redGrayPenWidth * 6, pictureBox1.Width / 2, pictureBox1.Height / 2 + redGrayPenWidth * 6);
 
             g.Dispose();
+            sbRed.Dispose();
+            penRed.Dispose();
             //////////////////////////////
             GrayTargetBoard = new Bitmap(pictureBox1.Width, pictureBox1.Height);
             g = Graphics.FromImage(GrayTargetBoard);
@@ -148,6 +150,9 @@ namespace alneMex
             g.DrawLine(penBlack, pictureBox1.Width / 2, pictureBox1.Height / 2 - redGrayPenWidth * 6, pictureBox1.Width / 2, pictureBox1.Height / 2 + redGrayPenWidth * 6);
 
             g.Dispose();
+            sbGray.Dispose();
+            penGray.Dispose();
+            penBlack.Dispose();
             // timer1 (20 ms) moves the target, timer2 (300 ms) checks whether the pointer is
             // still, and timer3 (500 ms) drives the calibration steps.
             timer1.Enabled = true;
@@ -296,7 +301,8 @@ namespace alneMex
         }
 
         /// <summary>
-        /// Stops the timers and detaches from device data so nothing runs against a closing form.
+        /// Stops the timers and detaches from device data so nothing runs against a closing form,
+        /// then releases the target bitmaps made in Load.
         /// </summary>
         private void frmTouchCalibration_FormClosing(object sender, FormClosingEventArgs e)
         {
@@ -308,6 +314,9 @@ namespace alneMex
             timer3.Enabled = false;
             //EventHander del for incomming data
             hgUSB.OnDataReceived -= new DataReceivedEventHandler(this.IncommingDataHandler);
+            pictureBox1.Image = null;
+            RedTargetBoard.Dispose();
+            GrayTargetBoard.Dispose();
             }
             catch (Exception ee)
             {
