@@ -72,5 +72,31 @@ namespace TouchTool.Tests
             Assert.Equal(DataStatusType.Error, comm.FindData(0xF0, 0x42).Status);
             Assert.Equal(0, events);
         }
+
+        [Fact]
+        public void LongReplyPacketHoldsThePayloadOfEveryPacket()
+        {
+            // 100 bytes come as two reports, 58 at index 0 and 42 at index 1, as the stand-in splits them.
+            hgComm comm = new hgComm();
+            byte[] data = Enumerable.Range(1, 100).Select(i => (byte)i).ToArray();
+            for (int index = 0; index < 2; index++)
+            {
+                byte[] report = TouchDevice.Device.Header(0xE5, 0x20, 1, 100, (byte)index);
+                Array.Copy(data, index * 58, report, 7, Math.Min(58, 100 - index * 58));
+                comm.ReceiveData(report);
+            }
+            hgData reply = comm.FindData(0xE5, 0x20);
+            Assert.Equal(data, reply.LongData);
+            Assert.Equal(data, reply.Packet.Skip(7).ToArray());
+        }
+
+        [Fact]
+        public void SavingIntoAMissingFolderThrows()
+        {
+            hgComm comm = new hgComm();
+            comm.FindData(0xF0, 0x42).Data = 4450;
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"), "DataBank.dat");
+            Assert.ThrowsAny<System.IO.IOException>(() => comm.SaveFileDataList(file));
+        }
     }
 }

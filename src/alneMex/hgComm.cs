@@ -91,19 +91,22 @@ namespace alneMex
                 }
                 hgData tmp_data;
                 FileStream fs = new FileStream(FileName, FileMode.CreateNew);
-                BinaryWriter wr = new BinaryWriter(fs);
-                for (int i = 0; i < DataList.Count; i++)
+                // Closing the writer closes the file too, also when a write fails.
+                using (BinaryWriter wr = new BinaryWriter(fs))
                 {
-                    tmp_data = (hgData)DataList[i];
-                    wr.Write(tmp_data.Module);
-                    wr.Write(tmp_data.Mode);
-                    wr.Write(tmp_data.Data);
+                    for (int i = 0; i < DataList.Count; i++)
+                    {
+                        tmp_data = (hgData)DataList[i];
+                        wr.Write(tmp_data.Module);
+                        wr.Write(tmp_data.Mode);
+                        wr.Write(tmp_data.Data);
+                    }
                 }
-                wr.Close();
-                fs.Close();
             }
             catch (Exception exp)
             {
+                // The caller learns that the file is missing or incomplete.
+                throw;
             }
         }
         public void ReadFileDataList(string FileName)
@@ -398,7 +401,8 @@ namespace alneMex
                     {
                         Data = BitConverter.ToDouble(buffer, bufferStartIndex);
                     }
-                    if (bufferLength <= 8)
+                    // The header is taken from the first packet, whatever its payload length.
+                    if (PacketIndex == 0)
                     {
                         for (int i = 0; i < bufferStartIndex; i++)
                         {
@@ -407,8 +411,8 @@ namespace alneMex
                     }
                     for (int i = 0; i < bufferLength; i++)
                     {
-                        // This offset steps by 8 per packet index, not by PackDataSize.
-                        Packet[bufferStartIndex + i + PacketIndex * 8] = buffer[i + bufferStartIndex];
+                        // After the header, each packet's payload lands where it does in LongData.
+                        Packet[bufferStartIndex + i + PacketIndex * PackDataSize] = buffer[i + bufferStartIndex];
                     }
                 }
                 else
