@@ -57,6 +57,70 @@ namespace TouchTool.Tests
             }
         }
 
+        /// <summary>Types text into a grid cell and ends the edit, as the user does.</summary>
+        static void Edit(UiThread ui, DataGridView grid, int column, int row, string text)
+        {
+            ui.Run(() =>
+            {
+                grid.CurrentCell = grid[column, row];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = text;
+                return grid.EndEdit();
+            });
+        }
+
+        static DataGridView Grid(UiThread ui, Form form)
+        {
+            return ui.Run(() => (DataGridView)form.Controls.Find("dataGridView1", true)[0]);
+        }
+
+        [Fact]
+        public void DataBankSendsValuesShownInExponentForm()
+        {
+            using (PluggedDevice plugged = new PluggedDevice("--board", "4450", "--set", "F0/8E=0.00001"))
+            using (UiThread ui = new UiThread())
+            {
+                frmMain main = ui.OpenMainTool();
+                ui.Click(main, "btnMainModeData");
+                frmMainModeData bank = ui.WaitForForm<frmMainModeData>();
+                DataGridView grid = Grid(ui, bank);
+                Func<DataGridViewCell> cell = () => grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[1].Value == "0xF0" && (string)r.Cells[3].Value == "0x8E").Cells[4];
+                ui.WaitFor(() => (string)cell().Value == 0.00001.ToString() && cell().Style.ForeColor == Color.Green, 30000);
+
+                ui.Click(bank, "btnSendAll");
+                ui.WaitFor(() => plugged.Written(0xF0, 0x8E, 0.00001));
+                Assert.NotEqual("ERROR", ui.Run(() => (string)cell().Value));
+
+                Edit(ui, grid, 4, ui.Run(() => cell().RowIndex), 0.00002.ToString());
+                ui.WaitFor(() => plugged.Written(0xF0, 0x8E, 0.00002));
+            }
+        }
+
+        [Fact]
+        public void MiniDataBankTakesAValueTypedInTheNewRowAndStillShowsReplies()
+        {
+            using (new PluggedDevice("--board", "4450"))
+            using (UiThread ui = new UiThread())
+            {
+                frmMain main = ui.OpenMainTool();
+                ui.Click(main, "btnMainModeData");
+                frmMainModeData bank = ui.WaitForForm<frmMainModeData>();
+                ui.Click(bank, "btnMiniDataBank");
+                frmMainModeDataMini mini = ui.WaitForForm<frmMainModeDataMini>();
+                DataGridView grid = Grid(ui, mini);
+                ui.WaitFor(() => grid.RowCount == 7 && (string)grid[4, 1].Value == "0");
+
+                // A value in the new row, whose module and mode are empty, is kept and not sent.
+                Edit(ui, grid, 4, 6, "5");
+                ui.WaitFor(() => grid.RowCount == 8);
+                // A reply for a row added below it still shows.
+                Edit(ui, grid, 1, 7, "0xF0");
+                Edit(ui, grid, 3, 7, "0x42");
+                main.hgUSB.SendRequest(0xF0, 0x42);
+                ui.WaitFor(() => (string)grid[4, 7].Value == "4450");
+            }
+        }
+
         [Fact]
         public void ViewSimulationNormalGivesBackTheSizeBeforeFullScreen()
         {

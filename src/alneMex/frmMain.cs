@@ -64,6 +64,7 @@ namespace alneMex
         
         public frmInstallerConfig hgInstallerConfig;
        public frmMainModeData hgMainModeData;
+       public frmMainModeDataMini hgMainModeDataMini;
        public frmEasyConfig hgEasyConfig;
        public frmKeyboardConfig hgKeyboardConfig;
        public frmInstallerHelp hgInstallerHelp;

@@ -82,11 +82,11 @@ namespace alneMex
         public frmMainModeData(System.Windows.Forms.Form pParent)
         {
             // The parent must be a frmMain; any other form makes this cast throw. The data handler
-            // added here is removed in FormClosed.
+            // added here, once the grid exists, is removed in FormClosed.
             hgFrmMain = (frmMain)pParent;
             hgUSB = hgFrmMain.hgUSB;
-            hgUSB.OnDataReceived += new alneMex.DataReceivedEventHandler(IncommingDataHandler);
             InitializeComponent();
+            hgUSB.OnDataReceived += new alneMex.DataReceivedEventHandler(IncommingDataHandler);
         }       
 
         /// <summary>
@@ -114,8 +114,8 @@ namespace alneMex
 
         /// <summary>
         /// Only edits to column 4 (Data Value) are sent. The module byte comes from column 1 and
-        /// the mode byte from column 3 of the same row. Text that does not parse is left in the
-        /// cell, nothing is sent, and the cell stays red.
+        /// the mode byte from column 3 of the same row. Text that does not parse, or a row the user
+        /// added without module or mode, is left in the cell, nothing is sent, and the cell stays red.
         /// </summary>
         private void dataGridView1_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
@@ -124,6 +124,7 @@ namespace alneMex
             
             if (e.ColumnIndex == 4) // indext 4 = "DataValue"
             {
+                if (dataGridView1[1, e.RowIndex].Value == null || dataGridView1[3, e.RowIndex].Value == null) return;
                 module_value = Hex2Byte(dataGridView1[1, e.RowIndex].Value.ToString());
                 mode_value = Hex2Byte(dataGridView1[3, e.RowIndex].Value.ToString());
                 
@@ -134,7 +135,7 @@ namespace alneMex
                     hgData hgDataValue = hgUSB.FindData(module_value, mode_value);
                     // Parsed with the same style that IsDoubleValue just accepted, so this call
                     // does not throw.
-                    user_data = Double.Parse(dataGridView1[4, e.RowIndex].Value.ToString(), NumberStyles.Number);
+                    user_data = Double.Parse(dataGridView1[4, e.RowIndex].Value.ToString(), NumberStyles.Number | NumberStyles.AllowExponent);
                     hgDataValue.SetDataUser(user_data);
                 }               
             }
@@ -475,22 +476,34 @@ namespace alneMex
         /// Puts a device reply into the row whose module and mode bytes both match it. Both bytes
         /// must match, because the same mode byte appears under several modules; 0x42 is Model for
         /// the main unit and for every camera. The first matching row wins and the scan stops
-        /// there. Cell writes go through SetDataGridViewInvoke so the handler can be raised from a
-        /// thread other than the UI thread.
+        /// there. A reply raised on another thread is handed to the UI thread before the grid is
+        /// read. A row the user added without a hex module and mode matches no reply.
         /// </summary>
         private void IncommingDataHandler(object sender, hgData e)
         {
             int mode, module;
             Color Colorvalue;
  
+            if (dataGridView1.InvokeRequired)
+            {
+                BeginInvoke(new alneMex.DataReceivedEventHandler(IncommingDataHandler), new object[] { sender, e });
+                return;
+            }
             // RowCount - 1 skips the new-row placeholder, as in SendAllRequests.
             int rowMax = this.dataGridView1.RowCount;
            
 
             for (int i = 0; i < rowMax-1; i++)
             {
-                module = Hex2Byte(dataGridView1[1, i].Value.ToString());
-                mode = Hex2Byte(dataGridView1[3, i].Value.ToString());
+                try
+                {
+                    module = Hex2Byte(dataGridView1[1, i].Value.ToString());
+                    mode = Hex2Byte(dataGridView1[3, i].Value.ToString());
+                }
+                catch (Exception)
+                {
+                    continue;
+                }
 
                 if ((e.Mode == mode) && (e.Module == module))
                 {
@@ -673,8 +686,8 @@ namespace alneMex
         /// is 0x9E (Touch Size 제한, labelled "Inch" here) and 65 is 0x41 (Serial Number). The
         /// pattern is
         /// DataBank_Model(&lt;model&gt;)_Inch(&lt;size&gt;)_SN(&lt;serial&gt;)_Date(yyMMdd)_Time(HHmm).
-        /// Any value not in Received status becomes "Not_Found". Any exception in this method is
-        /// caught and no message is shown.
+        /// Any value not in Received status becomes "Not_Found". Any exception in this method, a
+        /// failed save among them, is caught and shown in a FAIL message.
         /// </summary>
         public void btnSaveFile_Click(object sender, EventArgs e)
         {
@@ -765,6 +778,7 @@ namespace alneMex
             }
             catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "FAIL", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -806,7 +820,7 @@ namespace alneMex
                 if (IsDoubleValue(dataGridView1[4, i].Value.ToString()) == true)
                 {
                     hgData hgDataValue = hgUSB.FindData(module_value, mode_value);
-                    user_data = Double.Parse(dataGridView1[4, i].Value.ToString(), NumberStyles.Number);
+                    user_data = Double.Parse(dataGridView1[4, i].Value.ToString(), NumberStyles.Number | NumberStyles.AllowExponent);
                     hgDataValue.SetDataUser(user_data);
                 }
                 else
@@ -822,9 +836,9 @@ namespace alneMex
 
         /// <summary>
         /// NumberStyles.Number uses the current culture. It allows surrounding whitespace, a
-        /// leading or trailing sign, thousands separators and a decimal point. It rejects
-        /// exponents, NaN and infinity. Values the grid got from Double.ToString in exponent form,
-        /// which it uses for very large or very small magnitudes, fail here.
+        /// leading or trailing sign, thousands separators and a decimal point; the exponent is
+        /// allowed too, since Double.ToString uses it for very large or very small magnitudes and
+        /// the grid shows replies that way. NaN and infinity are rejected.
         /// </summary>
         private bool IsDoubleValue(string value)
         {
@@ -832,7 +846,7 @@ namespace alneMex
             
             try
             {
-                Double.Parse(value, NumberStyles.Number); // For 1234.56                
+                Double.Parse(value, NumberStyles.Number | NumberStyles.AllowExponent); // For 1234.56 and 1E-05
                 false_return = true;
             }
             catch (Exception)
@@ -873,12 +887,13 @@ namespace alneMex
         }
 
         /// <summary>
-        /// Each click opens a new instance that this form does not track.
+        /// Each click opens a new instance; the main form keeps the latest one.
         /// </summary>
         private void btnMiniDataBank_Click(object sender, EventArgs e)
         {
             frmMainModeDataMini MiniDataBank;                        
             MiniDataBank = new frmMainModeDataMini(hgFrmMain);            
+            hgFrmMain.hgMainModeDataMini = MiniDataBank;
             MiniDataBank.Show();
             MiniDataBank.Activate();
             return;

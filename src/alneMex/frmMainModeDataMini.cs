@@ -325,16 +325,16 @@ namespace alneMex
                                                         int column, int row, System.Drawing.Color c);
 
         /// <summary>
-        /// pParent must be a frmMain, or the cast throws. The handler added here runs for every
-        /// reply on the shared hgUSB, so FormClosed must remove it.
+        /// pParent must be a frmMain, or the cast throws. The handler added here, once the grid
+        /// exists, runs for every reply on the shared hgUSB, so FormClosed must remove it.
         /// </summary>
         public frmMainModeDataMini(Form pParent)
         {
             hgFrmMain = (frmMain)pParent;
             hgUSB = hgFrmMain.hgUSB;
-            hgUSB.OnDataReceived += new DataReceivedEventHandler(IncommingDataHandler);
 
             InitializeComponent();
+            hgUSB.OnDataReceived += new DataReceivedEventHandler(IncommingDataHandler);
 
             
         }
@@ -344,7 +344,8 @@ namespace alneMex
         
         /// <summary>
         /// Uses NumberStyles.Number in the current culture, which allows a sign, thousands
-        /// separators and a decimal point but no exponent. Null or unparsable text returns false.
+        /// separators and a decimal point, with the exponent that Double.ToString gives very large
+        /// or very small values. Null or unparsable text returns false.
         /// </summary>
         private bool IsDoubleValue(String value)
         {
@@ -352,7 +353,7 @@ namespace alneMex
             try
             {
                 double v;
-                v = double.Parse(value, NumberStyles.Number);
+                v = double.Parse(value, NumberStyles.Number | NumberStyles.AllowExponent);
 
                 ret = true;
             }
@@ -455,16 +456,29 @@ namespace alneMex
         private void IncommingDataHandler(object sender, hgData e)
         {
             int index;
+            // A reply raised on another thread is handed to the UI thread before the grid is read.
+            if (dataGridView1.InvokeRequired)
+            {
+                this.BeginInvoke(new DataReceivedEventHandler(IncommingDataHandler), new object[] { sender, e });
+                return;
+            }
             int rowcount = dataGridView1.RowCount;
 
             // Same bound as in SendAllRequests, so the placeholder row is never parsed. Only the
             // first row whose module and mode match the reply is updated, because of the break
-            // below.
+            // below. A row the user added without a hex module and mode matches no reply.
             for (index = 0; index < rowcount - 1; index++)
             {
                 byte Module, Mode;
-                Module = Hex2Byte(dataGridView1[1, index].Value.ToString());
-                Mode = Hex2Byte(dataGridView1[3, index].Value.ToString());
+                try
+                {
+                    Module = Hex2Byte(dataGridView1[1, index].Value.ToString());
+                    Mode = Hex2Byte(dataGridView1[3, index].Value.ToString());
+                }
+                catch (Exception)
+                {
+                    continue;
+                }
 
                 if (e.Mode == Mode && e.Module == Module)
                 {
@@ -572,7 +586,7 @@ namespace alneMex
             // A new delegate instance removes the earlier one because delegates compare equal on
             // target and method.
             hgUSB.OnDataReceived -= new DataReceivedEventHandler(IncommingDataHandler);
-            hgFrmMain.hgMainModeData = null;
+            hgFrmMain.hgMainModeDataMini = null;
         }
 
         private void dataGridView1_CellContentClick(object sender, DataGridViewCellEventArgs e)
@@ -592,15 +606,16 @@ namespace alneMex
         private void dataGridView1_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             // Only edits in DataValue (column 4) are sent to the device. They are sent only if the
-            // text passes the same parse used below.
+            // text passes the same parse used below, and only from a row with module and mode.
             if (e.ColumnIndex == (int)4)
             {
+                if (dataGridView1[1, e.RowIndex].Value == null || dataGridView1[3, e.RowIndex].Value == null) return;
                 byte Module = Hex2Byte(dataGridView1[1, e.RowIndex].Value.ToString());
                 byte Mode = Hex2Byte(dataGridView1[3, e.RowIndex].Value.ToString());
                 if (IsDoubleValue(dataGridView1[4, e.RowIndex].Value.ToString()))
                 {
                     hgData d1 = hgUSB.FindData(Module, Mode);
-                    d1.SetDataUser(Double.Parse(dataGridView1[4, e.RowIndex].Value.ToString(), NumberStyles.Number));
+                    d1.SetDataUser(Double.Parse(dataGridView1[4, e.RowIndex].Value.ToString(), NumberStyles.Number | NumberStyles.AllowExponent));
                 }
             }
         }
