@@ -57,6 +57,31 @@ namespace TouchTool.Tests
             }
         }
 
+        /// <summary>The windows whose handlers the device link's received event calls.</summary>
+        static object[] ReplyHandlers(hgComm comm)
+        {
+            Delegate handlers = (Delegate)typeof(hgComm).GetField("OnDataReceived", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(comm);
+            return handlers == null ? new object[0] : handlers.GetInvocationList().Select(d => d.Target).ToArray();
+        }
+
+        [Theory]
+        [InlineData("btnPacket", typeof(frmViewPacket))]
+        [InlineData("btnViewSimulation", typeof(frmViewSimulation))]
+        public void ClosedViewNoLongerHandlesReplies(string button, Type type)
+        {
+            using (new PluggedDevice("--board", "4450"))
+            using (UiThread ui = new UiThread())
+            {
+                frmMain main = ui.OpenMainTool();
+                ui.Click(main, button);
+                ui.WaitFor(() => Open(type) != null && Open(type).Visible);
+                Form view = ui.Run(() => Open(type));
+                Assert.Contains(view, ReplyHandlers(main.hgUSB));
+                ui.Run(() => { view.Close(); return 0; });
+                Assert.DoesNotContain(view, ReplyHandlers(main.hgUSB));
+            }
+        }
+
         /// <summary>Types text into a grid cell and ends the edit, as the user does.</summary>
         static void Edit(UiThread ui, DataGridView grid, int column, int row, string text)
         {

@@ -17,6 +17,8 @@ namespace alneMex
             {
                 components.Dispose();
             }
+            // A closed view stops taking the device's replies.
+            if (disposing) hgUSB.OnDataReceived -= new DataReceivedEventHandler(this.IncommingDataHandler);
             base.Dispose(disposing);
         }
 

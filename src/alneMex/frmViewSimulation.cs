@@ -56,6 +56,12 @@ namespace alneMex
 				{
 					components.Dispose();
 				}
+				// A closed view stops taking the device's replies and gives back its bitmap, pens
+				// and brushes.
+				hgUSB.OnDataReceived -= new DataReceivedEventHandler(IncommingDataHandler);
+				foreach (IDisposable d in new IDisposable[] { GridMap, GridPen, GrayPen, BlackPen, RedPen, BluePen, DarkBluePen, BrownPen,
+					GridPen_MidX, GridPen_MidY, RedBush, BlueBush, DarkBlueBush, BrownBush })
+					if (d != null) d.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -235,7 +241,8 @@ namespace alneMex
 				PictureBoxMain.Location = location;
 				PictureBoxMain.Image = GridMap;
 				// GraphMap and GraphMap2 now point at the bitmap that is shown, so drawing into
-				// either one changes the visible image.
+				// either one changes the visible image; the bitmap GraphMap held is given back.
+				GraphMap.Dispose();
 				GraphMap = GridMap;
 				GraphMap2 = GridMap;
 
