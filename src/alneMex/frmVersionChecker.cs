@@ -200,12 +200,13 @@ namespace alneMex
         public void CheckVersionAfter()
         {
             this.Hide();
-            usbV2.OnDeviceArrived -= new EventHandler(usb_OnSpecifiedDeviceArrivedV2);
+            usbV2.OnSpecifiedDeviceArrived -= new EventHandler(usb_OnSpecifiedDeviceArrivedV2);
             usbV2.UnregisterHandle();
             usbV2.Dispose();
             usbV2 = null;
 
-            usbV3.OnDeviceArrived -= new EventHandler(usb_OnSpecifiedDeviceArrivedV3);
+            usbV3.OnSpecifiedDeviceArrived -= new EventHandler(usb_OnSpecifiedDeviceArrivedV3);
+            usbV3.OnSpecifiedDeviceRemoved -= new EventHandler(usb_OnSpecifiedDeviceRemovedV3);
             usbV3.UnregisterHandle();
             usbV3.Dispose();
             usbV3 = null;
