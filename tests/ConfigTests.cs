@@ -135,7 +135,7 @@ namespace TouchTool.Tests
                 DataGridView grid = Grid(ui, mini);
                 ui.WaitFor(() => grid.RowCount == 7 && (string)grid[4, 1].Value == "0");
 
-                // A value in the new row, whose module and mode are empty, is kept and not sent.
+                // A value typed in the new row, whose module and mode are empty, ends its edit without a fault.
                 Edit(ui, grid, 4, 6, "5");
                 ui.WaitFor(() => grid.RowCount == 8);
                 // A reply for a row added below it still shows.
