@@ -104,6 +104,48 @@ namespace TouchTool.Tests
             }
         }
 
+        /// <summary>An upgrade form of four cameras at the old version, ready to upgrade.</summary>
+        static frmCamFwUpgrade OpenCamUpgrade(UiThread ui)
+        {
+            frmMain main = ui.OpenMainTool();
+            frmCamFwUpgrade form = ui.Open<frmCamFwUpgrade>(main, "btnCamFwUpgrade");
+            ui.WaitFor(() => form.Controls.Find("btnUpgrade", true)[0].Enabled, 20000);
+            return form;
+        }
+
+        static readonly string[] CamVersions = { "--board", "4410", "--set", "F5/40=" + OldVersion, "--set", "F6/40=" + OldVersion,
+            "--set", "F7/40=" + OldVersion, "--set", "F8/40=" + OldVersion };
+
+        static void UncheckBackup(UiThread ui, frmCamFwUpgrade form)
+        {
+            ui.Run(() => ((CheckBox)form.Controls.Find("cbCamParameterBackup", true)[0]).Checked = false);
+        }
+
+        [Fact]
+        public void CamUpgradeIsNotClosedWhileABoardIsFlashed()
+        {
+            byte[] firmware = Image(56 * 30 + 9, NewVersion);
+            string file = WriteFile("close_2S4RC_4410_0x01000020.MCU", Block("APP\x01", firmware));
+            using (PluggedDevice plugged = new PluggedDevice(CamVersions))
+            using (UiThread ui = new UiThread())
+            {
+                frmCamFwUpgrade form = OpenCamUpgrade(ui);
+                UncheckBackup(ui, form);
+                ui.Click(form, "btnUpgrade");
+                ChooseFile(ui, file);
+
+                // The window is closed (as by its title bar) while the first camera takes its DATA frames.
+                Wait.For(() => Got(plugged.Device, 0xE5, 0x73), 20000);
+                Assert.False(ui.Run(() => { form.Close(); return form.IsDisposed; }));
+                ui.WaitFor(() => UiThread.Text(form, "lblInstruction") == "Upgrade All Finished", 120000);
+                for (byte cam = 0; cam < 4; cam++)
+                    Assert.Equal(firmware, Sent(plugged.Device, (byte)(0xE5 + cam), 0x73));
+
+                // Once the upgrade is over the window closes.
+                Assert.True(ui.Run(() => { form.Close(); return form.IsDisposed; }));
+            }
+        }
+
         [Fact]
         public void MainUpgradeClosedMidwayResumesAtNextStartAndRestores()
         {

@@ -770,9 +770,15 @@ namespace alneMex {
         }
 
         /// <summary>
-        /// Stops the timer and unsubscribes, so hgUSB no longer calls into the closed form.
+        /// Stops the timer and unsubscribes, so hgUSB no longer calls into the closed form. While
+        /// a board is being flashed (steps 3 and 5) the title bar does not close the form, as the
+        /// disabled Close button does not; a removed device still closes it.
         /// </summary>
         private void frmCamFwUpgrade_FormClosing(object sender, FormClosingEventArgs e) {
+            if ((m_CurrentState == 3 || m_CurrentState == 5) && e.CloseReason == CloseReason.UserClosing && hgUSB.Connected) {
+                e.Cancel = true;
+                return;
+            }
             try {
                 timer1.Enabled = false;
                 if (hgFrmMain.hgCamFwUpgrade != null) {
