@@ -122,6 +122,29 @@ namespace TouchTool.Tests
         }
 
         [Fact]
+        public void CamUpgradeWithoutBootloaderOrBackupRestoresNothing()
+        {
+            byte[] firmware = Image(56 * 6 + 9, NewVersion);
+            string file = WriteFile("noboot_2S4RC_4410_0x01000020.MCU", Block("APP\x01", firmware));
+            using (PluggedDevice plugged = new PluggedDevice(CamVersions))
+            using (UiThread ui = new UiThread())
+            {
+                frmCamFwUpgrade form = OpenCamUpgrade(ui);
+                UncheckBackup(ui, form);
+                ui.Click(form, "btnUpgrade");
+                ChooseFile(ui, file);
+                ui.WaitFor(() => UiThread.Text(form, "lblInstruction") == "Upgrade All Finished", 120000);
+
+                for (byte cam = 0; cam < 4; cam++)
+                    Assert.Equal(firmware, Sent(plugged.Device, (byte)(0xE5 + cam), 0x73));
+                // No restore: no parameter write, no flash write, no reset.
+                Assert.DoesNotContain("Restoring data", UiThread.Text(form, "txtHistory"));
+                Assert.False(plugged.Written(0xE0, 0x12));
+                Assert.False(plugged.Written(0xE0, 0x10));
+            }
+        }
+
+        [Fact]
         public void CamUpgradeIsNotClosedWhileABoardIsFlashed()
         {
             byte[] firmware = Image(56 * 30 + 9, NewVersion);

@@ -2005,8 +2005,9 @@ namespace alneMex {
                     // ST= 5 - UPGRADE BOOTLOADER
                     //======================================================================
                     if (m_BootBuffer == null) {
-                        // Without a bootloader image, this goes straight to step 7.
-                        ChangeMenuColor(7);
+                        // Without a bootloader image, this goes straight to the restore, or to
+                        // the final wait when backup is off.
+                        ChangeMenuColor(cbCamParameterBackup.Checked ? 7 : 8);
                         break;
                     }
                     nSelected = 0;
