@@ -170,6 +170,43 @@ namespace TouchTool.Tests
         }
 
         [Fact]
+        public void CamUpgradeStopsBeforeFlashingWhenTheBackupIsNotSaved()
+        {
+            byte[] firmware = Image(56 * 6 + 9, NewVersion);
+            string file = WriteFile("nosave_2S4RC_4410_0x01000020.MCU", Block("APP\x01", firmware));
+            // A folder in the place of the backup file (its name carries the minute; an earlier
+            // upgrade in the same minute left a file there) stops the save.
+            DateTime now = DateTime.Now;
+            string[] inTheWay = Enumerable.Range(0, 3).Select(m => Path.Combine(Application.UserAppDataPath,
+                "DataBank_Model(4410)_Inch(Not_Found)_SN(Not_Found)_Date(" + now.AddMinutes(m).ToString("yyMMdd") + ")_Time(" + now.AddMinutes(m).ToString("HHmm") + ").dat")).ToArray();
+            try
+            {
+                foreach (string dir in inTheWay)
+                {
+                    File.Delete(dir);
+                    Directory.CreateDirectory(dir);
+                }
+                using (PluggedDevice plugged = new PluggedDevice(CamVersions))
+                using (UiThread ui = new UiThread())
+                {
+                    frmCamFwUpgrade form = OpenCamUpgrade(ui);
+                    ui.Click(form, "btnUpgrade");
+                    ChooseFile(ui, file);
+                    ui.WaitFor(() => UiThread.Text(form, "lblInstruction").StartsWith("ERROR - "), 60000);
+
+                    Assert.DoesNotContain("Saved to", UiThread.Text(form, "txtHistory"));
+                    Assert.Null(form.BackupDataFileName);
+                    Assert.False(Got(plugged.Device, 0xE5, 0x70));
+                    Assert.True(ui.Run(() => form.Controls.Find("btnClose", true)[0].Enabled));
+                }
+            }
+            finally
+            {
+                foreach (string dir in inTheWay.Where(Directory.Exists)) Directory.Delete(dir);
+            }
+        }
+
+        [Fact]
         public void MainUpgradeClosedMidwayResumesAtNextStartAndRestores()
         {
             byte[] firmware = Image(56 * 20 + 10, NewVersion), boot = Image(56 * 3 + 6, 0);

@@ -1824,8 +1824,16 @@ namespace alneMex {
                             SetTextInvoke(txtHistory, "Saving current device configuration data" + Environment.NewLine + txtHistory.Text, Color.Navy);
 
                             // Called directly to write the file. It stores the path in
-                            // BackupDataFileName, which step 7 reads back.
+                            // BackupDataFileName, which step 7 reads back, and leaves it null when
+                            // no file was saved; then nothing is flashed.
+                            BackupDataFileName = null;
                             btnSaveFile_Click(null, null);
+                            if (BackupDataFileName == null) {
+                                szErrorLabel = "ERROR - Parameters could not be saved to a file, Aborted";
+                                SetTextInvoke(txtHistory, szErrorLabel + Environment.NewLine + txtHistory.Text, Color.Navy);
+                                bNeedCloseVisible = true;
+                                break;
+                            }
                             SetTextInvoke(txtHistory, "Saved to " + BackupDataFileName + Environment.NewLine + txtHistory.Text, Color.Navy);
 
                             timer1.Enabled = true;
@@ -2409,8 +2417,8 @@ namespace alneMex {
         /// Saves hgUSB's data list to the user app-data folder. The file is named from the main
         /// module's model (0xF0/0x42), the 0xF0/0x9E value shown as Inch, the serial (0xF0/0x41),
         /// and the current date and minute, with Not_Found for any missing value. Two saves in the
-        /// same minute get the same name. Errors are swallowed, and BackupDataFileName then keeps
-        /// its previous value.
+        /// same minute get the same name. Errors are swallowed: BackupDataFileName is changed only
+        /// when the file was written.
         /// </summary>
         private void btnSaveFile_Click(object sender, EventArgs e) {
             try {
@@ -2449,8 +2457,10 @@ namespace alneMex {
                 var l_directory = Application.UserAppDataPath;
                 var m_directory = l_directory + @"\" + filename;
 
+                // SaveFileDataList deletes the old file first and swallows its own errors, so the
+                // file exists only when this save created it.
                 hgUSB.SaveFileDataList(m_directory);
-                BackupDataFileName = m_directory;
+                if (File.Exists(m_directory)) BackupDataFileName = m_directory;
             } catch (Exception) {
             }
         }
