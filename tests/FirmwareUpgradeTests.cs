@@ -207,6 +207,28 @@ namespace TouchTool.Tests
         }
 
         [Fact]
+        public void CamUpgradeClosedWhilePollingStaysStopped()
+        {
+            using (new PluggedDevice(CamVersions))
+            using (UiThread ui = new UiThread())
+            {
+                frmCamFwUpgrade form = OpenCamUpgrade(ui);
+                MethodInfo poll = typeof(frmCamFwUpgrade).GetMethod("SendModuleVersion", BindingFlags.NonPublic | BindingFlags.Instance);
+                Timer timer = (Timer)typeof(frmCamFwUpgrade).GetField("timer1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+                // Close is clicked while the polling of the boards waits for their replies.
+                ui.Run(() =>
+                {
+                    Button close = (Button)form.Controls.Find("btnClose", true)[0];
+                    form.BeginInvoke((Action)close.PerformClick);
+                    return poll.Invoke(form, null);
+                });
+                Assert.True(form.IsDisposed);
+                Assert.False(ui.Run(() => timer.Enabled));
+            }
+        }
+
+        [Fact]
         public void MainUpgradeClosedMidwayResumesAtNextStartAndRestores()
         {
             byte[] firmware = Image(56 * 20 + 10, NewVersion), boot = Image(56 * 3 + 6, 0);

@@ -1275,9 +1275,9 @@ namespace alneMex {
                 if (cnt >= 50) // 50ms
                     bTimeOut = true;
             }
-            // The timer is re-enabled unconditionally on return, whatever its state was before the
-            // call.
-            timer1.Enabled = true;
+            // The timer is re-enabled on return, whatever its state was before the call, unless
+            // the form was closed while the messages were pumped.
+            if (!IsDisposed) timer1.Enabled = true;
             return bReceived;
         }
 
