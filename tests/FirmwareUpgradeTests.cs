@@ -229,6 +229,47 @@ namespace TouchTool.Tests
         }
 
         [Fact]
+        public void CamImageRefusedByCrcIsAskedForAgain()
+        {
+            byte[] firmware = Image(300, NewVersion);
+            using (PluggedDevice plugged = new PluggedDevice(CamVersions))
+            using (UiThread ui = new UiThread())
+            {
+                frmCamFwUpgrade form = OpenCamUpgrade(ui);
+                ui.Click(form, "btnUpgrade");
+                ChooseFile(ui, WriteFile("crc_2S4RC_4410_0x01000020.MCU", Block("APP\x01", firmware, 0x1234)));
+                Assert.StartsWith("Invalid Firmware File: Firmware CRC Mismatch", string.Join(": ", ui.CloseMessageBox()));
+
+                // The next Upgrade asks for a file again instead of upgrading with no image.
+                ui.WaitFor(() => form.Controls.Find("btnUpgrade", true)[0].Enabled);
+                ui.Click(form, "btnUpgrade");
+                ui.WaitFor(() => UiThread.OpenForms().Any(f => f.GetType().Name == "DialogForm"));
+                ui.Run(() => { UiThread.OpenForms().First(f => f.GetType().Name == "DialogForm").Close(); return 0; });
+                Assert.False(Got(plugged.Device, 0xE5, 0x70));
+            }
+        }
+
+        [Fact]
+        public void CamCommandOfTenDataBytesIsResentWhole()
+        {
+            byte[] data = Enumerable.Range(1, 10).Select(i => (byte)i).ToArray();
+            using (PluggedDevice plugged = new PluggedDevice(CamVersions))
+            using (UiThread ui = new UiThread())
+            {
+                ui.OpenMainTool();
+                Type camInfo = typeof(frmCamFwUpgrade).Assembly.GetType("alneMex.CamInfo");
+                object cam = Activator.CreateInstance(camInfo);
+                camInfo.GetMethod("PushCommand", new[] { typeof(byte), typeof(byte), typeof(byte), typeof(ushort), typeof(byte), typeof(byte[]) })
+                    .Invoke(cam, new object[] { (byte)0xE5, (byte)0x73, (byte)0, (ushort)10, (byte)0, data });
+                camInfo.GetMethod("RetryLastCommand").Invoke(cam, null);
+
+                Wait.For(() => Got(plugged.Device, 0xE5, 0x73));
+                lock (plugged.Device.Received)
+                    Assert.Equal(data, plugged.Device.Received.First(r => r[1] == 0xE5 && r[2] == 0x73).Skip(7).Take(10));
+            }
+        }
+
+        [Fact]
         public void MainUpgradeClosedMidwayResumesAtNextStartAndRestores()
         {
             byte[] firmware = Image(56 * 20 + 10, NewVersion), boot = Image(56 * 3 + 6, 0);
