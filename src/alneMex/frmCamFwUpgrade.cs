@@ -1694,13 +1694,14 @@ namespace alneMex {
                 // keep the two in step.
                 camInfo.PushCommand(camInfo.m_Module, (camInfo.m_Buffer == m_FwBuffer) ? (byte) 0x73 : (byte) 0x83, 0x00, (ushort) (2 + bufSize), 0x00, buf);
                 // Offset and frame count advance only after the send. If an exception is thrown
-                // above, they still point at the unsent frame and the board does not enter the
-                // wait state.
+                // above, they still point at the unsent frame and the board enters the ERROR
+                // state, which the timer reports as an abort.
                 m_BufferOffset += bufSize;
                 m_FrameCount++;
                 WaitCount = 0;
                 camInfo.ChangeState(7); // { WAIT }
             } catch (Exception) {
+                camInfo.ChangeState(8); // { ERROR }
                 SetTextInvoke(txtHistory, camInfo.CamIndexStr() + " : Exception Error " + m_FrameCount + "(" + progressStep.Value + ")" + Environment.NewLine + txtHistory.Text, Color.Navy);
             }
         }
