@@ -1146,6 +1146,7 @@ namespace alneMex {
                     var file = new FileStream(m_FirmwareFileName, FileMode.Open, FileAccess.Read);
                     var reader = new BinaryReader(file);
                     var buffer = reader.ReadBytes((int) file.Length);
+                    reader.Close();
 
                     int nType = 1;
                     long pos = 0;
@@ -1203,13 +1204,13 @@ namespace alneMex {
                         // No known tag at this position, so the whole file from offset 0, headers
                         // included, becomes the firmware image. Its CRC is computed here rather
                         // than read from the file, and no bootloader image is taken.
-                        m_FwFileLength = (int) file.Length;
+                        m_FwFileLength = buffer.Length;
                         m_FwBuffer = buffer;
                         m_FwCRC = crc.calc_crc16(m_FwBuffer, m_FwFileLength);
                         pos += m_FwFileLength;
                         bResult = true;
                         break;
-                    } while (pos < file.Length);
+                    } while (pos < buffer.Length);
                     if (!bResult) {
                         m_BootBuffer = null;
                         m_FwBuffer = null;
