@@ -64,6 +64,10 @@ namespace alneMex {
         /// Step 0..8, matching lbl1..lbl8.
         /// </summary>
         private int m_CurrentState; // Host Flow Control
+        /// <summary>
+        /// The step labels' bold and regular fonts, made once by ChangeMenuColor.
+        /// </summary>
+        private Font m_SelFont, m_DefFont;
         private int m_iModel;
         private int m_iVersion;
 
@@ -1566,8 +1570,12 @@ namespace alneMex {
             var defColor = Color.Black;
             float selSize = 9;
             float defSize = 9;
-            var selFont = new Font(Font.FontFamily, selSize, FontStyle.Bold);
-            var defFont = new Font(Font.FontFamily, defSize, FontStyle.Regular);
+            if (m_SelFont == null) {
+                m_SelFont = new Font(Font.FontFamily, selSize, FontStyle.Bold);
+                m_DefFont = new Font(Font.FontFamily, defSize, FontStyle.Regular);
+            }
+            var selFont = m_SelFont;
+            var defFont = m_DefFont;
             lbl1.ForeColor = (index == 1) ? selColor : defColor;
             lbl1.Font = (index == 1) ? selFont : defFont;
 
