@@ -116,44 +116,16 @@ namespace TouchTool.Tests
         static readonly string[] CamVersions = { "--board", "4410", "--set", "F5/40=" + OldVersion, "--set", "F6/40=" + OldVersion,
             "--set", "F7/40=" + OldVersion, "--set", "F8/40=" + OldVersion };
 
-        static void UncheckBackup(UiThread ui, frmCamFwUpgrade form)
-        {
-            ui.Run(() => ((CheckBox)form.Controls.Find("cbCamParameterBackup", true)[0]).Checked = false);
-        }
-
         [Fact]
-        public void CamUpgradeWithoutBootloaderOrBackupRestoresNothing()
+        public void CamUpgradeWithoutBootloaderOrBackupIsNotClosedMidwayAndRestoresNothing()
         {
-            byte[] firmware = Image(56 * 6 + 9, NewVersion);
+            byte[] firmware = Image(56 * 30 + 9, NewVersion);
             string file = WriteFile("noboot_2S4RC_4410_0x01000020.MCU", Block("APP\x01", firmware));
             using (PluggedDevice plugged = new PluggedDevice(CamVersions))
             using (UiThread ui = new UiThread())
             {
                 frmCamFwUpgrade form = OpenCamUpgrade(ui);
-                UncheckBackup(ui, form);
-                ui.Click(form, "btnUpgrade");
-                ChooseFile(ui, file);
-                ui.WaitFor(() => UiThread.Text(form, "lblInstruction") == "Upgrade All Finished", 120000);
-
-                for (byte cam = 0; cam < 4; cam++)
-                    Assert.Equal(firmware, Sent(plugged.Device, (byte)(0xE5 + cam), 0x73));
-                // No restore: no parameter write, no flash write, no reset.
-                Assert.DoesNotContain("Restoring data", UiThread.Text(form, "txtHistory"));
-                Assert.False(plugged.Written(0xE0, 0x12));
-                Assert.False(plugged.Written(0xE0, 0x10));
-            }
-        }
-
-        [Fact]
-        public void CamUpgradeIsNotClosedWhileABoardIsFlashed()
-        {
-            byte[] firmware = Image(56 * 30 + 9, NewVersion);
-            string file = WriteFile("close_2S4RC_4410_0x01000020.MCU", Block("APP\x01", firmware));
-            using (PluggedDevice plugged = new PluggedDevice(CamVersions))
-            using (UiThread ui = new UiThread())
-            {
-                frmCamFwUpgrade form = OpenCamUpgrade(ui);
-                UncheckBackup(ui, form);
+                ui.Run(() => ((CheckBox)form.Controls.Find("cbCamParameterBackup", true)[0]).Checked = false);
                 ui.Click(form, "btnUpgrade");
                 ChooseFile(ui, file);
 
@@ -163,6 +135,11 @@ namespace TouchTool.Tests
                 ui.WaitFor(() => UiThread.Text(form, "lblInstruction") == "Upgrade All Finished", 120000);
                 for (byte cam = 0; cam < 4; cam++)
                     Assert.Equal(firmware, Sent(plugged.Device, (byte)(0xE5 + cam), 0x73));
+
+                // No restore: no parameter write, no flash write, no reset.
+                Assert.DoesNotContain("Restoring data", UiThread.Text(form, "txtHistory"));
+                Assert.False(plugged.Written(0xE0, 0x12));
+                Assert.False(plugged.Written(0xE0, 0x10));
 
                 // Once the upgrade is over the window closes.
                 Assert.True(ui.Run(() => { form.Close(); return form.IsDisposed; }));
