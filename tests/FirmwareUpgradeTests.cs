@@ -294,6 +294,39 @@ namespace TouchTool.Tests
             }
         }
 
+        /// <summary>Opens MAIN Upgrade once the model is shown and unchecks the parameter backup, as the user may.</summary>
+        static frmMainFwUpgrade OpenMainUpgradeWithoutBackup(UiThread ui, frmMain main)
+        {
+            frmMainFwUpgrade form = ui.Open<frmMainFwUpgrade>(main, "btnMainFwUpgrade");
+            ui.WaitFor(() => form.Controls.Find("btnUpgrade", true)[0].Enabled && UiThread.Text(form, "lblModel") == "2S4RC");
+            ui.Run(() => ((CheckBox)form.Controls.Find("cbCamParameterBackup", true)[0]).Checked = false);
+            return form;
+        }
+
+        [Fact]
+        public void MainUpgradeRefusesImageOfAnotherModelAndAsksAgain()
+        {
+            byte[] firmware = Image(56 * 4 + 10, NewVersion);
+            using (PluggedDevice plugged = new PluggedDevice("--board", "4410", "--set", "F0/40=" + OldVersion))
+            using (UiThread ui = new UiThread())
+            {
+                frmMain main = ui.OpenMainTool();
+                frmMainFwUpgrade form = OpenMainUpgradeWithoutBackup(ui, main);
+                ui.Click(form, "btnUpgrade");
+                ChooseFile(ui, WriteFile("model_2S4RM_4000_0x01000020.MCM", Block("APP\x01", firmware)));
+                ui.WaitFor(() => UiThread.Text(form, "lblInstruction").StartsWith("ERROR - Incompatible match condition."));
+                Assert.False(Got(plugged.Device, 0xE0, 0x80));
+
+                // The next Upgrade asks for a file again, and the board's own model is flashed.
+                ui.WaitFor(() => form.Controls.Find("btnUpgrade", true)[0].Enabled);
+                ui.Click(form, "btnUpgrade");
+                ChooseFile(ui, WriteFile("model_2S4RM_4410_0x01000020.MCM", Block("APP\x01", firmware)));
+                ui.WaitFor(() => UiThread.Text(form, "lblInstruction") == "Upgrade All Finished", 60000);
+                Assert.Equal(firmware, Sent(plugged.Device, 0xE0, 0x83));
+                Assert.Equal(NewVersion, plugged.Device[0xF0, 0x40]);
+            }
+        }
+
         [Fact]
         public void FirmwareFileBlocksAndRawImagesAreLoaded()
         {

@@ -1280,8 +1280,9 @@ namespace alneMex
         }
 
         /// <summary>
-        /// Checks only the file name and shows its version as the target. The device's m_iModel is
-        /// not compared. checkState is never set, so success returns true.
+        /// Checks the file name, shows its version as the target and compares the file's model with
+        /// the device's m_iModel: a numeric model must equal the code, a name must equal its
+        /// ModelStr. checkState is set on a mismatch, so only a match returns true.
         /// </summary>
         private bool VerifyModel()
         {
@@ -1299,6 +1300,7 @@ namespace alneMex
                 try
                 {
                     int ModelNumber = int.Parse(ModelName1);
+                    checkState = (ModelNumber != m_iModel);
                 }
                 catch (Exception)
                 {
@@ -1306,6 +1308,7 @@ namespace alneMex
                     {
                         return false;
                     }
+                    checkState = (ModelName1.CompareTo(ModelStr(m_iModel)) != 0);
                 }
 
                 int VersionNumber = int.Parse(Version, System.Globalization.NumberStyles.HexNumber);
@@ -1313,7 +1316,7 @@ namespace alneMex
                 // makes this return false.
                 SetLabelInvoke(lblTargetVersion, "0x" + System.Convert.ToUInt32(VersionNumber).ToString("X8"), Color.Navy);
 
-                return !checkState; // true;
+                return !checkState;
             }
             catch (Exception) { }
             return false;
@@ -1424,6 +1427,9 @@ namespace alneMex
                         bError = true;
                         ErrorMessage = "ERROR - Incompatible match condition. Please correct the MAIN combination and Firmware Binary file.";
                         ChangeMenuColor(0);
+                        // The refused image is dropped, so the next Upgrade asks for a file again.
+                        m_BootBuffer = m_FwBuffer = null;
+                        m_BootFileLength = m_FwFileLength = 0;
                         SetTextInvoke(txtHistory, "Incompatible match condition. Please correct the MAIN combination and Firmware Binary file." + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                     }
                     else
