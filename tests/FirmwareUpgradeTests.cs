@@ -328,6 +328,24 @@ namespace TouchTool.Tests
         }
 
         [Fact]
+        public void MainBootloaderEndRefusedIsReportedAsError()
+        {
+            byte[] boot = Image(56 * 3 + 6, 0);
+            string file = WriteFile("boot_2S4RM_4410_0x01000020.MCM", Block("BOOT", boot));
+            using (PluggedDevice plugged = new PluggedDevice("--board", "4410", "--set", "F0/40=" + OldVersion, "--set", "E0/94=1"))
+            using (UiThread ui = new UiThread())
+            {
+                frmMain main = ui.OpenMainTool();
+                frmMainFwUpgrade form = OpenMainUpgradeWithoutBackup(ui, main);
+                ui.Click(form, "btnUpgrade");
+                ChooseFile(ui, file);
+                ui.WaitFor(() => UiThread.Text(form, "lblInstruction").StartsWith("ERROR - Controller : Download Error"), 60000);
+                Assert.Equal(boot, Sent(plugged.Device, 0xE0, 0x93));
+                Assert.DoesNotContain("Upgrade All Finished", ui.Run(() => UiThread.Text(form, "txtHistory")));
+            }
+        }
+
+        [Fact]
         public void FirmwareFileBlocksAndRawImagesAreLoaded()
         {
             byte[] firmware = Image(300, NewVersion), boot = Image(100, 0);

@@ -1213,7 +1213,7 @@ namespace alneMex
                                 break;
                             case 0x84:
                             case 0x94:
-                                // Step 3 treats 0 after an END acknowledge as "firmware written".
+                                // Steps 3 and 5 treat 0 after an END acknowledge as "image written".
                                 if (e.Packet[7] == 0)
                                     ChangeState(0);
                                 else
@@ -1716,11 +1716,8 @@ namespace alneMex
                         case 4:		// Data In Progress, Controller Mode
                             WaitCount++;
                             break;
-                        // Unlike the firmware path, the END command here does not enter the wait
-                        // sub-state. m_iState goes straight to 0 and the step advances in the same
-                        // tick, so no resend or timeout covers it. A later reply to 0x94 only
-                        // changes m_iState, which steps 6 to 8 do not read. The version flag is
-                        // cleared, so step 6 waits for a fresh version reply after the reset.
+                        // As in the firmware path, the END command enters the wait sub-state, and
+                        // the step advances below once its acknowledge sets m_iState to 0.
                         case 5:
                             {
                                 SetTextInvoke(txtHistory, "Controller : Download End" + System.Environment.NewLine + txtHistory.Text, Color.Navy);
@@ -1739,15 +1736,10 @@ namespace alneMex
                                 temp0 = System.BitConverter.GetBytes((ushort)m_BootCRC);
                                 Values[2] = temp0[0];
                                 Values[3] = temp0[1];
+                                WaitCount = 0;
+                                ChangeState(7);
                                 hgUSB.SendData(m_Module, (byte)0x94, (byte)0x00, (ushort)4, (byte)0x00, Values);	// 04 Mode
                                 PushCommand(m_Module, (byte)0x94, (byte)0x00, (ushort)4, (byte)0x00, Values);	// 04 Mode
-
-                                WaitCount = 0;
-
-                                ChangeState(0);
-                                MainModuleVersionReceived = false;
-
-                                ChangeMenuColor((cbCamParameterBackup.Checked == true) ? 6 : 8);
                             }
                             break;
                         case 7:
@@ -1770,6 +1762,16 @@ namespace alneMex
                             ChangeState(0);
                             bError = true;
                             break;
+                    }
+
+                    // As in step 3, the timeout and NACK branches reach this block too, and the
+                    // bError block then puts the step back to 0. The version flag is cleared, so
+                    // step 6 waits for a fresh version reply after the reset.
+                    if (m_iState == 0)	// Update Finished
+                    {
+                        WaitCount = 0;
+                        MainModuleVersionReceived = false;
+                        ChangeMenuColor((cbCamParameterBackup.Checked == true) ? 6 : 8);
                     }
                     break;
 

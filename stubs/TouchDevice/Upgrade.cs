@@ -5,7 +5,8 @@
 // END (frame count, CRC16 of the image). Each is acknowledged on the same module and mode with
 // status 0 (PREPARE at payload byte 10, the others at byte 0); END gets status 1 when the image
 // received differs from the prepared length, the frame count or the CRC16 (CCITT-FALSE, as the
-// tool computes it). After an accepted END the board resets: it answers nothing for a moment, and a
+// tool computes it), or when a nonzero value is set on that END mode (--set E0/94=1: a flash that
+// does not verify). After an accepted END the board resets: it answers nothing for a moment, and a
 // firmware image then reports its version on (cam, 40) or F0/40. The version is the image's first
 // four bytes (UInt32 LE), a convention of this stand-in. The version modes are read-only.
 using System;
@@ -87,7 +88,8 @@ namespace TouchDevice
                     case 4: // END
                         byte[] data = image == null ? new byte[0] : image.Data.ToArray();
                         bool intact = image != null && data.Length == image.Length && data.Length >= 4
-                            && BitConverter.ToUInt16(report, 7) == image.Frames && BitConverter.ToUInt16(report, 9) == Crc16(data);
+                            && BitConverter.ToUInt16(report, 7) == image.Frames && BitConverter.ToUInt16(report, 9) == Crc16(data)
+                            && device[module, mode] == 0;
                         status = (byte)(intact ? 0 : 1);
                         link.SendLong(module, mode, new byte[] { status, 0, 0, 0, 0, 0, 0, 0 });
                         images.Remove(key);
