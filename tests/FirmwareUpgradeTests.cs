@@ -346,6 +346,42 @@ namespace TouchTool.Tests
         }
 
         [Fact]
+        public void MainUpgradeWhoseDataFrameFailsToSendEndsAfterTheRestart()
+        {
+            byte[] firmware = Image(56 * 20 + 10, NewVersion);
+            string file = WriteFile("send_2S4RM_4410_0x01000020.MCM", Block("APP\x01", firmware));
+            try
+            {
+                using (PluggedDevice plugged = new PluggedDevice("--board", "4410", "--set", "F0/40=" + OldVersion))
+                using (UiThread ui = new UiThread())
+                {
+                    frmMain main = ui.OpenMainTool();
+                    // The link breaks as the fourth data frame is acknowledged, so the next frame
+                    // fails to send; the tool then sees the device go and starts again.
+                    int acks = 0;
+                    main.hgUSB.OnDataReceived += (sender, e) =>
+                    {
+                        if (e.Module == 0xE0 && e.Mode == 0x83 && e.Status == DataStatusType.Received && ++acks == 4)
+                            main.usb.SpecifiedDevice.GetType().GetMethod("Close", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main.usb.SpecifiedDevice, null);
+                    };
+                    frmMainFwUpgrade form = OpenMainUpgradeWithoutBackup(ui, main);
+                    ui.Click(form, "btnUpgrade");
+                    ChooseFile(ui, file);
+
+                    // The upgrade window comes back from the resume file and ends the transfer
+                    // instead of waiting for ever with Close disabled.
+                    ui.WaitFor(() => UiThread.Find<frmMainFwUpgrade>() != null && UiThread.Find<frmMainFwUpgrade>() != form, 30000);
+                    frmMainFwUpgrade resumed = ui.Run(UiThread.Find<frmMainFwUpgrade>);
+                    ui.WaitFor(() => resumed.Controls.Find("btnClose", true)[0].Enabled, 60000);
+                }
+            }
+            finally
+            {
+                File.Delete(ResumeFile);
+            }
+        }
+
+        [Fact]
         public void FirmwareFileBlocksAndRawImagesAreLoaded()
         {
             byte[] firmware = Image(300, NewVersion), boot = Image(100, 0);

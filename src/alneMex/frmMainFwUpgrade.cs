@@ -1369,6 +1369,9 @@ namespace alneMex
                 // The history line records the frame counter and the step bar value at the moment
                 // of failure.
                 SetTextInvoke(txtHistory, "Controller : Exception Error " + m_FrameCount + "(" + progressStep.Value + ")" + System.Environment.NewLine + txtHistory.Text, Color.Navy);
+                // The wait sub-state resends the stored command and times out, as for a frame
+                // whose acknowledge does not come; sub-state 4 would only count.
+                ChangeState(7);
             }
         }
 
