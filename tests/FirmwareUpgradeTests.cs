@@ -382,6 +382,38 @@ namespace TouchTool.Tests
         }
 
         [Fact]
+        public void MainUpgradeStartsIdleFromTruncatedResumeFile()
+        {
+            // A resume file that ends after the step of a run closed while writing the firmware.
+            using (BinaryWriter writer = new BinaryWriter(File.Create(ResumeFile)))
+            {
+                writer.Write(100); writer.Write(100);
+                writer.Write(false); writer.Write(false); writer.Write(false); writer.Write(false);
+                writer.Write(12); writer.Write(20);
+                writer.Write(true); writer.Write(false); writer.Write(false);
+                writer.Write((byte)0xE0); writer.Write(7); writer.Write(Path.Combine(Path.GetTempPath(), "fwtest", "gone_2S4RM_4410_0x01000020.MCM"));
+                writer.Write(3);
+            }
+            try
+            {
+                using (PluggedDevice plugged = new PluggedDevice("--board", "4410", "--set", "F0/40=" + OldVersion))
+                using (UiThread ui = new UiThread())
+                {
+                    ui.OpenMainTool();
+                    frmMainFwUpgrade form = ui.WaitForForm<frmMainFwUpgrade>();
+                    ui.WaitFor(() => form.Controls.Find("btnUpgrade", true)[0].Enabled && UiThread.Text(form, "lblModel") == "2S4RC");
+                    Assert.Equal("Click Upgrade Button", ui.Run(() => UiThread.Text(form, "lblInstruction")));
+                    Assert.True(ui.Run(() => form.Controls.Find("btnClose", true)[0].Enabled));
+                    Assert.False(File.Exists(ResumeFile));
+                }
+            }
+            finally
+            {
+                File.Delete(ResumeFile);
+            }
+        }
+
+        [Fact]
         public void FirmwareFileBlocksAndRawImagesAreLoaded()
         {
             byte[] firmware = Image(300, NewVersion), boot = Image(100, 0);

@@ -2318,59 +2318,76 @@ namespace alneMex
                 System.IO.FileStream BackupFileStream = new System.IO.FileStream(BackupFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 System.IO.BinaryReader BackupFileStreamReader = new System.IO.BinaryReader(BackupFileStream);
 
-                this.Left = BackupFileStreamReader.ReadInt32();
-                this.Top = BackupFileStreamReader.ReadInt32();
-                this.SetDesktopLocation(this.Left, this.Top);
-                btnUpgrade.Enabled = BackupFileStreamReader.ReadBoolean();
-                btnClose.Enabled = BackupFileStreamReader.ReadBoolean();
-                cbCamParameterBackup.Enabled = BackupFileStreamReader.ReadBoolean();
-                cbCamParameterBackup.Checked = BackupFileStreamReader.ReadBoolean();
-
-                progressTotal.Value = BackupFileStreamReader.ReadInt32();
-                progressStep.Value = BackupFileStreamReader.ReadInt32();
-
-                MainModuleVersionReceived = BackupFileStreamReader.ReadBoolean();
-                b_TransmitStarted = BackupFileStreamReader.ReadBoolean();
-                b_TransmitEnded = BackupFileStreamReader.ReadBoolean();
-
-                m_Module = BackupFileStreamReader.ReadByte();
-                m_iState = BackupFileStreamReader.ReadInt32();
-                m_FirmwareFileName = BackupFileStreamReader.ReadString();
-
-                m_CurrentState = BackupFileStreamReader.ReadInt32();
-                m_iModel = BackupFileStreamReader.ReadInt32();
-                m_iVersion = BackupFileStreamReader.ReadInt32();
-
-                // Replaces the two flags read above with the duplicate pair.
-                b_TransmitStarted = BackupFileStreamReader.ReadBoolean();
-                b_TransmitEnded = BackupFileStreamReader.ReadBoolean();
-                i_TransmitCount = BackupFileStreamReader.ReadInt32();
-
-                txtHistory.Text = BackupFileStreamReader.ReadString();
-
-                bool NotUsedLastCmd = BackupFileStreamReader.ReadBoolean();
-                if (NotUsedLastCmd == false)
+                try
                 {
-                    // 65 matches the fixed block size written by BackkupVariableValues.
-                    m_LastCmdBlock = BackupFileStreamReader.ReadBytes(65);
+                    this.Left = BackupFileStreamReader.ReadInt32();
+                    this.Top = BackupFileStreamReader.ReadInt32();
+                    this.SetDesktopLocation(this.Left, this.Top);
+                    btnUpgrade.Enabled = BackupFileStreamReader.ReadBoolean();
+                    btnClose.Enabled = BackupFileStreamReader.ReadBoolean();
+                    cbCamParameterBackup.Enabled = BackupFileStreamReader.ReadBoolean();
+                    cbCamParameterBackup.Checked = BackupFileStreamReader.ReadBoolean();
+
+                    progressTotal.Value = BackupFileStreamReader.ReadInt32();
+                    progressStep.Value = BackupFileStreamReader.ReadInt32();
+
+                    MainModuleVersionReceived = BackupFileStreamReader.ReadBoolean();
+                    b_TransmitStarted = BackupFileStreamReader.ReadBoolean();
+                    b_TransmitEnded = BackupFileStreamReader.ReadBoolean();
+
+                    m_Module = BackupFileStreamReader.ReadByte();
+                    m_iState = BackupFileStreamReader.ReadInt32();
+                    m_FirmwareFileName = BackupFileStreamReader.ReadString();
+
+                    m_CurrentState = BackupFileStreamReader.ReadInt32();
+                    m_iModel = BackupFileStreamReader.ReadInt32();
+                    m_iVersion = BackupFileStreamReader.ReadInt32();
+
+                    // Replaces the two flags read above with the duplicate pair.
+                    b_TransmitStarted = BackupFileStreamReader.ReadBoolean();
+                    b_TransmitEnded = BackupFileStreamReader.ReadBoolean();
+                    i_TransmitCount = BackupFileStreamReader.ReadInt32();
+
+                    txtHistory.Text = BackupFileStreamReader.ReadString();
+
+                    bool NotUsedLastCmd = BackupFileStreamReader.ReadBoolean();
+                    if (NotUsedLastCmd == false)
+                    {
+                        // 65 matches the fixed block size written by BackkupVariableValues.
+                        m_LastCmdBlock = BackupFileStreamReader.ReadBytes(65);
+                    }
+
+                    m_FwFileLength = BackupFileStreamReader.ReadInt32();
+                    m_FwCRC = BackupFileStreamReader.ReadUInt16();
+                    if (m_FwFileLength > 0)
+                    {
+                        m_FwBuffer = BackupFileStreamReader.ReadBytes(m_FwFileLength);
+                    }
+                    m_FrameCount = BackupFileStreamReader.ReadUInt16();
+
+                    lblModel.Text = BackupFileStreamReader.ReadString();
+                    lblVersion.Text = BackupFileStreamReader.ReadString();
+                    lblTargetVersion.Text = BackupFileStreamReader.ReadString();
+
+                    bool NotUsedBackupDataFileName = BackupFileStreamReader.ReadBoolean();
+                    if (NotUsedBackupDataFileName == false)
+                    {
+                        BackupDataFileName = BackupFileStreamReader.ReadString();
+                    }
                 }
-
-                m_FwFileLength = BackupFileStreamReader.ReadInt32();
-                m_FwCRC = BackupFileStreamReader.ReadUInt16();
-                if (m_FwFileLength > 0)
+                catch (Exception)
                 {
-                    m_FwBuffer = BackupFileStreamReader.ReadBytes(m_FwFileLength);
-                }
-                m_FrameCount = BackupFileStreamReader.ReadUInt16();
-
-                lblModel.Text = BackupFileStreamReader.ReadString();
-                lblVersion.Text = BackupFileStreamReader.ReadString();
-                lblTargetVersion.Text = BackupFileStreamReader.ReadString();
-
-                bool NotUsedBackupDataFileName = BackupFileStreamReader.ReadBoolean();
-                if (NotUsedBackupDataFileName == false)
-                {
-                    BackupDataFileName = BackupFileStreamReader.ReadString();
+                    // A truncated or corrupt resume file is closed and dropped, and the window starts
+                    // idle: what was read of the step, the version flag, the stored command and the
+                    // image is cleared, and Close and the backup option are enabled again.
+                    BackupFileStreamReader.Close();
+                    System.IO.File.Delete(BackupFileName);
+                    m_CurrentState = 0;
+                    MainModuleVersionReceived = false;
+                    m_LastCmdBlock = m_FwBuffer = null;
+                    m_FwFileLength = 0;
+                    btnClose.Enabled = cbCamParameterBackup.Enabled = true;
+                    return;
                 }
 
                 BackupFileStreamReader.Close();
