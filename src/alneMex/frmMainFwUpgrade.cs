@@ -329,7 +329,12 @@ namespace alneMex
                 // A resume file is written only for a run past the idle step.
                 if (m_CurrentState > 0)
                 {
-                    BackkupVariableValues();
+                    // A failed write must not skip the unsubscribe below.
+                    try
+                    {
+                        BackkupVariableValues();
+                    }
+                    catch (Exception) { }
                 }
                 timer1.Enabled = false;
                 // Clears the main form's reference to this dialog.
@@ -2225,82 +2230,92 @@ namespace alneMex
             System.IO.FileStream BackupFileStream = new System.IO.FileStream(BackupFileName, System.IO.FileMode.CreateNew);
             System.IO.BinaryWriter BackupFileStreamWriter = new System.IO.BinaryWriter(BackupFileStream);
 
-            BackupFileStreamWriter.Write(this.Left);
-            BackupFileStreamWriter.Write(this.Top);
-            BackupFileStreamWriter.Write(btnUpgrade.Enabled);
-            BackupFileStreamWriter.Write(btnClose.Enabled);
-            BackupFileStreamWriter.Write(cbCamParameterBackup.Enabled);
-            BackupFileStreamWriter.Write(cbCamParameterBackup.Checked);
-
-            BackupFileStreamWriter.Write(progressTotal.Value);
-            BackupFileStreamWriter.Write(progressStep.Value);
-
-            BackupFileStreamWriter.Write(MainModuleVersionReceived);
-            BackupFileStreamWriter.Write(b_TransmitStarted);
-            BackupFileStreamWriter.Write(b_TransmitEnded);
-
-            BackupFileStreamWriter.Write(m_Module);
-            BackupFileStreamWriter.Write(m_iState);
-            BackupFileStreamWriter.Write(m_FirmwareFileName);
-
-            BackupFileStreamWriter.Write(m_CurrentState);
-            BackupFileStreamWriter.Write(m_iModel);
-            BackupFileStreamWriter.Write(m_iVersion);
-
-            // b_TransmitStarted and b_TransmitEnded are written a second time. The reader reads
-            // both copies and keeps the second pair.
-            BackupFileStreamWriter.Write(b_TransmitStarted);
-            BackupFileStreamWriter.Write(b_TransmitEnded);
-            BackupFileStreamWriter.Write(i_TransmitCount);
-
-            BackupFileStreamWriter.Write(txtHistory.Text);
-
-            // The flag is true when the field is absent, and only then is the value left out.
-            bool NotUsedLastCmd;
-            if (m_LastCmdBlock == null)
+            try
             {
-                NotUsedLastCmd = true;
+                BackupFileStreamWriter.Write(this.Left);
+                BackupFileStreamWriter.Write(this.Top);
+                BackupFileStreamWriter.Write(btnUpgrade.Enabled);
+                BackupFileStreamWriter.Write(btnClose.Enabled);
+                BackupFileStreamWriter.Write(cbCamParameterBackup.Enabled);
+                BackupFileStreamWriter.Write(cbCamParameterBackup.Checked);
+
+                BackupFileStreamWriter.Write(progressTotal.Value);
+                BackupFileStreamWriter.Write(progressStep.Value);
+
+                BackupFileStreamWriter.Write(MainModuleVersionReceived);
+                BackupFileStreamWriter.Write(b_TransmitStarted);
+                BackupFileStreamWriter.Write(b_TransmitEnded);
+
+                BackupFileStreamWriter.Write(m_Module);
+                BackupFileStreamWriter.Write(m_iState);
+                BackupFileStreamWriter.Write(m_FirmwareFileName);
+
+                BackupFileStreamWriter.Write(m_CurrentState);
+                BackupFileStreamWriter.Write(m_iModel);
+                BackupFileStreamWriter.Write(m_iVersion);
+
+                // b_TransmitStarted and b_TransmitEnded are written a second time. The reader reads
+                // both copies and keeps the second pair.
+                BackupFileStreamWriter.Write(b_TransmitStarted);
+                BackupFileStreamWriter.Write(b_TransmitEnded);
+                BackupFileStreamWriter.Write(i_TransmitCount);
+
+                BackupFileStreamWriter.Write(txtHistory.Text);
+
+                // The flag is true when the field is absent, and only then is the value left out.
+                bool NotUsedLastCmd;
+                if (m_LastCmdBlock == null)
+                {
+                    NotUsedLastCmd = true;
+                }
+                else
+                {
+                    NotUsedLastCmd = false;
+                }
+                BackupFileStreamWriter.Write(NotUsedLastCmd);
+                if (NotUsedLastCmd == false)
+                {
+                    // Written raw with no length prefix. The reader takes exactly 65 bytes, which
+                    // matches because the block is always created with 65 bytes.
+                    BackupFileStreamWriter.Write(m_LastCmdBlock);
+                }
+
+                // The image is written raw, and the reader uses m_FwFileLength to know how many bytes
+                // to take. Whenever the length is positive, m_FwBuffer must be exactly that long. Only
+                // the firmware image is saved here, not the bootloader image.
+                BackupFileStreamWriter.Write(m_FwFileLength);
+                BackupFileStreamWriter.Write(m_FwCRC);
+                if (m_FwFileLength > 0)
+                {
+                    BackupFileStreamWriter.Write(m_FwBuffer);
+                }
+                BackupFileStreamWriter.Write(m_FrameCount);
+
+                BackupFileStreamWriter.Write(this.lblModel.Text);
+                BackupFileStreamWriter.Write(this.lblVersion.Text);
+                BackupFileStreamWriter.Write(this.lblTargetVersion.Text);
+
+                bool NotUsedBackupDataFileName;
+                if (BackupDataFileName == null)
+                {
+                    NotUsedBackupDataFileName = true;
+                }
+                else
+                {
+                    NotUsedBackupDataFileName = false;
+                }
+                BackupFileStreamWriter.Write(NotUsedBackupDataFileName);
+                if (NotUsedBackupDataFileName == false)
+                {
+                    BackupFileStreamWriter.Write(BackupDataFileName);
+                }
             }
-            else
+            catch (Exception)
             {
-                NotUsedLastCmd = false;
-            }
-            BackupFileStreamWriter.Write(NotUsedLastCmd);
-            if (NotUsedLastCmd == false)
-            {
-                // Written raw with no length prefix. The reader takes exactly 65 bytes, which
-                // matches because the block is always created with 65 bytes.
-                BackupFileStreamWriter.Write(m_LastCmdBlock);
-            }
-
-            // The image is written raw, and the reader uses m_FwFileLength to know how many bytes
-            // to take. Whenever the length is positive, m_FwBuffer must be exactly that long. Only
-            // the firmware image is saved here, not the bootloader image.
-            BackupFileStreamWriter.Write(m_FwFileLength);
-            BackupFileStreamWriter.Write(m_FwCRC);
-            if (m_FwFileLength > 0)
-            {
-                BackupFileStreamWriter.Write(m_FwBuffer);
-            }
-            BackupFileStreamWriter.Write(m_FrameCount);
-
-            BackupFileStreamWriter.Write(this.lblModel.Text);
-            BackupFileStreamWriter.Write(this.lblVersion.Text);
-            BackupFileStreamWriter.Write(this.lblTargetVersion.Text);
-
-            bool NotUsedBackupDataFileName;
-            if (BackupDataFileName == null)
-            {
-                NotUsedBackupDataFileName = true;
-            }
-            else
-            {
-                NotUsedBackupDataFileName = false;
-            }
-            BackupFileStreamWriter.Write(NotUsedBackupDataFileName);
-            if (NotUsedBackupDataFileName == false)
-            {
-                BackupFileStreamWriter.Write(BackupDataFileName);
+                // A resume file that could not be written whole is closed and not left behind.
+                BackupFileStreamWriter.Close();
+                System.IO.File.Delete(BackupFileName);
+                throw;
             }
             BackupFileStreamWriter.Close();
             BackupFileStream.Close();
