@@ -223,7 +223,7 @@ namespace alneMex
             {
                 m_LastCmdBlock = new byte[65];
             }
-            m_LastCmdBlock.Initialize();
+            Array.Clear(m_LastCmdBlock, 0, m_LastCmdBlock.Length);
 
             byte[] Bytes = System.BitConverter.GetBytes((ushort)DataTotalSize);
             m_LastCmdBlock[0] = 0x00;
@@ -261,7 +261,7 @@ namespace alneMex
             {
                 m_LastCmdBlock = new byte[65];
             }
-            m_LastCmdBlock.Initialize();
+            Array.Clear(m_LastCmdBlock, 0, m_LastCmdBlock.Length);
 
             m_LastCmdBlock[1] = Module;
             m_LastCmdBlock[2] = Mode;
@@ -739,10 +739,11 @@ namespace alneMex
                     // and values with the top bit set, such as FFFFFFFF, parse as negative ints.
                     int VersionNumber = int.Parse(Version, System.Globalization.NumberStyles.HexNumber);
 
-                    // The whole file is read into memory at once.
+                    // The whole file is read into memory at once, and the file is closed.
                     System.IO.FileStream FileStream = new System.IO.FileStream(m_FirmwareFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     System.IO.BinaryReader Reader = new System.IO.BinaryReader(FileStream);
                     byte[] Buffer = Reader.ReadBytes((int)FileStream.Length);
+                    Reader.Close();
 
                     int iImageType = 0x01;
                     long iOffset = 0;				// Current Position
@@ -822,7 +823,7 @@ namespace alneMex
                             // value to compare against. This also happens when an application
                             // section of a type other than 1 is followed by unrecognized bytes;
                             // the whole file then replaces the section just loaded.
-                            m_FwFileLength = (int)FileStream.Length;
+                            m_FwFileLength = Buffer.Length;
                             m_FwBuffer = Buffer;
                             m_FwCRC = CC.calc_crc16(m_FwBuffer, m_FwFileLength);
 
@@ -830,7 +831,7 @@ namespace alneMex
                             bLoadChk = true;
                             break;
                         }
-                    } while ((iOffset < FileStream.Length) && (bIsClosing == false));
+                    } while ((iOffset < Buffer.Length) && (bIsClosing == false));
 
                     if (!bLoadChk)
                     {
@@ -911,6 +912,7 @@ namespace alneMex
                 System.IO.FileStream FileStream = new System.IO.FileStream(m_FirmwareFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 System.IO.BinaryReader Reader = new System.IO.BinaryReader(FileStream);
                 byte[] Buffer = Reader.ReadBytes((int)FileStream.Length);
+                Reader.Close();
 
                 int iImageType = 0x01;
                 long iOffset = 0;				// Current Position
@@ -972,7 +974,7 @@ namespace alneMex
                     }
                     else
                     {
-                        m_FwFileLength = (int)FileStream.Length;
+                        m_FwFileLength = Buffer.Length;
                         m_FwBuffer = Buffer;
                         m_FwCRC = CC.calc_crc16(m_FwBuffer, m_FwFileLength);
 
@@ -980,7 +982,7 @@ namespace alneMex
                         bLoadChk = true;
                         break;
                     }
-                } while ((iOffset < FileStream.Length) & (bIsClosing == false));
+                } while ((iOffset < Buffer.Length) & (bIsClosing == false));
 
                 if (!bLoadChk)
                 {
@@ -1873,12 +1875,13 @@ namespace alneMex
                     }
                     break;
             }
-            // The common error exit for every step returns to idle and enables Close. The idle
-            // step enables Upgrade again on the next tick.
+            // The common error exit for every step returns to idle and enables Close and the
+            // backup option. The idle step enables Upgrade again on the next tick.
             if (bError)
             {
                 btnClose.Enabled = true;
                 btnUpgrade.Enabled = false;
+                cbCamParameterBackup.Enabled = true;
 
                 ChangeMenuColor(0);
 
