@@ -382,6 +382,40 @@ namespace TouchTool.Tests
         }
 
         [Fact]
+        public void MainUpgradeResumedWithoutItsImageFileIsAborted()
+        {
+            byte[] firmware = Image(56 * 6 + 10, NewVersion), boot = Image(56 * 3 + 6, 0);
+            string file = WriteFile("moved_2S4RM_4410_0x01000020.MCM", Block("APP\0", firmware), Block("BOOT", boot));
+            try
+            {
+                using (PluggedDevice plugged = new PluggedDevice("--board", "4410", "--set", "F0/40=" + OldVersion))
+                using (UiThread ui = new UiThread())
+                {
+                    frmMain main = ui.OpenMainTool();
+                    frmMainFwUpgrade form = OpenMainUpgradeWithoutBackup(ui, main);
+                    ui.Click(form, "btnUpgrade");
+                    ChooseFile(ui, file);
+                    ui.WaitFor(() => UiThread.Text(form, "lblInstruction") == "Waiting Module Reset", 60000);
+                    ui.Run(() => { form.Close(); return 0; });
+                    File.Delete(file);
+
+                    // The restart cannot reload the bootloader image: the upgrade is aborted, not finished.
+                    ui.Dispose();
+                    ui.StartLoader();
+                    Assert.StartsWith("Invalid Firmware File", ui.CloseMessageBox()[0]);
+                    form = ui.WaitForForm<frmMainFwUpgrade>();
+                    ui.WaitFor(() => form.Controls.Find("btnClose", true)[0].Enabled, 30000);
+                    Assert.Equal("Click Upgrade Button", ui.Run(() => UiThread.Text(form, "lblInstruction")));
+                    Assert.False(Got(plugged.Device, 0xE0, 0x90));
+                }
+            }
+            finally
+            {
+                File.Delete(ResumeFile);
+            }
+        }
+
+        [Fact]
         public void MainUpgradeStartsIdleFromTruncatedResumeFile()
         {
             // A resume file that ends after the step of a run closed while writing the firmware.

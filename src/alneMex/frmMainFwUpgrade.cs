@@ -2418,8 +2418,14 @@ namespace alneMex
                 // file is written only if the form closes again mid-upgrade.
                 System.IO.File.Delete(BackupFileName);
                 // Re-reads the firmware file by its saved name. When the file still parses, both
-                // images are reloaded and the buffer read above is replaced.
-                AfterReconnectUSB();
+                // images are reloaded and the buffer read above is replaced. When it does not, the
+                // images are cleared, so a run that still had an image to write (steps 1 to 5) is
+                // aborted to idle rather than skipping to its end.
+                if (AfterReconnectUSB() == false && m_CurrentState < 6)
+                {
+                    ChangeMenuColor(0);
+                    btnClose.Enabled = cbCamParameterBackup.Enabled = true;
+                }
             }
         }
 
