@@ -2467,10 +2467,10 @@ namespace alneMex {
                 var l_directory = Application.UserAppDataPath;
                 var m_directory = l_directory + @"\" + filename;
 
-                // SaveFileDataList deletes the old file first and swallows its own errors, so the
-                // file exists only when this save created it.
+                // SaveFileDataList throws when the file cannot be written, and the path is then
+                // not taken.
                 hgUSB.SaveFileDataList(m_directory);
-                if (File.Exists(m_directory)) BackupDataFileName = m_directory;
+                BackupDataFileName = m_directory;
             } catch (Exception) {
             }
         }

@@ -431,8 +431,8 @@ namespace alneMex
         /// <summary>
         /// The name is DataBank_Model(m)_Inch(i)_SN(s)_Date(yyMMdd)_Time(HHmm).dat in the user's
         /// app-data folder. Any value not yet received becomes "Not_Found", and a model value of
-        /// 4410 gives "Model(4410)". BackupDataFileName changes only if the name is built without
-        /// an exception.
+        /// 4410 gives "Model(4410)". BackupDataFileName changes only if the name is built and the
+        /// file is saved without an exception.
         /// </summary>
         private void btnSaveFile_Click(object sender, System.EventArgs e)
         {
@@ -1493,8 +1493,16 @@ namespace alneMex
                                     SetLabelInvoke(lblInstruction, "Save Parameters to file ....", Color.Blue);
                                     SetTextInvoke(txtHistory, "Saving current device configuration data" + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                                     // Saves the collected values and sets BackupDataFileName,
-                                    // which step 7 reads back.
+                                    // which step 7 reads back; it stays null when no file was
+                                    // saved, and then nothing is flashed.
+                                    BackupDataFileName = null;
                                     btnSaveFile_Click(null, null);
+                                    if (BackupDataFileName == null)
+                                    {
+                                        bError = true;
+                                        ErrorMessage = "ERROR - Parameters could not be saved to a file, Aborted";
+                                        break;
+                                    }
                                     SetTextInvoke(txtHistory, "Saved to " + BackupDataFileName + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                                     timer1.Enabled = true;
                                     progressStep.Value = 100;
