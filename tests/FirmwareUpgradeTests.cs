@@ -217,8 +217,9 @@ namespace TouchTool.Tests
                 ChooseFile(ui, WriteFile("crc_2S4RC_4410_0x01000020.MCU", Block("APP\x01", firmware, 0x1234)));
                 Assert.StartsWith("Invalid Firmware File: Firmware CRC Mismatch", string.Join(": ", ui.CloseMessageBox()));
 
-                // The next Upgrade asks for a file again instead of upgrading with no image.
-                ui.WaitFor(() => form.Controls.Find("btnUpgrade", true)[0].Enabled);
+                // The next Upgrade asks for a file again instead of upgrading with no image. It is
+                // clicked once the refused load has ended, not while its message box still closes.
+                ui.WaitFor(() => UiThread.Text(form, "txtHistory").StartsWith("Invalid Firmware File, Aborted."));
                 ui.Click(form, "btnUpgrade");
                 ui.WaitFor(() => UiThread.OpenForms().Any(f => f.GetType().Name == "DialogForm"));
                 ui.Run(() => { UiThread.OpenForms().First(f => f.GetType().Name == "DialogForm").Close(); return 0; });

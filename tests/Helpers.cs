@@ -132,10 +132,13 @@ namespace TouchTool.Tests
             return parent.Controls.Find(name, true)[0].Text;
         }
 
-        /// <summary>The open form of that type, if any (call on the UI thread).</summary>
+        /// <summary>
+        /// The open form of that type, if any (call on the UI thread). A form that an earlier
+        /// test disposed can still stand in Application.OpenForms under Mono, and is passed over.
+        /// </summary>
         public static T Find<T>() where T : Form
         {
-            return OpenForms().OfType<T>().FirstOrDefault();
+            return OpenForms().OfType<T>().FirstOrDefault(f => !f.IsDisposed);
         }
 
         /// <summary>
