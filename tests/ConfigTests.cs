@@ -57,13 +57,6 @@ namespace TouchTool.Tests
             }
         }
 
-        /// <summary>The windows whose handlers the device link's received event calls.</summary>
-        static object[] ReplyHandlers(hgComm comm)
-        {
-            Delegate handlers = (Delegate)typeof(hgComm).GetField("OnDataReceived", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(comm);
-            return handlers == null ? new object[0] : handlers.GetInvocationList().Select(d => d.Target).ToArray();
-        }
-
         [Theory]
         [InlineData("btnPacket", typeof(frmViewPacket))]
         [InlineData("btnViewSimulation", typeof(frmViewSimulation))]
@@ -76,9 +69,9 @@ namespace TouchTool.Tests
                 ui.Click(main, button);
                 ui.WaitFor(() => Open(type) != null && Open(type).Visible);
                 Form view = ui.Run(() => Open(type));
-                Assert.Contains(view, ReplyHandlers(main.hgUSB));
+                Assert.Contains(view, UiThread.ReplyHandlers(main.hgUSB));
                 ui.Run(() => { view.Close(); return 0; });
-                Assert.DoesNotContain(view, ReplyHandlers(main.hgUSB));
+                Assert.DoesNotContain(view, UiThread.ReplyHandlers(main.hgUSB));
             }
         }
 

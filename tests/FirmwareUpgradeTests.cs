@@ -86,9 +86,7 @@ namespace TouchTool.Tests
                 "--set", "F7/40=" + OldVersion, "--set", "F8/40=" + OldVersion, "--set", "F6/50=123"))
             using (UiThread ui = new UiThread())
             {
-                frmMain main = ui.OpenMainTool();
-                frmCamFwUpgrade form = ui.Open<frmCamFwUpgrade>(main, "btnCamFwUpgrade");
-                ui.WaitFor(() => form.Controls.Find("btnUpgrade", true)[0].Enabled, 20000);
+                frmCamFwUpgrade form = OpenCamUpgrade(ui);
                 ui.Click(form, "btnUpgrade");
                 ChooseFile(ui, file);
                 ui.WaitFor(() => UiThread.Text(form, "lblInstruction") == "Upgrade All Finished", 120000);

@@ -161,6 +161,13 @@ namespace TouchTool.Tests
             lock (comm.DataList) return comm.DataList.FirstOrDefault(d => d.Module == module && d.Mode == mode);
         }
 
+        /// <summary>The windows whose handlers the device link's received event calls.</summary>
+        public static object[] ReplyHandlers(alneMex.hgComm comm)
+        {
+            Delegate handlers = (Delegate)typeof(alneMex.hgComm).GetField("OnDataReceived", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(comm);
+            return handlers == null ? new object[0] : handlers.GetInvocationList().Select(d => d.Target).ToArray();
+        }
+
         /// <summary>Clicks a control by name, as the user would, without waiting for a modal dialog it opens.</summary>
         public void Click(Control parent, string name)
         {

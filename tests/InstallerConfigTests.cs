@@ -60,8 +60,7 @@ namespace TouchTool.Tests
                 ui.WaitFor(() => UiThread.Find<frmInstallerConfig4CamCheck>() == null && device.Written(0xE0, 0x12));
                 Assert.Equal(DialogResult.OK, check.DialogResult);
                 for (byte cam = 0xE5; cam <= 0xE8; cam++) Assert.Equal(0, device.Device[cam, 0x41]);
-                Delegate handlers = (Delegate)typeof(hgComm).GetField("OnDataReceived", Private).GetValue(main.hgUSB);
-                Assert.DoesNotContain(handlers.GetInvocationList(), d => d.Target is frmInstallerConfig4CamCheck || d.Target is frmInstallerConfigBasic);
+                Assert.DoesNotContain(UiThread.ReplyHandlers(main.hgUSB), t => t is frmInstallerConfig4CamCheck || t is frmInstallerConfigBasic);
             }
         }
 
