@@ -74,7 +74,6 @@ namespace alneMex
         }
         public void SetUSB(UsbHidPort USB)
         {
-            usb = null;
             usb = USB;
         }
         // Utility function
@@ -96,7 +95,7 @@ namespace alneMex
                 {
                     for (int i = 0; i < DataList.Count; i++)
                     {
-                        tmp_data = (hgData)DataList[i];
+                        tmp_data = DataList[i];
                         wr.Write(tmp_data.Module);
                         wr.Write(tmp_data.Mode);
                         wr.Write(tmp_data.Data);
@@ -117,7 +116,7 @@ namespace alneMex
                 hgData tmp_data;
                 FileStream fs = new FileStream(FileName, FileMode.Open, FileAccess.Read);
 
-                using (BinaryReader wr = new BinaryReader(fs))
+                using (BinaryReader rd = new BinaryReader(fs))
                 {
                     // The loop ends only when reading past the end of the file throws. That
                     // exception is caught below, so a partial trailing record is dropped without
@@ -127,13 +126,13 @@ namespace alneMex
 
                         // Each record is 10 bytes: module, mode, then an 8-byte double, the same
                         // layout SaveFileDataList writes.
-                        byte module = wr.ReadByte();
-                        byte mode = wr.ReadByte();
-                        double num2 = wr.ReadDouble();
+                        byte module = rd.ReadByte();
+                        byte mode = rd.ReadByte();
+                        double data = rd.ReadDouble();
                         // Records read from the file create list entries for pairs not yet present
                         // and raise a received event for each one.
                         tmp_data = FindData(module, mode);
-                        tmp_data.Data = num2;
+                        tmp_data.Data = data;
                         tmp_data.Status = DataStatusType.ReadFromFile;
                         RaiseOnDataReceivedEvent(tmp_data);
 
@@ -156,7 +155,7 @@ namespace alneMex
                 {
                     for (int i = 0; i < DataList.Count; i++)
                     {
-                        hgData tmp_data = (hgData)DataList[i];
+                        hgData tmp_data = DataList[i];
                         if (tmp_data.Module == Module && tmp_data.Mode == Mode)
                         {
                             hg_data = tmp_data;
@@ -287,7 +286,7 @@ namespace alneMex
             int HeaderLen = 7;
             // Payload bytes per packet are the report length minus the 7-byte header, kept in a
             // byte.
-            byte tmpData = (byte)(buffer.Length - HeaderLen);
+            byte PackDataSize = (byte)(buffer.Length - HeaderLen);
 
             byte Module = buffer[1];
             byte Mode = buffer[2];
@@ -308,17 +307,17 @@ namespace alneMex
             // Bytes of the total already carried by earlier packets are subtracted, so this is
             // what remains from this packet on. Example: a 65-byte report leaves 58 payload bytes;
             // total 100, index 1 gives 100 - 58 = 42.
-            int receivedDataLen = DataTotalSize - PacketIndex * tmpData; // received data size in full packet
+            int receivedDataLen = DataTotalSize - PacketIndex * PackDataSize; // received data size in full packet
 
             // More remaining than one packet holds means this packet is full, so only its payload
             // size is copied; otherwise only the remaining tail is copied.
-            if (receivedDataLen > tmpData)
+            if (receivedDataLen > PackDataSize)
             {
-                tmp_data.SetDataMicom(Module, Mode, DataTotalSize, PacketIndex, tmpData, buffer, (byte)HeaderLen, tmpData);
+                tmp_data.SetDataMicom(Module, Mode, DataTotalSize, PacketIndex, PackDataSize, buffer, (byte)HeaderLen, PackDataSize);
             }
             else
             {
-                tmp_data.SetDataMicom(Module, Mode, DataTotalSize, PacketIndex, tmpData, buffer, (byte)HeaderLen, (byte)receivedDataLen);
+                tmp_data.SetDataMicom(Module, Mode, DataTotalSize, PacketIndex, PackDataSize, buffer, (byte)HeaderLen, (byte)receivedDataLen);
             }
         }
         public virtual void RaiseOnDataReceivedEvent(hgData e)
@@ -374,7 +373,7 @@ namespace alneMex
                 Data = 0.0;
                 // Modules 0xE0 to 0xEF are reassembled into LongData across packets; all other
                 // modules take one double from one report.
-                if (module >= 0xE0 && module <= 0xEF)
+                if (module >= hgComm.MAIN_EVENT && module <= hgComm.ERROR_MODULE)
                 {
 
                     // The buffers are reallocated only when the announced total changes, so
@@ -465,7 +464,7 @@ namespace alneMex
             hgUSB.SendDataDouble(Module, Mode, Data);
             // A write to 0xE0/0x10 or 0xE0/0x12 clears the flash-needed flag. Any other write sets
             // it.
-            if (Module == 0xE0 && Mode == 0x10)
+            if (Module == hgComm.MAIN_EVENT && Mode == 0x10)
             {
                 hgUSB.NeedToWriteFlash = false;
             }
@@ -473,12 +472,12 @@ namespace alneMex
             {
                 hgUSB.NeedToWriteFlash = true;
             }
-            if (Module == 0xE0 && Mode == 0x12)
+            if (Module == hgComm.MAIN_EVENT && Mode == 0x12)
             {
                 hgUSB.NeedToWriteFlash = false;
             }
             // Writes to module 0xEE raise no received event.
-            if (Module != 0xEE)
+            if (Module != hgComm.DEBUG_MODULE)
             {
                 RaiseEvent();
             }
@@ -488,7 +487,7 @@ namespace alneMex
             Data = data;
             Status = DataStatusType.RequestSent;
             hgUSB.SendData(Module, Mode,hgComm.WRITE, DataTotalSize , PacketIndex,Data);
-            if (Module == 0xE0 && Mode == 0x10)
+            if (Module == hgComm.MAIN_EVENT && Mode == 0x10)
             {
                 hgUSB.NeedToWriteFlash = false;
             }
@@ -496,11 +495,11 @@ namespace alneMex
             {
                 hgUSB.NeedToWriteFlash = true;
             }
-            if (Module == 0xE0 && Mode == 0x12)
+            if (Module == hgComm.MAIN_EVENT && Mode == 0x12)
             {
                 hgUSB.NeedToWriteFlash = false;
             }
-            if (Module != 0xEE)
+            if (Module != hgComm.DEBUG_MODULE)
             {
                 RaiseEvent();
             }
