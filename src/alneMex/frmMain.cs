@@ -105,7 +105,7 @@ namespace alneMex
         /// <summary>
         /// The installer dialog that is currently open, so a device removal can close it.
         /// </summary>
-        private Form tmpForm;
+        private Form installerDialog;
         Button btnForcedControl;
     private Button btnForcedCalibration;
     private Button btnInstallerPair;
@@ -158,7 +158,7 @@ namespace alneMex
             hgKeyboardConfig = null;
             hgInstallerPair = null;
             hgInstallerHelp = null;
-            tmpForm = null;
+            installerDialog = null;
 
             hgUSB = new hgComm();
             hgUSB.OnDataReceived += new DataReceivedEventHandler(IncommingDataHandler);
@@ -943,13 +943,12 @@ namespace alneMex
                     hgUSB.SetUSB(usb);
                     hgUSB.Connected = true;
 
-                    bool bEnableButton = hgUSB.Connected;
-                    Enable_Button(bEnableButton);
+                    Enable_Button(hgUSB.Connected);
 
-                    hgUSB.SendRequest(0xf0, 0x42);
-                    hgUSB.SendRequest(0xf5, 0x42);
+                    hgUSB.SendRequest(hgComm.MAIN, 0x42);
+                    hgUSB.SendRequest(hgComm.CAM_0, 0x42);
                     // The 0x31 request in Load goes out before Connected is set, so it is sent here.
-                    hgUSB.SendRequest(0xf0, 0x31);
+                    hgUSB.SendRequest(hgComm.MAIN, 0x31);
 
                 }
 
@@ -999,9 +998,7 @@ namespace alneMex
             hgUSB.ListRemoveAll();
             label1.Text = "Disconnected";
 
-            bool bEnableButton;
-            bEnableButton = bEnableButton = hgUSB.Connected;
-            Enable_Button(bEnableButton);
+            Enable_Button(hgUSB.Connected);
 
             if (hgFrmCameraGraphMinMax != null) hgFrmCameraGraphMinMax.Close();
             if (hgFrmDorrovelCameraSetup != null) hgFrmDorrovelCameraSetup.Close();
@@ -1013,7 +1010,7 @@ namespace alneMex
             if (hgEasyConfig != null) hgEasyConfig.Close();
             if (hgKeyboardConfig != null) hgKeyboardConfig.Close();
             if (hgInstallerPair != null) hgInstallerPair.Close();
-            if (tmpForm != null) tmpForm.Close();
+            if (installerDialog != null) installerDialog.Close();
             if (hgCamFwUpgrade != null) hgCamFwUpgrade.Close();
             if (hgMainFwUpgrade != null) hgMainFwUpgrade.Close();
             this.DialogResult = DialogResult.Retry;
@@ -1063,10 +1060,10 @@ namespace alneMex
             // Requests the board code from the main board and the first camera, then the lens
             // calibration (0x31) and IR pen (0x32) modes. All answers arrive through
             // IncommingDataHandler.
-            hgUSB.SendRequest(0xf0, 0x42);
-            hgUSB.SendRequest(0xf5, 0x42);
-            hgUSB.SendRequest(0xf0, 0x31);
-            hgUSB.SendRequest(0xf0, 0x32);
+            hgUSB.SendRequest(hgComm.MAIN, 0x42);
+            hgUSB.SendRequest(hgComm.CAM_0, 0x42);
+            hgUSB.SendRequest(hgComm.MAIN, 0x31);
+            hgUSB.SendRequest(hgComm.MAIN, 0x32);
 
             btnInstallerHelp.Visible = false;
             btnInstallerHelp.Enabled = false;
@@ -1075,10 +1072,10 @@ namespace alneMex
             btnInstallerConfig.Width = 190;
 
             //Firmware Upgrade 된 이력이 있을 경우
-            string strInUpgradeFileCam = Application.UserAppDataPath + @"\tmpFwUpgradeMain.bak";
+            string strInUpgradeFileMain = Application.UserAppDataPath + @"\tmpFwUpgradeMain.bak";
             // A leftover tmpFwUpgradeMain.bak in the user's application data folder reopens the
             // main firmware upgrade form at start-up.
-            if (File.Exists(strInUpgradeFileCam))
+            if (File.Exists(strInUpgradeFileMain))
             {
                 btnMainFwUpgrade_Click(null, null);
             }
@@ -1099,7 +1096,7 @@ namespace alneMex
             bId = e.Module;
             switch (bId)
             {
-                case 0xf0:
+                case hgComm.MAIN:
                     bMode = e.Mode;
                    switch (bMode)
                     {
@@ -1196,7 +1193,7 @@ namespace alneMex
                             break;
                     }
                     break;
-                case 0xe0:
+                case hgComm.MAIN_EVENT:
                     bMode = e.Mode;
                     switch (bMode)
                     {
@@ -1242,10 +1239,10 @@ namespace alneMex
                     }
                     break;
 
-                case 0xf5:
-                case 0xf6:
-                case 0xf7:
-                case 0xf8:
+                case hgComm.CAM_0:
+                case hgComm.CAM_1:
+                case hgComm.CAM_2:
+                case hgComm.CAM_3:
                     bMode = e.Mode;
                     switch (bMode)
                     {
@@ -1298,7 +1295,7 @@ namespace alneMex
             
             // The Dorrovel flag tested below comes from an earlier 0x42 reply; this request only
             // refreshes it for the next click.
-            hgUSB.SendRequest(0xf0, 0x42);
+            hgUSB.SendRequest(hgComm.MAIN, 0x42);
             try
             {
                 if (bIsDorrovel == true)
@@ -1373,22 +1370,20 @@ namespace alneMex
                 // The reply to this request arrives later through IncommingDataHandler. The
                 // bIsDorrovel / bIs4Cams test below therefore uses flags from an earlier reply, not
                 // from this one.
-                hgUSB.SendRequest(0xf0, 0x42);
+                hgUSB.SendRequest(hgComm.MAIN, 0x42);
                 
                 if ((bIsDorrovel == true) || (bIs4Cams == true))
                 {
-                    hgData hgtmp;
-                    hgtmp = hgUSB.FindData(0xf0, 0x91);
-                    hgtmp.SetDataUser(1);
+                    hgUSB.FindData(hgComm.MAIN, 0x91).SetDataUser(1);
 
                     Thread.Sleep(10);
 
-                    // tmpForm holds whichever installer dialog is open, so a device removal can
+                    // installerDialog holds whichever one is open, so a device removal can
                     // close it. The check dialog reads iShiftX and iShiftY only after the basic
                     // dialog has closed, so any value set there while the basic dialog was open is
                     // the one passed on.
                     frmInstallerConfigBasic  frmInsBasic = new frmInstallerConfigBasic(this);
-                    tmpForm = frmInsBasic;
+                    installerDialog = frmInsBasic;
                     frmInsBasic.ShowDialog(this);
 
                     if (frmInsBasic.DialogResult == System.Windows.Forms.DialogResult.OK)
@@ -1396,24 +1391,23 @@ namespace alneMex
                         frmInstallerConfig4CamCheck hgInstallerConfig4CamCheck = new frmInstallerConfig4CamCheck(this);
                         hgInstallerConfig4CamCheck.TargetBoard_Shift_X = iShiftX;
                         hgInstallerConfig4CamCheck.TargetBoard_Shift_Y = iShiftY;
-                        if (tmpForm != null)
+                        if (installerDialog != null)
                         {
-                            tmpForm = null;
+                            installerDialog = null;
                         }
-                        tmpForm = hgInstallerConfig4CamCheck;
+                        installerDialog = hgInstallerConfig4CamCheck;
                         hgInstallerConfig4CamCheck.ShowDialog();
 
                         if (hgInstallerConfig4CamCheck.DialogResult == System.Windows.Forms.DialogResult.OK)
                         {
                             // 0xe0/0x12 is written only when both dialogs return OK. Cancelling
                             // either one leaves it unsent.
-                            hgtmp = hgUSB.FindData(0xe0, 0x12);
-                            hgtmp.SetDataUser(0);
+                            hgUSB.FindData(hgComm.MAIN_EVENT, 0x12).SetDataUser(0);
                         }
                     }
-                    if (tmpForm != null)
+                    if (installerDialog != null)
                     {
-                        tmpForm = null;
+                        installerDialog = null;
                     }
                 }
                 else
@@ -1445,9 +1439,7 @@ namespace alneMex
 
         private void button1_Click(object sender, EventArgs e)
         {
-            hgData hgtmp;
-            hgtmp = hgUSB.FindData(0xee, 0x00);
-            hgtmp.SetDataUser(0);
+            hgUSB.FindData(hgComm.DEBUG_MODULE, 0x00).SetDataUser(0);
         }
 
         /// <summary>
@@ -1612,9 +1604,7 @@ namespace alneMex
         public void button2_Click(object sender, EventArgs e)
         {
             btnDebug_Click(null, null);
-            hgData hgtmp;
-            hgtmp = hgUSB.FindData(0xef, 0x00);
-            hgtmp.SetDataUser(0);
+            hgUSB.FindData(hgComm.ERROR_MODULE, 0x00).SetDataUser(0);
         }
 
         /// <summary>
@@ -1712,9 +1702,7 @@ namespace alneMex
         {
             try
             {
-                hgData hgtmp;
-                hgtmp = hgUSB.FindData(0xe0, 0x10);
-                hgtmp.SetDataUser(1);
+                hgUSB.FindData(hgComm.MAIN_EVENT, 0x10).SetDataUser(1);
             }
             catch (Exception) { }
         }
@@ -1745,9 +1733,7 @@ namespace alneMex
         {
             try
             {
-                hgData hgtmp;
-                hgtmp = hgUSB.FindData(0xe0, 0x15);
-                hgtmp.SetDataUser(1);
+                hgUSB.FindData(hgComm.MAIN_EVENT, 0x15).SetDataUser(1);
             }
             catch (Exception) { }
         }
@@ -1855,9 +1841,7 @@ namespace alneMex
 
                 if (bIsDorrovel == true)
                 {
-                    hgData hgtmp;
-                    hgtmp = hgUSB.FindData(0xf0, 0x79);
-                    hgtmp.SetDataUser(1);
+                    hgUSB.FindData(hgComm.MAIN, 0x79).SetDataUser(1);
                     
                 }
                 if (bIs770i == true)
@@ -1872,9 +1856,9 @@ namespace alneMex
 
         private void timer2_Tick(object sender, EventArgs e)
         {
-            if (tmpForm != null)
+            if (installerDialog != null)
             {
-                tmpForm.Close();
+                installerDialog.Close();
             }
             this.Close();
         }
@@ -1901,7 +1885,7 @@ namespace alneMex
                 frmCameraImage hgtmp = new frmCameraImage(this);
                 hgtmp.Show();
                 hgtmp.Activate();
-                hgtmp.SelectCamera(0xf5);
+                hgtmp.SelectCamera(hgComm.CAM_0);
             }
             catch (Exception) { }
         }
@@ -1911,7 +1895,7 @@ namespace alneMex
             try
             {
                 frmCameraImage hgtmp = new frmCameraImage(this);
-                hgtmp.SelectCamera(0xf6);
+                hgtmp.SelectCamera(hgComm.CAM_1);
                 hgtmp.Show();
                 hgtmp.Activate();
             }
@@ -1923,7 +1907,7 @@ namespace alneMex
             try
             {
                 frmCameraImage hgtmp = new frmCameraImage(this);
-                hgtmp.SelectCamera(0xf7);
+                hgtmp.SelectCamera(hgComm.CAM_2);
                 hgtmp.Show();
                 hgtmp.Activate();
             }
@@ -1935,7 +1919,7 @@ namespace alneMex
             try
             {
                 frmCameraImage hgtmp = new frmCameraImage(this);
-                hgtmp.SelectCamera(0xf8);
+                hgtmp.SelectCamera(hgComm.CAM_3);
                 hgtmp.Show();
                 hgtmp.Activate();
             }
@@ -1944,7 +1928,7 @@ namespace alneMex
 
         private void btnDorrovelCameraSetup_Click(object sender, EventArgs e)
         {
-            hgUSB.SendRequest(0xf0, 0x42);
+            hgUSB.SendRequest(hgComm.MAIN, 0x42);
             try
             {
                 if (hgFrmDorrovelCameraSetup == null)
@@ -1959,12 +1943,12 @@ namespace alneMex
 
         private void button3_Click(object sender, EventArgs e)
         {
-            hgUSB.SendRequest(0xF5, 0x93);
+            hgUSB.SendRequest(hgComm.CAM_0, 0x93);
         }
 
         private void button4_Click(object sender, EventArgs e)
         {
-            hgUSB.SendRequest(0xF5, 0x92);
+            hgUSB.SendRequest(hgComm.CAM_0, 0x92);
         }
 
         private void btnCamFwUpgrade_Click(object sender, EventArgs e)
@@ -2006,10 +1990,8 @@ namespace alneMex
         /// </summary>
         private void btnTuning_Click(object sender, EventArgs e)
         {
-            hgData hgtmp;
-            hgtmp = hgUSB.FindData(0xe0, 0x09);
-            hgtmp.SetDataUser(1);
-            frmTargetBoard frmTarBoard = new frmTargetBoard(this, (byte)0xe0, (byte)0x0b);
+            hgUSB.FindData(hgComm.MAIN_EVENT, 0x09).SetDataUser(1);
+            frmTargetBoard frmTarBoard = new frmTargetBoard(this, hgComm.MAIN_EVENT, 0x0b);
             frmTarBoard.ShowDialog();
             frmTouchCalibration hgCalibration = new frmTouchCalibration(this);
             hgCalibration.ShowDialog();
@@ -2021,11 +2003,9 @@ namespace alneMex
         /// </summary>
         private void btnAuto_Click(object sender, EventArgs e)
         {
-            hgData hgtmp;
-            hgtmp = hgUSB.FindData(0xf0, 0x79);
-            hgtmp.SetDataUser(1);
+            hgUSB.FindData(hgComm.MAIN, 0x79).SetDataUser(1);
             
-            frmTargetBoard frmTarBoard = new frmTargetBoard(this, (byte)0xe0, (byte)0x0b);
+            frmTargetBoard frmTarBoard = new frmTargetBoard(this, hgComm.MAIN_EVENT, 0x0b);
             frmTarBoard.ShowDialog();
             
             
@@ -2039,10 +2019,8 @@ namespace alneMex
         {
             try
             {
-                hgData hgtmp;
-                hgtmp = hgUSB.FindData(0xe0, 0x96);
-                hgtmp.SetDataUser(1);
-                frmTargetBoard frmTarBoard = new frmTargetBoard(this, (byte)0xe0, (byte)0x97);
+                hgUSB.FindData(hgComm.MAIN_EVENT, 0x96).SetDataUser(1);
+                frmTargetBoard frmTarBoard = new frmTargetBoard(this, hgComm.MAIN_EVENT, 0x97);
                 frmTarBoard.ShowDialog();
             }
             catch (Exception) { }
@@ -2070,7 +2048,7 @@ namespace alneMex
 
         private void button5_Click(object sender, EventArgs e)
         {
-            this.hgUSB.SendRequest(0xF0, 0x42);
+            this.hgUSB.SendRequest(hgComm.MAIN, 0x42);
         }
 
         /// <summary>
