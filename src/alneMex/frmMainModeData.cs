@@ -96,9 +96,6 @@ namespace alneMex
         /// <param name="e"></param>
         private void dataGridView1_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
-            int colIndex = e.ColumnIndex;
-            int rowIndex = e.RowIndex;
-            
         }
 
         /// <summary>
@@ -598,7 +595,7 @@ namespace alneMex
         {
             // Writing 0 to (0xE0, 0x12) is this form's flash write, used by this button, F5 and
             // the save prompts.
-            hgData hgDataValue = hgUSB.FindData(0xE0, 0x12);
+            hgData hgDataValue = hgUSB.FindData(hgComm.MAIN_EVENT, 0x12);
             hgDataValue.SetDataUser(0);
             
         }
@@ -617,10 +614,10 @@ namespace alneMex
                                     , MessageBoxButtons.YesNo
                                     , MessageBoxIcon.Question) == DialogResult.Yes))
             {
-                hgDataValue = hgUSB.FindData(0xE0, 0x12);
+                hgDataValue = hgUSB.FindData(hgComm.MAIN_EVENT, 0x12);
                 hgDataValue.SetDataUser(0);                
             }            
-            hgDataValue = hgUSB.FindData(0xE0, 0x10);
+            hgDataValue = hgUSB.FindData(hgComm.MAIN_EVENT, 0x10);
             hgDataValue.SetDataUser(0);
         }
 
@@ -633,7 +630,7 @@ namespace alneMex
                                     , MessageBoxButtons.YesNo
                                     , MessageBoxIcon.Question) == DialogResult.Yes))
             {
-                hgData hgDataValue = hgUSB.FindData(0xE0, 0x12);
+                hgData hgDataValue = hgUSB.FindData(hgComm.MAIN_EVENT, 0x12);
                 hgDataValue.SetDataUser(0);                
             }
             this.Close();
@@ -693,80 +690,80 @@ namespace alneMex
         {
             try
             {
-                string parent;
-                hgData data_array;
+                string default_name;
+                hgData hgDataValue;
                 string base_name;
 
-                //*** parent
+                //*** base name
                 base_name = "DataBank_";
 
                 //*** Model
-                parent = base_name;
-                parent += "Model(";
-                data_array = hgUSB.FindData(0xF0, 66);
-                if (data_array.Status == DataStatusType.Received)
+                default_name = base_name;
+                default_name += "Model(";
+                hgDataValue = hgUSB.FindData(hgComm.MAIN, 66);
+                if (hgDataValue.Status == DataStatusType.Received)
                 {
                     // Convert.ToString uses the current culture, so a fractional value carries
                     // that culture's decimal separator into the file name.
-                    parent += Convert.ToString(data_array.Data).ToString();
+                    default_name += Convert.ToString(hgDataValue.Data);
                 }
                 else
                 {
-                    parent += "Not_Found";
+                    default_name += "Not_Found";
                 }
-                parent += ")";
+                default_name += ")";
 
                 //*** Add Monitor Size
-                parent += "_";
-                parent += "Inch(";
-                data_array = hgUSB.FindData(0xF0, 158);
-                if (data_array.Status == DataStatusType.Received)
+                default_name += "_";
+                default_name += "Inch(";
+                hgDataValue = hgUSB.FindData(hgComm.MAIN, 158);
+                if (hgDataValue.Status == DataStatusType.Received)
                 {
-                    parent += Convert.ToString(data_array.Data).ToString();
+                    default_name += Convert.ToString(hgDataValue.Data);
                 }
                 else
                 {
-                    parent += "Not_Found";
+                    default_name += "Not_Found";
                 }
-                parent += ")";
+                default_name += ")";
 
   
                 //*** Serial Number
-                parent += "_";
-                data_array = hgUSB.FindData(0xF0, 65);
+                default_name += "_";
+                hgDataValue = hgUSB.FindData(hgComm.MAIN, 65);
 
                 string serial_number = "SN(";
-                if (data_array.Status == DataStatusType.Received)
+                if (hgDataValue.Status == DataStatusType.Received)
                 {                    
-                    serial_number += Convert.ToString(data_array.Data).ToString();
+                    serial_number += Convert.ToString(hgDataValue.Data);
                 }
                 else
                 {
                     serial_number += "Not_Found";
                 }
-                parent += serial_number;
-                parent += ")";              
+                default_name += serial_number;
+                default_name += ")";              
 
                 
                 //*** Date
-                parent += "_";
-                parent += "Date(";
-                parent += DateTime.Now.ToString("yyMMdd");
-                parent += ")";
+                default_name += "_";
+                default_name += "Date(";
+                default_name += DateTime.Now.ToString("yyMMdd");
+                default_name += ")";
                 
 
                 //*** Time
-                parent += "_";
-                parent += "Time(";
-                parent += DateTime.Now.ToString("HHmm");
-                parent += ")";
+                default_name += "_";
+                default_name += "Time(";
+                default_name += DateTime.Now.ToString("HHmm");
+                default_name += ")";
 
                 string fileName;
                 
                 // The dialog starts in the application folder. The chosen path is passed unchanged
                 // to SaveFileDataList.
                 saveFileDialog1.InitialDirectory = Application.StartupPath;
-                saveFileDialog1.FileName = parent;
+                saveFileDialog1.FileName = default_name;
                 saveFileDialog1.Filter = "Data File (*.dat)|*.dat";
 
                 if (saveFileDialog1.ShowDialog() == DialogResult.OK)
@@ -842,19 +839,19 @@ namespace alneMex
         /// </summary>
         private bool IsDoubleValue(string value)
         {
-            bool false_return = false;
+            bool is_double = false;
             
             try
             {
                 Double.Parse(value, NumberStyles.Number | NumberStyles.AllowExponent); // For 1234.56 and 1E-05
-                false_return = true;
+                is_double = true;
             }
             catch (Exception)
             {
-                false_return = false;
+                is_double = false;
             }
 
-            return false_return;
+            return is_double;
         }
 
         private void btnReadAll_Click(object sender, EventArgs e)
@@ -870,7 +867,7 @@ namespace alneMex
                                         , MessageBoxButtons.YesNo
                                         , MessageBoxIcon.Question) == DialogResult.Yes )
             {
-                hgData hgDataValue = hgUSB.FindData(0xE0, 0x14);
+                hgData hgDataValue = hgUSB.FindData(hgComm.MAIN_EVENT, 0x14);
                 hgDataValue.SetDataUser(93884318);
             }
 
@@ -927,13 +924,13 @@ namespace alneMex
                                                 , MessageBoxButtons.YesNo
                                                 , MessageBoxIcon.Question) == DialogResult.Yes))
                         {                            
-                            hgDataValue = hgUSB.FindData(0xE0, 0x12);
+                            hgDataValue = hgUSB.FindData(hgComm.MAIN_EVENT, 0x12);
                             hgDataValue.SetDataUser(0);                            
                         }
                         this.Close();
                         break;
                     case Keys.F5:                           
-                        hgDataValue = hgUSB.FindData(0xE0, 0x12);
+                        hgDataValue = hgUSB.FindData(hgComm.MAIN_EVENT, 0x12);
                         hgDataValue.SetDataUser(0);
                         break;
                     case Keys.F6:
@@ -943,10 +940,10 @@ namespace alneMex
                                                 , MessageBoxButtons.YesNo
                                                 , MessageBoxIcon.Question) == DialogResult.Yes))
                         {
-                            hgDataValue = hgUSB.FindData(0xE0, 0x12);
+                            hgDataValue = hgUSB.FindData(hgComm.MAIN_EVENT, 0x12);
                             hgDataValue.SetDataUser(0);                            
                         }
-                        hgDataValue = hgUSB.FindData(0xE0, 0x10);
+                        hgDataValue = hgUSB.FindData(hgComm.MAIN_EVENT, 0x10);
                         hgDataValue.SetDataUser(0);                        
                         break;
                 }
