@@ -352,8 +352,7 @@ namespace alneMex
             bool ret = false;
             try
             {
-                double v;
-                v = double.Parse(value, NumberStyles.Number | NumberStyles.AllowExponent);
+                double.Parse(value, NumberStyles.Number | NumberStyles.AllowExponent);
 
                 ret = true;
             }
@@ -398,7 +397,7 @@ namespace alneMex
 
         private void frmMainModeDataMini_Load(object sender, EventArgs e)
         {
-            String[] sMode = new String[4];
+            String[] sModule = new String[4];
             String[] sAddr = new String[4];
 
             // Module and mode cells must stay in "0x.." hex form, because SendAllRequests, the
@@ -408,10 +407,10 @@ namespace alneMex
 
             dataGridView1.Rows.Add("Main", "0xF0", "Serial Number", "0x41", "");
 
-            sMode[0] = "Cam 0 (Top Left)";
-            sMode[1] = "Cam 1 (Top Right)";
-            sMode[2] = "Cam 2 (Bottom Left)";
-            sMode[3] = "Cam 3 (Bottom Right)";
+            sModule[0] = "Cam 0 (Top Left)";
+            sModule[1] = "Cam 1 (Top Right)";
+            sModule[2] = "Cam 2 (Bottom Left)";
+            sModule[3] = "Cam 3 (Bottom Right)";
 
             sAddr[0] = "0xF5";
             sAddr[1] = "0xF6";
@@ -419,7 +418,7 @@ namespace alneMex
             sAddr[3] = "0xF8";
 
             for (ushort i = 0; i < 4; i++)
-                dataGridView1.Rows.Add(sMode[i], sAddr[i], "Serial Number", "0x41", "");
+                dataGridView1.Rows.Add(sModule[i], sAddr[i], "Serial Number", "0x41", "");
 
             // Requests go out only after every row exists, so each reply can find its row.
             SendAllRequests();
@@ -564,11 +563,11 @@ namespace alneMex
                 if (Double.TryParse(sTxt, out vv))
                 {
                     // SerailNumTotal
-                    d1 = hgUSB.FindData(0xF0, 0x41); d1.SetDataUser(vv);
-                    d1 = hgUSB.FindData(0xF5, 0x41); d1.SetDataUser(vv);
-                    d1 = hgUSB.FindData(0xF6, 0x41); d1.SetDataUser(vv);
-                    d1 = hgUSB.FindData(0xF7, 0x41); d1.SetDataUser(vv);
-                    d1 = hgUSB.FindData(0xF8, 0x41); d1.SetDataUser(vv);
+                    d1 = hgUSB.FindData(hgComm.MAIN, 0x41); d1.SetDataUser(vv);
+                    d1 = hgUSB.FindData(hgComm.CAM_0, 0x41); d1.SetDataUser(vv);
+                    d1 = hgUSB.FindData(hgComm.CAM_1, 0x41); d1.SetDataUser(vv);
+                    d1 = hgUSB.FindData(hgComm.CAM_2, 0x41); d1.SetDataUser(vv);
+                    d1 = hgUSB.FindData(hgComm.CAM_3, 0x41); d1.SetDataUser(vv);
 
                 }
                 
@@ -591,9 +590,6 @@ namespace alneMex
 
         private void dataGridView1_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
-            int iCol = e.ColumnIndex;
-            int iRow = e.RowIndex;
-
         }
 
         private void dataGridView1_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
@@ -607,7 +603,7 @@ namespace alneMex
         {
             // Only edits in DataValue (column 4) are sent to the device. They are sent only if the
             // text passes the same parse used below, and only from a row with module and mode.
-            if (e.ColumnIndex == (int)4)
+            if (e.ColumnIndex == 4)
             {
                 if (dataGridView1[1, e.RowIndex].Value == null || dataGridView1[3, e.RowIndex].Value == null) return;
                 byte Module = Hex2Byte(dataGridView1[1, e.RowIndex].Value.ToString());
@@ -628,7 +624,7 @@ namespace alneMex
             if (MessageBox.Show("Do you want to go into Data Initialize Mode? ", "DFU Mode?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 // Data Initialize
-                hgData d1 = hgUSB.FindData(0xE0, 0x16);
+                hgData d1 = hgUSB.FindData(hgComm.MAIN_EVENT, 0x16);
                 d1.SetDataUser(9);
             }
         }
@@ -639,7 +635,7 @@ namespace alneMex
         private void btnDataInit2_Click(object sender, EventArgs e)
         {
             // Factory Initialize, Erase All Except I2C Address
-            hgData d1 = hgUSB.FindData(0xE0, 0x16);
+            hgData d1 = hgUSB.FindData(hgComm.MAIN_EVENT, 0x16);
             d1.SetDataUser(3);
 
         }
@@ -666,12 +662,12 @@ namespace alneMex
                         if (this.hgUSB.NeedToWriteFlash == true)
                             if (MessageBox.Show("You did not save data into the FLASH.\r\nDo You want to save data into the FLASH now? ", "Write Flash?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                             {
-                                d1 = hgUSB.FindData(0xE0, 0x12); d1.SetDataUser(0);
+                                d1 = hgUSB.FindData(hgComm.MAIN_EVENT, 0x12); d1.SetDataUser(0);
                             }
                         Close();
                         break;
                     case Keys.F5:
-                        d1 = hgUSB.FindData(0xE0, 0x12); d1.SetDataUser(0);
+                        d1 = hgUSB.FindData(hgComm.MAIN_EVENT, 0x12); d1.SetDataUser(0);
                         break;
                     case Keys.F6:
                         // The flash write is offered before 0xE0/0x10 is written. This is the same
@@ -679,9 +675,9 @@ namespace alneMex
                         if (this.hgUSB.NeedToWriteFlash == true)
                             if (MessageBox.Show("You did not save data into the FLASH.\r\nDo You want to save data into the FLASH now? ", "Write Flash?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                             {
-                                d1 = hgUSB.FindData(0xE0, 0x12); d1.SetDataUser(0);
+                                d1 = hgUSB.FindData(hgComm.MAIN_EVENT, 0x12); d1.SetDataUser(0);
                             }
-                        d1 = hgUSB.FindData(0xE0, 0x10); d1.SetDataUser(0);
+                        d1 = hgUSB.FindData(hgComm.MAIN_EVENT, 0x10); d1.SetDataUser(0);
                         break;
                 }
             }
@@ -808,7 +804,7 @@ namespace alneMex
                 if (MessageBox.Show("4. Flash Write", sMsg, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     // Writing 0 to 0xE0/0x12 is the same flash write used by F5 and Escape.
-                    d1 = hgUSB.FindData(0xE0, 0x12); 
+                    d1 = hgUSB.FindData(hgComm.MAIN_EVENT, 0x12); 
                     d1.SetDataUser(0);
                 }
 
@@ -817,7 +813,7 @@ namespace alneMex
                 if (MessageBox.Show("5. Reset", sMsg, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     // Writing 0 to 0xE0/0x10 is the same write used by F6.
-                    d1 = hgUSB.FindData(0xE0, 0x10); 
+                    d1 = hgUSB.FindData(hgComm.MAIN_EVENT, 0x10); 
                     d1.SetDataUser(0);
                 }
 
@@ -861,7 +857,7 @@ namespace alneMex
                 if (Double.TryParse(sTxt, out vv))
                 {
                     // SerailNumTotal
-                    d1 = hgUSB.FindData(0xF0, 0x41); d1.SetDataUser(vv);
+                    d1 = hgUSB.FindData(hgComm.MAIN, 0x41); d1.SetDataUser(vv);
 
                 }
 
@@ -870,22 +866,22 @@ namespace alneMex
                 // separate. Empty text skips the main board, but the cameras still receive 1 to 4.
                 if (Double.TryParse(sTxt.Trim() + "1", out vv))
                 {
-                    d1 = hgUSB.FindData(0xF5, 0x41); d1.SetDataUser(vv);
+                    d1 = hgUSB.FindData(hgComm.CAM_0, 0x41); d1.SetDataUser(vv);
                 }
 
                 if (Double.TryParse(sTxt.Trim() + "2", out vv))
                 {
-                    d1 = hgUSB.FindData(0xF6, 0x41); d1.SetDataUser(vv);
+                    d1 = hgUSB.FindData(hgComm.CAM_1, 0x41); d1.SetDataUser(vv);
                 }
 
                 if (Double.TryParse(sTxt.Trim() + "3", out vv))
                 {
-                    d1 = hgUSB.FindData(0xF7, 0x41); d1.SetDataUser(vv);
+                    d1 = hgUSB.FindData(hgComm.CAM_2, 0x41); d1.SetDataUser(vv);
                 }
 
                 if (Double.TryParse(sTxt.Trim() + "4", out vv))
                 {
-                    d1 = hgUSB.FindData(0xF8, 0x41); d1.SetDataUser(vv);
+                    d1 = hgUSB.FindData(hgComm.CAM_3, 0x41); d1.SetDataUser(vv);
                 }
 
             }
