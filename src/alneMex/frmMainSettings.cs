@@ -75,7 +75,7 @@ namespace alneMex
 
         private void frmMainSettings_Load(object sender, EventArgs e)
         {
-            foreach (byte mode in modes) hgUSB.SendRequest(0xF0, mode);
+            foreach (byte mode in modes) hgUSB.SendRequest(hgComm.MAIN, mode);
         }
 
         private void dataGridView1_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
@@ -91,7 +91,7 @@ namespace alneMex
             double user_data;
             if (e.ColumnIndex == 1 && Double.TryParse(Convert.ToString(dataGridView1[1, e.RowIndex].Value), NumberStyles.Number, null, out user_data))
             {
-                hgData hgDataValue = hgUSB.FindData(0xF0, modes[e.RowIndex]);
+                hgData hgDataValue = hgUSB.FindData(hgComm.MAIN, modes[e.RowIndex]);
                 hgDataValue.SetDataUser(user_data);
             }
         }
@@ -99,7 +99,7 @@ namespace alneMex
         private void IncommingDataHandler(object sender, hgData e)
         {
             int i = Array.IndexOf(modes, e.Mode);
-            if (e.Module != 0xF0 || i < 0) return;
+            if (e.Module != hgComm.MAIN || i < 0) return;
             Color Colorvalue = Color.Red;
             if (e.Status == DataStatusType.Received) Colorvalue = Color.Green;
             else if (e.Status == DataStatusType.RequestSent) Colorvalue = Color.Blue;
@@ -112,7 +112,7 @@ namespace alneMex
             {
                 if (e.KeyCode == Keys.F5)
                 {
-                    hgData hgDataValue = hgUSB.FindData(0xE0, 0x12);
+                    hgData hgDataValue = hgUSB.FindData(hgComm.MAIN_EVENT, 0x12);
                     hgDataValue.SetDataUser(0);
                 }
             }
