@@ -34,10 +34,10 @@ namespace alneMex
 		Pen BrownPen;
 		Pen GridPen_MidX;
 		Pen GridPen_MidY;
-		Brush RedBush;
-		Brush BlueBush;
-		Brush DarkBlueBush;
-		Brush BrownBush;
+		Brush RedBrush;
+		Brush BlueBrush;
+		Brush DarkBlueBrush;
+		Brush BrownBrush;
 		Color RedColor;
 		Color BlueColor;
 		Color DarkBlueColor;
@@ -60,7 +60,7 @@ namespace alneMex
 				// and brushes.
 				hgUSB.OnDataReceived -= new DataReceivedEventHandler(IncommingDataHandler);
 				foreach (IDisposable d in new IDisposable[] { GridMap, GridPen, GrayPen, BlackPen, RedPen, BluePen, DarkBluePen, BrownPen,
-					GridPen_MidX, GridPen_MidY, RedBush, BlueBush, DarkBlueBush, BrownBush })
+					GridPen_MidX, GridPen_MidY, RedBrush, BlueBrush, DarkBlueBrush, BrownBrush })
 					if (d != null) d.Dispose();
 			}
 			base.Dispose( disposing );
@@ -88,7 +88,7 @@ namespace alneMex
 			this.btnFullScreen.TabIndex = 0;
 			this.btnFullScreen.Text = "&Full Screen";
 			this.btnFullScreen.UseVisualStyleBackColor = true;
-			this.btnFullScreen.Click += new System.EventHandler(this.button1_Click);
+			this.btnFullScreen.Click += new System.EventHandler(this.btnFullScreen_Click);
 			// 
 			// btnNormal
 			// 
@@ -99,7 +99,7 @@ namespace alneMex
 			this.btnNormal.TabIndex = 1;
 			this.btnNormal.Text = "&Normal";
 			this.btnNormal.UseVisualStyleBackColor = true;
-			this.btnNormal.Click += new System.EventHandler(this.button2_Click);
+			this.btnNormal.Click += new System.EventHandler(this.btnNormal_Click);
 			// 
 			// pictureBox1
 			// 
@@ -152,12 +152,12 @@ namespace alneMex
 			hgUSB.OnDataReceived+=new DataReceivedEventHandler(IncommingDataHandler);
 			InitializeComponent();
 		}
-		private void button1_Click(object sender, System.EventArgs e)
+		private void btnFullScreen_Click(object sender, System.EventArgs e)
 		{
 			formState.Maximize(this);
 		}
 
-		private void button2_Click(object sender, System.EventArgs e)
+		private void btnNormal_Click(object sender, System.EventArgs e)
 		{
 			formState.Restore(this);
 		}
@@ -201,10 +201,10 @@ namespace alneMex
 				BlueColor = Color.FromArgb(100, Color.Blue);
 				DarkBlueColor = Color.FromArgb(100, Color.DarkBlue);
 				BrownColor = Color.FromArgb(100, Color.Brown);
-				RedBush = new SolidBrush(RedColor);
-				BlueBush = new SolidBrush(BlueColor);
-				DarkBlueBush = new SolidBrush(DarkBlueColor);
-				BrownBush = new SolidBrush(BrownColor);
+				RedBrush = new SolidBrush(RedColor);
+				BlueBrush = new SolidBrush(BlueColor);
+				DarkBlueBrush = new SolidBrush(DarkBlueColor);
+				BrownBrush = new SolidBrush(BrownColor);
 
 
 				Graphics g = Graphics.FromImage(GridMap);
@@ -229,7 +229,7 @@ namespace alneMex
 				points[2].Y = 5000;
 				// GDI+ clips vertices that fall beyond the bitmap, so only the on-screen part of
 				// this triangle is filled. It is drawn after the guides and covers them.
-				g.FillPolygon(BrownBush, points);
+				g.FillPolygon(BrownBrush, points);
 				g.Dispose();
 
 
@@ -299,8 +299,8 @@ namespace alneMex
 				// For a 1920x1080 screen, value 30 and width 10 give 25 to 35 degrees. theta1 is
 				// about 29.3 degrees, so the start ray meets the right edge at y 894 and the end
 				// ray meets the bottom at x 1540.
-				double radian_start = (double) (((double) value - width/2) * Math.PI / 180f);
-				double radian_end = (double) (((double) value + width/2) * Math.PI / 180f);
+				double radian_start = ((double) value - width/2) * Math.PI / 180f;
+				double radian_end = ((double) value + width/2) * Math.PI / 180f;
 
 				Point[] points = new Point[3];
 				bResult = true;
@@ -333,7 +333,7 @@ namespace alneMex
 							points[2].X = (int) (y * Math.Tan(Math.PI/2 - Theta));
 							points[2].Y = y;
 						}
-						g.FillPolygon(RedBush, points);
+						g.FillPolygon(RedBrush, points);
 						break;
 					case 1:
 						break;
