@@ -10,7 +10,7 @@ namespace alneMex
     {
         private string strLabel1;
         private string strLabel2;
-        private Color tmpColor;
+        private Color colorLabel2;
 
         #region Close all forms
 
@@ -103,14 +103,14 @@ namespace alneMex
         {
             strLabel1 = label1.Text;
             strLabel2 = label2.Text;
-            tmpColor = label2.ForeColor;
+            colorLabel2 = label2.ForeColor;
         }
 
         private void RestoreDialogMessage()
         {
             label1.Text = strLabel1;
             label2.Text = strLabel2;
-            label2.ForeColor = tmpColor;
+            label2.ForeColor = colorLabel2;
             btnClose.Enabled = true;
         }
 
@@ -120,9 +120,9 @@ namespace alneMex
         /// </summary>
         private void CheckDialogMessage()
         {
-            String tmp1 = Application.UserAppDataPath + "\\" + "tmpFwUpgradeMain.bak";
+            String strUpgradeFileMain = Application.UserAppDataPath + "\\" + "tmpFwUpgradeMain.bak";
 
-            if (File.Exists(tmp1))
+            if (File.Exists(strUpgradeFileMain))
             {
                 ShowFirmwareInProgress();
             }
