@@ -4,7 +4,7 @@ namespace alneMex
 {
     /// <summary>
     /// "770i" window. Its button is hidden in the installer build (outside the 520 x 545
-    /// window), so it stays in its plainest form: it opens and closes.
+    /// window); the window only opens and closes.
     /// </summary>
     public class frm770i : Form
     {
