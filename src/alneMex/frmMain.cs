@@ -1038,8 +1038,7 @@ namespace alneMex
             bIs4Cams = false;
             bIs770i = false;//770i 지원 안함
             bIsDorrovel = false;
-            hgInformation hgtmp = new hgInformation();
-            str += (hgtmp.strBuildNum);
+            str += new hgInformation().strBuildNum;
 
             Text = str;
 

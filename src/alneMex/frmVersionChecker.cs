@@ -294,9 +294,7 @@ namespace alneMex
             String tmpTitle = "Touch Tool Loader_";
 
 
-            hgInformation tmpInfo = new hgInformation();
-
-            tmpTitle += tmpInfo.strBuildNum;
+            tmpTitle += new hgInformation().strBuildNum;
 
             this.Text = tmpTitle;
 
