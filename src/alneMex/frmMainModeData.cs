@@ -43,12 +43,12 @@ namespace alneMex
             }
         }
 
-        private delegate void SetDataGridViewCallback2(DataGridView tb, string str, string index0, string index1, string index2, string index3, string index4, int column, int row, Color c);
+        private delegate void SetDataGridViewWithIndexCallback(DataGridView tb, string str, string index0, string index1, string index2, string index3, string index4, int column, int row, Color c);
         /// <summary>
         /// Writes the value at column and five more cells to its right. The grid has 10 columns, so
         /// column can be at most 4; with 4 it fills Data Value and Index0 to Index4.
         /// </summary>
-        private void SetDataGridViewInvoke2(DataGridView tb, string str, string index0, string index1, string index2, string index3, string index4, int column, int row, Color c)
+        private void SetDataGridViewWithIndexInvoke(DataGridView tb, string str, string index0, string index1, string index2, string index3, string index4, int column, int row, Color c)
         {
             try
             {
@@ -66,7 +66,7 @@ namespace alneMex
                 }
                 else
                 {
-                    BeginInvoke(new SetDataGridViewCallback2(SetDataGridViewInvoke2), 
+                    BeginInvoke(new SetDataGridViewWithIndexCallback(SetDataGridViewWithIndexInvoke), 
                         new object[] { tb, str, index0, index1, index2, index3, index4, column, row, c });
                
                 }

@@ -295,7 +295,7 @@ namespace alneMex
         /// Writes str into the given column and index0..index4 into the five columns after it. The
         /// column must leave five columns to its right; in this grid that means column 4 at most.
         /// </summary>
-        private void SetDataGridViewInvoke2(DataGridView tb, String str, String index0, String index1, String index2, String index3, String index4, 
+        private void SetDataGridViewWithIndexInvoke(DataGridView tb, String str, String index0, String index1, String index2, String index3, String index4, 
                                             int column, int row, System.Drawing.Color c)
         {
             try
@@ -313,7 +313,7 @@ namespace alneMex
                 else
                 {
                     //타 Thread에서 요청되는 경우
-                    this.BeginInvoke(new SetDataGridViewCallback2(SetDataGridViewInvoke2),
+                    this.BeginInvoke(new SetDataGridViewWithIndexCallback(SetDataGridViewWithIndexInvoke),
                         new object[] { tb, str, index0, index1, index2, index3, index4, column, row, c });
                 }
             }
@@ -321,7 +321,7 @@ namespace alneMex
             {
             }
         }
-        private delegate void SetDataGridViewCallback2(DataGridView tb, String str, String index0, String index1, String index2, String index3, String index4,
+        private delegate void SetDataGridViewWithIndexCallback(DataGridView tb, String str, String index0, String index1, String index2, String index3, String index4,
                                                         int column, int row, System.Drawing.Color c);
 
         /// <summary>
