@@ -332,7 +332,7 @@ namespace alneMex
                     // A failed write must not skip the unsubscribe below.
                     try
                     {
-                        BackkupVariableValues();
+                        BackupVariableValues();
                     }
                     catch (Exception) { }
                 }
@@ -2231,7 +2231,7 @@ namespace alneMex
         /// Writes the resume file that RestoreVariableValues reads. BinaryWriter adds no names or
         /// markers, so the write order here and the read order there must match field for field.
         /// </summary>
-        private void BackkupVariableValues()
+        private void BackupVariableValues()
         {
             string BackupFileName = System.Windows.Forms.Application.UserAppDataPath + "\\tmpFwUpgradeMain.bak";
             if (System.IO.File.Exists(BackupFileName))
@@ -2334,7 +2334,7 @@ namespace alneMex
 
         /// <summary>
         /// Runs on every Load and does nothing without a resume file. The read order mirrors
-        /// BackkupVariableValues.
+        /// BackupVariableValues.
         /// </summary>
         private void RestoreVariableValues()
         {
@@ -2379,7 +2379,7 @@ namespace alneMex
                     bool NotUsedLastCmd = BackupFileStreamReader.ReadBoolean();
                     if (NotUsedLastCmd == false)
                     {
-                        // 65 matches the fixed block size written by BackkupVariableValues.
+                        // 65 matches the fixed block size written by BackupVariableValues.
                         m_LastCmdBlock = BackupFileStreamReader.ReadBytes(65);
                     }
 
