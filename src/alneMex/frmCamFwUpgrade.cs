@@ -65,7 +65,7 @@ namespace alneMex {
         /// </summary>
         private int m_CurrentState; // Host Flow Control
         /// <summary>
-        /// The step labels' bold and regular fonts, made once by ChangeMenuColor.
+        /// The step labels' bold and regular fonts, made once by ChangeStep.
         /// </summary>
         private Font m_SelFont, m_DefFont;
         private int m_iModel;
@@ -765,7 +765,7 @@ namespace alneMex {
             btnClose.Enabled = true;
             btnUpgrade.Enabled = false;
             progressTotal.Value = 0;
-            ChangeMenuColor(0);
+            ChangeStep(0);
             SetLabelInvoke(lblInstruction, "Check CAM Boards for FW Upgrade and Click Upgrade Button", Color.Blue);
         }
 
@@ -836,7 +836,7 @@ namespace alneMex {
                             camInfos[i].m_bSelect = camInfos[i].m_cCheckBox.Checked;
                         }
                     }
-                    ChangeMenuColor(1);
+                    ChangeStep(1);
                 }
             }
         }
@@ -1564,7 +1564,7 @@ namespace alneMex {
         /// Sets the step and highlights its label, and index 0 highlights none. This is the only
         /// assignment to m_CurrentState, so every step change goes through here.
         /// </summary>
-        private void ChangeMenuColor(int index) {
+        private void ChangeStep(int index) {
             m_CurrentState = index;
             var selColor = Color.Navy;
             var defColor = Color.Black;
@@ -1782,7 +1782,7 @@ namespace alneMex {
                     if (!VerifyModel()) {
                         bNeedCloseVisible = true;
                         szErrorLabel = "ERROR - Incompatible match condition. Please correct the CAM combination and Firmware Binary file.";
-                        ChangeMenuColor(0);
+                        ChangeStep(0);
                         SetTextInvoke(txtHistory, "Incompatible match condition. Please correct the CAM combination and Firmware Binary file." + Environment.NewLine + txtHistory.Text,
                             Color.Navy);
                     } else {
@@ -1803,7 +1803,7 @@ namespace alneMex {
                         progressTotal.Value = 12;
                         // Backup runs only when the option is checked; otherwise flashing starts
                         // on the next tick.
-                        ChangeMenuColor(cbCamParameterBackup.Checked ? 2 : 3); // { BACKUP_DATA }
+                        ChangeStep(cbCamParameterBackup.Checked ? 2 : 3); // { BACKUP_DATA }
                     }
                     break;
                 case 2:
@@ -1849,7 +1849,7 @@ namespace alneMex {
                             timer1.Enabled = true;
                             progressStep.Value = 100;
                             progressTotal.Value = 24;
-                            ChangeMenuColor(3); // { UPGRADE_CAMS }
+                            ChangeStep(3); // { UPGRADE_CAMS }
                         }
                     }
                     break;
@@ -1858,7 +1858,7 @@ namespace alneMex {
                     // ST= 3 - UPGRADE CAM
                     //======================================================================
                     if (m_FwBuffer == null) {
-                        ChangeMenuColor(5);
+                        ChangeStep(5);
                         break;
                     }
                     var nSelected = 0;
@@ -1988,7 +1988,7 @@ namespace alneMex {
                             hgUSB.ListRemoveAll();
                         }
                         WaitCount = 0;
-                        ChangeMenuColor(4);
+                        ChangeStep(4);
                     }
                     break;
                 case 4:
@@ -2015,7 +2015,7 @@ namespace alneMex {
                                 camInfos[i].ChangeState(1); // { READY }
                             }
                         }
-                        ChangeMenuColor(5); // UPGRADE_BOOT
+                        ChangeStep(5); // UPGRADE_BOOT
                     }
                     break;
                 case 5:
@@ -2025,7 +2025,7 @@ namespace alneMex {
                     if (m_BootBuffer == null) {
                         // Without a bootloader image, this goes straight to the restore, or to
                         // the final wait when backup is off.
-                        ChangeMenuColor(cbCamParameterBackup.Checked ? 7 : 8);
+                        ChangeStep(cbCamParameterBackup.Checked ? 7 : 8);
                         break;
                     }
                     nSelected = 0;
@@ -2138,7 +2138,7 @@ namespace alneMex {
                         WaitCount = 0;
                         // Steps 6 and 7 run only with backup on; otherwise the final wait follows
                         // directly.
-                        ChangeMenuColor(cbCamParameterBackup.Checked ? 6 : 8); // UPGRADE_DATA
+                        ChangeStep(cbCamParameterBackup.Checked ? 6 : 8); // UPGRADE_DATA
                     }
                     break;
                 case 6:
@@ -2155,7 +2155,7 @@ namespace alneMex {
                         b_TransmitEnded = false;
                         progressStep.Value = 100;
                         progressTotal.Value = 48;
-                        ChangeMenuColor(7);
+                        ChangeStep(7);
                     }
                     break;
                 case 7:
@@ -2197,7 +2197,7 @@ namespace alneMex {
                             progressStep.Value = 100;
                             progressTotal.Value = 60;
                             WaitCount = 0;
-                            ChangeMenuColor(8);
+                            ChangeStep(8);
                         }
                     }
                     break;
@@ -2227,7 +2227,7 @@ namespace alneMex {
 
                         progressStep.Value = 100;
                         progressTotal.Value = 100;
-                        ChangeMenuColor(0); // { START_PROCESS }
+                        ChangeStep(0); // { START_PROCESS }
                     }
                     break;
             }
@@ -2235,7 +2235,7 @@ namespace alneMex {
             if (bNeedCloseVisible) {
                 btnClose.Enabled = true;
                 btnUpgrade.Enabled = false;
-                ChangeMenuColor(0);
+                ChangeStep(0);
                 SetLabelInvoke(lblInstruction, szErrorLabel, Color.Red);
             }
         }

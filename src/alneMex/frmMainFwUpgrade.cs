@@ -72,7 +72,7 @@ namespace alneMex
 
         /// <summary>
         /// Upgrade step 0..8 that timer1_Tick switches on: 0 is idle and 1..8 match lbl1..lbl8. It
-        /// is normally set through ChangeMenuColor.
+        /// is normally set through ChangeStep.
         /// </summary>
         private int m_CurrentState = 0;
         private int m_iModel = 0;
@@ -296,7 +296,7 @@ namespace alneMex
             // The idle tick re-enables this button, because isChecked returns true.
             btnUpgrade.Enabled = false;
             progressTotal.Value = 0;
-            ChangeMenuColor(0);
+            ChangeStep(0);
             SetLabelInvoke(lblInstruction, "Click Upgrade Button", Color.Blue);
             // Must run before the timer starts, so the first tick sees the restored step and
             // buffers.
@@ -351,7 +351,7 @@ namespace alneMex
         }
 
         /// <summary>
-        /// Starts an upgrade. The image must load before ChangeMenuColor(1) hands control to the
+        /// Starts an upgrade. The image must load before ChangeStep(1) hands control to the
         /// timer, and the grid rows must exist before step 2 requests them.
         /// </summary>
         private void btnUpgrade_Click(object sender, System.EventArgs e)
@@ -378,7 +378,7 @@ namespace alneMex
                     {
                         AddGridRows();
                     }
-                    ChangeMenuColor(1);
+                    ChangeStep(1);
                 }
             }
         }
@@ -1265,7 +1265,7 @@ namespace alneMex
         /// Besides highlighting the current step's label, this sets m_CurrentState, which
         /// timer1_Tick switches on. Calling it moves the upgrade to that step on the next tick.
         /// </summary>
-        private void ChangeMenuColor(int index)
+        private void ChangeStep(int index)
         {
             m_CurrentState = index;
             Color Color_Blue = System.Drawing.Color.Navy;
@@ -1436,7 +1436,7 @@ namespace alneMex
                     {
                         bError = true;
                         ErrorMessage = "ERROR - Incompatible match condition. Please correct the MAIN combination and Firmware Binary file.";
-                        ChangeMenuColor(0);
+                        ChangeStep(0);
                         // The refused image is dropped, so the next Upgrade asks for a file again.
                         m_BootBuffer = m_FwBuffer = null;
                         m_BootFileLength = m_FwFileLength = 0;
@@ -1456,7 +1456,7 @@ namespace alneMex
                         // wait, 60 after restore and 100 at the end. Each image write adds 12,
                         // capped at 100.
                         progressTotal.Value = 12;
-                        ChangeMenuColor((cbCamParameterBackup.Checked == true) ? 2 : 3);
+                        ChangeStep((cbCamParameterBackup.Checked == true) ? 2 : 3);
                     }
                     break;
                 case 2:
@@ -1508,7 +1508,7 @@ namespace alneMex
                                     progressStep.Value = 100;
                                     progressTotal.Value = 24;
                                     ChangeState(1);
-                                    ChangeMenuColor(3);	// Firmware Upgrade
+                                    ChangeStep(3);	// Firmware Upgrade
                                 }
                             }
                         }
@@ -1520,7 +1520,7 @@ namespace alneMex
                         // bootloader step.
                         if (m_FwBuffer == null)
                         {
-                            ChangeMenuColor(5);	//Boot Upgrade
+                            ChangeStep(5);	//Boot Upgrade
                             break;
                         }
 
@@ -1654,7 +1654,7 @@ namespace alneMex
                             MainModuleVersionReceived = false;
                             hgUSB.ListRemoveAll();
                             WaitCount = 0;
-                            ChangeMenuColor(4);
+                            ChangeStep(4);
                         }
                         break;
                     }
@@ -1676,7 +1676,7 @@ namespace alneMex
                         progressTotal.Value = 48;
                         // Sub-state 1 starts the bootloader transfer in step 5.
                         ChangeState(1);
-                        ChangeMenuColor(5);		// Boot Upgrade
+                        ChangeStep(5);		// Boot Upgrade
                     }
                     break;
 
@@ -1684,7 +1684,7 @@ namespace alneMex
                     // With no bootloader section loaded, the upgrade skips to restore.
                     if (m_BootBuffer == null)	// Ignored -->
                     {
-                        ChangeMenuColor(7);		// MAIN - Data Restore
+                        ChangeStep(7);		// MAIN - Data Restore
                         break;
                     }
 
@@ -1789,7 +1789,7 @@ namespace alneMex
                     {
                         WaitCount = 0;
                         MainModuleVersionReceived = false;
-                        ChangeMenuColor((cbCamParameterBackup.Checked == true) ? 6 : 8);
+                        ChangeStep((cbCamParameterBackup.Checked == true) ? 6 : 8);
                     }
                     break;
 
@@ -1808,7 +1808,7 @@ namespace alneMex
                         b_TransmitEnded = false;
                         progressStep.Value = 100;
                         progressTotal.Value = 48;
-                        ChangeMenuColor(7);		// MAIN - Data Restore
+                        ChangeStep(7);		// MAIN - Data Restore
                     }
                     break;
 
@@ -1816,7 +1816,7 @@ namespace alneMex
                     // Without the backup option there is nothing to restore.
                     if (cbCamParameterBackup.Checked == false)
                     {
-                        ChangeMenuColor(8);	// Completed...
+                        ChangeStep(8);	// Completed...
                         break;
                     }
 
@@ -1857,7 +1857,7 @@ namespace alneMex
                                 progressStep.Value = 100;
                                 progressTotal.Value = 60;
                                 WaitCount = 0;
-                                ChangeMenuColor(8);
+                                ChangeStep(8);
                             }
                         }
                     }
@@ -1879,7 +1879,7 @@ namespace alneMex
                         progressStep.Value = 100;
                         progressTotal.Value = 100;
 
-                        ChangeMenuColor(0);
+                        ChangeStep(0);
                     }
                     break;
             }
@@ -1891,7 +1891,7 @@ namespace alneMex
                 btnUpgrade.Enabled = false;
                 cbCamParameterBackup.Enabled = true;
 
-                ChangeMenuColor(0);
+                ChangeStep(0);
 
                 SetLabelInvoke(lblInstruction, ErrorMessage, Color.Red);
             }
@@ -2421,7 +2421,7 @@ namespace alneMex
 
                 // This also sets m_CurrentState, so the first timer tick continues in the saved
                 // step.
-                ChangeMenuColor(m_CurrentState);
+                ChangeStep(m_CurrentState);
                 // The file is deleted as soon as it is read, so a resume happens only once. A new
                 // file is written only if the form closes again mid-upgrade.
                 System.IO.File.Delete(BackupFileName);
@@ -2431,7 +2431,7 @@ namespace alneMex
                 // aborted to idle rather than skipping to its end.
                 if (AfterReconnectUSB() == false && m_CurrentState < 6)
                 {
-                    ChangeMenuColor(0);
+                    ChangeStep(0);
                     btnClose.Enabled = cbCamParameterBackup.Enabled = true;
                 }
             }
@@ -2467,7 +2467,7 @@ namespace alneMex
             txtHistory.Text = "";
             m_FirmwareFileName = "";
 
-            ChangeMenuColor(m_CurrentState);
+            ChangeStep(m_CurrentState);
         }
 
         /// <summary>
