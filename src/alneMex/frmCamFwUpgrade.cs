@@ -1229,12 +1229,12 @@ namespace alneMex {
                     crc = null;
                     if (m_FwBuffer != null) {
                         SetTextInvoke(txtHistory, "Firmware Size = " + m_FwFileLength + " Bytes, " +
-                                                  "Calculated CRC16 = 0x" + Convert.ToUInt16(m_FwCRC).ToString("X4") + Environment.NewLine +
+                                                  "Calculated CRC16 = 0x" + m_FwCRC.ToString("X4") + Environment.NewLine +
                                                   txtHistory.Text, Color.Navy);
                     }
                     if (m_BootBuffer != null) {
                         SetTextInvoke(txtHistory,
-                            "Boot Size = " + m_BootFileLength + " Bytes, " + "Calculated CRC16 = 0x" + Convert.ToUInt16(m_BootCRC).ToString("X4") +
+                            "Boot Size = " + m_BootFileLength + " Bytes, " + "Calculated CRC16 = 0x" + m_BootCRC.ToString("X4") +
                             Environment.NewLine + txtHistory.Text, Color.Navy);
                     }
                     // Returns before the catch-all, so the invalid-name message box appears only

@@ -23,7 +23,7 @@ namespace alneMex
         private hgComm hgUSB;
 
         private bool m_bFirstCheck = true;
-        private byte m_Module = Convert.ToByte("0xE0", 16);
+        private byte m_Module = 0xE0;
 
         /// <summary>
         /// Sub-state of the transfer in steps 3 and 5; GetCamStateStr names its values.
@@ -64,7 +64,7 @@ namespace alneMex
         public int m_BufferOffset = 0;
         public byte m_VendorId;
         public byte m_CpuType;
-        public byte m_DtuType = Convert.ToByte("0xFF", 16);
+        public byte m_DtuType = 0xFF;
         /// <summary>
         /// Sent as the first two bytes of the prepare payload.
         /// </summary>
@@ -225,7 +225,7 @@ namespace alneMex
             }
             Array.Clear(m_LastCmdBlock, 0, m_LastCmdBlock.Length);
 
-            byte[] Bytes = System.BitConverter.GetBytes((ushort)DataTotalSize);
+            byte[] Bytes = System.BitConverter.GetBytes(DataTotalSize);
             m_LastCmdBlock[0] = 0x00;
             m_LastCmdBlock[1] = Module;
             m_LastCmdBlock[2] = Mode;
@@ -284,7 +284,7 @@ namespace alneMex
             InitializeComponent();
             // Same value as the field initializer. RestoreVariableValues may replace it from the
             // resume file.
-            m_Module = Convert.ToByte("0xE0", 16);
+            m_Module = 0xE0;
         }
 
         private void frmMainFwUpgrade_Load(object sender, System.EventArgs e)
@@ -395,7 +395,7 @@ namespace alneMex
             for (int i = 0; i < (rowCount - 1); ++i)
             {
                 // With 101 rows (100 real ones), row 50 shows 50 %.
-                double iRatio = (double)((double)i / (double)(rowCount - 1)) * 100;
+                double iRatio = i / (double)(rowCount - 1) * 100;
                 SetControlPropertyValue(progressStep, "Value", (int)iRatio);
                 byte Module = Hex2Byte(dataGridView1[1, i].Value.ToString());
                 byte Mode = Hex2Byte(dataGridView1[3, i].Value.ToString());
@@ -656,16 +656,16 @@ namespace alneMex
         private void SendModuleVersion()
         {
             MainModuleVersionReceived = false;
-            byte Module = Convert.ToByte("0xF0", 16);
-            byte Mode = Convert.ToByte("0x42", 16);
+            byte Module = 0xF0;
+            byte Mode = 0x42;
             hgUSB.SendRequest(Module, Mode);
             if (WaitForReceiving(Module, Mode) == false)
             {
                 hgUSB.SendRequest(Module, Mode);
             }
 
-            Module = Convert.ToByte("0xF0", 16);
-            Mode = Convert.ToByte("0x40", 16);
+            Module = 0xF0;
+            Mode = 0x40;
             hgUSB.SendRequest(Module, Mode);
             if (WaitForReceiving(Module, Mode) == false)
             {
@@ -853,11 +853,11 @@ namespace alneMex
                     // text.
                     if (m_FwBuffer != null)
                     {
-                        SetTextInvoke(txtHistory, "Firmware Size = " + m_FwFileLength + " Bytes, Calculated CRC16 = 0x" + Convert.ToUInt16(m_FwCRC).ToString("X4") + System.Environment.NewLine + txtHistory.Text, Color.Navy);
+                        SetTextInvoke(txtHistory, "Firmware Size = " + m_FwFileLength + " Bytes, Calculated CRC16 = 0x" + m_FwCRC.ToString("X4") + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                     }
                     if (m_BootBuffer != null)
                     {
-                        SetTextInvoke(txtHistory, "Boot Size = " + m_BootFileLength + " Bytes, Calculated CRC16 = 0x" + Convert.ToUInt16(m_BootCRC).ToString("X4") + System.Environment.NewLine + txtHistory.Text, Color.Navy);
+                        SetTextInvoke(txtHistory, "Boot Size = " + m_BootFileLength + " Bytes, Calculated CRC16 = 0x" + m_BootCRC.ToString("X4") + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                     }
                     return bLoadChk;
                 }
@@ -997,11 +997,11 @@ namespace alneMex
 
                 if (m_FwBuffer != null)
                 {
-                    SetTextInvoke(txtHistory, "Firmware Size = " + m_FwFileLength + " Bytes, Calculated CRC16 = 0x" + Convert.ToUInt16(m_FwCRC).ToString("X4") + System.Environment.NewLine + txtHistory.Text, Color.Navy);
+                    SetTextInvoke(txtHistory, "Firmware Size = " + m_FwFileLength + " Bytes, Calculated CRC16 = 0x" + m_FwCRC.ToString("X4") + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                 }
                 if (m_BootBuffer != null)
                 {
-                    SetTextInvoke(txtHistory, "Boot Size = " + m_BootFileLength + " Bytes, Calculated CRC16 = 0x" + Convert.ToUInt16(m_BootCRC).ToString("X4") + System.Environment.NewLine + txtHistory.Text, Color.Navy);
+                    SetTextInvoke(txtHistory, "Boot Size = " + m_BootFileLength + " Bytes, Calculated CRC16 = 0x" + m_BootCRC.ToString("X4") + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                 }
                 return bLoadChk;
             }
@@ -1270,8 +1270,7 @@ namespace alneMex
             m_CurrentState = index;
             Color Color_Blue = System.Drawing.Color.Navy;
             Color Color_Black = System.Drawing.Color.Black;
-            float VTag = ((float)9);
-            float VTagBold = ((float)9);
+            float VTag = 9;
 
             Font Bolded = new Font(this.Font.FontFamily, VTag, FontStyle.Bold);
             Font NotBolded = new Font(this.Font.FontFamily, VTag, FontStyle.Regular);
@@ -1340,10 +1339,10 @@ namespace alneMex
             {
                 // The data phase moves the step bar from 20 to 100. At offset 560 of 1000 the bar
                 // shows 20 + (int)44.8 = 64.
-                double Ratio = (double)((double)((double)m_BufferOffset / m_BufSize)) * 80;
+                double Ratio = (double)m_BufferOffset / m_BufSize * 80;
                 SetControlPropertyValue(progressStep, "Value", (20 + (int)Ratio));
 
-                byte[] Frame = System.BitConverter.GetBytes((ushort)m_FrameCount);
+                byte[] Frame = System.BitConverter.GetBytes(m_FrameCount);
                 // 58 = 2 counter bytes + 56 data bytes. On the final short frame the tail stays
                 // zero, and the length passed below counts only the filled bytes.
                 byte[] dataValue = new byte[58];
@@ -1353,12 +1352,12 @@ namespace alneMex
 
                 dataValue[0] = Frame[0];
                 dataValue[1] = Frame[1];
-                System.Buffer.BlockCopy(m_Buffer, (int)m_BufferOffset, dataValue, 2, (int)iDataSize);
+                System.Buffer.BlockCopy(m_Buffer, m_BufferOffset, dataValue, 2, iDataSize);
                 // The mode is chosen by reference: 0x83 while m_Buffer is the firmware array, 0x93
                 // for the bootloader array. The length is the data bytes + 2.
-                hgUSB.SendData(m_Module, (byte)((m_Buffer == m_FwBuffer) ? 0x83 : 0x93), (byte)0x00, (ushort)(iDataSize + 2), (byte)0x00, dataValue);	// 03 Mode
+                hgUSB.SendData(m_Module, (byte)((m_Buffer == m_FwBuffer) ? 0x83 : 0x93), 0x00, (ushort)(iDataSize + 2), 0x00, dataValue);	// 03 Mode
                 // Pushed after sending, so RetryLastCommand resends this same frame.
-                PushCommand(m_Module, (byte)((m_Buffer == m_FwBuffer) ? 0x83 : 0x93), (byte)0x00, (ushort)(iDataSize + 2), (byte)0x00, dataValue);	// 03 Mode
+                PushCommand(m_Module, (byte)((m_Buffer == m_FwBuffer) ? 0x83 : 0x93), 0x00, (ushort)(iDataSize + 2), 0x00, dataValue);	// 03 Mode
 
                 // The offset and counter advance before the acknowledge arrives, so a resend
                 // repeats the stored frame and does not re-read m_Buffer.
@@ -1537,8 +1536,8 @@ namespace alneMex
                                 progressStep.Value = 0;
                                 WaitCount = 0;
                                 ChangeState(7);
-                                hgUSB.SendRequest(m_Module, (byte)0x80);
-                                PushCommand(m_Module, (byte)0x80);
+                                hgUSB.SendRequest(m_Module, 0x80);
+                                PushCommand(m_Module, 0x80);
                                 break;
                             case 2:
                                 SetTextInvoke(txtHistory, "Controller : Upgrade Request" + System.Environment.NewLine + txtHistory.Text, Color.Navy);
@@ -1557,8 +1556,8 @@ namespace alneMex
 
                                 WaitCount = 0;
                                 ChangeState(7);
-                                hgUSB.SendData(m_Module, (byte)0x81, (byte)0x00, (ushort)9, (byte)0x00, dataValue);
-                                PushCommand(m_Module, (byte)0x81, (byte)0x00, (ushort)9, (byte)0x00, dataValue);
+                                hgUSB.SendData(m_Module, 0x81, 0x00, 9, 0x00, dataValue);
+                                PushCommand(m_Module, 0x81, 0x00, 9, 0x00, dataValue);
 
                                 // Offset and frame count restart here. The data phase begins only
                                 // after the start command that follows is acknowledged.
@@ -1572,8 +1571,8 @@ namespace alneMex
 
                                 WaitCount = 0;
                                 ChangeState(7);
-                                hgUSB.SendRequest(m_Module, (byte)0x82);	// Download Start
-                                PushCommand(m_Module, (byte)0x82);		// Download Start
+                                hgUSB.SendRequest(m_Module, 0x82);	// Download Start
+                                PushCommand(m_Module, 0x82);		// Download Start
                                 break;
                             case 4:		// Data In Progress, Controller Mode
                                 // Sub-state 4 lasts only until SendDataFrame switches to 7, so the
@@ -1597,16 +1596,16 @@ namespace alneMex
                                     // image's CRC16, both low byte first. A 1000-byte image sends
                                     // 12 00 and then the CRC.
                                     byte[] Values = new byte[8];
-                                    byte[] temp0 = System.BitConverter.GetBytes((ushort)m_FrameCount);
+                                    byte[] temp0 = System.BitConverter.GetBytes(m_FrameCount);
                                     Values[0] = temp0[0];
                                     Values[1] = temp0[1];
-                                    temp0 = System.BitConverter.GetBytes((ushort)m_FwCRC);
+                                    temp0 = System.BitConverter.GetBytes(m_FwCRC);
                                     Values[2] = temp0[0];
                                     Values[3] = temp0[1];
                                     WaitCount = 0;
                                     ChangeState(7);
-                                    hgUSB.SendData(m_Module, (byte)0x84, (byte)0x00, (ushort)4, (byte)0x00, Values);	// 04 Mode
-                                    PushCommand(m_Module, (byte)0x84, (byte)0x00, (ushort)4, (byte)0x00, Values);	// 04 Mode
+                                    hgUSB.SendData(m_Module, 0x84, 0x00, 4, 0x00, Values);	// 04 Mode
+                                    PushCommand(m_Module, 0x84, 0x00, 4, 0x00, Values);	// 04 Mode
                                 }
                                 break;
                             case 7:
@@ -1699,8 +1698,8 @@ namespace alneMex
                             progressStep.Value = 0;
                             WaitCount = 0;
                             ChangeState(7);
-                            hgUSB.SendRequest(m_Module, (byte)0x90);
-                            PushCommand(m_Module, (byte)0x90);
+                            hgUSB.SendRequest(m_Module, 0x90);
+                            PushCommand(m_Module, 0x90);
                             break;
                         case 2:
                             SetTextInvoke(txtHistory, "Controller : Upgrade Request" + System.Environment.NewLine + txtHistory.Text, Color.Navy);
@@ -1715,8 +1714,8 @@ namespace alneMex
 
                             WaitCount = 0;
                             ChangeState(7);
-                            hgUSB.SendData(m_Module, (byte)0x91, (byte)0x00, (ushort)9, (byte)0x00, dataValue);
-                            PushCommand(m_Module, (byte)0x91, (byte)0x00, (ushort)9, (byte)0x00, dataValue);
+                            hgUSB.SendData(m_Module, 0x91, 0x00, 9, 0x00, dataValue);
+                            PushCommand(m_Module, 0x91, 0x00, 9, 0x00, dataValue);
 
                             m_BufferOffset = 0;
                             m_FrameCount = 0;
@@ -1728,8 +1727,8 @@ namespace alneMex
 
                             WaitCount = 0;
                             ChangeState(7);
-                            hgUSB.SendRequest(m_Module, (byte)0x92);	// Download Start
-                            PushCommand(m_Module, (byte)0x92);		// Download Start
+                            hgUSB.SendRequest(m_Module, 0x92);	// Download Start
+                            PushCommand(m_Module, 0x92);		// Download Start
                             break;
                         case 4:		// Data In Progress, Controller Mode
                             WaitCount++;
@@ -1748,16 +1747,16 @@ namespace alneMex
                                 SetControlPropertyValue(progressTotal, "Value", temp);
 
                                 byte[] Values = new byte[8];
-                                byte[] temp0 = System.BitConverter.GetBytes((ushort)m_FrameCount);
+                                byte[] temp0 = System.BitConverter.GetBytes(m_FrameCount);
                                 Values[0] = temp0[0];
                                 Values[1] = temp0[1];
-                                temp0 = System.BitConverter.GetBytes((ushort)m_BootCRC);
+                                temp0 = System.BitConverter.GetBytes(m_BootCRC);
                                 Values[2] = temp0[0];
                                 Values[3] = temp0[1];
                                 WaitCount = 0;
                                 ChangeState(7);
-                                hgUSB.SendData(m_Module, (byte)0x94, (byte)0x00, (ushort)4, (byte)0x00, Values);	// 04 Mode
-                                PushCommand(m_Module, (byte)0x94, (byte)0x00, (ushort)4, (byte)0x00, Values);	// 04 Mode
+                                hgUSB.SendData(m_Module, 0x94, 0x00, 4, 0x00, Values);	// 04 Mode
+                                PushCommand(m_Module, 0x94, 0x00, 4, 0x00, Values);	// 04 Mode
                             }
                             break;
                         case 7:
@@ -2203,7 +2202,7 @@ namespace alneMex
             {
                 try
                 {
-                    double iRatio = (double)((double)i / (double)(rowCount - 1)) * 100;
+                    double iRatio = i / (double)(rowCount - 1) * 100;
                     SetControlPropertyValue(progressStep, "Value", (int)iRatio);
                     byte Module = Hex2Byte(dataGridView1[1, i].Value.ToString());
                     byte Mode = Hex2Byte(dataGridView1[3, i].Value.ToString());
