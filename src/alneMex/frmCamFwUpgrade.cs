@@ -152,7 +152,6 @@ namespace alneMex {
 
             // Initialize CamInfo i.e. struct construtor in C++
             for (var i = 0; i < 4; i++) {
-                camInfos[i] = null;
                 camInfos[i] = new CamInfo();
             }
             camInfos[0].m_cCheckBox = checkBox1;
@@ -2418,8 +2417,7 @@ namespace alneMex {
             openFileDialog2.InitialDirectory = Application.UserAppDataPath;
             openFileDialog2.Filter = "Data File (*.dat)|*.dat";
             if (openFileDialog2.ShowDialog() == DialogResult.OK) {
-                var FileName = openFileDialog2.FileName;
-                hgUSB.ReadFileDataList(FileName);
+                hgUSB.ReadFileDataList(openFileDialog2.FileName);
             }
         }
 

@@ -151,8 +151,7 @@ namespace alneMex
         /// </summary>
         private string Byte2Hex(byte x)
         {
-            string rt = "0x" + x.ToString("X").PadLeft(2, '0');
-            return rt;
+            return "0x" + x.ToString("X").PadLeft(2, '0');
         }
 
         /// <summary>
@@ -163,8 +162,7 @@ namespace alneMex
         {
             x = x.Replace("0x", "");
             x = x.Replace("0X", "");
-            byte rt = byte.Parse(x, System.Globalization.NumberStyles.HexNumber);
-            return rt;
+            return byte.Parse(x, System.Globalization.NumberStyles.HexNumber);
         }
 
         /// <summary>
@@ -423,8 +421,7 @@ namespace alneMex
             openFileDialog2.Filter = "Data File (*.dat)|*.dat";
             if (DialogResult.OK == openFileDialog2.ShowDialog())
             {
-                string FileName = openFileDialog2.FileName;
-                hgUSB.ReadFileDataList(FileName);
+                hgUSB.ReadFileDataList(openFileDialog2.FileName);
             }
         }
 
@@ -612,10 +609,7 @@ namespace alneMex
         /// </summary>
         private bool isChecked()
         {
-            bool checkState = false;
-
-            checkState = true;
-            return checkState;
+            return true;
         }
 
         /// <summary>
@@ -643,9 +637,7 @@ namespace alneMex
 
         private bool CheckCamModeNormal()
         {
-            bool checkState = true;
-
-            return checkState;
+            return true;
         }
 
         /// <summary>
@@ -1899,9 +1891,7 @@ namespace alneMex
 
         private bool CanDataBackup()
         {
-            bool ret = true;
-
-            return ret;
+            return true;
         }
 
         /// <summary>
