@@ -155,16 +155,16 @@ namespace alneMex {
                 camInfos[i] = new CamInfo();
             }
             camInfos[0].m_cCheckBox = checkBox1;
-            camInfos[0].m_Module = 0xE5;
+            camInfos[0].m_Module = hgComm.CAM_EVENT_CAM_0;
             camInfos[0].m_CamIndex = 0;
             camInfos[1].m_cCheckBox = checkBox2;
-            camInfos[1].m_Module = 0xE6;
+            camInfos[1].m_Module = hgComm.CAM_EVENT_CAM_1;
             camInfos[1].m_CamIndex = 1;
             camInfos[2].m_cCheckBox = checkBox3;
-            camInfos[2].m_Module = 0xE7;
+            camInfos[2].m_Module = hgComm.CAM_EVENT_CAM_2;
             camInfos[2].m_CamIndex = 2;
             camInfos[3].m_cCheckBox = checkBox4;
-            camInfos[3].m_Module = 0xE8;
+            camInfos[3].m_Module = hgComm.CAM_EVENT_CAM_3;
             camInfos[3].m_CamIndex = 3;
         }
 
@@ -1029,45 +1029,45 @@ namespace alneMex {
         /// </summary>
         private void SendModuleVersion() {
             MainModuleVersionReceived = false;
-            byte module = 0xF0;
+            byte module = hgComm.MAIN;
             byte mode = 0x42;
             hgUSB.SendRequest(module, mode);
             if (!WaitForReceiving(module, mode)) {
                 hgUSB.SendRequest(module, mode);
             }
-            module = 0xF0;
+            module = hgComm.MAIN;
             mode = 0x40;
             hgUSB.SendRequest(module, mode);
             if (!WaitForReceiving(module, mode)) {
                 hgUSB.SendRequest(module, mode);
             }
-            module = 0xF5;
+            module = hgComm.CAM_0;
             mode = 0x42;
             hgUSB.SendRequest(module, mode);
             if (!WaitForReceiving(module, mode)) {
                 hgUSB.SendRequest(module, mode);
             }
-            module = 0xF5;
+            module = hgComm.CAM_0;
             mode = 0x40;
             hgUSB.SendRequest(module, mode);
             if (!WaitForReceiving(module, mode)) {
                 hgUSB.SendRequest(module, mode);
             }
 
-            module = 0xF6;
+            module = hgComm.CAM_1;
             mode = 0x42;
             hgUSB.SendRequest(module, mode);
             if (!WaitForReceiving(module, mode)) {
                 hgUSB.SendRequest(module, mode);
             }
-            module = 0xF6;
+            module = hgComm.CAM_1;
             mode = 0x40;
             hgUSB.SendRequest(module, mode);
             if (!WaitForReceiving(module, mode)) {
                 hgUSB.SendRequest(module, mode);
             }
 
-            module = 0xF7;
+            module = hgComm.CAM_2;
             mode = 0x42;
             hgUSB.SendRequest(module, mode);
             if (!WaitForReceiving(module, mode)) {
@@ -1075,20 +1075,20 @@ namespace alneMex {
             }
 
             if (hgFrmMain.bIs4Cams) {
-                module = 0xF7;
+                module = hgComm.CAM_2;
                 mode = 0x40;
                 hgUSB.SendRequest(module, mode);
                 if (!WaitForReceiving(module, mode)) {
                     hgUSB.SendRequest(module, mode);
                 }
 
-                module = 0xF8;
+                module = hgComm.CAM_3;
                 mode = 0x42;
                 hgUSB.SendRequest(module, mode);
                 if (!WaitForReceiving(module, mode)) {
                     hgUSB.SendRequest(module, mode);
                 }
-                module = 0xF8;
+                module = hgComm.CAM_3;
                 mode = 0x40;
                 hgUSB.SendRequest(module, mode);
                 if (!WaitForReceiving(module, mode)) {
@@ -1351,10 +1351,10 @@ namespace alneMex {
             LastReceivedModule = e.Module;
             if (e.Status == DataStatusType.Received) {
                 switch (e.Module) {
-                    case 0xE5:
-                    case 0xE6:
-                    case 0xE7:
-                    case 0xE8:
+                    case hgComm.CAM_EVENT_CAM_0:
+                    case hgComm.CAM_EVENT_CAM_1:
+                    case hgComm.CAM_EVENT_CAM_2:
+                    case hgComm.CAM_EVENT_CAM_3:
                         #region SELECTED CAMS
                         // Upgrade protocol replies from the boards. Each ack has one status byte:
                         // 0x00 moves the board to its next state, and anything else sets state 8
@@ -1441,10 +1441,10 @@ namespace alneMex {
                         }
                         #endregion
                         break;
-                    case 0xF5: // CAM #0 - Top Left
-                    case 0xF6: // CAM #1 - Top Right
-                    case 0xF7: // CAM #2 - Bottom Left
-                    case 0xF8: // CAM #3 - Bottom Right
+                    case hgComm.CAM_0: // CAM #0 - Top Left
+                    case hgComm.CAM_1: // CAM #1 - Top Right
+                    case hgComm.CAM_2: // CAM #2 - Bottom Left
+                    case hgComm.CAM_3: // CAM #3 - Bottom Right
                         switch (e.Mode) {
                             case 0x40: {
                                     // Replies from 0xF5..0xF8 describe the board addressed as
@@ -1463,7 +1463,7 @@ namespace alneMex {
                                             // With a main model of 5000 or more, the first board
                                             // (0xE5) is left unchecked.
                                             if (m_iModel >= 5000) {
-                                                if (camInfo.m_Module == 0xE5) {
+                                                if (camInfo.m_Module == hgComm.CAM_EVENT_CAM_0) {
                                                     SetCheckBoxInvoke(camInfo.m_cCheckBox, "Checked", false);
                                                 } else {
                                                     SetCheckBoxInvoke(camInfo.m_cCheckBox, "Checked", true);
@@ -1485,7 +1485,7 @@ namespace alneMex {
                                         camInfo.m_bModelReceived = true;
                                         if (m_bFirstCheck) {
                                             if (m_iModel >= 5000) {
-                                                if (camInfo.m_Module == 0xE5) {
+                                                if (camInfo.m_Module == hgComm.CAM_EVENT_CAM_0) {
                                                     SetCheckBoxInvoke(camInfo.m_cCheckBox, "Enabled", false);
                                                     SetCheckBoxInvoke(camInfo.m_cCheckBox, "Checked", false);
                                                 } else {
@@ -1511,7 +1511,7 @@ namespace alneMex {
                     case 0xF3:
                     case 0xF4:
                         break;
-                    case 0xF0: // Module Address
+                    case hgComm.MAIN: // Module Address
                         switch (e.Mode) {
                             case 0x40:
                                 m_iVersion = (int) e.Data;
@@ -2186,8 +2186,8 @@ namespace alneMex {
                             // After the third pass, two commands with value 0.0 go to module 0xE0.
                             // The reported flags are then cleared, so step 8 waits for the boards
                             // to report again.
-                            hgUSB.SendDataDouble(0xE0, 0x12, 0.0);
-                            hgUSB.SendDataDouble(0xE0, 0x10, 0.0);
+                            hgUSB.SendDataDouble(hgComm.MAIN_EVENT, 0x12, 0.0);
+                            hgUSB.SendDataDouble(hgComm.MAIN_EVENT, 0x10, 0.0);
                             MainModuleVersionReceived = false;
                             for (var i = 0; i < 4; i++) {
                                 camInfos[i].m_bModelReceived = camInfos[i].m_bVersionReceived = false;
@@ -2432,7 +2432,7 @@ namespace alneMex {
             try {
                 var filename = "DataBank_";
                 filename += "Model(";
-                var vData = hgUSB.FindData(0xF0, 0x42);
+                var vData = hgUSB.FindData(hgComm.MAIN, 0x42);
                 if (vData.Status == DataStatusType.Received) {
                     filename += vData.Data;
                 } else {
@@ -2440,7 +2440,7 @@ namespace alneMex {
                 }
                 filename += ")_";
                 filename += "Inch(";
-                vData = hgUSB.FindData(0xF0, 0x9E);
+                vData = hgUSB.FindData(hgComm.MAIN, 0x9E);
                 if (vData.Status == DataStatusType.Received) {
                     filename += vData.Data;
                 } else {
@@ -2448,7 +2448,7 @@ namespace alneMex {
                 }
                 filename += ")_";
                 filename += "SN(";
-                vData = hgUSB.FindData(0xF0, 0x41);
+                vData = hgUSB.FindData(hgComm.MAIN, 0x41);
                 if (vData.Status == DataStatusType.Received) {
                     filename += vData.Data;
                 } else {

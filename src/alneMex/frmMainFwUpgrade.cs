@@ -23,7 +23,7 @@ namespace alneMex
         private hgComm hgUSB;
 
         private bool m_bFirstCheck = true;
-        private byte m_Module = 0xE0;
+        private byte m_Module = hgComm.MAIN_EVENT;
 
         /// <summary>
         /// Sub-state of the transfer in steps 3 and 5; GetCamStateStr names its values.
@@ -282,7 +282,7 @@ namespace alneMex
             InitializeComponent();
             // Same value as the field initializer. RestoreVariableValues may replace it from the
             // resume file.
-            m_Module = 0xE0;
+            m_Module = hgComm.MAIN_EVENT;
         }
 
         private void frmMainFwUpgrade_Load(object sender, System.EventArgs e)
@@ -439,7 +439,7 @@ namespace alneMex
                 string FileName = "DataBank_";
 
                 FileName += "Model(";
-                hgData Data = hgUSB.FindData(0xF0, 0x42);
+                hgData Data = hgUSB.FindData(hgComm.MAIN, 0x42);
                 if (Data.Status == DataStatusType.Received)
                 {
                     FileName += Data.Data.ToString();
@@ -451,7 +451,7 @@ namespace alneMex
                 FileName += ")_";
 
                 FileName += "Inch(";
-                Data = hgUSB.FindData(0xF0, 0x9E);
+                Data = hgUSB.FindData(hgComm.MAIN, 0x9E);
                 if (Data.Status == DataStatusType.Received)
                 {
                     FileName += Data.Data.ToString();
@@ -463,7 +463,7 @@ namespace alneMex
                 FileName += ")_";
 
                 FileName += "SN(";
-                Data = hgUSB.FindData(0xF0, 0x41);
+                Data = hgUSB.FindData(hgComm.MAIN, 0x41);
                 if (Data.Status == DataStatusType.Received)
                 {
                     FileName += Data.Data.ToString();
@@ -648,7 +648,7 @@ namespace alneMex
         private void SendModuleVersion()
         {
             MainModuleVersionReceived = false;
-            byte Module = 0xF0;
+            byte Module = hgComm.MAIN;
             byte Mode = 0x42;
             hgUSB.SendRequest(Module, Mode);
             if (WaitForReceiving(Module, Mode) == false)
@@ -656,7 +656,7 @@ namespace alneMex
                 hgUSB.SendRequest(Module, Mode);
             }
 
-            Module = 0xF0;
+            Module = hgComm.MAIN;
             Mode = 0x40;
             hgUSB.SendRequest(Module, Mode);
             if (WaitForReceiving(Module, Mode) == false)
@@ -1149,7 +1149,7 @@ namespace alneMex
             {
                 switch (e.Module)
                 {
-                    case 0xE0:
+                    case hgComm.MAIN_EVENT:
                         switch (e.Mode)
                         {
                             case 0x80:
@@ -1224,7 +1224,7 @@ namespace alneMex
                         }
                         break;
 
-                    case 0xF0:		// Touch, Center Module
+                    case hgComm.MAIN:		// Touch, Center Module
                         switch (e.Mode)
                         {
                             case 0x40:		// SW Version
@@ -1840,8 +1840,8 @@ namespace alneMex
                             }
                             else
                             {
-                                hgUSB.SendDataDouble(0xE0, 0x12, 0);
-                                hgUSB.SendDataDouble(0xE0, 0x10, 0);
+                                hgUSB.SendDataDouble(hgComm.MAIN_EVENT, 0x12, 0);
+                                hgUSB.SendDataDouble(hgComm.MAIN_EVENT, 0x10, 0);
                                 // Cleared so that step 8 waits for a fresh version reply.
                                 MainModuleVersionReceived = false;
                                 hgUSB.ListRemoveAll();
