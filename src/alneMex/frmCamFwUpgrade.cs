@@ -1680,8 +1680,8 @@ namespace alneMex {
             try {
                 // The step bar spans 20..100 during data transfer. The offset is read before it
                 // advances, so 5600 of 11200 bytes sent gives 20 + 40 = 60.
-                var i = (double) m_BufferOffset / (double) camInfo.m_BufSize * 80.0;
-                SetControlPropertyValue(progressStep, "Value", 20 + (int) i);
+                var ratio = (double) m_BufferOffset / camInfo.m_BufSize * 80.0;
+                SetControlPropertyValue(progressStep, "Value", 20 + (int) ratio);
 
                 var FrameCount = BitConverter.GetBytes(m_FrameCount);
                 var buf = new byte[58];
@@ -1758,7 +1758,7 @@ namespace alneMex {
         /// again on the next tick.
         /// </summary>
         private void timer1_Tick(object sender, EventArgs e) {
-            var bNeedCloseVisible = false;
+            var bError = false;
             var szErrorLabel = "";
             switch (m_CurrentState) {
                 case 0:
@@ -1779,7 +1779,7 @@ namespace alneMex {
                     SetTextInvoke(txtHistory, "Verifing device and firmware." + Environment.NewLine + txtHistory.Text, Color.Navy);
                     SetLabelInvoke(lblInstruction, "Verifing device and firmware.", Color.Blue);
                     if (!VerifyModel()) {
-                        bNeedCloseVisible = true;
+                        bError = true;
                         szErrorLabel = "ERROR - Incompatible match condition. Please correct the CAM combination and Firmware Binary file.";
                         ChangeStep(0);
                         SetTextInvoke(txtHistory, "Incompatible match condition. Please correct the CAM combination and Firmware Binary file." + Environment.NewLine + txtHistory.Text,
@@ -1840,7 +1840,7 @@ namespace alneMex {
                             if (BackupDataFileName == null) {
                                 szErrorLabel = "ERROR - Parameters could not be saved to a file, Aborted";
                                 SetTextInvoke(txtHistory, szErrorLabel + Environment.NewLine + txtHistory.Text, Color.Navy);
-                                bNeedCloseVisible = true;
+                                bError = true;
                                 break;
                             }
                             SetTextInvoke(txtHistory, "Saved to " + BackupDataFileName + Environment.NewLine + txtHistory.Text, Color.Navy);
@@ -1931,10 +1931,10 @@ namespace alneMex {
                                     SetTextInvoke(txtHistory, camInfos[i].CamIndexStr() + " : Download End" + Environment.NewLine + txtHistory.Text, Color.Navy);
                                     SetLabelInvoke(lblInstruction, camInfos[i].CamIndexStr() + " : Firmware Upgrade Finished ....", Color.Blue);
                                     progressStep.Value = 100;
-                                    var iPivot = progressTotal.Value + 12 / numChecked();
-                                    if (iPivot > 100)
-                                        iPivot = 100;
-                                    SetControlPropertyValue(progressTotal, "Value", iPivot);
+                                    var total = progressTotal.Value + 12 / numChecked();
+                                    if (total > 100)
+                                        total = 100;
+                                    SetControlPropertyValue(progressTotal, "Value", total);
                                     // The end payload sends 4 bytes: the number of frames sent and
                                     // the CRC16 of the whole image, both little-endian.
                                     var buf2 = new byte[8];
@@ -1961,14 +1961,14 @@ namespace alneMex {
                                         szErrorLabel = "ERROR - " + camInfos[i].CamIndexStr() + " : Download Timeout, Aborted " + GetCamStateStr(camInfos[i].m_iStatePrev);
                                         SetTextInvoke(txtHistory, szErrorLabel + Environment.NewLine + txtHistory.Text, Color.Navy);
                                         camInfos[i].ChangeState(0);
-                                        bNeedCloseVisible = true;
+                                        bError = true;
                                     }
                                     break;
                                 case 8:
                                     SetTextInvoke(txtHistory, camInfos[i].CamIndexStr() + " : Download Error" + Environment.NewLine + txtHistory.Text, Color.Navy);
                                     szErrorLabel = "ERROR - " + camInfos[i].CamIndexStr() +  " : Download Error, Aborted";
                                     camInfos[i].ChangeState(0);
-                                    bNeedCloseVisible = true;
+                                    bError = true;
                                     break;
                             }
                             // Only the first still-selected board is handled per tick. So
@@ -2085,10 +2085,10 @@ namespace alneMex {
                                     SetTextInvoke(txtHistory, camInfos[i].CamIndexStr() + " : Download End" + Environment.NewLine + txtHistory.Text, Color.Navy);
                                     SetLabelInvoke(lblInstruction, camInfos[i].CamIndexStr() + " : Bootloader Upgrade Finished ....", Color.Blue);
                                     progressStep.Value = 100;
-                                    var iPivot = progressTotal.Value + 12 / numChecked();
-                                    if (iPivot > 100)
-                                        iPivot = 100;
-                                    SetControlPropertyValue(progressTotal, "Value", iPivot);
+                                    var total = progressTotal.Value + 12 / numChecked();
+                                    if (total > 100)
+                                        total = 100;
+                                    SetControlPropertyValue(progressTotal, "Value", total);
                                     var buf2 = new byte[8];
                                     var FrameCnt = BitConverter.GetBytes(m_FrameCount);
                                     buf2[0] = FrameCnt[0];
@@ -2113,14 +2113,14 @@ namespace alneMex {
                                         szErrorLabel = "ERROR - " + camInfos[i].CamIndexStr() + " : Download Timeout, Aborted " + GetCamStateStr(camInfos[i].m_iStatePrev);
                                         SetTextInvoke(txtHistory, szErrorLabel + Environment.NewLine + txtHistory.Text, Color.Navy);
                                         camInfos[i].ChangeState(0);
-                                        bNeedCloseVisible = true;
+                                        bError = true;
                                     }
                                     break;
                                 case 8:
                                     SetTextInvoke(txtHistory, camInfos[i].CamIndexStr() + " : Download Error" + Environment.NewLine + txtHistory.Text, Color.Navy);
                                     szErrorLabel = "ERROR - " + camInfos[i].CamIndexStr() + " : Download Error, Aborted";
                                     camInfos[i].ChangeState(0);
-                                    bNeedCloseVisible = true;
+                                    bError = true;
                                     break;
                             }
                             break; // one CAM at a time
@@ -2231,7 +2231,7 @@ namespace alneMex {
                     break;
             }
             // Any error or timeout in this tick returns to step 0 and shows szErrorLabel in red.
-            if (bNeedCloseVisible) {
+            if (bError) {
                 btnClose.Enabled = true;
                 btnUpgrade.Enabled = false;
                 ChangeStep(0);

@@ -1262,10 +1262,10 @@ namespace alneMex
             m_CurrentState = index;
             Color Color_Blue = System.Drawing.Color.Navy;
             Color Color_Black = System.Drawing.Color.Black;
-            float VTag = 9;
+            float fontSize = 9;
 
-            Font Bolded = new Font(this.Font.FontFamily, VTag, FontStyle.Bold);
-            Font NotBolded = new Font(this.Font.FontFamily, VTag, FontStyle.Regular);
+            Font Bolded = new Font(this.Font.FontFamily, fontSize, FontStyle.Bold);
+            Font NotBolded = new Font(this.Font.FontFamily, fontSize, FontStyle.Regular);
 
             lbl1.ForeColor = (index == 1) ? Color_Blue : Color_Black; lbl1.Font = (index == 1) ? Bolded : NotBolded;
             lbl2.ForeColor = (index == 2) ? Color_Blue : Color_Black; lbl2.Font = (index == 2) ? Bolded : NotBolded;
@@ -1579,10 +1579,10 @@ namespace alneMex
                                     progressStep.Value = 100;
                                     // Adds 12 to the total bar, capped at 100 because the Value
                                     // setter rejects larger numbers.
-                                    int temp = progressTotal.Value;
-                                    if ((temp += 12) > 100)
-                                        temp = 100;
-                                    SetControlPropertyValue(progressTotal, "Value", temp);
+                                    int total = progressTotal.Value;
+                                    if ((total += 12) > 100)
+                                        total = 100;
+                                    SetControlPropertyValue(progressTotal, "Value", total);
 
                                     // The END payload uses 4 bytes: the frame count, then the
                                     // image's CRC16, both low byte first. A 1000-byte image sends
@@ -1733,10 +1733,10 @@ namespace alneMex
                                 SetLabelInvoke(lblInstruction, "Controller : Bootloader Upgrade Finished ....", Color.Blue);
 
                                 progressStep.Value = 100;
-                                int temp = progressTotal.Value;
-                                if ((temp += 12) > 100)
-                                    temp = 100;
-                                SetControlPropertyValue(progressTotal, "Value", temp);
+                                int total = progressTotal.Value;
+                                if ((total += 12) > 100)
+                                    total = 100;
+                                SetControlPropertyValue(progressTotal, "Value", total);
 
                                 byte[] Values = new byte[8];
                                 byte[] temp0 = System.BitConverter.GetBytes(m_FrameCount);
