@@ -709,18 +709,18 @@ namespace alneMex
                     // outer catch then reports the file as invalid.
                     int SepIndex = FileName.LastIndexOf('_', (ModelSeparator - 1));
 
-                    string ModelName1 = FileName.Substring((SepIndex + 1), (ModelSeparator - SepIndex - 1));
+                    string ModelName = FileName.Substring((SepIndex + 1), (ModelSeparator - SepIndex - 1));
                     string Version = FileName.Substring((ModelSeparator + 3)).ToUpper().Replace(".MCM", "");
 
                     try
                     {
                         // A numeric model is accepted as it is. Otherwise only "2S4RM" and "2S2RM"
                         // pass.
-                        int ModelNumber = int.Parse(ModelName1);
+                        int ModelNumber = int.Parse(ModelName);
                     }
                     catch (Exception)
                     {
-                        if (ModelName1.CompareTo("2S4RM") != 0 && ModelName1.CompareTo("2S2RM") != 0)
+                        if (ModelName.CompareTo("2S4RM") != 0 && ModelName.CompareTo("2S2RM") != 0)
                         {
                             MessageBox.Show("Valid example name is \"2S4RM_4410_0x01020304.MCM\" or \"2S4RM_0x01020304.MCM\" ", "Invalid Firmware File", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             return false;
@@ -739,7 +739,7 @@ namespace alneMex
 
                     int iImageType = 0x01;
                     long iOffset = 0;				// Current Position
-                    CRC16 CC = new CRC16();
+                    CRC16 crc = new CRC16();
                     bool bLoadChk = false;
                     ushort CRC16Value;
                     string str;
@@ -767,7 +767,7 @@ namespace alneMex
 
                             m_FwBuffer = new byte[m_FwFileLength];
                             System.Buffer.BlockCopy(Buffer, ((int)iOffset + 16), m_FwBuffer, 0, m_FwFileLength);
-                            CRC16Value = CC.calc_crc16(m_FwBuffer, m_FwFileLength);
+                            CRC16Value = crc.calc_crc16(m_FwBuffer, m_FwFileLength);
                             // On a mismatch bLoadChk stays false, and both images are cleared
                             // below.
                             if (m_FwCRC != CRC16Value)
@@ -797,7 +797,7 @@ namespace alneMex
                             m_BootCRC = System.BitConverter.ToUInt16(Buffer, (((int)(iOffset)) + 14));
                             m_BootBuffer = new byte[m_BootFileLength];
                             System.Buffer.BlockCopy(Buffer, ((int)iOffset + 16), m_BootBuffer, 0, m_BootFileLength);
-                            CRC16Value = CC.calc_crc16(m_BootBuffer, m_BootFileLength);
+                            CRC16Value = crc.calc_crc16(m_BootBuffer, m_BootFileLength);
                             if (m_BootCRC != CRC16Value)
                             {
                                 str = string.Format("Boot CRC Mismatch, Content CRC=0x{0:X4}, Calculated CRC=0x{1:X4}", m_BootCRC, CRC16Value);
@@ -817,7 +817,7 @@ namespace alneMex
                             // the whole file then replaces the section just loaded.
                             m_FwFileLength = Buffer.Length;
                             m_FwBuffer = Buffer;
-                            m_FwCRC = CC.calc_crc16(m_FwBuffer, m_FwFileLength);
+                            m_FwCRC = crc.calc_crc16(m_FwBuffer, m_FwFileLength);
 
                             iOffset += m_FwFileLength;
                             bLoadChk = true;
@@ -839,7 +839,7 @@ namespace alneMex
                     }
 
                     Buffer = null;
-                    CC = null;
+                    crc = null;
 
                     // History is newest first, because each line is prepended to the existing
                     // text.
@@ -883,16 +883,16 @@ namespace alneMex
                 int ModelSeparator = FileName.LastIndexOf("_0x");
                 int SepIndex = FileName.LastIndexOf('_', (ModelSeparator - 1));
 
-                string ModelName1 = FileName.Substring((SepIndex + 1), (ModelSeparator - SepIndex - 1));
+                string ModelName = FileName.Substring((SepIndex + 1), (ModelSeparator - SepIndex - 1));
                 string Version = FileName.Substring((ModelSeparator + 3)).ToUpper().Replace(".MCM", "");
 
                 try
                 {
-                    int ModelNumber = int.Parse(ModelName1);
+                    int ModelNumber = int.Parse(ModelName);
                 }
                 catch (Exception)
                 {
-                    if (ModelName1.CompareTo("2S4RM") != 0 && ModelName1.CompareTo("2S2RM") != 0)
+                    if (ModelName.CompareTo("2S4RM") != 0 && ModelName.CompareTo("2S2RM") != 0)
                     {
                         MessageBox.Show("Valid example name is \"2S4RM_4410_0x01020304.MCM\" or \"2S4RC_0x01020304.MCM\" ", "Invalid Firmware File", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         return false;
@@ -908,7 +908,7 @@ namespace alneMex
 
                 int iImageType = 0x01;
                 long iOffset = 0;				// Current Position
-                CRC16 CC = new CRC16();
+                CRC16 crc = new CRC16();
                 bool bLoadChk = false;
                 ushort CRC16Value;
                 string str;
@@ -929,7 +929,7 @@ namespace alneMex
 
                         m_FwBuffer = new byte[m_FwFileLength];
                         System.Buffer.BlockCopy(Buffer, ((int)iOffset + 16), m_FwBuffer, 0, m_FwFileLength);
-                        CRC16Value = CC.calc_crc16(m_FwBuffer, m_FwFileLength);
+                        CRC16Value = crc.calc_crc16(m_FwBuffer, m_FwFileLength);
                         if (m_FwCRC != CRC16Value)
                         {
                             str = string.Format("Firmware CRC Mismatch, Content CRC=0x{0:X4}, Calculated CRC=0x{1:X4}", m_FwCRC, CRC16Value);
@@ -953,7 +953,7 @@ namespace alneMex
                         m_BootCRC = System.BitConverter.ToUInt16(Buffer, (((int)(iOffset)) + 14));
                         m_BootBuffer = new byte[m_BootFileLength];
                         System.Buffer.BlockCopy(Buffer, ((int)iOffset + 16), m_BootBuffer, 0, m_BootFileLength);
-                        CRC16Value = CC.calc_crc16(m_BootBuffer, m_BootFileLength);
+                        CRC16Value = crc.calc_crc16(m_BootBuffer, m_BootFileLength);
                         if (m_BootCRC != CRC16Value)
                         {
                             str = string.Format("Boot CRC Mismatch, Content CRC=0x{0:X4}, Calculated CRC=0x{1:X4}", m_BootCRC, CRC16Value);
@@ -968,7 +968,7 @@ namespace alneMex
                     {
                         m_FwFileLength = Buffer.Length;
                         m_FwBuffer = Buffer;
-                        m_FwCRC = CC.calc_crc16(m_FwBuffer, m_FwFileLength);
+                        m_FwCRC = crc.calc_crc16(m_FwBuffer, m_FwFileLength);
 
                         iOffset += m_FwFileLength;
                         bLoadChk = true;
@@ -985,7 +985,7 @@ namespace alneMex
                 }
 
                 Buffer = null;
-                CC = null;
+                crc = null;
 
                 if (m_FwBuffer != null)
                 {
@@ -1292,21 +1292,21 @@ namespace alneMex
                 int ModelSeparator = FileName.LastIndexOf("_0x");
                 int SepIndex = FileName.LastIndexOf('_', (ModelSeparator - 1));
 
-                string ModelName1 = FileName.Substring((SepIndex + 1), (ModelSeparator - SepIndex - 1));
+                string ModelName = FileName.Substring((SepIndex + 1), (ModelSeparator - SepIndex - 1));
                 string Version = FileName.Substring((ModelSeparator + 3)).ToUpper().Replace(".MCM", "");
 
                 try
                 {
-                    int ModelNumber = int.Parse(ModelName1);
+                    int ModelNumber = int.Parse(ModelName);
                     checkState = (ModelNumber != m_iModel);
                 }
                 catch (Exception)
                 {
-                    if (ModelName1.CompareTo("2S4RM") != 0 && ModelName1.CompareTo("2S2RM") != 0)
+                    if (ModelName.CompareTo("2S4RM") != 0 && ModelName.CompareTo("2S2RM") != 0)
                     {
                         return false;
                     }
-                    checkState = (ModelName1.CompareTo(ModelStr(m_iModel)) != 0);
+                    checkState = (ModelName.CompareTo(ModelStr(m_iModel)) != 0);
                 }
 
                 int VersionNumber = int.Parse(Version, System.Globalization.NumberStyles.HexNumber);
