@@ -65,7 +65,7 @@ namespace alneMex {
         /// </summary>
         private int m_CurrentState; // Host Flow Control
         /// <summary>
-        /// The step labels' bold and regular fonts, made once by ChangeMenuColor.
+        /// The step labels' bold and regular fonts, made once by ChangeStep.
         /// </summary>
         private Font m_SelFont, m_DefFont;
         private int m_iModel;
@@ -152,20 +152,19 @@ namespace alneMex {
 
             // Initialize CamInfo i.e. struct construtor in C++
             for (var i = 0; i < 4; i++) {
-                camInfos[i] = null;
                 camInfos[i] = new CamInfo();
             }
             camInfos[0].m_cCheckBox = checkBox1;
-            camInfos[0].m_Module = 0xE5;
+            camInfos[0].m_Module = hgComm.CAM_EVENT_CAM_0;
             camInfos[0].m_CamIndex = 0;
             camInfos[1].m_cCheckBox = checkBox2;
-            camInfos[1].m_Module = 0xE6;
+            camInfos[1].m_Module = hgComm.CAM_EVENT_CAM_1;
             camInfos[1].m_CamIndex = 1;
             camInfos[2].m_cCheckBox = checkBox3;
-            camInfos[2].m_Module = 0xE7;
+            camInfos[2].m_Module = hgComm.CAM_EVENT_CAM_2;
             camInfos[2].m_CamIndex = 2;
             camInfos[3].m_cCheckBox = checkBox4;
-            camInfos[3].m_Module = 0xE8;
+            camInfos[3].m_Module = hgComm.CAM_EVENT_CAM_3;
             camInfos[3].m_CamIndex = 3;
         }
 
@@ -765,7 +764,7 @@ namespace alneMex {
             btnClose.Enabled = true;
             btnUpgrade.Enabled = false;
             progressTotal.Value = 0;
-            ChangeMenuColor(0);
+            ChangeStep(0);
             SetLabelInvoke(lblInstruction, "Check CAM Boards for FW Upgrade and Click Upgrade Button", Color.Blue);
         }
 
@@ -836,7 +835,7 @@ namespace alneMex {
                             camInfos[i].m_bSelect = camInfos[i].m_cCheckBox.Checked;
                         }
                     }
-                    ChangeMenuColor(1);
+                    ChangeStep(1);
                 }
             }
         }
@@ -1030,45 +1029,45 @@ namespace alneMex {
         /// </summary>
         private void SendModuleVersion() {
             MainModuleVersionReceived = false;
-            byte module = 0xF0;
+            byte module = hgComm.MAIN;
             byte mode = 0x42;
             hgUSB.SendRequest(module, mode);
             if (!WaitForReceiving(module, mode)) {
                 hgUSB.SendRequest(module, mode);
             }
-            module = 0xF0;
+            module = hgComm.MAIN;
             mode = 0x40;
             hgUSB.SendRequest(module, mode);
             if (!WaitForReceiving(module, mode)) {
                 hgUSB.SendRequest(module, mode);
             }
-            module = 0xF5;
+            module = hgComm.CAM_0;
             mode = 0x42;
             hgUSB.SendRequest(module, mode);
             if (!WaitForReceiving(module, mode)) {
                 hgUSB.SendRequest(module, mode);
             }
-            module = 0xF5;
+            module = hgComm.CAM_0;
             mode = 0x40;
             hgUSB.SendRequest(module, mode);
             if (!WaitForReceiving(module, mode)) {
                 hgUSB.SendRequest(module, mode);
             }
 
-            module = 0xF6;
+            module = hgComm.CAM_1;
             mode = 0x42;
             hgUSB.SendRequest(module, mode);
             if (!WaitForReceiving(module, mode)) {
                 hgUSB.SendRequest(module, mode);
             }
-            module = 0xF6;
+            module = hgComm.CAM_1;
             mode = 0x40;
             hgUSB.SendRequest(module, mode);
             if (!WaitForReceiving(module, mode)) {
                 hgUSB.SendRequest(module, mode);
             }
 
-            module = 0xF7;
+            module = hgComm.CAM_2;
             mode = 0x42;
             hgUSB.SendRequest(module, mode);
             if (!WaitForReceiving(module, mode)) {
@@ -1076,20 +1075,20 @@ namespace alneMex {
             }
 
             if (hgFrmMain.bIs4Cams) {
-                module = 0xF7;
+                module = hgComm.CAM_2;
                 mode = 0x40;
                 hgUSB.SendRequest(module, mode);
                 if (!WaitForReceiving(module, mode)) {
                     hgUSB.SendRequest(module, mode);
                 }
 
-                module = 0xF8;
+                module = hgComm.CAM_3;
                 mode = 0x42;
                 hgUSB.SendRequest(module, mode);
                 if (!WaitForReceiving(module, mode)) {
                     hgUSB.SendRequest(module, mode);
                 }
-                module = 0xF8;
+                module = hgComm.CAM_3;
                 mode = 0x40;
                 hgUSB.SendRequest(module, mode);
                 if (!WaitForReceiving(module, mode)) {
@@ -1229,12 +1228,12 @@ namespace alneMex {
                     crc = null;
                     if (m_FwBuffer != null) {
                         SetTextInvoke(txtHistory, "Firmware Size = " + m_FwFileLength + " Bytes, " +
-                                                  "Calculated CRC16 = 0x" + Convert.ToUInt16(m_FwCRC).ToString("X4") + Environment.NewLine +
+                                                  "Calculated CRC16 = 0x" + m_FwCRC.ToString("X4") + Environment.NewLine +
                                                   txtHistory.Text, Color.Navy);
                     }
                     if (m_BootBuffer != null) {
                         SetTextInvoke(txtHistory,
-                            "Boot Size = " + m_BootFileLength + " Bytes, " + "Calculated CRC16 = 0x" + Convert.ToUInt16(m_BootCRC).ToString("X4") +
+                            "Boot Size = " + m_BootFileLength + " Bytes, " + "Calculated CRC16 = 0x" + m_BootCRC.ToString("X4") +
                             Environment.NewLine + txtHistory.Text, Color.Navy);
                     }
                     // Returns before the catch-all, so the invalid-name message box appears only
@@ -1352,10 +1351,10 @@ namespace alneMex {
             LastReceivedModule = e.Module;
             if (e.Status == DataStatusType.Received) {
                 switch (e.Module) {
-                    case 0xE5:
-                    case 0xE6:
-                    case 0xE7:
-                    case 0xE8:
+                    case hgComm.CAM_EVENT_CAM_0:
+                    case hgComm.CAM_EVENT_CAM_1:
+                    case hgComm.CAM_EVENT_CAM_2:
+                    case hgComm.CAM_EVENT_CAM_3:
                         #region SELECTED CAMS
                         // Upgrade protocol replies from the boards. Each ack has one status byte:
                         // 0x00 moves the board to its next state, and anything else sets state 8
@@ -1442,10 +1441,10 @@ namespace alneMex {
                         }
                         #endregion
                         break;
-                    case 0xF5: // CAM #0 - Top Left
-                    case 0xF6: // CAM #1 - Top Right
-                    case 0xF7: // CAM #2 - Bottom Left
-                    case 0xF8: // CAM #3 - Bottom Right
+                    case hgComm.CAM_0: // CAM #0 - Top Left
+                    case hgComm.CAM_1: // CAM #1 - Top Right
+                    case hgComm.CAM_2: // CAM #2 - Bottom Left
+                    case hgComm.CAM_3: // CAM #3 - Bottom Right
                         switch (e.Mode) {
                             case 0x40: {
                                     // Replies from 0xF5..0xF8 describe the board addressed as
@@ -1464,7 +1463,7 @@ namespace alneMex {
                                             // With a main model of 5000 or more, the first board
                                             // (0xE5) is left unchecked.
                                             if (m_iModel >= 5000) {
-                                                if (camInfo.m_Module == 0xE5) {
+                                                if (camInfo.m_Module == hgComm.CAM_EVENT_CAM_0) {
                                                     SetCheckBoxInvoke(camInfo.m_cCheckBox, "Checked", false);
                                                 } else {
                                                     SetCheckBoxInvoke(camInfo.m_cCheckBox, "Checked", true);
@@ -1486,7 +1485,7 @@ namespace alneMex {
                                         camInfo.m_bModelReceived = true;
                                         if (m_bFirstCheck) {
                                             if (m_iModel >= 5000) {
-                                                if (camInfo.m_Module == 0xE5) {
+                                                if (camInfo.m_Module == hgComm.CAM_EVENT_CAM_0) {
                                                     SetCheckBoxInvoke(camInfo.m_cCheckBox, "Enabled", false);
                                                     SetCheckBoxInvoke(camInfo.m_cCheckBox, "Checked", false);
                                                 } else {
@@ -1512,7 +1511,7 @@ namespace alneMex {
                     case 0xF3:
                     case 0xF4:
                         break;
-                    case 0xF0: // Module Address
+                    case hgComm.MAIN: // Module Address
                         switch (e.Mode) {
                             case 0x40:
                                 m_iVersion = (int) e.Data;
@@ -1564,7 +1563,7 @@ namespace alneMex {
         /// Sets the step and highlights its label, and index 0 highlights none. This is the only
         /// assignment to m_CurrentState, so every step change goes through here.
         /// </summary>
-        private void ChangeMenuColor(int index) {
+        private void ChangeStep(int index) {
             m_CurrentState = index;
             var selColor = Color.Navy;
             var defColor = Color.Black;
@@ -1681,8 +1680,8 @@ namespace alneMex {
             try {
                 // The step bar spans 20..100 during data transfer. The offset is read before it
                 // advances, so 5600 of 11200 bytes sent gives 20 + 40 = 60.
-                var i = (double) m_BufferOffset / (double) camInfo.m_BufSize * 80.0;
-                SetControlPropertyValue(progressStep, "Value", 20 + (int) i);
+                var ratio = (double) m_BufferOffset / camInfo.m_BufSize * 80.0;
+                SetControlPropertyValue(progressStep, "Value", 20 + (int) ratio);
 
                 var FrameCount = BitConverter.GetBytes(m_FrameCount);
                 var buf = new byte[58];
@@ -1759,7 +1758,7 @@ namespace alneMex {
         /// again on the next tick.
         /// </summary>
         private void timer1_Tick(object sender, EventArgs e) {
-            var bNeedCloseVisible = false;
+            var bError = false;
             var szErrorLabel = "";
             switch (m_CurrentState) {
                 case 0:
@@ -1780,9 +1779,9 @@ namespace alneMex {
                     SetTextInvoke(txtHistory, "Verifing device and firmware." + Environment.NewLine + txtHistory.Text, Color.Navy);
                     SetLabelInvoke(lblInstruction, "Verifing device and firmware.", Color.Blue);
                     if (!VerifyModel()) {
-                        bNeedCloseVisible = true;
+                        bError = true;
                         szErrorLabel = "ERROR - Incompatible match condition. Please correct the CAM combination and Firmware Binary file.";
-                        ChangeMenuColor(0);
+                        ChangeStep(0);
                         SetTextInvoke(txtHistory, "Incompatible match condition. Please correct the CAM combination and Firmware Binary file." + Environment.NewLine + txtHistory.Text,
                             Color.Navy);
                     } else {
@@ -1803,7 +1802,7 @@ namespace alneMex {
                         progressTotal.Value = 12;
                         // Backup runs only when the option is checked; otherwise flashing starts
                         // on the next tick.
-                        ChangeMenuColor(cbCamParameterBackup.Checked ? 2 : 3); // { BACKUP_DATA }
+                        ChangeStep(cbCamParameterBackup.Checked ? 2 : 3); // { BACKUP_DATA }
                     }
                     break;
                 case 2:
@@ -1841,7 +1840,7 @@ namespace alneMex {
                             if (BackupDataFileName == null) {
                                 szErrorLabel = "ERROR - Parameters could not be saved to a file, Aborted";
                                 SetTextInvoke(txtHistory, szErrorLabel + Environment.NewLine + txtHistory.Text, Color.Navy);
-                                bNeedCloseVisible = true;
+                                bError = true;
                                 break;
                             }
                             SetTextInvoke(txtHistory, "Saved to " + BackupDataFileName + Environment.NewLine + txtHistory.Text, Color.Navy);
@@ -1849,7 +1848,7 @@ namespace alneMex {
                             timer1.Enabled = true;
                             progressStep.Value = 100;
                             progressTotal.Value = 24;
-                            ChangeMenuColor(3); // { UPGRADE_CAMS }
+                            ChangeStep(3); // { UPGRADE_CAMS }
                         }
                     }
                     break;
@@ -1858,7 +1857,7 @@ namespace alneMex {
                     // ST= 3 - UPGRADE CAM
                     //======================================================================
                     if (m_FwBuffer == null) {
-                        ChangeMenuColor(5);
+                        ChangeStep(5);
                         break;
                     }
                     var nSelected = 0;
@@ -1932,10 +1931,10 @@ namespace alneMex {
                                     SetTextInvoke(txtHistory, camInfos[i].CamIndexStr() + " : Download End" + Environment.NewLine + txtHistory.Text, Color.Navy);
                                     SetLabelInvoke(lblInstruction, camInfos[i].CamIndexStr() + " : Firmware Upgrade Finished ....", Color.Blue);
                                     progressStep.Value = 100;
-                                    var iPivot = progressTotal.Value + 12 / numChecked();
-                                    if (iPivot > 100)
-                                        iPivot = 100;
-                                    SetControlPropertyValue(progressTotal, "Value", iPivot);
+                                    var total = progressTotal.Value + 12 / numChecked();
+                                    if (total > 100)
+                                        total = 100;
+                                    SetControlPropertyValue(progressTotal, "Value", total);
                                     // The end payload sends 4 bytes: the number of frames sent and
                                     // the CRC16 of the whole image, both little-endian.
                                     var buf2 = new byte[8];
@@ -1962,14 +1961,14 @@ namespace alneMex {
                                         szErrorLabel = "ERROR - " + camInfos[i].CamIndexStr() + " : Download Timeout, Aborted " + GetCamStateStr(camInfos[i].m_iStatePrev);
                                         SetTextInvoke(txtHistory, szErrorLabel + Environment.NewLine + txtHistory.Text, Color.Navy);
                                         camInfos[i].ChangeState(0);
-                                        bNeedCloseVisible = true;
+                                        bError = true;
                                     }
                                     break;
                                 case 8:
                                     SetTextInvoke(txtHistory, camInfos[i].CamIndexStr() + " : Download Error" + Environment.NewLine + txtHistory.Text, Color.Navy);
                                     szErrorLabel = "ERROR - " + camInfos[i].CamIndexStr() +  " : Download Error, Aborted";
                                     camInfos[i].ChangeState(0);
-                                    bNeedCloseVisible = true;
+                                    bError = true;
                                     break;
                             }
                             // Only the first still-selected board is handled per tick. So
@@ -1988,7 +1987,7 @@ namespace alneMex {
                             hgUSB.ListRemoveAll();
                         }
                         WaitCount = 0;
-                        ChangeMenuColor(4);
+                        ChangeStep(4);
                     }
                     break;
                 case 4:
@@ -2015,7 +2014,7 @@ namespace alneMex {
                                 camInfos[i].ChangeState(1); // { READY }
                             }
                         }
-                        ChangeMenuColor(5); // UPGRADE_BOOT
+                        ChangeStep(5); // UPGRADE_BOOT
                     }
                     break;
                 case 5:
@@ -2025,7 +2024,7 @@ namespace alneMex {
                     if (m_BootBuffer == null) {
                         // Without a bootloader image, this goes straight to the restore, or to
                         // the final wait when backup is off.
-                        ChangeMenuColor(cbCamParameterBackup.Checked ? 7 : 8);
+                        ChangeStep(cbCamParameterBackup.Checked ? 7 : 8);
                         break;
                     }
                     nSelected = 0;
@@ -2086,10 +2085,10 @@ namespace alneMex {
                                     SetTextInvoke(txtHistory, camInfos[i].CamIndexStr() + " : Download End" + Environment.NewLine + txtHistory.Text, Color.Navy);
                                     SetLabelInvoke(lblInstruction, camInfos[i].CamIndexStr() + " : Bootloader Upgrade Finished ....", Color.Blue);
                                     progressStep.Value = 100;
-                                    var iPivot = progressTotal.Value + 12 / numChecked();
-                                    if (iPivot > 100)
-                                        iPivot = 100;
-                                    SetControlPropertyValue(progressTotal, "Value", iPivot);
+                                    var total = progressTotal.Value + 12 / numChecked();
+                                    if (total > 100)
+                                        total = 100;
+                                    SetControlPropertyValue(progressTotal, "Value", total);
                                     var buf2 = new byte[8];
                                     var FrameCnt = BitConverter.GetBytes(m_FrameCount);
                                     buf2[0] = FrameCnt[0];
@@ -2114,14 +2113,14 @@ namespace alneMex {
                                         szErrorLabel = "ERROR - " + camInfos[i].CamIndexStr() + " : Download Timeout, Aborted " + GetCamStateStr(camInfos[i].m_iStatePrev);
                                         SetTextInvoke(txtHistory, szErrorLabel + Environment.NewLine + txtHistory.Text, Color.Navy);
                                         camInfos[i].ChangeState(0);
-                                        bNeedCloseVisible = true;
+                                        bError = true;
                                     }
                                     break;
                                 case 8:
                                     SetTextInvoke(txtHistory, camInfos[i].CamIndexStr() + " : Download Error" + Environment.NewLine + txtHistory.Text, Color.Navy);
                                     szErrorLabel = "ERROR - " + camInfos[i].CamIndexStr() + " : Download Error, Aborted";
                                     camInfos[i].ChangeState(0);
-                                    bNeedCloseVisible = true;
+                                    bError = true;
                                     break;
                             }
                             break; // one CAM at a time
@@ -2138,7 +2137,7 @@ namespace alneMex {
                         WaitCount = 0;
                         // Steps 6 and 7 run only with backup on; otherwise the final wait follows
                         // directly.
-                        ChangeMenuColor(cbCamParameterBackup.Checked ? 6 : 8); // UPGRADE_DATA
+                        ChangeStep(cbCamParameterBackup.Checked ? 6 : 8); // UPGRADE_DATA
                     }
                     break;
                 case 6:
@@ -2155,7 +2154,7 @@ namespace alneMex {
                         b_TransmitEnded = false;
                         progressStep.Value = 100;
                         progressTotal.Value = 48;
-                        ChangeMenuColor(7);
+                        ChangeStep(7);
                     }
                     break;
                 case 7:
@@ -2187,8 +2186,8 @@ namespace alneMex {
                             // After the third pass, two commands with value 0.0 go to module 0xE0.
                             // The reported flags are then cleared, so step 8 waits for the boards
                             // to report again.
-                            hgUSB.SendDataDouble(0xE0, 0x12, 0.0);
-                            hgUSB.SendDataDouble(0xE0, 0x10, 0.0);
+                            hgUSB.SendDataDouble(hgComm.MAIN_EVENT, 0x12, 0.0);
+                            hgUSB.SendDataDouble(hgComm.MAIN_EVENT, 0x10, 0.0);
                             MainModuleVersionReceived = false;
                             for (var i = 0; i < 4; i++) {
                                 camInfos[i].m_bModelReceived = camInfos[i].m_bVersionReceived = false;
@@ -2197,7 +2196,7 @@ namespace alneMex {
                             progressStep.Value = 100;
                             progressTotal.Value = 60;
                             WaitCount = 0;
-                            ChangeMenuColor(8);
+                            ChangeStep(8);
                         }
                     }
                     break;
@@ -2227,15 +2226,15 @@ namespace alneMex {
 
                         progressStep.Value = 100;
                         progressTotal.Value = 100;
-                        ChangeMenuColor(0); // { START_PROCESS }
+                        ChangeStep(0); // { START_PROCESS }
                     }
                     break;
             }
             // Any error or timeout in this tick returns to step 0 and shows szErrorLabel in red.
-            if (bNeedCloseVisible) {
+            if (bError) {
                 btnClose.Enabled = true;
                 btnUpgrade.Enabled = false;
-                ChangeMenuColor(0);
+                ChangeStep(0);
                 SetLabelInvoke(lblInstruction, szErrorLabel, Color.Red);
             }
         }
@@ -2418,8 +2417,7 @@ namespace alneMex {
             openFileDialog2.InitialDirectory = Application.UserAppDataPath;
             openFileDialog2.Filter = "Data File (*.dat)|*.dat";
             if (openFileDialog2.ShowDialog() == DialogResult.OK) {
-                var FileName = openFileDialog2.FileName;
-                hgUSB.ReadFileDataList(FileName);
+                hgUSB.ReadFileDataList(openFileDialog2.FileName);
             }
         }
 
@@ -2434,7 +2432,7 @@ namespace alneMex {
             try {
                 var filename = "DataBank_";
                 filename += "Model(";
-                var vData = hgUSB.FindData(0xF0, 0x42);
+                var vData = hgUSB.FindData(hgComm.MAIN, 0x42);
                 if (vData.Status == DataStatusType.Received) {
                     filename += vData.Data;
                 } else {
@@ -2442,7 +2440,7 @@ namespace alneMex {
                 }
                 filename += ")_";
                 filename += "Inch(";
-                vData = hgUSB.FindData(0xF0, 0x9E);
+                vData = hgUSB.FindData(hgComm.MAIN, 0x9E);
                 if (vData.Status == DataStatusType.Received) {
                     filename += vData.Data;
                 } else {
@@ -2450,7 +2448,7 @@ namespace alneMex {
                 }
                 filename += ")_";
                 filename += "SN(";
-                vData = hgUSB.FindData(0xF0, 0x41);
+                vData = hgUSB.FindData(hgComm.MAIN, 0x41);
                 if (vData.Status == DataStatusType.Received) {
                     filename += vData.Data;
                 } else {

@@ -23,7 +23,7 @@ namespace alneMex
         private hgComm hgUSB;
 
         private bool m_bFirstCheck = true;
-        private byte m_Module = Convert.ToByte("0xE0", 16);
+        private byte m_Module = hgComm.MAIN_EVENT;
 
         /// <summary>
         /// Sub-state of the transfer in steps 3 and 5; GetCamStateStr names its values.
@@ -64,7 +64,7 @@ namespace alneMex
         public int m_BufferOffset = 0;
         public byte m_VendorId;
         public byte m_CpuType;
-        public byte m_DtuType = Convert.ToByte("0xFF", 16);
+        public byte m_DtuType = 0xFF;
         /// <summary>
         /// Sent as the first two bytes of the prepare payload.
         /// </summary>
@@ -72,7 +72,7 @@ namespace alneMex
 
         /// <summary>
         /// Upgrade step 0..8 that timer1_Tick switches on: 0 is idle and 1..8 match lbl1..lbl8. It
-        /// is normally set through ChangeMenuColor.
+        /// is normally set through ChangeStep.
         /// </summary>
         private int m_CurrentState = 0;
         private int m_iModel = 0;
@@ -151,8 +151,7 @@ namespace alneMex
         /// </summary>
         private string Byte2Hex(byte x)
         {
-            string rt = "0x" + x.ToString("X").PadLeft(2, '0');
-            return rt;
+            return "0x" + x.ToString("X").PadLeft(2, '0');
         }
 
         /// <summary>
@@ -163,8 +162,7 @@ namespace alneMex
         {
             x = x.Replace("0x", "");
             x = x.Replace("0X", "");
-            byte rt = byte.Parse(x, System.Globalization.NumberStyles.HexNumber);
-            return rt;
+            return byte.Parse(x, System.Globalization.NumberStyles.HexNumber);
         }
 
         /// <summary>
@@ -225,7 +223,7 @@ namespace alneMex
             }
             Array.Clear(m_LastCmdBlock, 0, m_LastCmdBlock.Length);
 
-            byte[] Bytes = System.BitConverter.GetBytes((ushort)DataTotalSize);
+            byte[] Bytes = System.BitConverter.GetBytes(DataTotalSize);
             m_LastCmdBlock[0] = 0x00;
             m_LastCmdBlock[1] = Module;
             m_LastCmdBlock[2] = Mode;
@@ -284,7 +282,7 @@ namespace alneMex
             InitializeComponent();
             // Same value as the field initializer. RestoreVariableValues may replace it from the
             // resume file.
-            m_Module = Convert.ToByte("0xE0", 16);
+            m_Module = hgComm.MAIN_EVENT;
         }
 
         private void frmMainFwUpgrade_Load(object sender, System.EventArgs e)
@@ -296,7 +294,7 @@ namespace alneMex
             // The idle tick re-enables this button, because isChecked returns true.
             btnUpgrade.Enabled = false;
             progressTotal.Value = 0;
-            ChangeMenuColor(0);
+            ChangeStep(0);
             SetLabelInvoke(lblInstruction, "Click Upgrade Button", Color.Blue);
             // Must run before the timer starts, so the first tick sees the restored step and
             // buffers.
@@ -332,7 +330,7 @@ namespace alneMex
                     // A failed write must not skip the unsubscribe below.
                     try
                     {
-                        BackkupVariableValues();
+                        BackupVariableValues();
                     }
                     catch (Exception) { }
                 }
@@ -351,7 +349,7 @@ namespace alneMex
         }
 
         /// <summary>
-        /// Starts an upgrade. The image must load before ChangeMenuColor(1) hands control to the
+        /// Starts an upgrade. The image must load before ChangeStep(1) hands control to the
         /// timer, and the grid rows must exist before step 2 requests them.
         /// </summary>
         private void btnUpgrade_Click(object sender, System.EventArgs e)
@@ -378,7 +376,7 @@ namespace alneMex
                     {
                         AddGridRows();
                     }
-                    ChangeMenuColor(1);
+                    ChangeStep(1);
                 }
             }
         }
@@ -395,7 +393,7 @@ namespace alneMex
             for (int i = 0; i < (rowCount - 1); ++i)
             {
                 // With 101 rows (100 real ones), row 50 shows 50 %.
-                double iRatio = (double)((double)i / (double)(rowCount - 1)) * 100;
+                double iRatio = i / (double)(rowCount - 1) * 100;
                 SetControlPropertyValue(progressStep, "Value", (int)iRatio);
                 byte Module = Hex2Byte(dataGridView1[1, i].Value.ToString());
                 byte Mode = Hex2Byte(dataGridView1[3, i].Value.ToString());
@@ -423,8 +421,7 @@ namespace alneMex
             openFileDialog2.Filter = "Data File (*.dat)|*.dat";
             if (DialogResult.OK == openFileDialog2.ShowDialog())
             {
-                string FileName = openFileDialog2.FileName;
-                hgUSB.ReadFileDataList(FileName);
+                hgUSB.ReadFileDataList(openFileDialog2.FileName);
             }
         }
 
@@ -442,7 +439,7 @@ namespace alneMex
                 string FileName = "DataBank_";
 
                 FileName += "Model(";
-                hgData Data = hgUSB.FindData(0xF0, 0x42);
+                hgData Data = hgUSB.FindData(hgComm.MAIN, 0x42);
                 if (Data.Status == DataStatusType.Received)
                 {
                     FileName += Data.Data.ToString();
@@ -454,7 +451,7 @@ namespace alneMex
                 FileName += ")_";
 
                 FileName += "Inch(";
-                Data = hgUSB.FindData(0xF0, 0x9E);
+                Data = hgUSB.FindData(hgComm.MAIN, 0x9E);
                 if (Data.Status == DataStatusType.Received)
                 {
                     FileName += Data.Data.ToString();
@@ -466,7 +463,7 @@ namespace alneMex
                 FileName += ")_";
 
                 FileName += "SN(";
-                Data = hgUSB.FindData(0xF0, 0x41);
+                Data = hgUSB.FindData(hgComm.MAIN, 0x41);
                 if (Data.Status == DataStatusType.Received)
                 {
                     FileName += Data.Data.ToString();
@@ -612,10 +609,7 @@ namespace alneMex
         /// </summary>
         private bool isChecked()
         {
-            bool checkState = false;
-
-            checkState = true;
-            return checkState;
+            return true;
         }
 
         /// <summary>
@@ -643,9 +637,7 @@ namespace alneMex
 
         private bool CheckCamModeNormal()
         {
-            bool checkState = true;
-
-            return checkState;
+            return true;
         }
 
         /// <summary>
@@ -656,16 +648,16 @@ namespace alneMex
         private void SendModuleVersion()
         {
             MainModuleVersionReceived = false;
-            byte Module = Convert.ToByte("0xF0", 16);
-            byte Mode = Convert.ToByte("0x42", 16);
+            byte Module = hgComm.MAIN;
+            byte Mode = 0x42;
             hgUSB.SendRequest(Module, Mode);
             if (WaitForReceiving(Module, Mode) == false)
             {
                 hgUSB.SendRequest(Module, Mode);
             }
 
-            Module = Convert.ToByte("0xF0", 16);
-            Mode = Convert.ToByte("0x40", 16);
+            Module = hgComm.MAIN;
+            Mode = 0x40;
             hgUSB.SendRequest(Module, Mode);
             if (WaitForReceiving(Module, Mode) == false)
             {
@@ -717,18 +709,18 @@ namespace alneMex
                     // outer catch then reports the file as invalid.
                     int SepIndex = FileName.LastIndexOf('_', (ModelSeparator - 1));
 
-                    string ModelName1 = FileName.Substring((SepIndex + 1), (ModelSeparator - SepIndex - 1));
+                    string ModelName = FileName.Substring((SepIndex + 1), (ModelSeparator - SepIndex - 1));
                     string Version = FileName.Substring((ModelSeparator + 3)).ToUpper().Replace(".MCM", "");
 
                     try
                     {
                         // A numeric model is accepted as it is. Otherwise only "2S4RM" and "2S2RM"
                         // pass.
-                        int ModelNumber = int.Parse(ModelName1);
+                        int ModelNumber = int.Parse(ModelName);
                     }
                     catch (Exception)
                     {
-                        if (ModelName1.CompareTo("2S4RM") != 0 && ModelName1.CompareTo("2S2RM") != 0)
+                        if (ModelName.CompareTo("2S4RM") != 0 && ModelName.CompareTo("2S2RM") != 0)
                         {
                             MessageBox.Show("Valid example name is \"2S4RM_4410_0x01020304.MCM\" or \"2S4RM_0x01020304.MCM\" ", "Invalid Firmware File", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             return false;
@@ -747,7 +739,7 @@ namespace alneMex
 
                     int iImageType = 0x01;
                     long iOffset = 0;				// Current Position
-                    CRC16 CC = new CRC16();
+                    CRC16 crc = new CRC16();
                     bool bLoadChk = false;
                     ushort CRC16Value;
                     string str;
@@ -775,7 +767,7 @@ namespace alneMex
 
                             m_FwBuffer = new byte[m_FwFileLength];
                             System.Buffer.BlockCopy(Buffer, ((int)iOffset + 16), m_FwBuffer, 0, m_FwFileLength);
-                            CRC16Value = CC.calc_crc16(m_FwBuffer, m_FwFileLength);
+                            CRC16Value = crc.calc_crc16(m_FwBuffer, m_FwFileLength);
                             // On a mismatch bLoadChk stays false, and both images are cleared
                             // below.
                             if (m_FwCRC != CRC16Value)
@@ -805,7 +797,7 @@ namespace alneMex
                             m_BootCRC = System.BitConverter.ToUInt16(Buffer, (((int)(iOffset)) + 14));
                             m_BootBuffer = new byte[m_BootFileLength];
                             System.Buffer.BlockCopy(Buffer, ((int)iOffset + 16), m_BootBuffer, 0, m_BootFileLength);
-                            CRC16Value = CC.calc_crc16(m_BootBuffer, m_BootFileLength);
+                            CRC16Value = crc.calc_crc16(m_BootBuffer, m_BootFileLength);
                             if (m_BootCRC != CRC16Value)
                             {
                                 str = string.Format("Boot CRC Mismatch, Content CRC=0x{0:X4}, Calculated CRC=0x{1:X4}", m_BootCRC, CRC16Value);
@@ -825,7 +817,7 @@ namespace alneMex
                             // the whole file then replaces the section just loaded.
                             m_FwFileLength = Buffer.Length;
                             m_FwBuffer = Buffer;
-                            m_FwCRC = CC.calc_crc16(m_FwBuffer, m_FwFileLength);
+                            m_FwCRC = crc.calc_crc16(m_FwBuffer, m_FwFileLength);
 
                             iOffset += m_FwFileLength;
                             bLoadChk = true;
@@ -847,17 +839,17 @@ namespace alneMex
                     }
 
                     Buffer = null;
-                    CC = null;
+                    crc = null;
 
                     // History is newest first, because each line is prepended to the existing
                     // text.
                     if (m_FwBuffer != null)
                     {
-                        SetTextInvoke(txtHistory, "Firmware Size = " + m_FwFileLength + " Bytes, Calculated CRC16 = 0x" + Convert.ToUInt16(m_FwCRC).ToString("X4") + System.Environment.NewLine + txtHistory.Text, Color.Navy);
+                        SetTextInvoke(txtHistory, "Firmware Size = " + m_FwFileLength + " Bytes, Calculated CRC16 = 0x" + m_FwCRC.ToString("X4") + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                     }
                     if (m_BootBuffer != null)
                     {
-                        SetTextInvoke(txtHistory, "Boot Size = " + m_BootFileLength + " Bytes, Calculated CRC16 = 0x" + Convert.ToUInt16(m_BootCRC).ToString("X4") + System.Environment.NewLine + txtHistory.Text, Color.Navy);
+                        SetTextInvoke(txtHistory, "Boot Size = " + m_BootFileLength + " Bytes, Calculated CRC16 = 0x" + m_BootCRC.ToString("X4") + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                     }
                     return bLoadChk;
                 }
@@ -891,16 +883,16 @@ namespace alneMex
                 int ModelSeparator = FileName.LastIndexOf("_0x");
                 int SepIndex = FileName.LastIndexOf('_', (ModelSeparator - 1));
 
-                string ModelName1 = FileName.Substring((SepIndex + 1), (ModelSeparator - SepIndex - 1));
+                string ModelName = FileName.Substring((SepIndex + 1), (ModelSeparator - SepIndex - 1));
                 string Version = FileName.Substring((ModelSeparator + 3)).ToUpper().Replace(".MCM", "");
 
                 try
                 {
-                    int ModelNumber = int.Parse(ModelName1);
+                    int ModelNumber = int.Parse(ModelName);
                 }
                 catch (Exception)
                 {
-                    if (ModelName1.CompareTo("2S4RM") != 0 && ModelName1.CompareTo("2S2RM") != 0)
+                    if (ModelName.CompareTo("2S4RM") != 0 && ModelName.CompareTo("2S2RM") != 0)
                     {
                         MessageBox.Show("Valid example name is \"2S4RM_4410_0x01020304.MCM\" or \"2S4RC_0x01020304.MCM\" ", "Invalid Firmware File", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         return false;
@@ -916,7 +908,7 @@ namespace alneMex
 
                 int iImageType = 0x01;
                 long iOffset = 0;				// Current Position
-                CRC16 CC = new CRC16();
+                CRC16 crc = new CRC16();
                 bool bLoadChk = false;
                 ushort CRC16Value;
                 string str;
@@ -937,7 +929,7 @@ namespace alneMex
 
                         m_FwBuffer = new byte[m_FwFileLength];
                         System.Buffer.BlockCopy(Buffer, ((int)iOffset + 16), m_FwBuffer, 0, m_FwFileLength);
-                        CRC16Value = CC.calc_crc16(m_FwBuffer, m_FwFileLength);
+                        CRC16Value = crc.calc_crc16(m_FwBuffer, m_FwFileLength);
                         if (m_FwCRC != CRC16Value)
                         {
                             str = string.Format("Firmware CRC Mismatch, Content CRC=0x{0:X4}, Calculated CRC=0x{1:X4}", m_FwCRC, CRC16Value);
@@ -961,7 +953,7 @@ namespace alneMex
                         m_BootCRC = System.BitConverter.ToUInt16(Buffer, (((int)(iOffset)) + 14));
                         m_BootBuffer = new byte[m_BootFileLength];
                         System.Buffer.BlockCopy(Buffer, ((int)iOffset + 16), m_BootBuffer, 0, m_BootFileLength);
-                        CRC16Value = CC.calc_crc16(m_BootBuffer, m_BootFileLength);
+                        CRC16Value = crc.calc_crc16(m_BootBuffer, m_BootFileLength);
                         if (m_BootCRC != CRC16Value)
                         {
                             str = string.Format("Boot CRC Mismatch, Content CRC=0x{0:X4}, Calculated CRC=0x{1:X4}", m_BootCRC, CRC16Value);
@@ -976,7 +968,7 @@ namespace alneMex
                     {
                         m_FwFileLength = Buffer.Length;
                         m_FwBuffer = Buffer;
-                        m_FwCRC = CC.calc_crc16(m_FwBuffer, m_FwFileLength);
+                        m_FwCRC = crc.calc_crc16(m_FwBuffer, m_FwFileLength);
 
                         iOffset += m_FwFileLength;
                         bLoadChk = true;
@@ -993,15 +985,15 @@ namespace alneMex
                 }
 
                 Buffer = null;
-                CC = null;
+                crc = null;
 
                 if (m_FwBuffer != null)
                 {
-                    SetTextInvoke(txtHistory, "Firmware Size = " + m_FwFileLength + " Bytes, Calculated CRC16 = 0x" + Convert.ToUInt16(m_FwCRC).ToString("X4") + System.Environment.NewLine + txtHistory.Text, Color.Navy);
+                    SetTextInvoke(txtHistory, "Firmware Size = " + m_FwFileLength + " Bytes, Calculated CRC16 = 0x" + m_FwCRC.ToString("X4") + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                 }
                 if (m_BootBuffer != null)
                 {
-                    SetTextInvoke(txtHistory, "Boot Size = " + m_BootFileLength + " Bytes, Calculated CRC16 = 0x" + Convert.ToUInt16(m_BootCRC).ToString("X4") + System.Environment.NewLine + txtHistory.Text, Color.Navy);
+                    SetTextInvoke(txtHistory, "Boot Size = " + m_BootFileLength + " Bytes, Calculated CRC16 = 0x" + m_BootCRC.ToString("X4") + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                 }
                 return bLoadChk;
             }
@@ -1157,7 +1149,7 @@ namespace alneMex
             {
                 switch (e.Module)
                 {
-                    case 0xE0:
+                    case hgComm.MAIN_EVENT:
                         switch (e.Mode)
                         {
                             case 0x80:
@@ -1232,7 +1224,7 @@ namespace alneMex
                         }
                         break;
 
-                    case 0xF0:		// Touch, Center Module
+                    case hgComm.MAIN:		// Touch, Center Module
                         switch (e.Mode)
                         {
                             case 0x40:		// SW Version
@@ -1265,16 +1257,15 @@ namespace alneMex
         /// Besides highlighting the current step's label, this sets m_CurrentState, which
         /// timer1_Tick switches on. Calling it moves the upgrade to that step on the next tick.
         /// </summary>
-        private void ChangeMenuColor(int index)
+        private void ChangeStep(int index)
         {
             m_CurrentState = index;
             Color Color_Blue = System.Drawing.Color.Navy;
             Color Color_Black = System.Drawing.Color.Black;
-            float VTag = ((float)9);
-            float VTagBold = ((float)9);
+            float fontSize = 9;
 
-            Font Bolded = new Font(this.Font.FontFamily, VTag, FontStyle.Bold);
-            Font NotBolded = new Font(this.Font.FontFamily, VTag, FontStyle.Regular);
+            Font Bolded = new Font(this.Font.FontFamily, fontSize, FontStyle.Bold);
+            Font NotBolded = new Font(this.Font.FontFamily, fontSize, FontStyle.Regular);
 
             lbl1.ForeColor = (index == 1) ? Color_Blue : Color_Black; lbl1.Font = (index == 1) ? Bolded : NotBolded;
             lbl2.ForeColor = (index == 2) ? Color_Blue : Color_Black; lbl2.Font = (index == 2) ? Bolded : NotBolded;
@@ -1301,21 +1292,21 @@ namespace alneMex
                 int ModelSeparator = FileName.LastIndexOf("_0x");
                 int SepIndex = FileName.LastIndexOf('_', (ModelSeparator - 1));
 
-                string ModelName1 = FileName.Substring((SepIndex + 1), (ModelSeparator - SepIndex - 1));
+                string ModelName = FileName.Substring((SepIndex + 1), (ModelSeparator - SepIndex - 1));
                 string Version = FileName.Substring((ModelSeparator + 3)).ToUpper().Replace(".MCM", "");
 
                 try
                 {
-                    int ModelNumber = int.Parse(ModelName1);
+                    int ModelNumber = int.Parse(ModelName);
                     checkState = (ModelNumber != m_iModel);
                 }
                 catch (Exception)
                 {
-                    if (ModelName1.CompareTo("2S4RM") != 0 && ModelName1.CompareTo("2S2RM") != 0)
+                    if (ModelName.CompareTo("2S4RM") != 0 && ModelName.CompareTo("2S2RM") != 0)
                     {
                         return false;
                     }
-                    checkState = (ModelName1.CompareTo(ModelStr(m_iModel)) != 0);
+                    checkState = (ModelName.CompareTo(ModelStr(m_iModel)) != 0);
                 }
 
                 int VersionNumber = int.Parse(Version, System.Globalization.NumberStyles.HexNumber);
@@ -1340,10 +1331,10 @@ namespace alneMex
             {
                 // The data phase moves the step bar from 20 to 100. At offset 560 of 1000 the bar
                 // shows 20 + (int)44.8 = 64.
-                double Ratio = (double)((double)((double)m_BufferOffset / m_BufSize)) * 80;
+                double Ratio = (double)m_BufferOffset / m_BufSize * 80;
                 SetControlPropertyValue(progressStep, "Value", (20 + (int)Ratio));
 
-                byte[] Frame = System.BitConverter.GetBytes((ushort)m_FrameCount);
+                byte[] Frame = System.BitConverter.GetBytes(m_FrameCount);
                 // 58 = 2 counter bytes + 56 data bytes. On the final short frame the tail stays
                 // zero, and the length passed below counts only the filled bytes.
                 byte[] dataValue = new byte[58];
@@ -1353,12 +1344,12 @@ namespace alneMex
 
                 dataValue[0] = Frame[0];
                 dataValue[1] = Frame[1];
-                System.Buffer.BlockCopy(m_Buffer, (int)m_BufferOffset, dataValue, 2, (int)iDataSize);
+                System.Buffer.BlockCopy(m_Buffer, m_BufferOffset, dataValue, 2, iDataSize);
                 // The mode is chosen by reference: 0x83 while m_Buffer is the firmware array, 0x93
                 // for the bootloader array. The length is the data bytes + 2.
-                hgUSB.SendData(m_Module, (byte)((m_Buffer == m_FwBuffer) ? 0x83 : 0x93), (byte)0x00, (ushort)(iDataSize + 2), (byte)0x00, dataValue);	// 03 Mode
+                hgUSB.SendData(m_Module, (byte)((m_Buffer == m_FwBuffer) ? 0x83 : 0x93), 0x00, (ushort)(iDataSize + 2), 0x00, dataValue);	// 03 Mode
                 // Pushed after sending, so RetryLastCommand resends this same frame.
-                PushCommand(m_Module, (byte)((m_Buffer == m_FwBuffer) ? 0x83 : 0x93), (byte)0x00, (ushort)(iDataSize + 2), (byte)0x00, dataValue);	// 03 Mode
+                PushCommand(m_Module, (byte)((m_Buffer == m_FwBuffer) ? 0x83 : 0x93), 0x00, (ushort)(iDataSize + 2), 0x00, dataValue);	// 03 Mode
 
                 // The offset and counter advance before the acknowledge arrives, so a resend
                 // repeats the stored frame and does not re-read m_Buffer.
@@ -1436,7 +1427,7 @@ namespace alneMex
                     {
                         bError = true;
                         ErrorMessage = "ERROR - Incompatible match condition. Please correct the MAIN combination and Firmware Binary file.";
-                        ChangeMenuColor(0);
+                        ChangeStep(0);
                         // The refused image is dropped, so the next Upgrade asks for a file again.
                         m_BootBuffer = m_FwBuffer = null;
                         m_BootFileLength = m_FwFileLength = 0;
@@ -1456,7 +1447,7 @@ namespace alneMex
                         // wait, 60 after restore and 100 at the end. Each image write adds 12,
                         // capped at 100.
                         progressTotal.Value = 12;
-                        ChangeMenuColor((cbCamParameterBackup.Checked == true) ? 2 : 3);
+                        ChangeStep((cbCamParameterBackup.Checked == true) ? 2 : 3);
                     }
                     break;
                 case 2:
@@ -1508,7 +1499,7 @@ namespace alneMex
                                     progressStep.Value = 100;
                                     progressTotal.Value = 24;
                                     ChangeState(1);
-                                    ChangeMenuColor(3);	// Firmware Upgrade
+                                    ChangeStep(3);	// Firmware Upgrade
                                 }
                             }
                         }
@@ -1520,7 +1511,7 @@ namespace alneMex
                         // bootloader step.
                         if (m_FwBuffer == null)
                         {
-                            ChangeMenuColor(5);	//Boot Upgrade
+                            ChangeStep(5);	//Boot Upgrade
                             break;
                         }
 
@@ -1537,8 +1528,8 @@ namespace alneMex
                                 progressStep.Value = 0;
                                 WaitCount = 0;
                                 ChangeState(7);
-                                hgUSB.SendRequest(m_Module, (byte)0x80);
-                                PushCommand(m_Module, (byte)0x80);
+                                hgUSB.SendRequest(m_Module, 0x80);
+                                PushCommand(m_Module, 0x80);
                                 break;
                             case 2:
                                 SetTextInvoke(txtHistory, "Controller : Upgrade Request" + System.Environment.NewLine + txtHistory.Text, Color.Navy);
@@ -1557,8 +1548,8 @@ namespace alneMex
 
                                 WaitCount = 0;
                                 ChangeState(7);
-                                hgUSB.SendData(m_Module, (byte)0x81, (byte)0x00, (ushort)9, (byte)0x00, dataValue);
-                                PushCommand(m_Module, (byte)0x81, (byte)0x00, (ushort)9, (byte)0x00, dataValue);
+                                hgUSB.SendData(m_Module, 0x81, 0x00, 9, 0x00, dataValue);
+                                PushCommand(m_Module, 0x81, 0x00, 9, 0x00, dataValue);
 
                                 // Offset and frame count restart here. The data phase begins only
                                 // after the start command that follows is acknowledged.
@@ -1572,8 +1563,8 @@ namespace alneMex
 
                                 WaitCount = 0;
                                 ChangeState(7);
-                                hgUSB.SendRequest(m_Module, (byte)0x82);	// Download Start
-                                PushCommand(m_Module, (byte)0x82);		// Download Start
+                                hgUSB.SendRequest(m_Module, 0x82);	// Download Start
+                                PushCommand(m_Module, 0x82);		// Download Start
                                 break;
                             case 4:		// Data In Progress, Controller Mode
                                 // Sub-state 4 lasts only until SendDataFrame switches to 7, so the
@@ -1588,25 +1579,25 @@ namespace alneMex
                                     progressStep.Value = 100;
                                     // Adds 12 to the total bar, capped at 100 because the Value
                                     // setter rejects larger numbers.
-                                    int temp = progressTotal.Value;
-                                    if ((temp += 12) > 100)
-                                        temp = 100;
-                                    SetControlPropertyValue(progressTotal, "Value", temp);
+                                    int total = progressTotal.Value;
+                                    if ((total += 12) > 100)
+                                        total = 100;
+                                    SetControlPropertyValue(progressTotal, "Value", total);
 
                                     // The END payload uses 4 bytes: the frame count, then the
                                     // image's CRC16, both low byte first. A 1000-byte image sends
                                     // 12 00 and then the CRC.
                                     byte[] Values = new byte[8];
-                                    byte[] temp0 = System.BitConverter.GetBytes((ushort)m_FrameCount);
+                                    byte[] temp0 = System.BitConverter.GetBytes(m_FrameCount);
                                     Values[0] = temp0[0];
                                     Values[1] = temp0[1];
-                                    temp0 = System.BitConverter.GetBytes((ushort)m_FwCRC);
+                                    temp0 = System.BitConverter.GetBytes(m_FwCRC);
                                     Values[2] = temp0[0];
                                     Values[3] = temp0[1];
                                     WaitCount = 0;
                                     ChangeState(7);
-                                    hgUSB.SendData(m_Module, (byte)0x84, (byte)0x00, (ushort)4, (byte)0x00, Values);	// 04 Mode
-                                    PushCommand(m_Module, (byte)0x84, (byte)0x00, (ushort)4, (byte)0x00, Values);	// 04 Mode
+                                    hgUSB.SendData(m_Module, 0x84, 0x00, 4, 0x00, Values);	// 04 Mode
+                                    PushCommand(m_Module, 0x84, 0x00, 4, 0x00, Values);	// 04 Mode
                                 }
                                 break;
                             case 7:
@@ -1654,7 +1645,7 @@ namespace alneMex
                             MainModuleVersionReceived = false;
                             hgUSB.ListRemoveAll();
                             WaitCount = 0;
-                            ChangeMenuColor(4);
+                            ChangeStep(4);
                         }
                         break;
                     }
@@ -1676,7 +1667,7 @@ namespace alneMex
                         progressTotal.Value = 48;
                         // Sub-state 1 starts the bootloader transfer in step 5.
                         ChangeState(1);
-                        ChangeMenuColor(5);		// Boot Upgrade
+                        ChangeStep(5);		// Boot Upgrade
                     }
                     break;
 
@@ -1684,7 +1675,7 @@ namespace alneMex
                     // With no bootloader section loaded, the upgrade skips to restore.
                     if (m_BootBuffer == null)	// Ignored -->
                     {
-                        ChangeMenuColor(7);		// MAIN - Data Restore
+                        ChangeStep(7);		// MAIN - Data Restore
                         break;
                     }
 
@@ -1699,8 +1690,8 @@ namespace alneMex
                             progressStep.Value = 0;
                             WaitCount = 0;
                             ChangeState(7);
-                            hgUSB.SendRequest(m_Module, (byte)0x90);
-                            PushCommand(m_Module, (byte)0x90);
+                            hgUSB.SendRequest(m_Module, 0x90);
+                            PushCommand(m_Module, 0x90);
                             break;
                         case 2:
                             SetTextInvoke(txtHistory, "Controller : Upgrade Request" + System.Environment.NewLine + txtHistory.Text, Color.Navy);
@@ -1715,8 +1706,8 @@ namespace alneMex
 
                             WaitCount = 0;
                             ChangeState(7);
-                            hgUSB.SendData(m_Module, (byte)0x91, (byte)0x00, (ushort)9, (byte)0x00, dataValue);
-                            PushCommand(m_Module, (byte)0x91, (byte)0x00, (ushort)9, (byte)0x00, dataValue);
+                            hgUSB.SendData(m_Module, 0x91, 0x00, 9, 0x00, dataValue);
+                            PushCommand(m_Module, 0x91, 0x00, 9, 0x00, dataValue);
 
                             m_BufferOffset = 0;
                             m_FrameCount = 0;
@@ -1728,8 +1719,8 @@ namespace alneMex
 
                             WaitCount = 0;
                             ChangeState(7);
-                            hgUSB.SendRequest(m_Module, (byte)0x92);	// Download Start
-                            PushCommand(m_Module, (byte)0x92);		// Download Start
+                            hgUSB.SendRequest(m_Module, 0x92);	// Download Start
+                            PushCommand(m_Module, 0x92);		// Download Start
                             break;
                         case 4:		// Data In Progress, Controller Mode
                             WaitCount++;
@@ -1742,22 +1733,22 @@ namespace alneMex
                                 SetLabelInvoke(lblInstruction, "Controller : Bootloader Upgrade Finished ....", Color.Blue);
 
                                 progressStep.Value = 100;
-                                int temp = progressTotal.Value;
-                                if ((temp += 12) > 100)
-                                    temp = 100;
-                                SetControlPropertyValue(progressTotal, "Value", temp);
+                                int total = progressTotal.Value;
+                                if ((total += 12) > 100)
+                                    total = 100;
+                                SetControlPropertyValue(progressTotal, "Value", total);
 
                                 byte[] Values = new byte[8];
-                                byte[] temp0 = System.BitConverter.GetBytes((ushort)m_FrameCount);
+                                byte[] temp0 = System.BitConverter.GetBytes(m_FrameCount);
                                 Values[0] = temp0[0];
                                 Values[1] = temp0[1];
-                                temp0 = System.BitConverter.GetBytes((ushort)m_BootCRC);
+                                temp0 = System.BitConverter.GetBytes(m_BootCRC);
                                 Values[2] = temp0[0];
                                 Values[3] = temp0[1];
                                 WaitCount = 0;
                                 ChangeState(7);
-                                hgUSB.SendData(m_Module, (byte)0x94, (byte)0x00, (ushort)4, (byte)0x00, Values);	// 04 Mode
-                                PushCommand(m_Module, (byte)0x94, (byte)0x00, (ushort)4, (byte)0x00, Values);	// 04 Mode
+                                hgUSB.SendData(m_Module, 0x94, 0x00, 4, 0x00, Values);	// 04 Mode
+                                PushCommand(m_Module, 0x94, 0x00, 4, 0x00, Values);	// 04 Mode
                             }
                             break;
                         case 7:
@@ -1789,7 +1780,7 @@ namespace alneMex
                     {
                         WaitCount = 0;
                         MainModuleVersionReceived = false;
-                        ChangeMenuColor((cbCamParameterBackup.Checked == true) ? 6 : 8);
+                        ChangeStep((cbCamParameterBackup.Checked == true) ? 6 : 8);
                     }
                     break;
 
@@ -1808,7 +1799,7 @@ namespace alneMex
                         b_TransmitEnded = false;
                         progressStep.Value = 100;
                         progressTotal.Value = 48;
-                        ChangeMenuColor(7);		// MAIN - Data Restore
+                        ChangeStep(7);		// MAIN - Data Restore
                     }
                     break;
 
@@ -1816,7 +1807,7 @@ namespace alneMex
                     // Without the backup option there is nothing to restore.
                     if (cbCamParameterBackup.Checked == false)
                     {
-                        ChangeMenuColor(8);	// Completed...
+                        ChangeStep(8);	// Completed...
                         break;
                     }
 
@@ -1849,15 +1840,15 @@ namespace alneMex
                             }
                             else
                             {
-                                hgUSB.SendDataDouble(0xE0, 0x12, 0);
-                                hgUSB.SendDataDouble(0xE0, 0x10, 0);
+                                hgUSB.SendDataDouble(hgComm.MAIN_EVENT, 0x12, 0);
+                                hgUSB.SendDataDouble(hgComm.MAIN_EVENT, 0x10, 0);
                                 // Cleared so that step 8 waits for a fresh version reply.
                                 MainModuleVersionReceived = false;
                                 hgUSB.ListRemoveAll();
                                 progressStep.Value = 100;
                                 progressTotal.Value = 60;
                                 WaitCount = 0;
-                                ChangeMenuColor(8);
+                                ChangeStep(8);
                             }
                         }
                     }
@@ -1879,7 +1870,7 @@ namespace alneMex
                         progressStep.Value = 100;
                         progressTotal.Value = 100;
 
-                        ChangeMenuColor(0);
+                        ChangeStep(0);
                     }
                     break;
             }
@@ -1891,7 +1882,7 @@ namespace alneMex
                 btnUpgrade.Enabled = false;
                 cbCamParameterBackup.Enabled = true;
 
-                ChangeMenuColor(0);
+                ChangeStep(0);
 
                 SetLabelInvoke(lblInstruction, ErrorMessage, Color.Red);
             }
@@ -1900,9 +1891,7 @@ namespace alneMex
 
         private bool CanDataBackup()
         {
-            bool ret = true;
-
-            return ret;
+            return true;
         }
 
         /// <summary>
@@ -2203,7 +2192,7 @@ namespace alneMex
             {
                 try
                 {
-                    double iRatio = (double)((double)i / (double)(rowCount - 1)) * 100;
+                    double iRatio = i / (double)(rowCount - 1) * 100;
                     SetControlPropertyValue(progressStep, "Value", (int)iRatio);
                     byte Module = Hex2Byte(dataGridView1[1, i].Value.ToString());
                     byte Mode = Hex2Byte(dataGridView1[3, i].Value.ToString());
@@ -2231,7 +2220,7 @@ namespace alneMex
         /// Writes the resume file that RestoreVariableValues reads. BinaryWriter adds no names or
         /// markers, so the write order here and the read order there must match field for field.
         /// </summary>
-        private void BackkupVariableValues()
+        private void BackupVariableValues()
         {
             string BackupFileName = System.Windows.Forms.Application.UserAppDataPath + "\\tmpFwUpgradeMain.bak";
             if (System.IO.File.Exists(BackupFileName))
@@ -2334,7 +2323,7 @@ namespace alneMex
 
         /// <summary>
         /// Runs on every Load and does nothing without a resume file. The read order mirrors
-        /// BackkupVariableValues.
+        /// BackupVariableValues.
         /// </summary>
         private void RestoreVariableValues()
         {
@@ -2379,7 +2368,7 @@ namespace alneMex
                     bool NotUsedLastCmd = BackupFileStreamReader.ReadBoolean();
                     if (NotUsedLastCmd == false)
                     {
-                        // 65 matches the fixed block size written by BackkupVariableValues.
+                        // 65 matches the fixed block size written by BackupVariableValues.
                         m_LastCmdBlock = BackupFileStreamReader.ReadBytes(65);
                     }
 
@@ -2421,7 +2410,7 @@ namespace alneMex
 
                 // This also sets m_CurrentState, so the first timer tick continues in the saved
                 // step.
-                ChangeMenuColor(m_CurrentState);
+                ChangeStep(m_CurrentState);
                 // The file is deleted as soon as it is read, so a resume happens only once. A new
                 // file is written only if the form closes again mid-upgrade.
                 System.IO.File.Delete(BackupFileName);
@@ -2431,7 +2420,7 @@ namespace alneMex
                 // aborted to idle rather than skipping to its end.
                 if (AfterReconnectUSB() == false && m_CurrentState < 6)
                 {
-                    ChangeMenuColor(0);
+                    ChangeStep(0);
                     btnClose.Enabled = cbCamParameterBackup.Enabled = true;
                 }
             }
@@ -2467,7 +2456,7 @@ namespace alneMex
             txtHistory.Text = "";
             m_FirmwareFileName = "";
 
-            ChangeMenuColor(m_CurrentState);
+            ChangeStep(m_CurrentState);
         }
 
         /// <summary>
