@@ -80,7 +80,7 @@ namespace alneMex
                     {
                         for (x = 0; x < CameraWidth; x++)
                         {
-                            ImageMap.SetPixel(x, y, Color.FromArgb((int)ImageValue[x, y], (int)ImageValue[x, y], (int)ImageValue[x, y]));
+                            ImageMap.SetPixel(x, y, Color.FromArgb(ImageValue[x, y], ImageValue[x, y], ImageValue[x, y]));
                         }
                     }
                 }

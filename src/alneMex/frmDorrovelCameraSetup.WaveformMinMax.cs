@@ -306,14 +306,14 @@ namespace alneMex
                 // DF is below CT. The first DF-below-CT pixel that doesn't lower the minimum, once
                 // one has been found, ends the search. With 1430 pixels the scan starts at 715.
                 // Index 0 is never read, because the ushort counter would wrap past 0.
-                for (ushort i = (ushort)((tmpTotalPixel / 2)); i >= (ushort)1; i--)
+                for (ushort i = (ushort)((tmpTotalPixel / 2)); i >= 1; i--)
                 {
                     if ((tmpDF.LongData[i] < tmpCT.LongData[i]))
                     {
                         if (nMinTmp > tmpDF.LongData[i])
                         {
                             nMinTmp = tmpDF.LongData[i];
-                            nMinPosTmp = (ushort)i;
+                            nMinPosTmp = i;
                             bMinDetected = true;
                         }
                         else if (bMinDetected)
@@ -350,7 +350,7 @@ namespace alneMex
                         if (nMaxTmp > tmpDF.LongData[i])
                         {
                             nMaxTmp = tmpDF.LongData[i];
-                            nMaxPosTmp = (ushort)i;
+                            nMaxPosTmp = i;
                             bMaxDetected = true;
                         }
                         else if (bMaxDetected)
@@ -1030,12 +1030,11 @@ namespace alneMex
                         {
                             // Substring returns the same characters IndexOf matched, so this check
                             // always passes once a match is found.
-                            string sss = sSource.Substring(nCntComp, sn.Length);
-                            if (sss.Equals(sn))
+                            string matched = sSource.Substring(nCntComp, sn.Length);
+                            if (matched.Equals(sn))
                             {
-                                string sss1 = "\n--------------------------- ---------------------------";
-                                string ttt = sss1 + "\n This is Same Serial Number \n" + sn + sss1;
-                                MessageBox.Show(ttt, "FAIL", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                                string separator = "\n--------------------------- ---------------------------";
+                                MessageBox.Show(separator + "\n This is Same Serial Number \n" + sn + separator, "FAIL", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                                 bRetVal = true;
                                 break;
                             }
