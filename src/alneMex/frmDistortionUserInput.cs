@@ -668,22 +668,14 @@ namespace alneMex
 
         private string ToUsbX(double x)
         {
-            string retVal = "";
-            double usb;
             // Maps a form coordinate onto 0 to 32768: Width 1920 and x 960 give 16384. The int
             // cast truncates toward zero.
-            usb = x / (double)Width * (double)32768;
-            retVal = ((int)(usb)).ToString();
-            return retVal;
+            return ((int)(x / Width * 32768)).ToString();
         }
 
         private string ToUsbY(double y)
         {
-            string retVal = "";
-            double usb;
-            usb = y / (double)Height * (double)32768;
-            retVal = ((int)(usb)).ToString();
-            return retVal;
+            return ((int)(y / Height * 32768)).ToString();
         }
 
         private double ToAngle(double radian)
@@ -703,11 +695,7 @@ namespace alneMex
         /// </summary>
         private double GetLeftTopAngle(double x, double y)
         {
-            double angle = 0;
-
-            angle = ToAngle(System.Math.Atan2(y, x));
-
-            return angle;
+            return ToAngle(System.Math.Atan2(y, x));
         }
 
         /// <summary>
@@ -716,11 +704,7 @@ namespace alneMex
         /// </summary>
         private double GetRightTopAngle(double x, double y)
         {
-            double angle = 0;
-
-            angle = ToAngle(System.Math.Atan2(AreaWidth - x, y));
-
-            return angle;
+            return ToAngle(System.Math.Atan2(AreaWidth - x, y));
         }
 
         /// <summary>
@@ -729,11 +713,7 @@ namespace alneMex
         /// </summary>
         private double GetLeftBottomAngle(double x, double y)
         {
-            double angle = 0;
-
-            angle = ToAngle(System.Math.Atan2(x, AreaHeight - y));
-
-            return angle;
+            return ToAngle(System.Math.Atan2(x, AreaHeight - y));
         }
 
         /// <summary>
@@ -742,11 +722,7 @@ namespace alneMex
         /// </summary>
         private double GetRightBottomAngle(double x, double y)
         {
-            double angle = 0;
-
-            angle = ToAngle(System.Math.Atan2(AreaHeight - y, AreaWidth - x));
-
-            return angle;
+            return ToAngle(System.Math.Atan2(AreaHeight - y, AreaWidth - x));
         }
 
         /// <summary>
@@ -826,7 +802,7 @@ namespace alneMex
                 item = hgUSB.FindData(240, 153);
                 targetAxis -= item.Data;
 
-                targetHeightPixel = targetAxis;
+                targetWidthPixel = targetAxis;
 
                 item = hgUSB.FindData(240, 149);
                 targetAxis = item.Data;
@@ -835,12 +811,12 @@ namespace alneMex
                 item = hgUSB.FindData(240, 155);
                 targetAxis -= item.Data;
 
-                targetWidthPixel = targetAxis;
+                targetHeightPixel = targetAxis;
 
                 // Diagonal angle in degrees, built from the two sums above. Example:
-                // targetWidthPixel 1600 and targetHeightPixel 900 give atan2(1600, 900), about
-                // 60.6 degrees. The second and fourth cameras get the complement, about 29.4.
-                double PixelAngle = ToAngle(System.Math.Atan2(targetWidthPixel, targetHeightPixel));
+                // targetWidthPixel 1600 and targetHeightPixel 900 give atan2(900, 1600), about
+                // 29.4 degrees. The second and fourth cameras get the complement, about 60.6.
+                double PixelAngle = ToAngle(System.Math.Atan2(targetHeightPixel, targetWidthPixel));
 
                 // Every camera gets a 0 and a 90 row, even with two cameras. In that case the
                 // third and fourth values are whatever those fields last held, or zero if nothing

@@ -61,14 +61,14 @@ namespace alneMex
         private double Cross_data;
         private bool bMin;
         private bool bMax;
-        private double Cam0Min;
-        private double Cam1Min;
-        private double Cam2Min;
-        private double Cam3Min;
-        private double Cam0Max;
-        private double Cam1Max;
-        private double Cam2Max;
-        private double Cam3Max;
+        private double SavedCam0Min;
+        private double SavedCam1Min;
+        private double SavedCam2Min;
+        private double SavedCam3Min;
+        private double SavedCam0Max;
+        private double SavedCam1Max;
+        private double SavedCam2Max;
+        private double SavedCam3Max;
 
         private double Cam0_Min;
         private double Cam1_Min;
@@ -296,14 +296,14 @@ namespace alneMex
 
             // Only the cached doubles change here; nothing is sent to the device. Calling
             // SaveMinMax twice overwrites the earlier snapshot, so the last call wins.
-            Cam0Min = D_Cam0Min.Data;
-            Cam1Min = D_Cam1Min.Data;
-            Cam2Min = D_Cam2Min.Data;
-            Cam3Min = D_Cam3Min.Data;
-            Cam0Max = D_Cam0Max.Data;
-            Cam1Max = D_Cam1Max.Data;
-            Cam2Max = D_Cam2Max.Data;
-            Cam3Max = D_Cam3Max.Data;
+            SavedCam0Min = D_Cam0Min.Data;
+            SavedCam1Min = D_Cam1Min.Data;
+            SavedCam2Min = D_Cam2Min.Data;
+            SavedCam3Min = D_Cam3Min.Data;
+            SavedCam0Max = D_Cam0Max.Data;
+            SavedCam1Max = D_Cam1Max.Data;
+            SavedCam2Max = D_Cam2Max.Data;
+            SavedCam3Max = D_Cam3Max.Data;
         }
         /// <summary>
         /// Writes the snapshot taken by SaveMinMax back into the same module/item pairs. If
@@ -322,15 +322,15 @@ namespace alneMex
             hgData D_Cam3Max = hgUSB.FindData(248, 81);
 
             // All minimums are written before any maximum, in camera order 0 to 3.
-            D_Cam0Min.SetDataUser(Cam0Min);
-            D_Cam1Min.SetDataUser(Cam1Min);
-            D_Cam2Min.SetDataUser(Cam2Min);
-            D_Cam3Min.SetDataUser(Cam3Min);
+            D_Cam0Min.SetDataUser(SavedCam0Min);
+            D_Cam1Min.SetDataUser(SavedCam1Min);
+            D_Cam2Min.SetDataUser(SavedCam2Min);
+            D_Cam3Min.SetDataUser(SavedCam3Min);
 
-            D_Cam0Max.SetDataUser(Cam0Max);
-            D_Cam1Max.SetDataUser(Cam1Max);
-            D_Cam2Max.SetDataUser(Cam2Max);
-            D_Cam3Max.SetDataUser(Cam3Max);
+            D_Cam0Max.SetDataUser(SavedCam0Max);
+            D_Cam1Max.SetDataUser(SavedCam1Max);
+            D_Cam2Max.SetDataUser(SavedCam2Max);
+            D_Cam3Max.SetDataUser(SavedCam3Max);
             // Asks for the graph again once all eight values are set, so the display shows the
             // restored levels and not the ones from before.
             RequestGraph();
