@@ -217,42 +217,42 @@ namespace alneMex
                 // Only one of the four flags can be set here, because CheckOnlyOneCamera passed.
                 // Note that the left-bottom and right-bottom codes are not in corner order: LB is
                 // 0xF8 and RB is 0xF7.
-                byte kindOfData = 0;
+                byte cameraModule = 0;
                 if (bLT)
-                    kindOfData = 0xF5;
+                    cameraModule = 0xF5;
                 if (bRT)
-                    kindOfData = 0xF6;
+                    cameraModule = 0xF6;
                 if (bLB)
-                    kindOfData = 0xF8;
+                    cameraModule = 0xF8;
                 if (bRB)
-                    kindOfData = 0xF7;
-                if (kindOfData != 0x00)
+                    cameraModule = 0xF7;
+                if (cameraModule != 0x00)
                 {
-                    hgData hgDataMin = hgUSB.FindData(kindOfData, 0xA0);
+                    hgData hgDataMin = hgUSB.FindData(cameraModule, 0xA0);
                     hgDataMin.SendRequest();
-                    hgData hgDataMax = hgUSB.FindData(kindOfData, 0xA1);
+                    hgData hgDataMax = hgUSB.FindData(cameraModule, 0xA1);
                     hgDataMax.SendRequest();
 
-                    hgData hgDataOrgMin = hgUSB.FindData(kindOfData, 0x50);
+                    hgData hgDataOrgMin = hgUSB.FindData(cameraModule, 0x50);
                     hgDataOrgMin.SendRequest();
-                    hgData hgDataOrgMax = hgUSB.FindData(kindOfData, 0x51);
+                    hgData hgDataOrgMax = hgUSB.FindData(cameraModule, 0x51);
                     hgDataOrgMax.SendRequest();
-                    hgData hgDataOrgCenter = hgUSB.FindData(kindOfData, 0x52);
+                    hgData hgDataOrgCenter = hgUSB.FindData(cameraModule, 0x52);
                     hgDataOrgCenter.SendRequest();
 
-                    hgUSB.SendRequest(kindOfData, 0x92);
-                    hgUSB.SendRequest(kindOfData, 0x93);
+                    hgUSB.SendRequest(cameraModule, 0x92);
+                    hgUSB.SendRequest(cameraModule, 0x93);
 
-                    hgUSB.SendRequest(kindOfData, 0x94);
-                    hgUSB.SendRequest(kindOfData, 0x95);
-                    hgUSB.SendRequest(kindOfData, 0x96);
-                    hgUSB.SendRequest(kindOfData, 0x97);
-                    hgUSB.SendRequest(kindOfData, 0x98);
-                    hgUSB.SendRequest(kindOfData, 0x99);
+                    hgUSB.SendRequest(cameraModule, 0x94);
+                    hgUSB.SendRequest(cameraModule, 0x95);
+                    hgUSB.SendRequest(cameraModule, 0x96);
+                    hgUSB.SendRequest(cameraModule, 0x97);
+                    hgUSB.SendRequest(cameraModule, 0x98);
+                    hgUSB.SendRequest(cameraModule, 0x99);
 
-                    hgUSB.SendRequest(kindOfData, 0x9b);
-                    hgUSB.SendRequest(kindOfData, 0x9a);
-                    hgUSB.SendRequest(kindOfData, 0x9d);
+                    hgUSB.SendRequest(cameraModule, 0x9b);
+                    hgUSB.SendRequest(cameraModule, 0x9a);
+                    hgUSB.SendRequest(cameraModule, 0x9d);
 
                     // These labels show the stored min and max (0x50/0x51), not the values from
                     // 0xA0/0xA1.
@@ -632,11 +632,11 @@ namespace alneMex
                 {                    
                     // Maps the mouse X position to a pixel over 1430 pixels. For example, X = 250
                     // on a 500-wide box gives 715. The cast truncates toward zero.
-                    SetLabelInvoke(lblMin, ((int)((Convert.ToDouble(1430) * Convert.ToDouble(e.X)) / Convert.ToDouble(pictureBox1.Width))).ToString());
+                    SetLabelInvoke(lblMin, ((int)(1430.0 * e.X / pictureBox1.Width)).ToString());
                 }
                 if (bMax)
                 {
-                    SetLabelInvoke(lblMax, ((int)((Convert.ToDouble(1430) * Convert.ToDouble(e.X)) / Convert.ToDouble(pictureBox1.Width))).ToString());
+                    SetLabelInvoke(lblMax, ((int)(1430.0 * e.X / pictureBox1.Width)).ToString());
                 }
             }
             else
@@ -656,19 +656,19 @@ namespace alneMex
             bMax = false;
             if (CheckOnlyOneCamera())
             {
-                byte kindOfData = 0;
+                byte cameraModule = 0;
                 if (bLT)
-                    kindOfData = 0xF5;
+                    cameraModule = 0xF5;
                 if (bRT)
-                    kindOfData = 0xF6;
+                    cameraModule = 0xF6;
                 if (bLB)
-                    kindOfData = 0xF8;
+                    cameraModule = 0xF8;
                 if (bRB)
-                    kindOfData = 0xF7;
-                if (kindOfData != 0x00)
+                    cameraModule = 0xF7;
+                if (cameraModule != 0x00)
                 {
-                    hgData hgDataMin = hgUSB.FindData(kindOfData, 0x50);
-                    hgData hgDataMax = hgUSB.FindData(kindOfData, 0x51);
+                    hgData hgDataMin = hgUSB.FindData(cameraModule, 0x50);
+                    hgData hgDataMax = hgUSB.FindData(cameraModule, 0x51);
                     // This throws if a label doesn't hold a number. The handler has no catch.
                     hgDataMin.SetDataUser(double.Parse(lblMin.Text, NumberStyles.Number));
                     hgDataMax.SetDataUser(double.Parse(lblMax.Text, NumberStyles.Number));
@@ -752,19 +752,19 @@ namespace alneMex
         {
             if (CheckOnlyOneCamera())
             {
-                byte kindOfData = 0;
+                byte cameraModule = 0;
                 if (bLT)
-                    kindOfData = 0xF5;
+                    cameraModule = 0xF5;
                 if (bRT)
-                    kindOfData = 0xF6;
+                    cameraModule = 0xF6;
                 if (bLB)
-                    kindOfData = 0xF8;
+                    cameraModule = 0xF8;
                 if (bRB)
-                    kindOfData = 0xF7;
-                if (kindOfData != 0x00)
+                    cameraModule = 0xF7;
+                if (cameraModule != 0x00)
                 {
-                    hgData hgDataMin = hgUSB.FindData(kindOfData, 0x50);
-                    hgData hgDataMax = hgUSB.FindData(kindOfData, 0x51);
+                    hgData hgDataMin = hgUSB.FindData(cameraModule, 0x50);
+                    hgData hgDataMax = hgUSB.FindData(cameraModule, 0x51);
                     hgDataMin.SetDataUser(double.Parse(lblMin.Text, NumberStyles.Number));
                     hgDataMax.SetDataUser(double.Parse(lblMax.Text, NumberStyles.Number));
                 }
@@ -838,7 +838,7 @@ namespace alneMex
                     nTotal += buff[nPos];
                 }
                 if (nCnt != 0)
-                    nAvg = (ushort)((Convert.ToUInt32(nTotal)) / (Convert.ToUInt32(nCnt)));
+                    nAvg = (ushort)(nTotal / nCnt);
                 else
                     nAvg = 0;
                 return nAvg;
@@ -863,34 +863,34 @@ namespace alneMex
                     // The stream requests go out first, but this call reads whatever DF and CT
                     // data has already been received.
                     RequestGraph();
-                    byte kindOfData = 0x00;
-                    byte kindOfSrcData = 0x00;
+                    byte cameraModule = 0x00;
+                    byte streamModule = 0x00;
                     if (bLT)
                     {
-                        kindOfData = 0xF5;
-                        kindOfSrcData = 229;
+                        cameraModule = 0xF5;
+                        streamModule = 229;
                     }
                     if (bRT)
                     {
-                        kindOfData = 0xF6;
-                        kindOfSrcData = 230;
+                        cameraModule = 0xF6;
+                        streamModule = 230;
                     }
                     if (bLB)
                     {
-                        kindOfData = 0xF8;
-                        kindOfSrcData = 232;
+                        cameraModule = 0xF8;
+                        streamModule = 232;
                     }
                     if (bRB)
                     {
-                        kindOfData = 0xF7;
-                        kindOfSrcData = 231;
+                        cameraModule = 0xF7;
+                        streamModule = 231;
                     }
-                    if (kindOfData != 0x00)
+                    if (cameraModule != 0x00)
                     {
-                        hgData hgDataDF = hgUSB.FindData(kindOfSrcData, 0x20);
-                        hgData hgDataCT = hgUSB.FindData(kindOfSrcData, 0x21);
-                        hgData hgDataMin = hgUSB.FindData(kindOfData, 0x50);
-                        hgData hgDataMax = hgUSB.FindData(kindOfData, 0x51);
+                        hgData hgDataDF = hgUSB.FindData(streamModule, 0x20);
+                        hgData hgDataCT = hgUSB.FindData(streamModule, 0x21);
+                        hgData hgDataMin = hgUSB.FindData(cameraModule, 0x50);
+                        hgData hgDataMax = hgUSB.FindData(cameraModule, 0x51);
                         LRTB_GetMaxAuto_Cut(hgDataDF, hgDataCT, hgDataMin, hgDataMax);
                     }
                 }
@@ -931,14 +931,13 @@ namespace alneMex
             openFileDialog1.Multiselect = true;
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                foreach (string fileNames in openFileDialog1.FileNames)
+                foreach (string fileName in openFileDialog1.FileNames)
                 {
                     try
                     {
-                        frmCameraViewGraph frmGraph;
-                        frmGraph = new frmCameraViewGraph();
-                        frmGraph.Text = fileNames.Substring(fileNames.LastIndexOf("\\") + 1);
-                        using (System.IO.StreamReader sr = new System.IO.StreamReader(fileNames))
+                        frmCameraViewGraph frmGraph = new frmCameraViewGraph();
+                        frmGraph.Text = fileName.Substring(fileName.LastIndexOf("\\") + 1);
+                        using (System.IO.StreamReader sr = new System.IO.StreamReader(fileName))
                         {
                             // Skips the header row written by Save.
                             sr.ReadLine();
@@ -999,11 +998,11 @@ namespace alneMex
                             frmGraph.Show();
                         }
                     }
-                    catch (Exception exx)
+                    catch (Exception ex)
                     {
                         // This message runs for each file, so one unreadable file doesn't stop the
                         // others from opening.
-                        MessageBox.Show("Cannot display the image: " + fileNames.Substring(fileNames.LastIndexOf('\\')) + ". You may not have permission to read the file, or it may be corrupt.\n\nReported error: " + exx.Message);
+                        MessageBox.Show("Cannot display the image: " + fileName.Substring(fileName.LastIndexOf('\\')) + ". You may not have permission to read the file, or it may be corrupt.\n\nReported error: " + ex.Message);
                     }
                 }
             }
@@ -1240,24 +1239,24 @@ namespace alneMex
         /// </summary>
         private void button1_Click(object sender, EventArgs e)
         {
-            hgData tmpDataMax;
-            tmpDataMax = hgUSB.FindData(0xF5, 0x52);
-            tmpDataMax.SetDataUser(75.0);
-            tmpDataMax = hgUSB.FindData(0xF6, 0x52);
-            tmpDataMax.SetDataUser(75.0);
-            tmpDataMax = hgUSB.FindData(0xF7, 0x52);
-            tmpDataMax.SetDataUser(75.0);
-            tmpDataMax = hgUSB.FindData(0xF8, 0x52);
-            tmpDataMax.SetDataUser(75.0);
+            hgData tmpData;
+            tmpData = hgUSB.FindData(0xF5, 0x52);
+            tmpData.SetDataUser(75.0);
+            tmpData = hgUSB.FindData(0xF6, 0x52);
+            tmpData.SetDataUser(75.0);
+            tmpData = hgUSB.FindData(0xF7, 0x52);
+            tmpData.SetDataUser(75.0);
+            tmpData = hgUSB.FindData(0xF8, 0x52);
+            tmpData.SetDataUser(75.0);
 
-            tmpDataMax = hgUSB.FindData(0xF5, 0x92);
-            tmpDataMax.SetDataUser(30.0);
-            tmpDataMax = hgUSB.FindData(0xF6, 0x92);
-            tmpDataMax.SetDataUser(30.0);
-            tmpDataMax = hgUSB.FindData(0xF7, 0x92);
-            tmpDataMax.SetDataUser(30.0);
-            tmpDataMax = hgUSB.FindData(0xF8, 0x92);
-            tmpDataMax.SetDataUser(30.0);
+            tmpData = hgUSB.FindData(0xF5, 0x92);
+            tmpData.SetDataUser(30.0);
+            tmpData = hgUSB.FindData(0xF6, 0x92);
+            tmpData.SetDataUser(30.0);
+            tmpData = hgUSB.FindData(0xF7, 0x92);
+            tmpData.SetDataUser(30.0);
+            tmpData = hgUSB.FindData(0xF8, 0x92);
+            tmpData.SetDataUser(30.0);
         }
     }
 }
