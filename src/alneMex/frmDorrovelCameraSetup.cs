@@ -395,8 +395,6 @@ namespace alneMex
             {
                 // ForeColor is assigned with the text on the UI thread; a call from another thread
                 // queues both.
-                Color BackC = tb.BackColor;
-
                 if (!tb.InvokeRequired)
                 {
                     tb.ForeColor = c;
@@ -509,9 +507,7 @@ namespace alneMex
         /// </summary>
         private void IncommingStartStopHandler(object sender, hgData e)
         {
-            byte Module = e.Module;
-
-            switch (Module)
+            switch (e.Module)
             {
                 // Module 240 is accepted but ignored, just like any module not listed.
                 case 240:
