@@ -69,10 +69,10 @@ namespace alneMex
         private double Thickness_RB;
         private double Thickness_RT;
 
-        private bool b_LT_Shift;
-        private bool b_RT_Shift;
-        private bool b_RB_Shift;
-        private bool b_LB_Shift;
+        private bool b_LT_AngleReceived;
+        private bool b_RT_AngleReceived;
+        private bool b_RB_AngleReceived;
+        private bool b_LB_AngleReceived;
         private bool b_IsRedTargetBoard;
         private bool b_IsGreenTargetBoard;
 
@@ -512,10 +512,10 @@ namespace alneMex
         /// </summary>
         private void ResetToGetAngles()
         {
-            b_LT_Shift = false;
-            b_RT_Shift = false;
-            b_LB_Shift = false;
-            b_RB_Shift = false;
+            b_LT_AngleReceived = false;
+            b_RT_AngleReceived = false;
+            b_LB_AngleReceived = false;
+            b_RB_AngleReceived = false;
             b_IsRedTargetBoard = false;
             b_IsGreenTargetBoard = false;
 
@@ -881,10 +881,10 @@ namespace alneMex
                 AngleOUT = 90 - AngleIN;
                 // Width is normalised to 1, so height becomes the aspect ratio.
                 v_width = 1;
-                v_height = (double)Screen_Height / Screen_Width;
+                v_height = Screen_Height / Screen_Width;
                 ////////
-                v_ratio_x_abs = (double)32767 / v_width;//width and height are vitual screen size,so the ratio is the virtual one.
-                v_ratio_y_abs = (double)32767 / v_height;
+                v_ratio_x_abs = 32767 / v_width;//width and height are vitual screen size,so the ratio is the virtual one.
+                v_ratio_y_abs = 32767 / v_height;
                 ////////
             }
             catch (Exception ex)
@@ -1086,13 +1086,13 @@ namespace alneMex
                 case 0xE5:  //Install USB ACCURACY,LT
                     switch (e.Mode)
                     {
-                        // Angle from the LT camera, in degrees. b_LT_Shift records that it arrived
-                        // since the last reset.
+                        // Angle from the LT camera, in degrees. b_LT_AngleReceived records that it
+                        // arrived since the last reset.
                         case 0x32:  //L-Angle
                             if (e.Status == DataStatusType.Received)
                             {
                                 Angle_LT = e.Data;
-                                b_LT_Shift = true;
+                                b_LT_AngleReceived = true;
                             } //end if received
                             break;
                     } //end of switch (e.mode)
@@ -1104,7 +1104,7 @@ namespace alneMex
                             if (e.Status == DataStatusType.Received)
                             {
                                 Angle_RT = e.Data;
-                                b_RT_Shift = true;
+                                b_RT_AngleReceived = true;
                             } //end if received
                             break;
                     } //end of switch (e.mode)
@@ -1117,7 +1117,7 @@ namespace alneMex
                             if (e.Status == DataStatusType.Received)
                             {
                                 Angle_RB = e.Data;
-                                b_RB_Shift = true;
+                                b_RB_AngleReceived = true;
                             } //end if received
                             break;
                     } //end of switch (e.mode)
@@ -1130,7 +1130,7 @@ namespace alneMex
                             if (e.Status == DataStatusType.Received)
                             {
                                 Angle_LB = e.Data;
-                                b_LB_Shift = true;
+                                b_LB_AngleReceived = true;
                             } //end if received
                             break;
                     } //end of switch (e.mode)
@@ -1141,14 +1141,14 @@ namespace alneMex
             // last reset, and the red board must be showing. Two-camera mode needs only LT and RT.
             if (bIs4Cams)
             {
-                if (b_LT_Shift && b_LB_Shift && b_RT_Shift && b_RB_Shift && b_IsRedTargetBoard && b_IsGreenTargetBoard == false)
+                if (b_LT_AngleReceived && b_LB_AngleReceived && b_RT_AngleReceived && b_RB_AngleReceived && b_IsRedTargetBoard && b_IsGreenTargetBoard == false)
                 {
                     ReceivedAngles();
                 }
             }//end if 4 cams
             else
             {
-                if (b_LT_Shift && b_RT_Shift && b_IsRedTargetBoard && b_IsGreenTargetBoard == false)
+                if (b_LT_AngleReceived && b_RT_AngleReceived && b_IsRedTargetBoard && b_IsGreenTargetBoard == false)
                     ReceivedAngles();
             }//end else(2cams)
 
@@ -1228,7 +1228,7 @@ namespace alneMex
             TimeSpan span2 = new TimeSpan(0, 0, 0, 0, (timer1.Interval * 2));
             if (bIs4Cams)
             {
-                if (b_LT_Shift && b_LB_Shift && b_RT_Shift && b_RB_Shift && span > span2)
+                if (b_LT_AngleReceived && b_LB_AngleReceived && b_RT_AngleReceived && b_RB_AngleReceived && span > span2)
                 {
                     b_Touched = false;
                     ReceivedAngles();
@@ -1242,7 +1242,7 @@ namespace alneMex
             }//end if 4 cams
             else
             {
-                if (b_LT_Shift && b_RT_Shift && span > span2)
+                if (b_LT_AngleReceived && b_RT_AngleReceived && span > span2)
                 {
                     b_Touched = false;
                     ReceivedAngles();
@@ -1426,8 +1426,8 @@ namespace alneMex
                 pictureBox1.Width = (int)(this.Width * 0.8);
                 pictureBox1.Height = (int)(pictureBox1.Width * Screen_Height / Screen_Width);
             }
-            pictureBox1.Left = (int)((this.Width - pictureBox1.Width) / 2);
-            pictureBox1.Top = (int)((this.Height - pictureBox1.Height) / 2);
+            pictureBox1.Left = (this.Width - pictureBox1.Width) / 2;
+            pictureBox1.Top = (this.Height - pictureBox1.Height) / 2;
 
             if (ShadowsBitmap == null)
             {
