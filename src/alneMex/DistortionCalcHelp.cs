@@ -135,8 +135,7 @@ namespace alneMex
         /// </summary>
         public BasicTableDataStruct BasicTableFindAngle(double Angle)
         {
-            BasicTableDataStruct Data = BasicTable.Find(d => d.angle == Angle);
-            return Data;
+            return BasicTable.Find(d => d.angle == Angle);
         }
 
         public bool BasicTableIsAngle(double Angle)
@@ -158,7 +157,6 @@ namespace alneMex
         /// </summary>
         public double BasicTableGetPixel(double Angle)
         {
-            double RetValue = 0;
             BasicTableDataStruct Data = BasicTableFindAngle(Angle);
             if (Data != null)
             {
@@ -203,9 +201,7 @@ namespace alneMex
             }
             // Linear interpolation: the low pixel plus the distance past the low angle times the
             // pixel-per-degree slope of the bracketing pair.
-            RetValue = ((Angle - LowData.angle) * (((HightData.pixel - LowData.pixel) / (HightData.angle - LowData.angle))) + LowData.pixel);
-
-            return RetValue;
+            return ((Angle - LowData.angle) * (((HightData.pixel - LowData.pixel) / (HightData.angle - LowData.angle))) + LowData.pixel);
         }
 
         /// <summary>
@@ -432,12 +428,10 @@ namespace alneMex
                 // centre.
                 if (Math.Abs(LastStruct.angle - 45) < Math.Abs(basicData.angle - 45))
                 {
-                    var AngleRef = LastStruct.angle;
                     B = LastStruct.pixel - BasicTableGetPixel(LastStruct.angle) * A;
                 }
                 else
                 {
-                    var AngleRef = basicData.angle;
                     B = basicData.pixel - BasicTableGetPixel(basicData.angle) * A;
                 }
 
@@ -523,12 +517,10 @@ namespace alneMex
                 A = (basicData.pixel - LastStruct.pixel) / (BasicTableGetPixel(basicData.angle) - BasicTableGetPixel(LastStruct.angle));
                 if (Math.Abs(LastStruct.angle - 45) < Math.Abs(basicData.angle - 45))
                 {
-                    var AngleRef = LastStruct.angle;
                     B = LastStruct.pixel - BasicTableGetPixel(LastStruct.angle) * A;
                 }
                 else
                 {
-                    var AngleRef = basicData.angle;
                     B = basicData.pixel - BasicTableGetPixel(basicData.angle) * A;
                 }
 
@@ -603,12 +595,10 @@ namespace alneMex
                 A = (basicData.pixel - LastStruct.pixel) / (BasicTableGetPixel(basicData.angle) - BasicTableGetPixel(LastStruct.angle));
                 if (Math.Abs(LastStruct.angle - 45) < Math.Abs(basicData.angle - 45))
                 {
-                    var AngleRef = LastStruct.angle;
                     B = LastStruct.pixel - BasicTableGetPixel(LastStruct.angle) * A;
                 }
                 else
                 {
-                    var AngleRef = basicData.angle;
                     B = basicData.pixel - BasicTableGetPixel(basicData.angle) * A;
                 }
 
@@ -681,12 +671,10 @@ namespace alneMex
                 A = (basicData.pixel - LastStruct.pixel) / (BasicTableGetPixel(basicData.angle) - BasicTableGetPixel(LastStruct.angle));
                 if (Math.Abs(LastStruct.angle - 45) < Math.Abs(basicData.angle - 45))
                 {
-                    var AngleRef = LastStruct.angle;
                     B = LastStruct.pixel - BasicTableGetPixel(LastStruct.angle) * A;
                 }
                 else
                 {
-                    var AngleRef = basicData.angle;
                     B = basicData.pixel - BasicTableGetPixel(basicData.angle) * A;
                 }
 

@@ -164,13 +164,6 @@ namespace alneMex
         /// </summary>
         private void IncommingDataHandler(System.Object sender, hgData e)
         {
-            // These locals shadow the fields. Each reading is decoded into a local, then copied to
-            // the field through this.
-            double PixelLT;
-            double PixelRT;
-            double PixelRB;
-            double PixelLB;
-
             switch (e.Module)
             {
                 case 240:
@@ -368,7 +361,6 @@ namespace alneMex
                                 // set with the previous reading. It is overwritten whatever the reading;
                                 // only a positive one marks the camera as received, so a later
                                 // non-positive reading replaces the value while the flag stays as it was.
-                                this.PixelLT = PixelLT;
                                 if (PixelLT > 0)
                                 {
                                     ReceivedLT = true;
@@ -386,7 +378,6 @@ namespace alneMex
                             if (e.Status == DataStatusType.Received && e.LongDataLen >= 8)
                             {
                                 PixelRT = System.BitConverter.ToDouble(e.LongData, 0);
-                                this.PixelRT = PixelRT;
                                 if (PixelRT > 0)
                                 {
                                     ReceivedRT = true;
@@ -404,7 +395,6 @@ namespace alneMex
                             if (e.Status == DataStatusType.Received && e.LongDataLen >= 8)
                             {
                                 PixelRB = System.BitConverter.ToDouble(e.LongData, 0);
-                                this.PixelRB = PixelRB;
                                 if (PixelRB > 0)
                                 {
                                     ReceivedRB = true;
@@ -422,7 +412,6 @@ namespace alneMex
                             if (e.Status == DataStatusType.Received && e.LongDataLen >= 8)
                             {
                                 PixelLB = System.BitConverter.ToDouble(e.LongData, 0);
-                                this.PixelLB = PixelLB;
                                 if (PixelLB > 0)
                                 {
                                     ReceivedLB = true;
@@ -468,7 +457,6 @@ namespace alneMex
                 Cam3_45 = false;
                 Cam3_90 = false;
 
-                CalcHelp = null;
                 // A fresh helper, so rows from an earlier run are not kept.
                 CalcHelp = new DistortionCalcHelp();
                 CalcHelp.initBasicTable();
