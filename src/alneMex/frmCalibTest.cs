@@ -178,8 +178,8 @@ namespace alneMex
             // form pixels expressed in touch units.
             x = GetLeftTopX(y, 88.75);
 
-            g.DrawLine(blackPen, (float)TouchArea2ScreenX(x), (float)0, (float)TouchArea2ScreenX(x), (float)this.Height);
-            g.DrawLine(blackPen, (float)0, (float)TouchArea2ScreenY(y), (float)this.Width, (float)TouchArea2ScreenY(y));
+            g.DrawLine(blackPen, (float)TouchArea2ScreenX(x), 0, (float)TouchArea2ScreenX(x), this.Height);
+            g.DrawLine(blackPen, 0, (float)TouchArea2ScreenY(y), this.Width, (float)TouchArea2ScreenY(y));
             topLineValueString = System.Environment.NewLine + " x,y = ( " + TouchArea2ScreenX(x).ToString("F4") + " , " + TouchArea2ScreenY(y).ToString("F4") + " )";
             leftTopString = System.Environment.NewLine + " LT = ( " + GetLeftTopAngle(x, y).ToString("F4") + " )";
             rightTopString = System.Environment.NewLine + " RT = ( " + GetRightTopAngle(x, y).ToString("F4") + " )";
@@ -193,8 +193,8 @@ namespace alneMex
             // Mirrors x about the area's right edge.
             x = AreaWidth - GetLeftTopX(y, 88.75);
 
-            g.DrawLine(blackPen, (float)TouchArea2ScreenX(x), (float)0, (float)TouchArea2ScreenX(x), (float)this.Height);
-            g.DrawLine(blackPen, (float)0, (float)TouchArea2ScreenY(y), (float)this.Width, (float)TouchArea2ScreenY(y));
+            g.DrawLine(blackPen, (float)TouchArea2ScreenX(x), 0, (float)TouchArea2ScreenX(x), this.Height);
+            g.DrawLine(blackPen, 0, (float)TouchArea2ScreenY(y), this.Width, (float)TouchArea2ScreenY(y));
             topLineValueString = System.Environment.NewLine + " x,y = ( " + TouchArea2ScreenX(x).ToString("F4") + " , " + TouchArea2ScreenY(y).ToString("F4") + " )";
             leftTopString = System.Environment.NewLine + " LT = ( " + GetLeftTopAngle(x, y).ToString("F4") + " )";
             rightTopString = System.Environment.NewLine + " RT = ( " + GetRightTopAngle(x, y).ToString("F4") + " )";
@@ -208,8 +208,8 @@ namespace alneMex
             // tan 45° = 1, so y equals x, and the point lies on the top-left diagonal at
             // mid-width.
             y = GetLeftTopY(x, 45);
-            g.DrawLine(greenPen, (float)TouchArea2ScreenX(x), (float)0, (float)TouchArea2ScreenX(x), (float)this.Height);
-            g.DrawLine(greenPen, (float)0, (float)TouchArea2ScreenY(y), (float)this.Width, (float)TouchArea2ScreenY(y));
+            g.DrawLine(greenPen, (float)TouchArea2ScreenX(x), 0, (float)TouchArea2ScreenX(x), this.Height);
+            g.DrawLine(greenPen, 0, (float)TouchArea2ScreenY(y), this.Width, (float)TouchArea2ScreenY(y));
             topLineValueString = System.Environment.NewLine + " x,y = ( " + TouchArea2ScreenX(x).ToString("F4") + " , " + TouchArea2ScreenY(y).ToString("F4") + " )";
             leftTopString = System.Environment.NewLine + " LT = ( " + GetLeftTopAngle(x, y).ToString("F4") + " )";
             rightTopString = System.Environment.NewLine + " RT = ( " + GetRightTopAngle(x, y).ToString("F4") + " )";
@@ -222,8 +222,8 @@ namespace alneMex
             // tan 1.25° ≈ 0.0218. With AreaWidth = 4000, x = 2000 and y ≈ 43.6, which is just
             // below the top edge.
             y = GetLeftTopY(x, 1.25);
-            g.DrawLine(greenPen, (float)TouchArea2ScreenX(x), (float)0, (float)TouchArea2ScreenX(x), (float)this.Height);
-            g.DrawLine(greenPen, (float)0, (float)TouchArea2ScreenY(y), (float)this.Width, (float)TouchArea2ScreenY(y));
+            g.DrawLine(greenPen, (float)TouchArea2ScreenX(x), 0, (float)TouchArea2ScreenX(x), this.Height);
+            g.DrawLine(greenPen, 0, (float)TouchArea2ScreenY(y), this.Width, (float)TouchArea2ScreenY(y));
             topLineValueString = System.Environment.NewLine + " x,y = ( " + TouchArea2ScreenX(x).ToString("F4") + " , " + TouchArea2ScreenY(y).ToString("F4") + " )";
             leftTopString = System.Environment.NewLine + " LT = ( " + GetLeftTopAngle(x, y).ToString("F4") + " )";
             rightTopString = System.Environment.NewLine + " RT = ( " + GetRightTopAngle(x, y).ToString("F4") + " )";
@@ -241,8 +241,8 @@ namespace alneMex
             // first point's.
             y = 100 * PixelRatioY + (TMargin - TouchTSpace);
 
-            g.DrawLine(blackPen, (float)TouchArea2ScreenX(x), (float)0, (float)TouchArea2ScreenX(x), (float)this.Height);
-            g.DrawLine(blackPen, (float)0, (float)TouchArea2ScreenY(y), (float)this.Width, (float)TouchArea2ScreenY(y));
+            g.DrawLine(blackPen, (float)TouchArea2ScreenX(x), 0, (float)TouchArea2ScreenX(x), this.Height);
+            g.DrawLine(blackPen, 0, (float)TouchArea2ScreenY(y), this.Width, (float)TouchArea2ScreenY(y));
             topLineValueString = System.Environment.NewLine + " x,y = ( " + TouchArea2ScreenX(x).ToString("F4") + " , " + TouchArea2ScreenY(y).ToString("F4") + " )";
             leftTopString = System.Environment.NewLine + " LT = ( " + GetLeftTopAngle(x, y).ToString("F4") + " )";
             rightTopString = System.Environment.NewLine + " RT = ( " + GetRightTopAngle(x, y).ToString("F4") + " )";
@@ -257,8 +257,8 @@ namespace alneMex
 
             y = 100 * PixelRatioY + (TMargin - TouchTSpace);
 
-            g.DrawLine(blackPen, (float)TouchArea2ScreenX(x), (float)0, (float)TouchArea2ScreenX(x), (float)this.Height);
-            g.DrawLine(blackPen, (float)0, (float)TouchArea2ScreenY(y), (float)this.Width, (float)TouchArea2ScreenY(y));
+            g.DrawLine(blackPen, (float)TouchArea2ScreenX(x), 0, (float)TouchArea2ScreenX(x), this.Height);
+            g.DrawLine(blackPen, 0, (float)TouchArea2ScreenY(y), this.Width, (float)TouchArea2ScreenY(y));
             topLineValueString = System.Environment.NewLine + " x,y = ( " + TouchArea2ScreenX(x).ToString("F4") + " , " + TouchArea2ScreenY(y).ToString("F4") + " )";
             leftTopString = System.Environment.NewLine + " LT = ( " + GetLeftTopAngle(x, y).ToString("F4") + " )";
             rightTopString = System.Environment.NewLine + " RT = ( " + GetRightTopAngle(x, y).ToString("F4") + " )";
@@ -272,8 +272,8 @@ namespace alneMex
             // Mirrors y about the area's horizontal middle, giving the bottom counterpart of the
             // 45° point.
             y = AreaHeight - y;
-            g.DrawLine(greenPen, (float)TouchArea2ScreenX(x), (float)0, (float)TouchArea2ScreenX(x), (float)this.Height);
-            g.DrawLine(greenPen, (float)0, (float)TouchArea2ScreenY(y), (float)this.Width, (float)TouchArea2ScreenY(y));
+            g.DrawLine(greenPen, (float)TouchArea2ScreenX(x), 0, (float)TouchArea2ScreenX(x), this.Height);
+            g.DrawLine(greenPen, 0, (float)TouchArea2ScreenY(y), this.Width, (float)TouchArea2ScreenY(y));
             topLineValueString = System.Environment.NewLine + " x,y = ( " + TouchArea2ScreenX(x).ToString("F4") + " , " + TouchArea2ScreenY(y).ToString("F4") + " )";
             leftTopString = System.Environment.NewLine + " LT = ( " + GetLeftTopAngle(x, y).ToString("F4") + " )";
             rightTopString = System.Environment.NewLine + " RT = ( " + GetRightTopAngle(x, y).ToString("F4") + " )";
@@ -285,8 +285,8 @@ namespace alneMex
             x = AreaWidth / 2;
             y = GetLeftTopY(x, 1.25);
             y = AreaHeight - y;
-            g.DrawLine(greenPen, (float)TouchArea2ScreenX(x), (float)0, (float)TouchArea2ScreenX(x), (float)this.Height);
-            g.DrawLine(greenPen, (float)0, (float)TouchArea2ScreenY(y), (float)this.Width, (float)TouchArea2ScreenY(y));
+            g.DrawLine(greenPen, (float)TouchArea2ScreenX(x), 0, (float)TouchArea2ScreenX(x), this.Height);
+            g.DrawLine(greenPen, 0, (float)TouchArea2ScreenY(y), this.Width, (float)TouchArea2ScreenY(y));
             topLineValueString = System.Environment.NewLine + " x,y = ( " + TouchArea2ScreenX(x).ToString("F4") + " , " + TouchArea2ScreenY(y).ToString("F4") + " )";
             leftTopString = System.Environment.NewLine + " LT = ( " + GetLeftTopAngle(x, y).ToString("F4") + " )";
             rightTopString = System.Environment.NewLine + " RT = ( " + GetRightTopAngle(x, y).ToString("F4") + " )";
@@ -299,8 +299,8 @@ namespace alneMex
             // The red points form a grid at 1/6, 1/3, 2/3 and 5/6 of the width and 1/4 and 3/4 of
             // the height. The headings above these blocks name width fractions.
             y = AreaHeight / 4;
-            g.DrawLine(redPen, (float)TouchArea2ScreenX(x), (float)0, (float)TouchArea2ScreenX(x), (float)this.Height);
-            g.DrawLine(redPen, (float)0, (float)TouchArea2ScreenY(y), (float)this.Width, (float)TouchArea2ScreenY(y));
+            g.DrawLine(redPen, (float)TouchArea2ScreenX(x), 0, (float)TouchArea2ScreenX(x), this.Height);
+            g.DrawLine(redPen, 0, (float)TouchArea2ScreenY(y), this.Width, (float)TouchArea2ScreenY(y));
             topLineValueString = System.Environment.NewLine + " x,y = ( " + TouchArea2ScreenX(x).ToString("F4") + " , " + TouchArea2ScreenY(y).ToString("F4") + " )";
             leftTopString = System.Environment.NewLine + " LT = ( " + GetLeftTopAngle(x, y).ToString("F4") + " )";
             rightTopString = System.Environment.NewLine + " RT = ( " + GetRightTopAngle(x, y).ToString("F4") + " )";
@@ -311,8 +311,8 @@ namespace alneMex
             //1/3 angle
             x = AreaWidth / 3;
             y = AreaHeight / 4;
-            g.DrawLine(redPen, (float)TouchArea2ScreenX(x), (float)0, (float)TouchArea2ScreenX(x), (float)this.Height);
-            g.DrawLine(redPen, (float)0, (float)TouchArea2ScreenY(y), (float)this.Width, (float)TouchArea2ScreenY(y));
+            g.DrawLine(redPen, (float)TouchArea2ScreenX(x), 0, (float)TouchArea2ScreenX(x), this.Height);
+            g.DrawLine(redPen, 0, (float)TouchArea2ScreenY(y), this.Width, (float)TouchArea2ScreenY(y));
             topLineValueString = System.Environment.NewLine + " x,y = ( " + TouchArea2ScreenX(x).ToString("F4") + " , " + TouchArea2ScreenY(y).ToString("F4") + " )";
             leftTopString = System.Environment.NewLine + " LT = ( " + GetLeftTopAngle(x, y).ToString("F4") + " )";
             rightTopString = System.Environment.NewLine + " RT = ( " + GetRightTopAngle(x, y).ToString("F4") + " )";
@@ -323,8 +323,8 @@ namespace alneMex
             //2/3 angle
             x = AreaWidth / 6 * 4;
             y = AreaHeight / 4;
-            g.DrawLine(redPen, (float)TouchArea2ScreenX(x), (float)0, (float)TouchArea2ScreenX(x), (float)this.Height);
-            g.DrawLine(redPen, (float)0, (float)TouchArea2ScreenY(y), (float)this.Width, (float)TouchArea2ScreenY(y));
+            g.DrawLine(redPen, (float)TouchArea2ScreenX(x), 0, (float)TouchArea2ScreenX(x), this.Height);
+            g.DrawLine(redPen, 0, (float)TouchArea2ScreenY(y), this.Width, (float)TouchArea2ScreenY(y));
             topLineValueString = System.Environment.NewLine + " x,y = ( " + TouchArea2ScreenX(x).ToString("F4") + " , " + TouchArea2ScreenY(y).ToString("F4") + " )";
             leftTopString = System.Environment.NewLine + " LT = ( " + GetLeftTopAngle(x, y).ToString("F4") + " )";
             rightTopString = System.Environment.NewLine + " RT = ( " + GetRightTopAngle(x, y).ToString("F4") + " )";
@@ -335,8 +335,8 @@ namespace alneMex
             //5/6 angle
             x = AreaWidth / 6 * 5;
             y = AreaHeight / 4;
-            g.DrawLine(redPen, (float)TouchArea2ScreenX(x), (float)0, (float)TouchArea2ScreenX(x), (float)this.Height);
-            g.DrawLine(redPen, (float)0, (float)TouchArea2ScreenY(y), (float)this.Width, (float)TouchArea2ScreenY(y));
+            g.DrawLine(redPen, (float)TouchArea2ScreenX(x), 0, (float)TouchArea2ScreenX(x), this.Height);
+            g.DrawLine(redPen, 0, (float)TouchArea2ScreenY(y), this.Width, (float)TouchArea2ScreenY(y));
             topLineValueString = System.Environment.NewLine + " x,y = ( " + TouchArea2ScreenX(x).ToString("F4") + " , " + TouchArea2ScreenY(y).ToString("F4") + " )";
             leftTopString = System.Environment.NewLine + " LT = ( " + GetLeftTopAngle(x, y).ToString("F4") + " )";
             rightTopString = System.Environment.NewLine + " RT = ( " + GetRightTopAngle(x, y).ToString("F4") + " )";
@@ -347,8 +347,8 @@ namespace alneMex
             //1/6 angle
             x = AreaWidth / 6;
             y = AreaHeight / 4 * 3;
-            g.DrawLine(redPen, (float)TouchArea2ScreenX(x), (float)0, (float)TouchArea2ScreenX(x), (float)this.Height);
-            g.DrawLine(redPen, (float)0, (float)TouchArea2ScreenY(y), (float)this.Width, (float)TouchArea2ScreenY(y));
+            g.DrawLine(redPen, (float)TouchArea2ScreenX(x), 0, (float)TouchArea2ScreenX(x), this.Height);
+            g.DrawLine(redPen, 0, (float)TouchArea2ScreenY(y), this.Width, (float)TouchArea2ScreenY(y));
             topLineValueString = System.Environment.NewLine + " x,y = ( " + TouchArea2ScreenX(x).ToString("F4") + " , " + TouchArea2ScreenY(y).ToString("F4") + " )";
             leftTopString = System.Environment.NewLine + " LT = ( " + GetLeftTopAngle(x, y).ToString("F4") + " )";
             rightTopString = System.Environment.NewLine + " RT = ( " + GetRightTopAngle(x, y).ToString("F4") + " )";
@@ -359,8 +359,8 @@ namespace alneMex
             //1/3 angle
             x = AreaWidth / 3;
             y = AreaHeight / 4 * 3;
-            g.DrawLine(redPen, (float)TouchArea2ScreenX(x), (float)0, (float)TouchArea2ScreenX(x), (float)this.Height);
-            g.DrawLine(redPen, (float)0, (float)TouchArea2ScreenY(y), (float)this.Width, (float)TouchArea2ScreenY(y));
+            g.DrawLine(redPen, (float)TouchArea2ScreenX(x), 0, (float)TouchArea2ScreenX(x), this.Height);
+            g.DrawLine(redPen, 0, (float)TouchArea2ScreenY(y), this.Width, (float)TouchArea2ScreenY(y));
             topLineValueString = System.Environment.NewLine + " x,y = ( " + TouchArea2ScreenX(x).ToString("F4") + " , " + TouchArea2ScreenY(y).ToString("F4") + " )";
             leftTopString = System.Environment.NewLine + " LT = ( " + GetLeftTopAngle(x, y).ToString("F4") + " )";
             rightTopString = System.Environment.NewLine + " RT = ( " + GetRightTopAngle(x, y).ToString("F4") + " )";
@@ -371,8 +371,8 @@ namespace alneMex
             //2/3 angle
             x = AreaWidth / 6 * 4;
             y = AreaHeight / 4 * 3;
-            g.DrawLine(redPen, (float)TouchArea2ScreenX(x), (float)0, (float)TouchArea2ScreenX(x), (float)this.Height);
-            g.DrawLine(redPen, (float)0, (float)TouchArea2ScreenY(y), (float)this.Width, (float)TouchArea2ScreenY(y));
+            g.DrawLine(redPen, (float)TouchArea2ScreenX(x), 0, (float)TouchArea2ScreenX(x), this.Height);
+            g.DrawLine(redPen, 0, (float)TouchArea2ScreenY(y), this.Width, (float)TouchArea2ScreenY(y));
             topLineValueString = System.Environment.NewLine + " x,y = ( " + TouchArea2ScreenX(x).ToString("F4") + " , " + TouchArea2ScreenY(y).ToString("F4") + " )";
             leftTopString = System.Environment.NewLine + " LT = ( " + GetLeftTopAngle(x, y).ToString("F4") + " )";
             rightTopString = System.Environment.NewLine + " RT = ( " + GetRightTopAngle(x, y).ToString("F4") + " )";
@@ -383,8 +383,8 @@ namespace alneMex
             //5/6 angle
             x = AreaWidth / 6 * 5;
             y = AreaHeight / 4 * 3;
-            g.DrawLine(redPen, (float)TouchArea2ScreenX(x), (float)0, (float)TouchArea2ScreenX(x), (float)this.Height);
-            g.DrawLine(redPen, (float)0, (float)TouchArea2ScreenY(y), (float)this.Width, (float)TouchArea2ScreenY(y));
+            g.DrawLine(redPen, (float)TouchArea2ScreenX(x), 0, (float)TouchArea2ScreenX(x), this.Height);
+            g.DrawLine(redPen, 0, (float)TouchArea2ScreenY(y), this.Width, (float)TouchArea2ScreenY(y));
             topLineValueString = System.Environment.NewLine + " x,y = ( " + TouchArea2ScreenX(x).ToString("F4") + " , " + TouchArea2ScreenY(y).ToString("F4") + " )";
             leftTopString = System.Environment.NewLine + " LT = ( " + GetLeftTopAngle(x, y).ToString("F4") + " )";
             rightTopString = System.Environment.NewLine + " RT = ( " + GetRightTopAngle(x, y).ToString("F4") + " )";
@@ -412,23 +412,15 @@ namespace alneMex
 
         private String ToUsbX(Double x)
         {
-            String result = "";
-            Double temp;
             // Scales a form pixel to the range 0 to 0x8000 across the form width. The int cast
             // truncates, so x = 500 on a 1000-pixel form gives 16384.
-            temp = x / this.Width * 0x8000;
-            result = ((int)temp).ToString();
-            return result;
+            return ((int)(x / this.Width * 0x8000)).ToString();
         }
 
         private String ToUsbY(Double y)
         {
-            String result = "";
-            Double temp;
             // Same scaling against the form height.
-            temp = y / this.Height * 0x8000;
-            result = ((int)temp).ToString();
-            return result;
+            return ((int)(y / this.Height * 0x8000)).ToString();
         }
 
         private Double ToAngle(Double radian)
@@ -448,9 +440,7 @@ namespace alneMex
         /// </summary>
         private Double GetLeftTopAngle(Double x, Double y)
         {
-            Double angle = 0;
-            angle = ToAngle(Math.Atan2(y, x));
-            return angle;
+            return ToAngle(Math.Atan2(y, x));
         }
 
         /// <summary>
@@ -460,9 +450,7 @@ namespace alneMex
         /// </summary>
         private Double GetRightTopAngle(Double x, Double y)
         {
-            Double angle = 0;
-            angle = ToAngle(Math.Atan2(AreaWidth - x, y));
-            return angle;
+            return ToAngle(Math.Atan2(AreaWidth - x, y));
         }
 
         /// <summary>
@@ -470,9 +458,7 @@ namespace alneMex
         /// </summary>
         private Double GetLeftBottomAngle(Double x, Double y)
         {
-            Double angle = 0;
-            angle = ToAngle(Math.Atan2(x, AreaHeight - y));
-            return angle;
+            return ToAngle(Math.Atan2(x, AreaHeight - y));
         }
 
         /// <summary>
@@ -480,9 +466,7 @@ namespace alneMex
         /// </summary>
         private Double GetRightBottomAngle(Double x, Double y)
         {
-            Double angle = 0;
-            angle = ToAngle(Math.Atan2(AreaHeight - y, AreaWidth - x));
-            return angle;
+            return ToAngle(Math.Atan2(AreaHeight - y, AreaWidth - x));
         }
 
         /// <summary>
@@ -491,9 +475,7 @@ namespace alneMex
         /// </summary>
         private Double GetLeftTopX(Double y, Double angle)
         {
-            Double x = 0;
-            x = y / Math.Tan(ToRadian(angle));
-            return x;
+            return y / Math.Tan(ToRadian(angle));
         }
 
         /// <summary>
@@ -502,9 +484,7 @@ namespace alneMex
         /// </summary>
         private Double GetLeftTopY(Double x, Double angle)
         {
-            Double y = 0;
-            y = x * Math.Tan(ToRadian(angle));
-            return y;
+            return x * Math.Tan(ToRadian(angle));
         }
 
         private void timer1_Tick(object sender, EventArgs e)

@@ -719,11 +719,9 @@ namespace alneMex
         /// </summary>
         private double GetLeftTopX(double y, double angle)
         {
-            double x = 0;
             //T = y / x;
-            x = y / System.Math.Tan(ToRadian(angle));
             //x = y / T = Y * (1/T)
-            return x;
+            return y / System.Math.Tan(ToRadian(angle));
         }
 
         /// <summary>
@@ -731,11 +729,9 @@ namespace alneMex
         /// </summary>
         private double GetLeftTopY(double x, double angle)
         {
-            double y = 0;
             //T = y / x;
-            y = x * System.Math.Tan(ToRadian(angle));
             //y = T * x
-            return y;
+            return x * System.Math.Tan(ToRadian(angle));
         }
 
         private void timer1_Tick(object sender, EventArgs e)

@@ -299,7 +299,6 @@ namespace alneMex
             bool bMinDetected = false;
             byte nMinTmp = 255;
             ushort nMinPosTmp = 0;
-            bMinDetected = false;
             if ((tmpDF.Status == DataStatusType.Received) && (tmpCT.Status == DataStatusType.Received))
             {
                 // Walks from the middle pixel down to 1 and keeps the lowest DF value found where
@@ -337,7 +336,6 @@ namespace alneMex
             bool bMaxDetected = false;
             byte nMaxTmp = 255;
             ushort nMaxPosTmp = 0;
-            bMaxDetected = false;
             if ((tmpDF.Status == DataStatusType.Received) && (tmpCT.Status == DataStatusType.Received))
             {
                 // Walks from the middle pixel up to TotalPixel - 2. It uses the same rule as the
@@ -378,7 +376,6 @@ namespace alneMex
             // untouched.
             bool bMaxDetected = false;
             ushort nMaxPosTmp = 0;
-            bMaxDetected = false;
             try
             {
                 // Data is cast straight to ushort, so these bounds are whole pixel indexes. A
@@ -610,7 +607,6 @@ namespace alneMex
         {
             bool bOnlyone = false;
             byte nTmp=0;
-            bOnlyone = false;
             if (bLT)
                 nTmp++;
             if (bRT)
