@@ -100,9 +100,9 @@ namespace alneMex
             hgData hgDataFD;
             // Each camera has one graph stream per signal: 0x20 is DF, 0x21 is CT, 0x22 is FD. The
             // cameras are 229 LT, 230 RT, 231 RB, 232 LB.
-            hgDataDF = hgUSB.FindData(229,(int)0x20);
-            hgDataCT = hgUSB.FindData(229, (int)0x21);
-            hgDataFD = hgUSB.FindData(229, (int)0x22);
+            hgDataDF = hgUSB.FindData(229, 0x20);
+            hgDataCT = hgUSB.FindData(229, 0x21);
+            hgDataFD = hgUSB.FindData(229, 0x22);
             // A camera's streams are only started when its corner is selected. Otherwise all three
             // are stopped, whatever the signal flags say.
             if (bLT)
@@ -127,9 +127,9 @@ namespace alneMex
                 hgDataFD.SendRequestStartStop(0);
             }
 
-            hgDataDF = hgUSB.FindData(230, (int)0x20);
-            hgDataCT = hgUSB.FindData(230, (int)0x21);
-            hgDataFD = hgUSB.FindData(230, (int)0x22);
+            hgDataDF = hgUSB.FindData(230, 0x20);
+            hgDataCT = hgUSB.FindData(230, 0x21);
+            hgDataFD = hgUSB.FindData(230, 0x22);
             if (bRT)
             {
                 if (bDf)
@@ -152,9 +152,9 @@ namespace alneMex
                 hgDataFD.SendRequestStartStop(0);
             }
 
-            hgDataDF = hgUSB.FindData(231, (int)0x20);
-            hgDataCT = hgUSB.FindData(231, (int)0x21);
-            hgDataFD = hgUSB.FindData(231, (int)0x22);
+            hgDataDF = hgUSB.FindData(231, 0x20);
+            hgDataCT = hgUSB.FindData(231, 0x21);
+            hgDataFD = hgUSB.FindData(231, 0x22);
             if (bRB)
             {
                 if (bDf)
@@ -177,9 +177,9 @@ namespace alneMex
                 hgDataFD.SendRequestStartStop(0);
             }
 
-            hgDataDF = hgUSB.FindData(232, (int)0x20);
-            hgDataCT = hgUSB.FindData(232, (int)0x21);
-            hgDataFD = hgUSB.FindData(232, (int)0x22);
+            hgDataDF = hgUSB.FindData(232, 0x20);
+            hgDataCT = hgUSB.FindData(232, 0x21);
+            hgDataFD = hgUSB.FindData(232, 0x22);
             if (bLB)
             {
                 if (bDf)
