@@ -28,7 +28,7 @@ namespace alneMex
 
         bool TargetDrawn;
 
-        bool Closing;
+        bool bClosing;
 
         bool BasicSizeInfoReceived;
         bool bIsHiding;
@@ -466,7 +466,7 @@ namespace alneMex
 
                 TargetDrawn = false;
 
-                Closing = false;
+                bClosing = false;
 
                 timer1.Enabled = true;
 
@@ -606,7 +606,7 @@ namespace alneMex
         {
             try
             {
-                Closing = true;
+                bClosing = true;
                 // Removed so that hgUSB, which belongs to the parent form, stops calling into this
                 // form after it closes.
                 hgUSB.OnDataReceived -= this.IncommingDataHandler;
@@ -737,7 +737,7 @@ namespace alneMex
         private void timer1_Tick(object sender, EventArgs e)
         {
             // Stops the timer once FormClosing has run.
-            if(Closing == true)
+            if(bClosing == true)
             {
                 timer1.Enabled = false;
                 return;
@@ -1413,15 +1413,15 @@ namespace alneMex
                     item.SetDataUser(0);
 
                     // Setting DialogResult reports success to the caller. Close then runs
-                    // FormClosing, which sets Closing and sends 224/151 again.
+                    // FormClosing, which sets bClosing and sends 224/151 again.
                     DialogResult = DialogResult.OK;
                     this.Close();
                     break;
             }
 
             // Close() in step 17, or from Escape, raises FormClosing before returning, which sets
-            // Closing. This check therefore keeps the timer from being re-armed on a closed form.
-            if (Closing == true)
+            // bClosing. This check therefore keeps the timer from being re-armed on a closed form.
+            if (bClosing == true)
             {
                 timer1.Enabled = false;
                 return;
