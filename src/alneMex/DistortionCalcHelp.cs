@@ -1330,21 +1330,20 @@ namespace alneMex
                 ma4 = new LinearAlgebra.Matrix(DataCX);
                 ma5 = new LinearAlgebra.Matrix(DataDX);
                 ma6 = new LinearAlgebra.Matrix(DataEX);
-                LinearAlgebra.Matrix ma7 = new LinearAlgebra.Matrix(LPDataY);
 
-                double YY1;
+                double det;
                 // When the determinant is zero (for example fewer than six distinct YY values),
                 // every coefficient becomes infinity or NaN. No exception is raised.
-                YY1 = ma.Det();
+                det = ma.Det();
 
                 // Coefficients from 6a for YY⁶ down to 6f for YY¹, each a Cramer ratio det(column
                 // replaced) / det(matrix).
-                LP6a = (ma1.Det() / YY1);
-                LP6b = (ma2.Det() / YY1);
-                LP6c = (ma3.Det() / YY1);
-                LP6d = (ma4.Det() / YY1);
-                LP6e = (ma5.Det() / YY1);
-                LP6f = (ma6.Det() / YY1);
+                LP6a = (ma1.Det() / det);
+                LP6b = (ma2.Det() / det);
+                LP6c = (ma3.Det() / det);
+                LP6d = (ma4.Det() / det);
+                LP6e = (ma5.Det() / det);
+                LP6f = (ma6.Det() / det);
 
             }
             else
@@ -1460,17 +1459,16 @@ namespace alneMex
                 ma4 = new LinearAlgebra.Matrix(DataCX);
                 ma5 = new LinearAlgebra.Matrix(DataDX);
                 ma6 = new LinearAlgebra.Matrix(DataEX);
-                LinearAlgebra.Matrix ma7 = new LinearAlgebra.Matrix(LMDataY);
 
-                double YY1;
-                YY1 = ma.Det();
+                double det;
+                det = ma.Det();
 
-                LM6a = (ma1.Det() / YY1);
-                LM6b = (ma2.Det() / YY1);
-                LM6c = (ma3.Det() / YY1);
-                LM6d = (ma4.Det() / YY1);
-                LM6e = (ma5.Det() / YY1);
-                LM6f = (ma6.Det() / YY1);
+                LM6a = (ma1.Det() / det);
+                LM6b = (ma2.Det() / det);
+                LM6c = (ma3.Det() / det);
+                LM6d = (ma4.Det() / det);
+                LM6e = (ma5.Det() / det);
+                LM6f = (ma6.Det() / det);
             }
             else
             {
@@ -1716,18 +1714,17 @@ namespace alneMex
                 ma4 = new LinearAlgebra.Matrix(DataCX);
                 ma5 = new LinearAlgebra.Matrix(DataDX);
                 ma6 = new LinearAlgebra.Matrix(DataEX);
-                LinearAlgebra.Matrix ma7 = new LinearAlgebra.Matrix(RPDataY);
 
-                double YY1;
+                double det;
                 // A zero determinant gives infinity or NaN coefficients with no exception.
-                YY1 = ma.Det();
+                det = ma.Det();
 
-                RP6a = (ma1.Det() / YY1);
-                RP6b = (ma2.Det() / YY1);
-                RP6c = (ma3.Det() / YY1);
-                RP6d = (ma4.Det() / YY1);
-                RP6e = (ma5.Det() / YY1);
-                RP6f = (ma6.Det() / YY1);
+                RP6a = (ma1.Det() / det);
+                RP6b = (ma2.Det() / det);
+                RP6c = (ma3.Det() / det);
+                RP6d = (ma4.Det() / det);
+                RP6e = (ma5.Det() / det);
+                RP6f = (ma6.Det() / det);
             }
             else
             {
@@ -1837,19 +1834,18 @@ namespace alneMex
                 ma4 = new LinearAlgebra.Matrix(DataCX);
                 ma5 = new LinearAlgebra.Matrix(DataDX);
                 ma6 = new LinearAlgebra.Matrix(DataEX);
-                LinearAlgebra.Matrix ma7 = new LinearAlgebra.Matrix(RMDataY);
 
-                double YY1;
+                double det;
                 // The RM coefficients follow the same Cramer ratios, from 6a for YY⁶ down to 6f
                 // for YY¹.
-                YY1 = ma.Det();
+                det = ma.Det();
 
-                RM6a = (ma1.Det() / YY1);
-                RM6b = (ma2.Det() / YY1);
-                RM6c = (ma3.Det() / YY1);
-                RM6d = (ma4.Det() / YY1);
-                RM6e = (ma5.Det() / YY1);
-                RM6f = (ma6.Det() / YY1);
+                RM6a = (ma1.Det() / det);
+                RM6b = (ma2.Det() / det);
+                RM6c = (ma3.Det() / det);
+                RM6d = (ma4.Det() / det);
+                RM6e = (ma5.Det() / det);
+                RM6f = (ma6.Det() / det);
             }
             else
             {
