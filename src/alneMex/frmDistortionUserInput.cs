@@ -28,7 +28,7 @@ namespace alneMex
 
         bool TargetDrawn;
 
-        bool Closing;
+        bool bClosing;
 
         bool BasicSizeInfoReceived;
         bool bIsHiding;
@@ -164,13 +164,6 @@ namespace alneMex
         /// </summary>
         private void IncommingDataHandler(System.Object sender, hgData e)
         {
-            // These locals shadow the fields. Each reading is decoded into a local, then copied to
-            // the field through this.
-            double PixelLT;
-            double PixelRT;
-            double PixelRB;
-            double PixelLB;
-
             switch (e.Module)
             {
                 case 240:
@@ -368,7 +361,6 @@ namespace alneMex
                                 // set with the previous reading. It is overwritten whatever the reading;
                                 // only a positive one marks the camera as received, so a later
                                 // non-positive reading replaces the value while the flag stays as it was.
-                                this.PixelLT = PixelLT;
                                 if (PixelLT > 0)
                                 {
                                     ReceivedLT = true;
@@ -386,7 +378,6 @@ namespace alneMex
                             if (e.Status == DataStatusType.Received && e.LongDataLen >= 8)
                             {
                                 PixelRT = System.BitConverter.ToDouble(e.LongData, 0);
-                                this.PixelRT = PixelRT;
                                 if (PixelRT > 0)
                                 {
                                     ReceivedRT = true;
@@ -404,7 +395,6 @@ namespace alneMex
                             if (e.Status == DataStatusType.Received && e.LongDataLen >= 8)
                             {
                                 PixelRB = System.BitConverter.ToDouble(e.LongData, 0);
-                                this.PixelRB = PixelRB;
                                 if (PixelRB > 0)
                                 {
                                     ReceivedRB = true;
@@ -422,7 +412,6 @@ namespace alneMex
                             if (e.Status == DataStatusType.Received && e.LongDataLen >= 8)
                             {
                                 PixelLB = System.BitConverter.ToDouble(e.LongData, 0);
-                                this.PixelLB = PixelLB;
                                 if (PixelLB > 0)
                                 {
                                     ReceivedLB = true;
@@ -468,7 +457,6 @@ namespace alneMex
                 Cam3_45 = false;
                 Cam3_90 = false;
 
-                CalcHelp = null;
                 // A fresh helper, so rows from an earlier run are not kept.
                 CalcHelp = new DistortionCalcHelp();
                 CalcHelp.initBasicTable();
@@ -478,7 +466,7 @@ namespace alneMex
 
                 TargetDrawn = false;
 
-                Closing = false;
+                bClosing = false;
 
                 timer1.Enabled = true;
 
@@ -618,7 +606,7 @@ namespace alneMex
         {
             try
             {
-                Closing = true;
+                bClosing = true;
                 // Removed so that hgUSB, which belongs to the parent form, stops calling into this
                 // form after it closes.
                 hgUSB.OnDataReceived -= this.IncommingDataHandler;
@@ -668,22 +656,14 @@ namespace alneMex
 
         private string ToUsbX(double x)
         {
-            string retVal = "";
-            double usb;
             // Maps a form coordinate onto 0 to 32768: Width 1920 and x 960 give 16384. The int
             // cast truncates toward zero.
-            usb = x / (double)Width * (double)32768;
-            retVal = ((int)(usb)).ToString();
-            return retVal;
+            return ((int)(x / Width * 32768)).ToString();
         }
 
         private string ToUsbY(double y)
         {
-            string retVal = "";
-            double usb;
-            usb = y / (double)Height * (double)32768;
-            retVal = ((int)(usb)).ToString();
-            return retVal;
+            return ((int)(y / Height * 32768)).ToString();
         }
 
         private double ToAngle(double radian)
@@ -703,11 +683,7 @@ namespace alneMex
         /// </summary>
         private double GetLeftTopAngle(double x, double y)
         {
-            double angle = 0;
-
-            angle = ToAngle(System.Math.Atan2(y, x));
-
-            return angle;
+            return ToAngle(System.Math.Atan2(y, x));
         }
 
         /// <summary>
@@ -716,11 +692,7 @@ namespace alneMex
         /// </summary>
         private double GetRightTopAngle(double x, double y)
         {
-            double angle = 0;
-
-            angle = ToAngle(System.Math.Atan2(AreaWidth - x, y));
-
-            return angle;
+            return ToAngle(System.Math.Atan2(AreaWidth - x, y));
         }
 
         /// <summary>
@@ -729,11 +701,7 @@ namespace alneMex
         /// </summary>
         private double GetLeftBottomAngle(double x, double y)
         {
-            double angle = 0;
-
-            angle = ToAngle(System.Math.Atan2(x, AreaHeight - y));
-
-            return angle;
+            return ToAngle(System.Math.Atan2(x, AreaHeight - y));
         }
 
         /// <summary>
@@ -742,11 +710,7 @@ namespace alneMex
         /// </summary>
         private double GetRightBottomAngle(double x, double y)
         {
-            double angle = 0;
-
-            angle = ToAngle(System.Math.Atan2(AreaHeight - y, AreaWidth - x));
-
-            return angle;
+            return ToAngle(System.Math.Atan2(AreaHeight - y, AreaWidth - x));
         }
 
         /// <summary>
@@ -755,11 +719,9 @@ namespace alneMex
         /// </summary>
         private double GetLeftTopX(double y, double angle)
         {
-            double x = 0;
             //T = y / x;
-            x = y / System.Math.Tan(ToRadian(angle));
             //x = y / T = Y * (1/T)
-            return x;
+            return y / System.Math.Tan(ToRadian(angle));
         }
 
         /// <summary>
@@ -767,17 +729,15 @@ namespace alneMex
         /// </summary>
         private double GetLeftTopY(double x, double angle)
         {
-            double y = 0;
             //T = y / x;
-            y = x * System.Math.Tan(ToRadian(angle));
             //y = T * x
-            return y;
+            return x * System.Math.Tan(ToRadian(angle));
         }
 
         private void timer1_Tick(object sender, EventArgs e)
         {
             // Stops the timer once FormClosing has run.
-            if(Closing == true)
+            if(bClosing == true)
             {
                 timer1.Enabled = false;
                 return;
@@ -826,7 +786,7 @@ namespace alneMex
                 item = hgUSB.FindData(240, 153);
                 targetAxis -= item.Data;
 
-                targetHeightPixel = targetAxis;
+                targetWidthPixel = targetAxis;
 
                 item = hgUSB.FindData(240, 149);
                 targetAxis = item.Data;
@@ -835,12 +795,12 @@ namespace alneMex
                 item = hgUSB.FindData(240, 155);
                 targetAxis -= item.Data;
 
-                targetWidthPixel = targetAxis;
+                targetHeightPixel = targetAxis;
 
                 // Diagonal angle in degrees, built from the two sums above. Example:
-                // targetWidthPixel 1600 and targetHeightPixel 900 give atan2(1600, 900), about
-                // 60.6 degrees. The second and fourth cameras get the complement, about 29.4.
-                double PixelAngle = ToAngle(System.Math.Atan2(targetWidthPixel, targetHeightPixel));
+                // targetWidthPixel 1600 and targetHeightPixel 900 give atan2(900, 1600), about
+                // 29.4 degrees. The second and fourth cameras get the complement, about 60.6.
+                double PixelAngle = ToAngle(System.Math.Atan2(targetHeightPixel, targetWidthPixel));
 
                 // Every camera gets a 0 and a 90 row, even with two cameras. In that case the
                 // third and fourth values are whatever those fields last held, or zero if nothing
@@ -1453,15 +1413,15 @@ namespace alneMex
                     item.SetDataUser(0);
 
                     // Setting DialogResult reports success to the caller. Close then runs
-                    // FormClosing, which sets Closing and sends 224/151 again.
+                    // FormClosing, which sets bClosing and sends 224/151 again.
                     DialogResult = DialogResult.OK;
                     this.Close();
                     break;
             }
 
             // Close() in step 17, or from Escape, raises FormClosing before returning, which sets
-            // Closing. This check therefore keeps the timer from being re-armed on a closed form.
-            if (Closing == true)
+            // bClosing. This check therefore keeps the timer from being re-armed on a closed form.
+            if (bClosing == true)
             {
                 timer1.Enabled = false;
                 return;

@@ -100,9 +100,9 @@ namespace alneMex
             hgData hgDataFD;
             // Each camera has one graph stream per signal: 0x20 is DF, 0x21 is CT, 0x22 is FD. The
             // cameras are 229 LT, 230 RT, 231 RB, 232 LB.
-            hgDataDF = hgUSB.FindData(229,(int)0x20);
-            hgDataCT = hgUSB.FindData(229, (int)0x21);
-            hgDataFD = hgUSB.FindData(229, (int)0x22);
+            hgDataDF = hgUSB.FindData(229, 0x20);
+            hgDataCT = hgUSB.FindData(229, 0x21);
+            hgDataFD = hgUSB.FindData(229, 0x22);
             // A camera's streams are only started when its corner is selected. Otherwise all three
             // are stopped, whatever the signal flags say.
             if (bLT)
@@ -127,9 +127,9 @@ namespace alneMex
                 hgDataFD.SendRequestStartStop(0);
             }
 
-            hgDataDF = hgUSB.FindData(230, (int)0x20);
-            hgDataCT = hgUSB.FindData(230, (int)0x21);
-            hgDataFD = hgUSB.FindData(230, (int)0x22);
+            hgDataDF = hgUSB.FindData(230, 0x20);
+            hgDataCT = hgUSB.FindData(230, 0x21);
+            hgDataFD = hgUSB.FindData(230, 0x22);
             if (bRT)
             {
                 if (bDf)
@@ -152,9 +152,9 @@ namespace alneMex
                 hgDataFD.SendRequestStartStop(0);
             }
 
-            hgDataDF = hgUSB.FindData(231, (int)0x20);
-            hgDataCT = hgUSB.FindData(231, (int)0x21);
-            hgDataFD = hgUSB.FindData(231, (int)0x22);
+            hgDataDF = hgUSB.FindData(231, 0x20);
+            hgDataCT = hgUSB.FindData(231, 0x21);
+            hgDataFD = hgUSB.FindData(231, 0x22);
             if (bRB)
             {
                 if (bDf)
@@ -177,9 +177,9 @@ namespace alneMex
                 hgDataFD.SendRequestStartStop(0);
             }
 
-            hgDataDF = hgUSB.FindData(232, (int)0x20);
-            hgDataCT = hgUSB.FindData(232, (int)0x21);
-            hgDataFD = hgUSB.FindData(232, (int)0x22);
+            hgDataDF = hgUSB.FindData(232, 0x20);
+            hgDataCT = hgUSB.FindData(232, 0x21);
+            hgDataFD = hgUSB.FindData(232, 0x22);
             if (bLB)
             {
                 if (bDf)
@@ -217,42 +217,42 @@ namespace alneMex
                 // Only one of the four flags can be set here, because CheckOnlyOneCamera passed.
                 // Note that the left-bottom and right-bottom codes are not in corner order: LB is
                 // 0xF8 and RB is 0xF7.
-                byte kindOfData = 0;
+                byte cameraModule = 0;
                 if (bLT)
-                    kindOfData = 0xF5;
+                    cameraModule = 0xF5;
                 if (bRT)
-                    kindOfData = 0xF6;
+                    cameraModule = 0xF6;
                 if (bLB)
-                    kindOfData = 0xF8;
+                    cameraModule = 0xF8;
                 if (bRB)
-                    kindOfData = 0xF7;
-                if (kindOfData != 0x00)
+                    cameraModule = 0xF7;
+                if (cameraModule != 0x00)
                 {
-                    hgData hgDataMin = hgUSB.FindData(kindOfData, 0xA0);
+                    hgData hgDataMin = hgUSB.FindData(cameraModule, 0xA0);
                     hgDataMin.SendRequest();
-                    hgData hgDataMax = hgUSB.FindData(kindOfData, 0xA1);
+                    hgData hgDataMax = hgUSB.FindData(cameraModule, 0xA1);
                     hgDataMax.SendRequest();
 
-                    hgData hgDataOrgMin = hgUSB.FindData(kindOfData, 0x50);
+                    hgData hgDataOrgMin = hgUSB.FindData(cameraModule, 0x50);
                     hgDataOrgMin.SendRequest();
-                    hgData hgDataOrgMax = hgUSB.FindData(kindOfData, 0x51);
+                    hgData hgDataOrgMax = hgUSB.FindData(cameraModule, 0x51);
                     hgDataOrgMax.SendRequest();
-                    hgData hgDataOrgCenter = hgUSB.FindData(kindOfData, 0x52);
+                    hgData hgDataOrgCenter = hgUSB.FindData(cameraModule, 0x52);
                     hgDataOrgCenter.SendRequest();
 
-                    hgUSB.SendRequest(kindOfData, 0x92);
-                    hgUSB.SendRequest(kindOfData, 0x93);
+                    hgUSB.SendRequest(cameraModule, 0x92);
+                    hgUSB.SendRequest(cameraModule, 0x93);
 
-                    hgUSB.SendRequest(kindOfData, 0x94);
-                    hgUSB.SendRequest(kindOfData, 0x95);
-                    hgUSB.SendRequest(kindOfData, 0x96);
-                    hgUSB.SendRequest(kindOfData, 0x97);
-                    hgUSB.SendRequest(kindOfData, 0x98);
-                    hgUSB.SendRequest(kindOfData, 0x99);
+                    hgUSB.SendRequest(cameraModule, 0x94);
+                    hgUSB.SendRequest(cameraModule, 0x95);
+                    hgUSB.SendRequest(cameraModule, 0x96);
+                    hgUSB.SendRequest(cameraModule, 0x97);
+                    hgUSB.SendRequest(cameraModule, 0x98);
+                    hgUSB.SendRequest(cameraModule, 0x99);
 
-                    hgUSB.SendRequest(kindOfData, 0x9b);
-                    hgUSB.SendRequest(kindOfData, 0x9a);
-                    hgUSB.SendRequest(kindOfData, 0x9d);
+                    hgUSB.SendRequest(cameraModule, 0x9b);
+                    hgUSB.SendRequest(cameraModule, 0x9a);
+                    hgUSB.SendRequest(cameraModule, 0x9d);
 
                     // These labels show the stored min and max (0x50/0x51), not the values from
                     // 0xA0/0xA1.
@@ -299,21 +299,20 @@ namespace alneMex
             bool bMinDetected = false;
             byte nMinTmp = 255;
             ushort nMinPosTmp = 0;
-            bMinDetected = false;
             if ((tmpDF.Status == DataStatusType.Received) && (tmpCT.Status == DataStatusType.Received))
             {
                 // Walks from the middle pixel down to 1 and keeps the lowest DF value found where
                 // DF is below CT. The first DF-below-CT pixel that doesn't lower the minimum, once
                 // one has been found, ends the search. With 1430 pixels the scan starts at 715.
                 // Index 0 is never read, because the ushort counter would wrap past 0.
-                for (ushort i = (ushort)((tmpTotalPixel / 2)); i >= (ushort)1; i--)
+                for (ushort i = (ushort)((tmpTotalPixel / 2)); i >= 1; i--)
                 {
                     if ((tmpDF.LongData[i] < tmpCT.LongData[i]))
                     {
                         if (nMinTmp > tmpDF.LongData[i])
                         {
                             nMinTmp = tmpDF.LongData[i];
-                            nMinPosTmp = (ushort)i;
+                            nMinPosTmp = i;
                             bMinDetected = true;
                         }
                         else if (bMinDetected)
@@ -337,7 +336,6 @@ namespace alneMex
             bool bMaxDetected = false;
             byte nMaxTmp = 255;
             ushort nMaxPosTmp = 0;
-            bMaxDetected = false;
             if ((tmpDF.Status == DataStatusType.Received) && (tmpCT.Status == DataStatusType.Received))
             {
                 // Walks from the middle pixel up to TotalPixel - 2. It uses the same rule as the
@@ -350,7 +348,7 @@ namespace alneMex
                         if (nMaxTmp > tmpDF.LongData[i])
                         {
                             nMaxTmp = tmpDF.LongData[i];
-                            nMaxPosTmp = (ushort)i;
+                            nMaxPosTmp = i;
                             bMaxDetected = true;
                         }
                         else if (bMaxDetected)
@@ -378,7 +376,6 @@ namespace alneMex
             // untouched.
             bool bMaxDetected = false;
             ushort nMaxPosTmp = 0;
-            bMaxDetected = false;
             try
             {
                 // Data is cast straight to ushort, so these bounds are whole pixel indexes. A
@@ -610,7 +607,6 @@ namespace alneMex
         {
             bool bOnlyone = false;
             byte nTmp=0;
-            bOnlyone = false;
             if (bLT)
                 nTmp++;
             if (bRT)
@@ -632,11 +628,11 @@ namespace alneMex
                 {                    
                     // Maps the mouse X position to a pixel over 1430 pixels. For example, X = 250
                     // on a 500-wide box gives 715. The cast truncates toward zero.
-                    SetLabelInvoke(lblMin, ((int)((Convert.ToDouble(1430) * Convert.ToDouble(e.X)) / Convert.ToDouble(pictureBox1.Width))).ToString());
+                    SetLabelInvoke(lblMin, ((int)(1430.0 * e.X / pictureBox1.Width)).ToString());
                 }
                 if (bMax)
                 {
-                    SetLabelInvoke(lblMax, ((int)((Convert.ToDouble(1430) * Convert.ToDouble(e.X)) / Convert.ToDouble(pictureBox1.Width))).ToString());
+                    SetLabelInvoke(lblMax, ((int)(1430.0 * e.X / pictureBox1.Width)).ToString());
                 }
             }
             else
@@ -656,19 +652,19 @@ namespace alneMex
             bMax = false;
             if (CheckOnlyOneCamera())
             {
-                byte kindOfData = 0;
+                byte cameraModule = 0;
                 if (bLT)
-                    kindOfData = 0xF5;
+                    cameraModule = 0xF5;
                 if (bRT)
-                    kindOfData = 0xF6;
+                    cameraModule = 0xF6;
                 if (bLB)
-                    kindOfData = 0xF8;
+                    cameraModule = 0xF8;
                 if (bRB)
-                    kindOfData = 0xF7;
-                if (kindOfData != 0x00)
+                    cameraModule = 0xF7;
+                if (cameraModule != 0x00)
                 {
-                    hgData hgDataMin = hgUSB.FindData(kindOfData, 0x50);
-                    hgData hgDataMax = hgUSB.FindData(kindOfData, 0x51);
+                    hgData hgDataMin = hgUSB.FindData(cameraModule, 0x50);
+                    hgData hgDataMax = hgUSB.FindData(cameraModule, 0x51);
                     // This throws if a label doesn't hold a number. The handler has no catch.
                     hgDataMin.SetDataUser(double.Parse(lblMin.Text, NumberStyles.Number));
                     hgDataMax.SetDataUser(double.Parse(lblMax.Text, NumberStyles.Number));
@@ -752,19 +748,19 @@ namespace alneMex
         {
             if (CheckOnlyOneCamera())
             {
-                byte kindOfData = 0;
+                byte cameraModule = 0;
                 if (bLT)
-                    kindOfData = 0xF5;
+                    cameraModule = 0xF5;
                 if (bRT)
-                    kindOfData = 0xF6;
+                    cameraModule = 0xF6;
                 if (bLB)
-                    kindOfData = 0xF8;
+                    cameraModule = 0xF8;
                 if (bRB)
-                    kindOfData = 0xF7;
-                if (kindOfData != 0x00)
+                    cameraModule = 0xF7;
+                if (cameraModule != 0x00)
                 {
-                    hgData hgDataMin = hgUSB.FindData(kindOfData, 0x50);
-                    hgData hgDataMax = hgUSB.FindData(kindOfData, 0x51);
+                    hgData hgDataMin = hgUSB.FindData(cameraModule, 0x50);
+                    hgData hgDataMax = hgUSB.FindData(cameraModule, 0x51);
                     hgDataMin.SetDataUser(double.Parse(lblMin.Text, NumberStyles.Number));
                     hgDataMax.SetDataUser(double.Parse(lblMax.Text, NumberStyles.Number));
                 }
@@ -838,7 +834,7 @@ namespace alneMex
                     nTotal += buff[nPos];
                 }
                 if (nCnt != 0)
-                    nAvg = (ushort)((Convert.ToUInt32(nTotal)) / (Convert.ToUInt32(nCnt)));
+                    nAvg = (ushort)(nTotal / nCnt);
                 else
                     nAvg = 0;
                 return nAvg;
@@ -863,34 +859,34 @@ namespace alneMex
                     // The stream requests go out first, but this call reads whatever DF and CT
                     // data has already been received.
                     RequestGraph();
-                    byte kindOfData = 0x00;
-                    byte kindOfSrcData = 0x00;
+                    byte cameraModule = 0x00;
+                    byte streamModule = 0x00;
                     if (bLT)
                     {
-                        kindOfData = 0xF5;
-                        kindOfSrcData = 229;
+                        cameraModule = 0xF5;
+                        streamModule = 229;
                     }
                     if (bRT)
                     {
-                        kindOfData = 0xF6;
-                        kindOfSrcData = 230;
+                        cameraModule = 0xF6;
+                        streamModule = 230;
                     }
                     if (bLB)
                     {
-                        kindOfData = 0xF8;
-                        kindOfSrcData = 232;
+                        cameraModule = 0xF8;
+                        streamModule = 232;
                     }
                     if (bRB)
                     {
-                        kindOfData = 0xF7;
-                        kindOfSrcData = 231;
+                        cameraModule = 0xF7;
+                        streamModule = 231;
                     }
-                    if (kindOfData != 0x00)
+                    if (cameraModule != 0x00)
                     {
-                        hgData hgDataDF = hgUSB.FindData(kindOfSrcData, 0x20);
-                        hgData hgDataCT = hgUSB.FindData(kindOfSrcData, 0x21);
-                        hgData hgDataMin = hgUSB.FindData(kindOfData, 0x50);
-                        hgData hgDataMax = hgUSB.FindData(kindOfData, 0x51);
+                        hgData hgDataDF = hgUSB.FindData(streamModule, 0x20);
+                        hgData hgDataCT = hgUSB.FindData(streamModule, 0x21);
+                        hgData hgDataMin = hgUSB.FindData(cameraModule, 0x50);
+                        hgData hgDataMax = hgUSB.FindData(cameraModule, 0x51);
                         LRTB_GetMaxAuto_Cut(hgDataDF, hgDataCT, hgDataMin, hgDataMax);
                     }
                 }
@@ -931,14 +927,13 @@ namespace alneMex
             openFileDialog1.Multiselect = true;
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                foreach (string fileNames in openFileDialog1.FileNames)
+                foreach (string fileName in openFileDialog1.FileNames)
                 {
                     try
                     {
-                        frmCameraViewGraph frmGraph;
-                        frmGraph = new frmCameraViewGraph();
-                        frmGraph.Text = fileNames.Substring(fileNames.LastIndexOf("\\") + 1);
-                        using (System.IO.StreamReader sr = new System.IO.StreamReader(fileNames))
+                        frmCameraViewGraph frmGraph = new frmCameraViewGraph();
+                        frmGraph.Text = fileName.Substring(fileName.LastIndexOf("\\") + 1);
+                        using (System.IO.StreamReader sr = new System.IO.StreamReader(fileName))
                         {
                             // Skips the header row written by Save.
                             sr.ReadLine();
@@ -999,11 +994,11 @@ namespace alneMex
                             frmGraph.Show();
                         }
                     }
-                    catch (Exception exx)
+                    catch (Exception ex)
                     {
                         // This message runs for each file, so one unreadable file doesn't stop the
                         // others from opening.
-                        MessageBox.Show("Cannot display the image: " + fileNames.Substring(fileNames.LastIndexOf('\\')) + ". You may not have permission to read the file, or it may be corrupt.\n\nReported error: " + exx.Message);
+                        MessageBox.Show("Cannot display the image: " + fileName.Substring(fileName.LastIndexOf('\\')) + ". You may not have permission to read the file, or it may be corrupt.\n\nReported error: " + ex.Message);
                     }
                 }
             }
@@ -1030,12 +1025,11 @@ namespace alneMex
                         {
                             // Substring returns the same characters IndexOf matched, so this check
                             // always passes once a match is found.
-                            string sss = sSource.Substring(nCntComp, sn.Length);
-                            if (sss.Equals(sn))
+                            string matched = sSource.Substring(nCntComp, sn.Length);
+                            if (matched.Equals(sn))
                             {
-                                string sss1 = "\n--------------------------- ---------------------------";
-                                string ttt = sss1 + "\n This is Same Serial Number \n" + sn + sss1;
-                                MessageBox.Show(ttt, "FAIL", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                                string separator = "\n--------------------------- ---------------------------";
+                                MessageBox.Show(separator + "\n This is Same Serial Number \n" + sn + separator, "FAIL", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                                 bRetVal = true;
                                 break;
                             }
@@ -1241,24 +1235,24 @@ namespace alneMex
         /// </summary>
         private void button1_Click(object sender, EventArgs e)
         {
-            hgData tmpDataMax;
-            tmpDataMax = hgUSB.FindData(0xF5, 0x52);
-            tmpDataMax.SetDataUser(75.0);
-            tmpDataMax = hgUSB.FindData(0xF6, 0x52);
-            tmpDataMax.SetDataUser(75.0);
-            tmpDataMax = hgUSB.FindData(0xF7, 0x52);
-            tmpDataMax.SetDataUser(75.0);
-            tmpDataMax = hgUSB.FindData(0xF8, 0x52);
-            tmpDataMax.SetDataUser(75.0);
+            hgData tmpData;
+            tmpData = hgUSB.FindData(0xF5, 0x52);
+            tmpData.SetDataUser(75.0);
+            tmpData = hgUSB.FindData(0xF6, 0x52);
+            tmpData.SetDataUser(75.0);
+            tmpData = hgUSB.FindData(0xF7, 0x52);
+            tmpData.SetDataUser(75.0);
+            tmpData = hgUSB.FindData(0xF8, 0x52);
+            tmpData.SetDataUser(75.0);
 
-            tmpDataMax = hgUSB.FindData(0xF5, 0x92);
-            tmpDataMax.SetDataUser(30.0);
-            tmpDataMax = hgUSB.FindData(0xF6, 0x92);
-            tmpDataMax.SetDataUser(30.0);
-            tmpDataMax = hgUSB.FindData(0xF7, 0x92);
-            tmpDataMax.SetDataUser(30.0);
-            tmpDataMax = hgUSB.FindData(0xF8, 0x92);
-            tmpDataMax.SetDataUser(30.0);
+            tmpData = hgUSB.FindData(0xF5, 0x92);
+            tmpData.SetDataUser(30.0);
+            tmpData = hgUSB.FindData(0xF6, 0x92);
+            tmpData.SetDataUser(30.0);
+            tmpData = hgUSB.FindData(0xF7, 0x92);
+            tmpData.SetDataUser(30.0);
+            tmpData = hgUSB.FindData(0xF8, 0x92);
+            tmpData.SetDataUser(30.0);
         }
     }
 }
