@@ -178,16 +178,16 @@ namespace welmeTix
 						if (this.mRMin_Save != 0)
 						{
 							this.mRMin = this.mRMin_Save;
-							this.SendDataUInt16(192, System.BitConverter.GetBytes(this.mRMin));
+							this.SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRMin, System.BitConverter.GetBytes(this.mRMin));
 						}
 						if (this.mRMax_Save != 0)
 						{
 							this.mRMax = this.mRMax_Save;
-							this.SendDataUInt16(193, System.BitConverter.GetBytes(this.mRMax));
+							this.SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRMax, System.BitConverter.GetBytes(this.mRMax));
 						}
 					}
-					this.RequestData(176);
-					this.RequestData(177);
+					this.RequestData((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLMin);
+					this.RequestData((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLMax);
 				}
 				else
 				{
@@ -195,12 +195,12 @@ namespace welmeTix
 					if (this.mLMin_Save != 0)
 					{
 						this.mLMin = this.mLMin_Save;
-						this.SendDataUInt16(176, System.BitConverter.GetBytes(this.mLMin));
+						this.SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLMin, System.BitConverter.GetBytes(this.mLMin));
 					}
 					if (this.mLMax_Save != 0)
 					{
 						this.mLMax = this.mLMax_Save;
-						this.SendDataUInt16(177, System.BitConverter.GetBytes(this.mLMax));
+						this.SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLMax, System.BitConverter.GetBytes(this.mLMax));
 					}
 				}
 			}
@@ -360,16 +360,16 @@ namespace welmeTix
 						if (this.mLMin_Save != 0)
 						{
 							this.mLMin = this.mLMin_Save;
-							this.SendDataUInt16(176, System.BitConverter.GetBytes(this.mLMin));
+							this.SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLMin, System.BitConverter.GetBytes(this.mLMin));
 						}
 						if (this.mLMax_Save != 0)
 						{
 							this.mLMax = this.mLMax_Save;
-							this.SendDataUInt16(177, System.BitConverter.GetBytes(this.mLMax));
+							this.SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLMax, System.BitConverter.GetBytes(this.mLMax));
 						}
 					}
-					this.RequestData(192);
-					this.RequestData(193);
+					this.RequestData((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRMin);
+					this.RequestData((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRMax);
 				}
 				else
 				{
@@ -377,12 +377,12 @@ namespace welmeTix
 					if (this.mRMin_Save != 0)
 					{
 						this.mRMin = this.mRMin_Save;
-						this.SendDataUInt16(192, System.BitConverter.GetBytes(this.mRMin));
+						this.SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRMin, System.BitConverter.GetBytes(this.mRMin));
 					}
 					if (this.mRMax_Save != 0)
 					{
 						this.mRMax = this.mRMax_Save;
-						this.SendDataUInt16(193, System.BitConverter.GetBytes(this.mRMax));
+						this.SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRMax, System.BitConverter.GetBytes(this.mRMax));
 					}
 				}
 			}
