@@ -95,7 +95,7 @@ namespace welmeTix
         private void frmBigGraph_FormClosing(object sender, FormClosingEventArgs e)
         {
             // The owner's reference is cleared so it knows this window is gone.
-            pFrmCameraView.trackBarZoomDesable();
+            pFrmCameraView.trackBarZoomDisable();
             pFrmCameraView.pFrmBigGraph = null;
             pFrmCameraView = null;
         }
@@ -120,7 +120,7 @@ namespace welmeTix
         public void ZoomRatio(int z)
         {
 
-            int pRatio = pictureBox1.Width;
+            int width = pictureBox1.Width;
             int x, y;
 
             // AutoScrollPosition reads back negative, hence Math.Abs.
@@ -131,8 +131,8 @@ namespace welmeTix
 
             // The current scale is the width over 1024; at width 2048 that is 2, so centre 1024
             // becomes 512 * z.
-            x = x / (pRatio / 1024) * z;
-            y = y / (pRatio / 1024) * z;
+            x = x / (width / 1024) * z;
+            y = y / (width / 1024) * z;
 
 
             pictureBox1.SizeMode = PictureBoxSizeMode.Zoom;

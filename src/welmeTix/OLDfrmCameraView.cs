@@ -165,7 +165,7 @@ namespace welmeTix
             if (pFrmBigGraph != null) pFrmBigGraph.ZoomRatio(trackBarZoom.Value);
         }
 
-        public void trackBarZoomDesable()
+        public void trackBarZoomDisable()
         {
             trackBarZoom.Enabled = false;
         }
