@@ -34,19 +34,18 @@ namespace welmeTix
                     // newline when it has none, so its last line is pasted too.
                     pastedText = pastedText.Replace("\r\n", "\n");
                     if (!pastedText.EndsWith("\n")) pastedText += "\n";
-                    char[] lines = "\n".ToCharArray();
-                    char[] SEPERATOR = lines;
+                    char[] lineSeparator = "\n".ToCharArray();
                     char[] separator = "\t".ToCharArray();
                     // The count limit is the full text length, which is never smaller than the
                     // number of pieces, so in practice every line is split out.
-                    string[] lines1 = pastedText.Split(SEPERATOR, pastedText.Length);
+                    string[] lines = pastedText.Split(lineSeparator, pastedText.Length);
                     // The text ends with a newline, so "1\t2\n" (or "1\t2" as copied) splits into
                     // "1\t2" and "".
-                    if (lines1.Length > 1)
+                    if (lines.Length > 1)
                     {
                         // The last piece is skipped because it is the empty text after the final
                         // newline.
-                        for (int Rows = 0, RowsLength = (lines1.Length) - 1; Rows < RowsLength; Rows++)
+                        for (int Rows = 0, RowsLength = (lines.Length) - 1; Rows < RowsLength; Rows++)
                         {
                             // Adds a row when the target row would be the last one or beyond, so
                             // the target row always exists before its cells are written.
@@ -54,7 +53,7 @@ namespace welmeTix
                             {
                                 dataGridView1.Rows.Add();
                             }
-                            string[] columns = lines1[Rows].Split(separator, pastedText.Length);
+                            string[] columns = lines[Rows].Split(separator, pastedText.Length);
                             for (int Cols = 0; Cols < columns.Length; Cols++)
                             {
                                 // Cells are written as strings. A line with more columns than
@@ -397,7 +396,7 @@ namespace welmeTix
                     double HL;
                     // HL is the width between the two spacings. For example, HSize 1000 with
                     // LSpace 50 and RSpace 50 gives 900.
-                    HL = mHSize - (double)mLSpace - (double)mRSpace;
+                    HL = mHSize - mLSpace - mRSpace;
 
                     double mAngle, rAngle;
                     double LFA, RFA;
@@ -420,8 +419,8 @@ namespace welmeTix
                     y21 = Y11 * L1;
                     // Adds the spacings back, so X1 and Y1 are measured from the screen's left and
                     // top edges. For example, 450 + 50 = 500.
-                    X1 = Y11 + (double)mLSpace;
-                    Y1 = y21 + (double)mTSpace;
+                    X1 = Y11 + mLSpace;
+                    Y1 = y21 + mTSpace;
                     //================================================
                     SetTextInvoke(txtX_Length_Shift_Computer, X1.ToString(), System.Drawing.Color.Green);
                     SetTextInvoke(txtY_Length_Shift_Computer, Y1.ToString(), System.Drawing.Color.Green);
