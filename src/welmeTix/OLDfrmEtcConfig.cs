@@ -33,7 +33,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xa1, System.BitConverter.GetBytes(this.mHSize));
                 txtHSize.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -45,7 +45,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xa2, System.BitConverter.GetBytes(this.mVSize));
                 txtVSize.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -57,7 +57,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xa3, System.BitConverter.GetBytes(this.mPuckSize));
                 txtPuckSize.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -70,7 +70,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xa4, System.BitConverter.GetBytes(this.mOnTime));
                 txtOnTime.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -83,7 +83,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xa5, System.BitConverter.GetBytes(this.mOffTime));
                 txtOffTime.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -152,7 +152,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xb0, System.BitConverter.GetBytes(this.mLMin));
                 txtLMin.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -165,7 +165,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xb1, System.BitConverter.GetBytes(this.mLMax));
                 txtLMax.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -184,7 +184,7 @@ namespace welmeTix
                 this.SendDataSingle(0xb2, System.BitConverter.GetBytes(this.mLCnPixel));
                 txtLCnPixel.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -197,7 +197,7 @@ namespace welmeTix
                 this.SendDataSingle(0xb3, System.BitConverter.GetBytes(this.mLMX3));
                 txtLMX3.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -210,7 +210,7 @@ namespace welmeTix
                 this.SendDataSingle(0xb4, System.BitConverter.GetBytes(this.mLMX2));
                 txtLMX2.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -223,7 +223,7 @@ namespace welmeTix
                 this.SendDataSingle(0xb5, System.BitConverter.GetBytes(this.mLMX1));
                 txtLMX1.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -236,7 +236,7 @@ namespace welmeTix
                 this.SendDataSingle(0xb6, System.BitConverter.GetBytes(this.mLPX3));
                 txtLPX3.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -249,7 +249,7 @@ namespace welmeTix
                 this.SendDataSingle(0xb7, System.BitConverter.GetBytes(this.mLPX2));
                 txtLPX2.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -262,7 +262,7 @@ namespace welmeTix
                 this.SendDataSingle(0xb8, System.BitConverter.GetBytes(this.mLPX1));
                 txtLPX1.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -276,7 +276,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xc0, System.BitConverter.GetBytes(this.mRMin));
                 txtRMin.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -289,7 +289,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xc1, System.BitConverter.GetBytes(this.mRMax));
                 txtRMax.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -302,7 +302,7 @@ namespace welmeTix
                 this.SendDataSingle(0xc2, System.BitConverter.GetBytes(this.mRCnPixel));
                 txtRCnPixel.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -315,7 +315,7 @@ namespace welmeTix
                 this.SendDataSingle(0xc3, System.BitConverter.GetBytes(this.mRMX3));
                 txtRMX3.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -328,7 +328,7 @@ namespace welmeTix
                 this.SendDataSingle(0xc4, System.BitConverter.GetBytes(this.mRMX2));
                 txtRMX2.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -341,7 +341,7 @@ namespace welmeTix
                 this.SendDataSingle(0xc5, System.BitConverter.GetBytes(this.mRMX1));
                 txtRMX1.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -354,7 +354,7 @@ namespace welmeTix
                 this.SendDataSingle(0xc6, System.BitConverter.GetBytes(this.mRPX3));
                 txtRPX3.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -367,7 +367,7 @@ namespace welmeTix
                 this.SendDataSingle(0xc7, System.BitConverter.GetBytes(this.mRPX2));
                 txtRPX2.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -380,7 +380,7 @@ namespace welmeTix
                 this.SendDataSingle(0xc8, System.BitConverter.GetBytes(this.mRPX1));
                 txtRPX1.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -395,7 +395,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xab, System.BitConverter.GetBytes(this.mLSpace));
                 txtLSpace.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -408,7 +408,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xac, System.BitConverter.GetBytes(this.mRSpace));
                 txtRSpace.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -421,7 +421,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xad, System.BitConverter.GetBytes(this.mBSpace));
                 txtBSpace.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -434,7 +434,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xae, System.BitConverter.GetBytes(this.mTSpace));
                 txtTSpace.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -447,7 +447,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xb9, System.BitConverter.GetBytes(this.mLCt));
                 txtLCt.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -460,7 +460,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xba, System.BitConverter.GetBytes(this.mLNs));
                 txtLNs.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -473,7 +473,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xbb, System.BitConverter.GetBytes(this.mLGn));
                 txtLGn.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -486,7 +486,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xc9, System.BitConverter.GetBytes(this.mRCt));
                 txtRCt.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -499,7 +499,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xca, System.BitConverter.GetBytes(this.mRNs));
                 txtRNs.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -512,7 +512,7 @@ namespace welmeTix
                 this.SendDataUInt16(0xcb, System.BitConverter.GetBytes(this.mRGn));
                 txtRGn.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -563,7 +563,7 @@ namespace welmeTix
                 this.SendDataSingle(0x80, System.BitConverter.GetBytes(this.mScreenCenterX));
                 txtScreenCenterX.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -577,7 +577,7 @@ namespace welmeTix
                 txtScreenCenterY.ForeColor = Color.Blue;
 
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -591,7 +591,7 @@ namespace welmeTix
                 txtScreenRatioX.ForeColor = Color.Blue;
 
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -605,7 +605,7 @@ namespace welmeTix
                 txtScreenRatioY.ForeColor = Color.Blue;
 
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -621,7 +621,7 @@ namespace welmeTix
                 this.SendDataUInt16(0x86, System.BitConverter.GetBytes(this.mWheelKey));
                 txtWheelKey.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -634,7 +634,7 @@ namespace welmeTix
                 this.SendDataUInt16(0x87, System.BitConverter.GetBytes(this.mWheelKeyNum));
                 txtWheelKeyNum.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -647,7 +647,7 @@ namespace welmeTix
                 this.SendDataUInt16(0x84, System.BitConverter.GetBytes(this.mCalibrationKey));
                 txtCalibrationKey.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -660,7 +660,7 @@ namespace welmeTix
                 this.SendDataUInt16(0x85, System.BitConverter.GetBytes(this.mCalibrationKeyNum));
                 txtCalibrationKeyNum.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -673,7 +673,7 @@ namespace welmeTix
                 this.SendDataUInt16(0x8a, System.BitConverter.GetBytes(this.mBuzzerKey));
                 txtBuzzerKey.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }        
         }
@@ -686,7 +686,7 @@ namespace welmeTix
                 this.SendDataUInt16(0x8b, System.BitConverter.GetBytes(this.mBuzzerKeyNum));
                 txtBuzzerKeyNum.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }             
         }
@@ -703,7 +703,7 @@ namespace welmeTix
                 this.SendDataUInt32(0x89, System.BitConverter.GetBytes(this.mSerialNumber));
                 txtSerialNumber.ForeColor = Color.Blue;                
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }      
         }
@@ -719,7 +719,7 @@ namespace welmeTix
                 this.SendDataUInt32(0x8C, System.BitConverter.GetBytes(this.mFirmVerMain));
                 txtFirmVerMain.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }           
         }
@@ -732,7 +732,7 @@ namespace welmeTix
                 this.SendDataUInt32(0x8D, System.BitConverter.GetBytes(this.mFirmVerLeft));
                 txtFirmVerLeft.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }       
         }
@@ -745,7 +745,7 @@ namespace welmeTix
                 this.SendDataUInt32(0x8E, System.BitConverter.GetBytes(this.mFirmVerRight));
                 txtFirmVerRight.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -758,7 +758,7 @@ namespace welmeTix
                 this.SendDataSingle(0xbc, System.BitConverter.GetBytes(this.mLMk));
                 txtLMk.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }     
         }
@@ -771,7 +771,7 @@ namespace welmeTix
                 this.SendDataSingle(0xbd, System.BitConverter.GetBytes(this.mLPk));
                 txtLPk.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }      
         }
@@ -784,7 +784,7 @@ namespace welmeTix
                 this.SendDataSingle(0xcc, System.BitConverter.GetBytes(this.mRMk));
                 txtRMk.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }       
         }
@@ -797,7 +797,7 @@ namespace welmeTix
                 this.SendDataSingle(0xcd, System.BitConverter.GetBytes(this.mRPk));
                 txtRPk.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }       
         }
@@ -812,7 +812,7 @@ namespace welmeTix
                 this.SendDataUInt16(0x73, System.BitConverter.GetBytes(this.mHHHSize));
                 txtHHHSize.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -825,7 +825,7 @@ namespace welmeTix
                 this.SendDataSingle(0x70, System.BitConverter.GetBytes(this.mRightClickArea));
                 txtRightClickArea.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -838,7 +838,7 @@ namespace welmeTix
                 this.SendDataUInt16(0x71, System.BitConverter.GetBytes(this.mRightClickTime));
                 txtRightClickTime.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -851,7 +851,7 @@ namespace welmeTix
                 this.SendDataUInt16(0x72, System.BitConverter.GetBytes(this.mWheelSpeed));
                 txtWheelSpeed.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }      
         }
@@ -866,7 +866,7 @@ namespace welmeTix
                 this.SendDataUInt16(0x77, System.BitConverter.GetBytes(this.mDistortionState));
                 txtDistortionState.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }        
         }
@@ -881,7 +881,7 @@ namespace welmeTix
                 this.SendDataSingle(0xD0, System.BitConverter.GetBytes(this.mLeftUserCorner));
                 txtLUserCorner.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -895,7 +895,7 @@ namespace welmeTix
                 this.SendDataSingle(0xD1, System.BitConverter.GetBytes(this.mLeftUserMK));
                 txtLUserMK.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -908,7 +908,7 @@ namespace welmeTix
                 this.SendDataSingle(0xD2, System.BitConverter.GetBytes(this.mLeftUserPK));
                 txtLUserPK.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -923,7 +923,7 @@ namespace welmeTix
                 this.SendDataSingle(0xE0, System.BitConverter.GetBytes(this.mRightUserCorner));
                 txtRUserCorner.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -937,7 +937,7 @@ namespace welmeTix
                 this.SendDataSingle(0xE1, System.BitConverter.GetBytes(this.mRightUserMK));
                 txtRUserMK.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -950,7 +950,7 @@ namespace welmeTix
                 this.SendDataSingle(0xE2, System.BitConverter.GetBytes(this.mRightUserPK));
                 txtRUserPK.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
@@ -991,7 +991,7 @@ namespace welmeTix
                 this.SendDataSingle(0x76, System.BitConverter.GetBytes(this.mFilterManualValue));
                 txtFilterManualValue.ForeColor = Color.Blue;
             }
-            catch (System.Exception exception1)
+            catch (System.Exception)
             {
             }
         }
