@@ -103,7 +103,7 @@ namespace welmeTix
             timer1.Enabled = false;
             pFrmMain.SendData(hgV2Report.Write, 0x50, BitConverter.GetBytes(false));
             if (pFrmBigGraph != null) pFrmBigGraph.Close();
-            if (pFrmMain.pFrmMainGraph == this) pFrmMain.pFrmMainGraph = null;
+            if (pFrmMain.pFrmCameraView == this) pFrmMain.pFrmCameraView = null;
         }
 
         /// <summary>Takes a curve report into its samples (called on the port's thread).</summary>

@@ -155,13 +155,13 @@ namespace welmeTix
 					{
 						this.mLMax = 1023;
 					}
-					if (this.pFrmMain.pFrmMainGraph == null)
+					if (this.pFrmMain.pFrmCameraView == null)
 					{
-						this.pFrmMain.pFrmMainGraph = new OLDfrmCameraView(this.pFrmMain);
+						this.pFrmMain.pFrmCameraView = new OLDfrmCameraView(this.pFrmMain);
 					}
-					this.pFrmMain.pFrmMainGraph.Show();
-					this.pFrmMain.pFrmMainGraph.btnCt_Click(null, null);
-					this.pFrmMain.pFrmMainGraph.btnLeft_Click(null, null);
+					this.pFrmMain.pFrmCameraView.Show();
+					this.pFrmMain.pFrmCameraView.btnCt_Click(null, null);
+					this.pFrmMain.pFrmCameraView.btnLeft_Click(null, null);
 					this.mPixelStart = true;
 					this.SetmPixelStartChild(this.mPixelStart);
 					this.mLAutoData_flag = true;
@@ -254,13 +254,13 @@ namespace welmeTix
 									{
 										this.mSampling = 0;
 										this.mCutEvent_flag = false;
-										this.pFrmMain.pFrmMainGraph.btnLeftCut_Max_Click(null, null);
+										this.pFrmMain.pFrmCameraView.btnLeftCut_Max_Click(null, null);
 										this.Increase_AutoData();
 									}
 								}
 								else
 								{
-									this.pFrmMain.pFrmMainGraph.btnLeftCut_Max_Click(null, null);
+									this.pFrmMain.pFrmCameraView.btnLeftCut_Max_Click(null, null);
 								}
 							}
 						}
@@ -337,13 +337,13 @@ namespace welmeTix
 					{
 						this.mRMax = 1022;
 					}
-					if (this.pFrmMain.pFrmMainGraph == null)
+					if (this.pFrmMain.pFrmCameraView == null)
 					{
-						this.pFrmMain.pFrmMainGraph = new OLDfrmCameraView(this.pFrmMain);
+						this.pFrmMain.pFrmCameraView = new OLDfrmCameraView(this.pFrmMain);
 					}
-					this.pFrmMain.pFrmMainGraph.Show();
-					this.pFrmMain.pFrmMainGraph.btnCt_Click(null, null);
-					this.pFrmMain.pFrmMainGraph.btnRight_Click(null, null);
+					this.pFrmMain.pFrmCameraView.Show();
+					this.pFrmMain.pFrmCameraView.btnCt_Click(null, null);
+					this.pFrmMain.pFrmCameraView.btnRight_Click(null, null);
 					this.mPixelStart = true;
 					this.SetmPixelStartChild(this.mPixelStart);
 					this.mRAutoData_flag = true;
@@ -438,14 +438,14 @@ namespace welmeTix
 										if (this.mCutEvent_flag)
 										{
 											this.mCutEvent_flag = false;
-											this.pFrmMain.pFrmMainGraph.btnRightCut_Max_Click(null, null);
+											this.pFrmMain.pFrmCameraView.btnRightCut_Max_Click(null, null);
 											this.Increase_AutoData();
 										}
 									}
 								}
 								else
 								{
-									this.pFrmMain.pFrmMainGraph.btnRightCut_Max_Click(null, null);
+									this.pFrmMain.pFrmCameraView.btnRightCut_Max_Click(null, null);
 								}
 							}
 						}
