@@ -1,8 +1,8 @@
 namespace welmeTix
 {
     /// <summary>
-    /// The first distortion screen, of which only the graph windows' references remain
-    /// (OLDfrmDistortionGraph clears them when it closes).
+    /// The first distortion screen; it holds the references of its graph windows, which
+    /// OLDfrmDistortionGraph clears when it closes.
     /// </summary>
     public class OLDfrmDistortion1 : System.Windows.Forms.Form
     {

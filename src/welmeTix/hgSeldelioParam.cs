@@ -1,8 +1,7 @@
 namespace welmeTix
 {
     /// <summary>
-    /// Parameter ids of the V2 device (the byte at [2] of hgV2Report). Ids that OLDfrmEtcConfig
-    /// sends as numbers keep those numbers; the others take values no screen uses.
+    /// Parameter ids of the V2 device (the byte at [2] of hgV2Report).
     /// </summary>
     public class hgSeldelioParam
     {
