@@ -163,7 +163,7 @@ namespace welmeTix
 					this.pFrmMain.pFrmCameraView.btnCt_Click(null, null);
 					this.pFrmMain.pFrmCameraView.btnLeft_Click(null, null);
 					this.mPixelStart = true;
-					this.SetmPixelStartChild(this.mPixelStart);
+					this.SendPixelStart(this.mPixelStart);
 					this.mLAutoData_flag = true;
 					this.mSampling = 0;
 					this.mInterval = 0;
@@ -345,7 +345,7 @@ namespace welmeTix
 					this.pFrmMain.pFrmCameraView.btnCt_Click(null, null);
 					this.pFrmMain.pFrmCameraView.btnRight_Click(null, null);
 					this.mPixelStart = true;
-					this.SetmPixelStartChild(this.mPixelStart);
+					this.SendPixelStart(this.mPixelStart);
 					this.mRAutoData_flag = true;
 					this.mSampling = 0;
 					this.mInterval = 0;
@@ -478,10 +478,10 @@ namespace welmeTix
 			if (this.mPixelStart)
 			{
 				this.mPixelStart = !this.mPixelStart;
-				this.SetmPixelStartChild(this.mPixelStart);
+				this.SendPixelStart(this.mPixelStart);
 			}
 			this.mDegreeStart = !this.mDegreeStart;
-			this.SetmDegreeStartChild(this.mDegreeStart);
+			this.SendDegreeStart(this.mDegreeStart);
 		}
 		private void btnLUserCorner_Click(object sender, System.EventArgs e)
 		{

@@ -48,12 +48,12 @@ namespace welmeTix
         }
 
         /// <summary>Starts or stops the device's pixel stream (LP1, LP2, RP1, RP2 under PixelStart).</summary>
-        private void SetmPixelStartChild(bool start)
+        private void SendPixelStart(bool start)
         {
             SendDataBoolean((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopPixelStart, start);
         }
 
-        private void SetmDegreeStartChild(bool start)
+        private void SendDegreeStart(bool start)
         {
             SendDataBoolean((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopDegreeStart, start);
         }
@@ -64,10 +64,10 @@ namespace welmeTix
             if (mDegreeStart)
             {
                 mDegreeStart = !mDegreeStart;
-                SetmDegreeStartChild(mDegreeStart);
+                SendDegreeStart(mDegreeStart);
             }
             mPixelStart = !mPixelStart;
-            SetmPixelStartChild(mPixelStart);
+            SendPixelStart(mPixelStart);
         }
 
         private void btnSaveNow_Click(object sender, EventArgs e)

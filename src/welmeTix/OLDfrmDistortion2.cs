@@ -532,9 +532,9 @@ namespace welmeTix
         private void btnClose_Click(object sender, EventArgs e)
         {
             mDegreeStart = false;
-            SetmDegreeStartChild(mDegreeStart);
+            SendDegreeStart(mDegreeStart);
             mPixelStart = false;
-            SetmPixelStartChild(mPixelStart);
+            SendPixelStart(mPixelStart);
             Enable_LAutoData(0);
             Enable_RAutoData(0);
 
