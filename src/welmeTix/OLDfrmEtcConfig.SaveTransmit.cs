@@ -14,19 +14,18 @@ namespace welmeTix
         /// </summary>
         private void btnSave_Click(object sender, System.EventArgs e)
         {
-            // sDate holds the proposed file name rather than a date alone.
-            string strFileName, sDate;
+            string strFileName, defaultName;
             // The default name is "SN" + serial number + "_" + yyMMdd_HHmm, so files from one
             // device sort by time. A file saved at 14:05 gets a name ending in "_1405".
-            sDate = "SN";
-            sDate += mSerialNumber.ToString();
-            sDate += "_";
+            defaultName = "SN";
+            defaultName += mSerialNumber.ToString();
+            defaultName += "_";
             // Minutes are the finest unit, so two saves within the same minute propose the same
             // name and the dialog's overwrite handling decides what happens.
-            sDate += System.DateTime.Now.ToString("yyMMdd_HHmm");
+            defaultName += System.DateTime.Now.ToString("yyMMdd_HHmm");
             // The dialog opens in the folder the executable runs from, not the last folder used.
             this.saveFileDialog1.InitialDirectory = Application.StartupPath;
-            this.saveFileDialog1.FileName = sDate;
+            this.saveFileDialog1.FileName = defaultName;
             this.saveFileDialog1.Filter = "설정 파일 (*.ini)|*.ini";
 
             if (this.saveFileDialog1.ShowDialog() == DialogResult.OK)
