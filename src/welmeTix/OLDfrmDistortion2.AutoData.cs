@@ -150,7 +150,7 @@ namespace welmeTix
 			{
 				if (En > 0)
 				{
-					this.tmpMMInc = float.Parse(this.txtMMInc.Text, System.Globalization.NumberStyles.Number);
+					this.mMMInc = float.Parse(this.txtMMInc.Text, System.Globalization.NumberStyles.Number);
 					if (this.mLMax > 1023)
 					{
 						this.mLMax = 1023;
@@ -168,8 +168,8 @@ namespace welmeTix
 					this.mSampling = 0;
 					this.mInterval = 0;
 					this.mCutEvent_flag = true;
-					this.tmpMM = 0f;
-					this.txtMM.Text = this.tmpMM.ToString();
+					this.mMM = 0f;
+					this.txtMM.Text = this.mMM.ToString();
 					this.mLMin_Save = this.mLMin;
 					this.mLMax_Save = this.mLMax;
 					if (this.mRAutoData_flag)
@@ -290,12 +290,12 @@ namespace welmeTix
 		}
 		private void Increase_AutoData()
 		{
-			this.tmpMM += this.tmpMMInc;
-			this.txtMM.Text = this.tmpMM.ToString();
-			if (this.tmpMM > 90f)
+			this.mMM += this.mMMInc;
+			this.txtMM.Text = this.mMM.ToString();
+			if (this.mMM > 90f)
 			{
-				this.tmpMM = 0f;
-				this.txtMM.Text = this.tmpMM.ToString();
+				this.mMM = 0f;
+				this.txtMM.Text = this.mMM.ToString();
 				if (this.mLAutoData_flag)
 				{
 					this.Enable_LAutoData(0);
@@ -332,7 +332,7 @@ namespace welmeTix
 			{
 				if (En > 0)
 				{
-					this.tmpMMInc = float.Parse(this.txtMMInc.Text, System.Globalization.NumberStyles.Number);
+					this.mMMInc = float.Parse(this.txtMMInc.Text, System.Globalization.NumberStyles.Number);
 					if (this.mRMax > 1022)
 					{
 						this.mRMax = 1022;
@@ -350,8 +350,8 @@ namespace welmeTix
 					this.mSampling = 0;
 					this.mInterval = 0;
 					this.mCutEvent_flag = true;
-					this.tmpMM = 0f;
-					this.txtMM.Text = this.tmpMM.ToString();
+					this.mMM = 0f;
+					this.txtMM.Text = this.mMM.ToString();
 					this.mRMin_Save = this.mRMin;
 					this.mRMax_Save = this.mRMax;
 					if (this.mLAutoData_flag)

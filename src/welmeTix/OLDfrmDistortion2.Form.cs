@@ -28,7 +28,7 @@ namespace welmeTix
             mRMG6, mRMG5, mRMG4, mRMG3, mRMG2, mRMG1, mRPG6, mRPG5, mRPG4, mRPG3, mRPG2, mRPG1,
             mLeftUserCorner, mLeftUserMK, mLeftUserPK, mRightUserCorner, mRightUserMK, mRightUserPK,
             mLLensPixel, mRLensPixel, mLLensPixelBasis, mRLensPixelBasis, mLFocusRatio, mRFocusRatio, mLShiftAngle, mRShiftAngle,
-            tmpMM, tmpMMInc, mLP1, mRP1;
+            mMM, mMMInc, mLP1, mRP1;
         private bool mPixelStart, mDegreeStart, mLAutoData_flag, mRAutoData_flag, mCutEvent_flag;
         private int mSampling, mInterval;
 
@@ -237,8 +237,8 @@ namespace welmeTix
                 case (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopHSize: mHSize = hgV2Report.ToUInt16(report); SetTextInvoke(txtHSize, mHSize.ToString(), Color.Black); break;
                 case (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopVSize: mVSize = hgV2Report.ToUInt16(report); SetTextInvoke(txtVSize, mVSize.ToString(), Color.Black); break;
                 case (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDDistortionState: mDistortionState = hgV2Report.ToUInt16(report); SetTextInvoke(txtDistortionState, mDistortionState.ToString(), Color.Black); break;
-                case (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopMMInc: tmpMMInc = hgV2Report.ToSingle(report); SetTextInvoke(txtMMInc, tmpMMInc.ToString(), Color.Black); break;
-                case (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopMM: tmpMM = hgV2Report.ToSingle(report); SetTextInvoke(txtMM, tmpMM.ToString(), Color.Black); break;
+                case (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopMMInc: mMMInc = hgV2Report.ToSingle(report); SetTextInvoke(txtMMInc, mMMInc.ToString(), Color.Black); break;
+                case (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopMM: mMM = hgV2Report.ToSingle(report); SetTextInvoke(txtMM, mMM.ToString(), Color.Black); break;
                 case (byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopDegreeStart: mDegreeStart = hgV2Report.ToBoolean(report); break;
                 case 242: mLShiftAngle = hgV2Report.ToSingle(report); SetTextInvoke(txtLShiftAngle, mLShiftAngle.ToString(), Color.Black); break;
                 case 243: mRShiftAngle = hgV2Report.ToSingle(report); SetTextInvoke(txtRShiftAngle, mRShiftAngle.ToString(), Color.Black); break;
