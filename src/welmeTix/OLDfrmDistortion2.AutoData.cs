@@ -150,26 +150,26 @@ namespace welmeTix
 			{
 				if (En > 0)
 				{
-					this.tmpMMInc = float.Parse(this.txtMMInc.Text, System.Globalization.NumberStyles.Number);
+					this.mMMInc = float.Parse(this.txtMMInc.Text, System.Globalization.NumberStyles.Number);
 					if (this.mLMax > 1023)
 					{
 						this.mLMax = 1023;
 					}
-					if (this.pFrmMain.pFrmMainGraph == null)
+					if (this.pFrmMain.pFrmCameraView == null)
 					{
-						this.pFrmMain.pFrmMainGraph = new OLDfrmCameraView(this.pFrmMain);
+						this.pFrmMain.pFrmCameraView = new OLDfrmCameraView(this.pFrmMain);
 					}
-					this.pFrmMain.pFrmMainGraph.Show();
-					this.pFrmMain.pFrmMainGraph.btnCt_Click(null, null);
-					this.pFrmMain.pFrmMainGraph.btnLeft_Click(null, null);
+					this.pFrmMain.pFrmCameraView.Show();
+					this.pFrmMain.pFrmCameraView.btnCt_Click(null, null);
+					this.pFrmMain.pFrmCameraView.btnLeft_Click(null, null);
 					this.mPixelStart = true;
-					this.SetmPixelStartChild(this.mPixelStart);
+					this.SendPixelStart(this.mPixelStart);
 					this.mLAutoData_flag = true;
 					this.mSampling = 0;
 					this.mInterval = 0;
 					this.mCutEvent_flag = true;
-					this.tmpMM = 0f;
-					this.txtMM.Text = this.tmpMM.ToString();
+					this.mMM = 0f;
+					this.txtMM.Text = this.mMM.ToString();
 					this.mLMin_Save = this.mLMin;
 					this.mLMax_Save = this.mLMax;
 					if (this.mRAutoData_flag)
@@ -178,16 +178,16 @@ namespace welmeTix
 						if (this.mRMin_Save != 0)
 						{
 							this.mRMin = this.mRMin_Save;
-							this.SendDataUInt16(192, System.BitConverter.GetBytes(this.mRMin));
+							this.SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRMin, System.BitConverter.GetBytes(this.mRMin));
 						}
 						if (this.mRMax_Save != 0)
 						{
 							this.mRMax = this.mRMax_Save;
-							this.SendDataUInt16(193, System.BitConverter.GetBytes(this.mRMax));
+							this.SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRMax, System.BitConverter.GetBytes(this.mRMax));
 						}
 					}
-					this.RequestData(176);
-					this.RequestData(177);
+					this.RequestData((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLMin);
+					this.RequestData((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLMax);
 				}
 				else
 				{
@@ -195,12 +195,12 @@ namespace welmeTix
 					if (this.mLMin_Save != 0)
 					{
 						this.mLMin = this.mLMin_Save;
-						this.SendDataUInt16(176, System.BitConverter.GetBytes(this.mLMin));
+						this.SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLMin, System.BitConverter.GetBytes(this.mLMin));
 					}
 					if (this.mLMax_Save != 0)
 					{
 						this.mLMax = this.mLMax_Save;
-						this.SendDataUInt16(177, System.BitConverter.GetBytes(this.mLMax));
+						this.SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLMax, System.BitConverter.GetBytes(this.mLMax));
 					}
 				}
 			}
@@ -254,13 +254,13 @@ namespace welmeTix
 									{
 										this.mSampling = 0;
 										this.mCutEvent_flag = false;
-										this.pFrmMain.pFrmMainGraph.btnLeftCut_Max_Click(null, null);
+										this.pFrmMain.pFrmCameraView.btnLeftCut_Max_Click(null, null);
 										this.Increase_AutoData();
 									}
 								}
 								else
 								{
-									this.pFrmMain.pFrmMainGraph.btnLeftCut_Max_Click(null, null);
+									this.pFrmMain.pFrmCameraView.btnLeftCut_Max_Click(null, null);
 								}
 							}
 						}
@@ -290,12 +290,12 @@ namespace welmeTix
 		}
 		private void Increase_AutoData()
 		{
-			this.tmpMM += this.tmpMMInc;
-			this.txtMM.Text = this.tmpMM.ToString();
-			if (this.tmpMM > 90f)
+			this.mMM += this.mMMInc;
+			this.txtMM.Text = this.mMM.ToString();
+			if (this.mMM > 90f)
 			{
-				this.tmpMM = 0f;
-				this.txtMM.Text = this.tmpMM.ToString();
+				this.mMM = 0f;
+				this.txtMM.Text = this.mMM.ToString();
 				if (this.mLAutoData_flag)
 				{
 					this.Enable_LAutoData(0);
@@ -332,26 +332,26 @@ namespace welmeTix
 			{
 				if (En > 0)
 				{
-					this.tmpMMInc = float.Parse(this.txtMMInc.Text, System.Globalization.NumberStyles.Number);
+					this.mMMInc = float.Parse(this.txtMMInc.Text, System.Globalization.NumberStyles.Number);
 					if (this.mRMax > 1022)
 					{
 						this.mRMax = 1022;
 					}
-					if (this.pFrmMain.pFrmMainGraph == null)
+					if (this.pFrmMain.pFrmCameraView == null)
 					{
-						this.pFrmMain.pFrmMainGraph = new OLDfrmCameraView(this.pFrmMain);
+						this.pFrmMain.pFrmCameraView = new OLDfrmCameraView(this.pFrmMain);
 					}
-					this.pFrmMain.pFrmMainGraph.Show();
-					this.pFrmMain.pFrmMainGraph.btnCt_Click(null, null);
-					this.pFrmMain.pFrmMainGraph.btnRight_Click(null, null);
+					this.pFrmMain.pFrmCameraView.Show();
+					this.pFrmMain.pFrmCameraView.btnCt_Click(null, null);
+					this.pFrmMain.pFrmCameraView.btnRight_Click(null, null);
 					this.mPixelStart = true;
-					this.SetmPixelStartChild(this.mPixelStart);
+					this.SendPixelStart(this.mPixelStart);
 					this.mRAutoData_flag = true;
 					this.mSampling = 0;
 					this.mInterval = 0;
 					this.mCutEvent_flag = true;
-					this.tmpMM = 0f;
-					this.txtMM.Text = this.tmpMM.ToString();
+					this.mMM = 0f;
+					this.txtMM.Text = this.mMM.ToString();
 					this.mRMin_Save = this.mRMin;
 					this.mRMax_Save = this.mRMax;
 					if (this.mLAutoData_flag)
@@ -360,16 +360,16 @@ namespace welmeTix
 						if (this.mLMin_Save != 0)
 						{
 							this.mLMin = this.mLMin_Save;
-							this.SendDataUInt16(176, System.BitConverter.GetBytes(this.mLMin));
+							this.SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLMin, System.BitConverter.GetBytes(this.mLMin));
 						}
 						if (this.mLMax_Save != 0)
 						{
 							this.mLMax = this.mLMax_Save;
-							this.SendDataUInt16(177, System.BitConverter.GetBytes(this.mLMax));
+							this.SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopLMax, System.BitConverter.GetBytes(this.mLMax));
 						}
 					}
-					this.RequestData(192);
-					this.RequestData(193);
+					this.RequestData((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRMin);
+					this.RequestData((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRMax);
 				}
 				else
 				{
@@ -377,12 +377,12 @@ namespace welmeTix
 					if (this.mRMin_Save != 0)
 					{
 						this.mRMin = this.mRMin_Save;
-						this.SendDataUInt16(192, System.BitConverter.GetBytes(this.mRMin));
+						this.SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRMin, System.BitConverter.GetBytes(this.mRMin));
 					}
 					if (this.mRMax_Save != 0)
 					{
 						this.mRMax = this.mRMax_Save;
-						this.SendDataUInt16(193, System.BitConverter.GetBytes(this.mRMax));
+						this.SendDataUInt16((byte)hgSeldelioParam.ECfgApplication.ApolloOptionCustomAutoDLollipopRMax, System.BitConverter.GetBytes(this.mRMax));
 					}
 				}
 			}
@@ -438,14 +438,14 @@ namespace welmeTix
 										if (this.mCutEvent_flag)
 										{
 											this.mCutEvent_flag = false;
-											this.pFrmMain.pFrmMainGraph.btnRightCut_Max_Click(null, null);
+											this.pFrmMain.pFrmCameraView.btnRightCut_Max_Click(null, null);
 											this.Increase_AutoData();
 										}
 									}
 								}
 								else
 								{
-									this.pFrmMain.pFrmMainGraph.btnRightCut_Max_Click(null, null);
+									this.pFrmMain.pFrmCameraView.btnRightCut_Max_Click(null, null);
 								}
 							}
 						}
@@ -478,10 +478,10 @@ namespace welmeTix
 			if (this.mPixelStart)
 			{
 				this.mPixelStart = !this.mPixelStart;
-				this.SetmPixelStartChild(this.mPixelStart);
+				this.SendPixelStart(this.mPixelStart);
 			}
 			this.mDegreeStart = !this.mDegreeStart;
-			this.SetmDegreeStartChild(this.mDegreeStart);
+			this.SendDegreeStart(this.mDegreeStart);
 		}
 		private void btnLUserCorner_Click(object sender, System.EventArgs e)
 		{
