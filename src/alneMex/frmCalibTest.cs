@@ -12,8 +12,8 @@ namespace alneMex
         /// IncommingDataHandler.
         /// </summary>
         private const byte hgSystem = 240;
-        private const byte hgWidth = 148;
-        private const byte hgHeight = 149;
+        private const byte calteMexWidth = 148;
+        private const byte calteMexHeight = 149;
         private const byte hgLSpace = 152;
         private const byte hgRSpace = 153;
         private const byte hgBSpace = 154;
@@ -83,8 +83,8 @@ namespace alneMex
             TouchTSpace = 0;
             TouchBSpace = 0;
 
-            hgUSB.SendRequest(hgSystem, hgWidth);
-            hgUSB.SendRequest(hgSystem, hgHeight);
+            hgUSB.SendRequest(hgSystem, calteMexWidth);
+            hgUSB.SendRequest(hgSystem, calteMexHeight);
             hgUSB.SendRequest(hgSystem, hgLSpace);
             hgUSB.SendRequest(hgSystem, hgRSpace);
             hgUSB.SendRequest(hgSystem, hgBSpace);
@@ -529,14 +529,14 @@ namespace alneMex
             }
             switch (e.Mode)
             {
-                case hgWidth:
+                case calteMexWidth:
                     if (e.Status == DataStatusType.Received)
                     {
                         TouchWidth = e.Data;
                         BasicSizeInfoReceivedCnt++;
                     }
                     break;
-                case hgHeight:
+                case calteMexHeight:
                     if (e.Status == DataStatusType.Received)
                     {
                         TouchHeight = e.Data;

@@ -373,7 +373,7 @@ namespace alneMex
                 Data = 0.0;
                 // Modules 0xE0 to 0xEF are reassembled into LongData across packets; all other
                 // modules take one double from one report.
-                if (module >= hgComm.MAIN_EVENT && module <= hgComm.ERROR_MODULE)
+                if (module >= 0xE0 && module <= 0xEF)
                 {
 
                     // The buffers are reallocated only when the announced total changes, so
