@@ -1348,7 +1348,7 @@ namespace alneMex
                         writer.WriteLine(pTableData.angle.ToString() + ',' + pTableData.pixel.ToString());
                         // Each row's pixel value is also sent to the device, indexed by its
                         // position in the table. The index is cast to byte, so it wraps after 255.
-                        item.SetDataUser2(pTableData.pixel, 8, (byte)CalcHelp.LtTable.IndexOf(pTableData));
+                        item.SetDataUser(pTableData.pixel, 8, (byte)CalcHelp.LtTable.IndexOf(pTableData));
                     }
 
                     writer.Close();
@@ -1363,7 +1363,7 @@ namespace alneMex
                     foreach (DistortionCalcHelp.BasicTableDataStruct pTableData in CalcHelp.RtTable)
                     {
                         writer.WriteLine(pTableData.angle.ToString() + ',' + pTableData.pixel.ToString());
-                        item.SetDataUser2(pTableData.pixel, 8, (byte)CalcHelp.RtTable.IndexOf(pTableData));
+                        item.SetDataUser(pTableData.pixel, 8, (byte)CalcHelp.RtTable.IndexOf(pTableData));
                     }
 
                     writer.Close();
@@ -1382,7 +1382,7 @@ namespace alneMex
                         foreach (DistortionCalcHelp.BasicTableDataStruct pTableData in CalcHelp.RbTable)
                         {
                             writer.WriteLine(pTableData.angle.ToString() + ',' + pTableData.pixel.ToString());
-                            item.SetDataUser2(pTableData.pixel, 8, (byte)CalcHelp.RbTable.IndexOf(pTableData));
+                            item.SetDataUser(pTableData.pixel, 8, (byte)CalcHelp.RbTable.IndexOf(pTableData));
                         }
 
                         writer.Close();
@@ -1398,7 +1398,7 @@ namespace alneMex
                         foreach (DistortionCalcHelp.BasicTableDataStruct pTableData in CalcHelp.LbTable)
                         {
                             writer.WriteLine(pTableData.angle.ToString() + ',' + pTableData.pixel.ToString());
-                            item.SetDataUser2(pTableData.pixel, 8, (byte)CalcHelp.LbTable.IndexOf(pTableData));
+                            item.SetDataUser(pTableData.pixel, 8, (byte)CalcHelp.LbTable.IndexOf(pTableData));
                         }
 
                         writer.Close();

@@ -482,7 +482,7 @@ namespace alneMex
                 RaiseEvent();
             }
         }
-        public void SetDataUser2(double data, UInt16 DataTotalSize, byte PacketIndex)
+        public void SetDataUser(double data, UInt16 DataTotalSize, byte PacketIndex)
         {
             Data = data;
             Status = DataStatusType.RequestSent;
