@@ -26,7 +26,7 @@ namespace alneMex
         private byte m_Module = hgComm.MAIN_EVENT;
 
         /// <summary>
-        /// Sub-state of the transfer in steps 3 and 5; GetCamStateStr names its values.
+        /// Sub-state of the transfer in steps 3 and 5; GetStateStr names its values.
         /// </summary>
         private int m_iState = 0; // Transmit Step
         /// <summary>
@@ -1378,7 +1378,7 @@ namespace alneMex
         /// acknowledged, 3 sends start, 4 sends data, 5 sends END, 7 waits for a reply, 8 means the
         /// device refused. 0 is idle or finished.
         /// </summary>
-        private string GetCamStateStr(int state)
+        private string GetStateStr(int state)
         {
             string str;
             switch (state)
@@ -1618,7 +1618,7 @@ namespace alneMex
                                     // Every send path calls ChangeState(7) as it sends, so
                                     // m_iStatePrev is the sub-state whose command went unanswered.
                                     // A stalled data frame, for example, reports [DATA].
-                                    ErrorMessage = "ERROR - Controller : Download Timeout, Aborted " + GetCamStateStr(m_iStatePrev);
+                                    ErrorMessage = "ERROR - Controller : Download Timeout, Aborted " + GetStateStr(m_iStatePrev);
                                     SetTextInvoke(txtHistory, ErrorMessage + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                                     ChangeState(0);
                                     bError = true;
@@ -1759,7 +1759,7 @@ namespace alneMex
                             }
                             if (WaitCount >= 200)
                             {
-                                ErrorMessage = "ERROR - Controller : Download Timeout, Aborted " + GetCamStateStr(m_iStatePrev);
+                                ErrorMessage = "ERROR - Controller : Download Timeout, Aborted " + GetStateStr(m_iStatePrev);
                                 SetTextInvoke(txtHistory, ErrorMessage + System.Environment.NewLine + txtHistory.Text, Color.Navy);
                                 ChangeState(0);
                                 bError = true;
